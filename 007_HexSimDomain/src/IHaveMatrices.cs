@@ -1,0 +1,11 @@
+namespace HexSimDomain
+{
+  /// <summary>
+  /// This exposes how many matrices an implementer holds.
+  /// </summary>
+  public interface IHaveMatrices
+  {
+    int MatrixCount { get; }
+
+  }
+}
