@@ -932,7 +932,7 @@ namespace HexSimDomain
             }
         }
 
-        private void TraitsData_Renamed(object sender, Traits.RenamedEventArgs e)
+        private void TraitsData_Renamed(object sender, RenamedEventArgs e)
         {
             // Trait renames affect only the stratifications. Updaters hold accumulator names, not
             // trait names.
@@ -944,7 +944,7 @@ namespace HexSimDomain
             OnDependencyChanged(new EventArgs());
         }
 
-        private void AccumulatorData_Renamed(object sender, Accumulators.RenamedEventArgs e)
+        private void AccumulatorData_Renamed(object sender, RenamedEventArgs e)
         {
             // Global updater functions first
             foreach (UpdaterFunction uf in _globalUpdaters)

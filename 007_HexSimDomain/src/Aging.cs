@@ -1,7 +1,6 @@
 using System;
 using System.Xml;
 
-using HexSimBase;
 
 using DT = System.ComponentModel.CategoryAttribute;
 using DD = System.ComponentModel.DescriptionAttribute;

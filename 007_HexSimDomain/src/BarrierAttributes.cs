@@ -1,4 +1,3 @@
-using System.Enum2ValueList; 
 
 
 namespace HexSimDomain

@@ -67,5 +67,7 @@ namespace HexSimDomain
     LogParameterChange,
     [Description("Description Changed")]
     DescriptionChange,
+    [Description("Deleted")]
+    Deleted,
   }
 }

@@ -33,10 +33,12 @@ namespace HexSimDomain
         public void SetName(String fieldName)
         {                // field name max. 10 chars
             // The loop stops at _nameBytes - 1, so at most 10 characters are copied. Longer names
-            // are cut short. Unused bytes stay zero, which is what ends the name in GetName.
+            // are cut short. Unused bytes are set to zero, which is what ends the name in GetName.
             for (int c = _ofsName; c < (_nameBytes - 1); c++)
                 if (c < fieldName.Length)
                     _descriptor[c] = (byte)fieldName[c];
+                else
+                    _descriptor[c] = 0;
         }
 
         public String GetName()

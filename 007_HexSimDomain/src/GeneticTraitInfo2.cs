@@ -391,9 +391,9 @@ namespace HexSimDomain
                 weightedAlleles.LocusName = locusName;
 
                 MethodResult resultNew = weightedAlleles.ImportAlleles(fullFileName);
-                // The new locus is kept only if the import returned Ok or Warn and produced at
+                // The new locus is kept only if the import returned Ok or Warning and produced at
                 // least one allele. On failure, no empty entry is left behind.
-                if ((int)resultNew.Level <= (int)MethodResult.FailLevel.Warn
+                if ((int)resultNew.Level <= (int)MethodResult.FailLevel.Warning
                     && weightedAlleles.Alleles.Count > 0)
                 {
                     _lociWeightedAlleles.Add(weightedAlleles.LocusName, weightedAlleles);
@@ -796,7 +796,7 @@ namespace HexSimDomain
                         // Count can be one more than lineNumber when a BEGIN row was added. Then
                         // the result is Warn, and the imported count shown is limited to
                         // lineNumber.
-                        MethodResult.FailLevel fl = (lineNumber == Count) ? MethodResult.FailLevel.Ok : MethodResult.FailLevel.Warn;
+                        MethodResult.FailLevel fl = (lineNumber == Count) ? MethodResult.FailLevel.Ok : MethodResult.FailLevel.Warning;
 
                         System.Text.StringBuilder otherMsgs = new StringBuilder();
 

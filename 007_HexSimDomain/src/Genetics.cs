@@ -232,7 +232,7 @@ namespace HexSimDomain
                 }
             }
 
-            OnChanged(new DependencyChangedEventArgs(ChangeType.LocusDelete, aName));
+            OnChanged(new DependencyChangedEventArgs(ChangeType.LocusDelete, aName, null));
         }
 
         /// <summary>

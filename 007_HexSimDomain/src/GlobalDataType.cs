@@ -24,5 +24,7 @@ namespace HexSimDomain
     Accumulator,
     [Description("Locus")]
     Locus,
+    [Description("Variable")]
+    Variable,
   }
 }

@@ -6,7 +6,6 @@ using System.Data;
 using System.Collections.Generic;
 using System.ComponentModel;
 
-using System.Enum2ValueList; 
 
 namespace HexSimDomain
 {

@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Text;
 using System.Xml;
-using GIS;
 
 namespace HexSimDomain
 {

@@ -6,7 +6,6 @@ using System.Diagnostics.CodeAnalysis;
 using System.ComponentModel;
 using System.Drawing.Design;
 using System.Xml;
-using Utilities;
 
 namespace HexSimDomain
 {
@@ -140,7 +139,7 @@ namespace HexSimDomain
             _initializationSpatialData = new SpatialDataSource();
             _initializationSpatialData.IsActive = !IsAquatic;
 
-            _streamNetworkSpatialData = new SpatialDataSource(SeriesType.PolygonFeature);
+            _streamNetworkSpatialData = new SpatialDataSource(SeriesType.StreamNetwork);
             _streamNetworkSpatialData.IsActive = IsAquatic;
             _streamNetworkSpatialData.SeriesNameChanged += new SpatialDataSource.SeriesNameChangedHander(_streamNetworkSpatialData_SeriesNameChanged);
 

@@ -64,6 +64,8 @@ namespace HexSimDomain {
     [Description("Log Propagation Fecundity")]
     logPropagationFecundity,
     [Description("Log Propagation Genetics")]
-    logPropagationGenetics
+    logPropagationGenetics,
+    [Description("Log Network Reproduction")]
+    logNetworkReproduction
   }
 }

@@ -2,7 +2,6 @@ using System;
 using System.Text;
 using System.ComponentModel;
 using System.Xml;
-using StructureTools;
 
 
 namespace HexSimDomain {

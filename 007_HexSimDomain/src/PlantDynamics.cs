@@ -153,7 +153,7 @@ namespace HexSimDomain
         public PlantDynamics(String name, Scenario scenario, PopParameters population)
             : base(name, scenario, population)
         {
-            _patchSpatialData = new SpatialDataSource (SeriesType.Hexmaps);
+            _patchSpatialData = new SpatialDataSource (SeriesType.HexMap);
             _patchSpatialData.SeriesNameChanged += _patchSpatialData_SeriesNameChanged;
 
             _patchIds = new Dictionary<int, int>();

@@ -15,7 +15,7 @@ namespace HexSimDomain
         protected System.IO.StreamReader _sr;
         protected LogFile                _logFile;
         /// <summary>
-        /// The filter used when reading records. Set to STORED_SDRS when a file is opened.
+        /// The filter used when reading records. Set to stored spatial data updates when a file is opened.
         /// </summary>
         protected LogFileFilter _filter;
         /// <summary>
@@ -132,8 +132,8 @@ namespace HexSimDomain
                 //Fill the jump table.
                 _logFile.FillJumpTable(1,1);
                 _filter = new LogFileFilter();
-                // Only STORED_SDRS records pass this filter until SetFilter replaces it.
-                _filter.AddFilter(PvizRecordType.STORED_SDRS);
+                // Only stored spatial data records pass this filter until SetFilter replaces it.
+                _filter.AddFilter(PvizRecordType.SpatialDataSeries);
             }
             catch (Exception ex)
             {
@@ -277,9 +277,9 @@ namespace HexSimDomain
         public List<PvizRecordType> GetRecordTypes()
         {
             List<PvizRecordType> records = new List<PvizRecordType>();
-            records.Add(PvizRecordType.HEADER);
-            records.Add(PvizRecordType.STORED_SDRS);
-            records.Add(PvizRecordType.INITIALIZE_UNVARYING);
+            records.Add(PvizRecordType.HeaderEnd);
+            records.Add(PvizRecordType.SpatialDataSeries);
+            records.Add(PvizRecordType.GridGeometry);
             return records;
         }
         /// <summary>

@@ -100,7 +100,7 @@ namespace HexSimDomain {
             MaxRangeSpan = 0;
             MaxRangeHectares = 0;
             ResourcesTarget = 0.0; // 0.0 mean no range calculations
-            _barrierSeries = new SpatialDataSource(SeriesType.BarrierType);
+            _barrierSeries = new SpatialDataSource(SeriesType.Barrier);
             _rangeSpatialData = new SpatialDataSource();
             _rtData = new ResourceTargets();
             MinRangeResource = 0.0;

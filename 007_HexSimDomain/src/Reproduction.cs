@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Xml;
 using System.Text;
 
-using HexSimBase;
 
 using DD = System.ComponentModel.DescriptionAttribute;    // default to blank string
 using DF = System.ComponentModel.DefaultValueAttribute;

@@ -4,7 +4,6 @@ using System.Xml;
 using System.Data;
 using System.Text;
 
-using HexSimBase;
 
 using DT = System.ComponentModel.CategoryAttribute;
 using DD = System.ComponentModel.DescriptionAttribute;

@@ -197,6 +197,8 @@ namespace HexSimDomain {
             // The workspace is initialised last, after populations and events have been read from
             // the same root.
             WSMgr.XMLInitialization(root, this);
+
+            OnScenarioLoaded(new System.EventArgs());
         }
 
         public void Reload() {
@@ -322,7 +324,7 @@ namespace HexSimDomain {
                 // Referenced names that the workspace no longer holds are silently left out of the
                 // saved file.
                 if (_wsMgr.HMMgr.ContainsKey(name)) {
-                    HexMap hm = _wsMgr.HMMgr[name];
+                    HexMapSeries hm = _wsMgr.HMMgr[name];
 
                     SaveSeries(xmlw, SeriesType.HexMap, name
                         , GetIgnoredStepsAsString(name, SeriesType.HexMap)
@@ -335,7 +337,7 @@ namespace HexSimDomain {
             keys.Sort();
             foreach (string name in keys) {
                 if (_wsMgr.BMgr.ContainsKey(name)) {
-                    Barrier hm = _wsMgr.BMgr[name];
+                    BarrierSeries hm = _wsMgr.BMgr[name];
 
                     SaveSeries(xmlw, SeriesType.Barrier, name
                         , GetIgnoredStepsAsString(name, SeriesType.Barrier)
@@ -355,7 +357,7 @@ namespace HexSimDomain {
             keys.Sort();
             foreach (string name in keys) {
                 if (_wsMgr.SNMgr.ContainsKey(name)) {
-                    StreamNetwork hm = _wsMgr.SNMgr[name];
+                    StreamNetworkSeries hm = _wsMgr.SNMgr[name];
 
                     SaveSeries(xmlw, SeriesType.StreamNetwork, name
                         , GetIgnoredStepsAsString(name, SeriesType.StreamNetwork)
@@ -738,13 +740,13 @@ namespace HexSimDomain {
         }
 
         private void ProcessProp(PropertyInfo prop, object owner, bool isAdding) {
-            // Only the first GlobalDataAttribute on a property is checked, and only the HexMap and
+            // Only the first GlobalDataAttribute on a property is checked, and only the SpatialData and
             // Barrier types are handled. A property value can be either a series name or a
             // SpatialDataSource.
             Attribute[] attribs = Attribute.GetCustomAttributes(prop, typeof(GlobalDataAttribute));
 
             // First let's see if it's a HexMap
-            if ((attribs.Length > 0) && (((GlobalDataAttribute)attribs[0]).Type == GlobalDataType.HexMap)) {
+            if ((attribs.Length > 0) && (((GlobalDataAttribute)attribs[0]).Type == GlobalDataType.SpatialData)) {
                 object seriesName = prop.GetValue(owner, null);
 
                 if (seriesName is string)

@@ -3,8 +3,7 @@ using System.ComponentModel;
 using System.Diagnostics;
 using System.Xml;
 using System.Text;
-using HexSimDomain.AffinityInfo;
-using HexSimDomain.Move;
+using static HexSimDomain.AffinityInfo;
 
 namespace HexSimDomain {
     /// <summary>
@@ -710,7 +709,7 @@ namespace HexSimDomain {
             MethodResult valid = new MethodResult(true);
             // Fixed is rejected here even though XMLInitialization converts it, so it can only
             // reach this point through the property setter.
-            if(_probDistribution == Move.ProbabilityDistribution.NotSpecified) {
+            if(_probDistribution == Move.ProbabilityDistribution.unspecified) {
                 valid.SetStatus(MethodResult.FailLevel.Error, "Probability distribution cannot be left unspecified.");
             }
             else if(_probDistribution == Move.ProbabilityDistribution.Fixed) {
@@ -877,7 +876,7 @@ namespace HexSimDomain {
 
         public MethodResult ValidExplorationGoal() {
             MethodResult valid = new MethodResult(true);
-            if(_explorationGoal == Move.Goal.NotSpecified) {
+            if(_explorationGoal == Move.Goal.unspecified) {
                 valid.SetStatus(MethodResult.FailLevel.Error, "Exploration Goal cannot be left unspecified.");
             }
             return valid;
@@ -885,7 +884,7 @@ namespace HexSimDomain {
 
         public MethodResult ValidExplorationAlgorithm() {
             MethodResult valid = new MethodResult(true);
-            if(_explorationAlgorithm == Move.Algorithm.NotSpecified) {
+            if(_explorationAlgorithm == Move.Algorithm.unspecified) {
                 valid.SetStatus(MethodResult.FailLevel.Error, "Exploration Algorithm cannot be left unspecified.");
             }
             return valid;

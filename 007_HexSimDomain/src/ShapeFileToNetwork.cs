@@ -441,8 +441,8 @@ public class ShapeFileToNetwork
 			string fieldName = dbfFile.GetDescriptor(i).GetName();
 			Type t;
 			byte desiredValueType = dbfFile.GetDescriptor(i).Type;
-			// Descriptor type 99 is reported as string, and every other type as double.
-			if (desiredValueType == 99)
+			// Character ('C') descriptors are reported as string, and every other type as double.
+			if (desiredValueType == 'C')
 			{
 				t = typeof(string);
 			}

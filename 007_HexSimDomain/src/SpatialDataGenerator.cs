@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 using System.Xml;
-using NetSpaceTime;
-using ExpressionEvaluator;
 
 
 namespace HexSimDomain

@@ -865,11 +865,15 @@ namespace HexSimDomain
                 {
                     datatype = XMLutil.GetString(node, "datatype");
 
-                    // Any datatype other than exactly "HexMap" goes to the barriers manager,
-                    // including stream networks.
+                    // Stream networks go to their own manager; any other datatype than exactly
+                    // "HexMap" goes to the barriers manager.
                     if (datatype == "HexMap")
                     {
                         HMMgr.XMLInitialization(node, scenario);
+                    }
+                    else if (datatype == "StreamNetwork")
+                    {
+                        SNMgr.XMLInitialization(node, scenario);
                     }
                     else
                     {

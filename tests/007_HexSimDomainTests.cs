@@ -1,0 +1,509 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Xml;
+
+using HexSimDomain;
+using Xunit;
+
+namespace Tests
+{
+    // A scenario with a population and events of several kinds, built through 007, saved by
+    // Scenario.Save, read back by the Scenario constructor and checked against scenario.xsd
+    // through Scenario.SchemaValidate.
+    public class ScenarioXmlTests
+    {
+        private static WorkspaceManager NewWorkspace()
+        {
+            string dir = Path.Combine(TestUtil.NewDir("events"), "ws");
+            WorkspaceManager wsm = new WorkspaceManager();
+            MethodResult r = wsm.CreateWorkspace(Path.Combine(dir, "ws.grid"), new GridGeometry(10, 10, true, 1.0));
+            Assert.True(r, r.Text);
+            r = wsm.SetWorkspace(dir);
+            Assert.True(r, r.Text);
+            return wsm;
+        }
+
+        private static T AddEvent<T>(Scenario scenario, string popName) where T : HexSimEvent
+        {
+            HexSimEvent ev = scenario.Events.ConstructNewHexSimEvent(typeof(T), popName);
+            Assert.NotNull(ev);
+            scenario.Events.Add(ev);
+            return (T)ev;
+        }
+
+        private static Scenario SavedScenario(WorkspaceManager wsm)
+        {
+            Scenario scenario = new Scenario(wsm);
+            scenario.Name = "eventsTest";
+            MethodResult r = scenario.PopParams.Add("Fox", PopParameters.PopulationType.terrestrial);
+            Assert.True(r, r.Text);
+            PopParameters fox = scenario.PopParams["Fox"];
+            ProbabilisticTraitInfo sex = new ProbabilisticTraitInfo("Sex");
+            sex.Add("Male", new ProbabilisticTraitValue("Male", 50, 50));
+            sex.Add("Female", new ProbabilisticTraitValue("Female", 50, 50));
+            fox.TraitsData.SetValue(sex, true);
+
+            AddEvent<Census>(scenario, "Fox");
+            Survival survival = AddEvent<Survival>(scenario, "Fox");
+            survival.Traits = new List<string> { "Sex" };
+            survival.StratifiedData.AddMatrix();
+            survival.StratifiedData.SetValue(0, survival.StratifiedData.RowCombinations[1], 0, 0.25f);
+            JoinGroup join = AddEvent<JoinGroup>(scenario, "Fox");
+            join.MaxGroupSize = 6;
+            join.CreateGroup = true;
+            RangeDynamics range = AddEvent<RangeDynamics>(scenario, "Fox");
+            range.FreeExcessResources = true;
+            FloaterCreation floaters = AddEvent<FloaterCreation>(scenario, "Fox");
+            floaters.SetTraitsAndCombinations(new List<string> { "Sex" });
+            floaters.ComboData.Rows[0]["Priority"] = uint.MaxValue;
+            floaters.ResourceThresholdPercentage = 40.0;
+            SetSpatialAffinity affinity = AddEvent<SetSpatialAffinity>(scenario, "Fox");
+            affinity.StrategyValue = SetSpatialAffinity.Strategy.lowestScore;
+            AddEvent<Mutate>(scenario, "Fox");
+            PersistHexmap persist = AddEvent<PersistHexmap>(scenario, "");
+            persist.HexmapName = "Generated";
+            persist.SaveFrequency = 3;
+            r = scenario.PopParams.Add("Trout", PopParameters.PopulationType.aquatic);
+            Assert.True(r, r.Text);
+            NetworkMove netMove = AddEvent<NetworkMove>(scenario, "Trout");
+            netMove.Direction = NetworkMove.MoveDirection.upstream;
+            netMove.AddConditionSet(NetworkMove.ConditionDataSelection.EndCondition);
+
+            r = scenario.Save(Scenario.GetXmlFullName(wsm, scenario.Name));
+            Assert.True(r, r.Text);
+            return scenario;
+        }
+
+        [Fact]
+        public void EventsSavedLoadedBackAndValid()
+        {
+            WorkspaceManager wsm = NewWorkspace();
+            Scenario saved = SavedScenario(wsm);
+
+            Scenario loaded = new Scenario(saved.XmlFullName, wsm);
+            Assert.Equal(saved.Events.Sequence.ConvertAll(ev => ev.QualifiedName),
+                         loaded.Events.Sequence.ConvertAll(ev => ev.QualifiedName));
+
+            Survival survival = (Survival)loaded.Events.Find(typeof(Survival), saved.Events.Sequence.Find(ev => ev is Survival).Name);
+            Assert.Equal(new[] { "Sex" }, survival.Traits);
+            Assert.Equal(0.25f, survival.StratifiedData.GetValue(0, survival.StratifiedData.RowCombinations[1], 0));
+            JoinGroup join = (JoinGroup)loaded.Events.Sequence.Find(ev => ev is JoinGroup);
+            Assert.Equal(6, join.MaxGroupSize);
+            Assert.True(join.CreateGroup);
+            Assert.True(((RangeDynamics)loaded.Events.Sequence.Find(ev => ev is RangeDynamics)).FreeExcessResources);
+            FloaterCreation floaters = (FloaterCreation)loaded.Events.Sequence.Find(ev => ev is FloaterCreation);
+            Assert.Equal(2, floaters.ComboData.Rows.Count);
+            Assert.Equal(uint.MaxValue, (uint)floaters.ComboData.Rows[0]["Priority"]);
+            Assert.Equal(40.0, floaters.ResourceThresholdPercentage);
+            Assert.Equal(SetSpatialAffinity.Strategy.lowestScore,
+                         ((SetSpatialAffinity)loaded.Events.Sequence.Find(ev => ev is SetSpatialAffinity)).StrategyValue);
+            PersistHexmap persist = (PersistHexmap)loaded.Events.Sequence.Find(ev => ev is PersistHexmap);
+            Assert.Equal("Generated", persist.HexmapName);
+            Assert.Equal(3, persist.SaveFrequency);
+            Assert.True(loaded.HasPersistantDataReference("Generated"));
+            NetworkMove netMove = (NetworkMove)loaded.Events.Sequence.Find(ev => ev is NetworkMove);
+            Assert.Equal("Trout", netMove.PopulationName);
+            Assert.Equal(NetworkMove.MoveDirection.upstream, netMove.Direction);
+            Assert.Equal(1, netMove.GetConditionSetsCount(NetworkMove.ConditionDataSelection.EndCondition));
+
+            string errors = loaded.SchemaValidate();
+            Assert.DoesNotContain("Validation error", errors);
+        }
+
+        [Fact]
+        public void MissingElementReportedBySchemaValidate()
+        {
+            WorkspaceManager wsm = NewWorkspace();
+            Scenario saved = SavedScenario(wsm);
+
+            // Drop the required <simulationParameters> section from the saved file.
+            XmlDocument doc = new XmlDocument();
+            doc.Load(saved.XmlFullName);
+            XmlNode sim = doc.DocumentElement["simulationParameters"];
+            doc.DocumentElement.RemoveChild(sim);
+            doc.Save(saved.XmlFullName);
+
+            string errors = saved.SchemaValidate();
+            Assert.Contains("Validation error", errors);
+        }
+    }
+
+    // Populations of a scenario: added through PopParametersMgr into a workspace made and set by
+    // WorkspaceManager, saved with Scenario.Save and read back.
+    public class PopulationModelTests
+    {
+        private static WorkspaceManager NewWorkspace()
+        {
+            string dir = Path.Combine(TestUtil.NewDir("pop"), "ws");
+            WorkspaceManager wsm = new WorkspaceManager();
+            MethodResult r = wsm.CreateWorkspace(Path.Combine(dir, "ws.grid"), new GridGeometry(10, 10, true, 1.0));
+            Assert.True(r, r.Text);
+            r = wsm.SetWorkspace(dir);
+            Assert.True(r, r.Text);
+            return wsm;
+        }
+
+        [Fact]
+        public void PopulationSavedAndLoadedBack()
+        {
+            WorkspaceManager wsm = NewWorkspace();
+            Scenario scenario = new Scenario(wsm);
+            scenario.Name = "popTest";
+
+            MethodResult r = scenario.PopParams.Add("Fox", PopParameters.PopulationType.terrestrial);
+            Assert.True(r, r.Text);
+            PopParameters fox = scenario.PopParams["Fox"];
+            fox.InitialSize = 250;
+            ProbabilisticTraitInfo sex = new ProbabilisticTraitInfo("Sex");
+            sex.Add("Male", new ProbabilisticTraitValue("Male", 50, 50));
+            sex.Add("Female", new ProbabilisticTraitValue("Female", 50, 50));
+            fox.TraitsData.SetValue(sex, true);
+            // Adding a population inserts its permanent initialization event.
+            Assert.Contains(scenario.Events.Sequence, ev => ev.Permanent && ev.Population == fox);
+
+            string file = Scenario.GetXmlFullName(wsm, scenario.Name);
+            r = scenario.Save(file);
+            Assert.True(r, r.Text);
+
+            Scenario loaded = new Scenario(file, wsm);
+            Assert.Equal(new[] { "Fox" }, loaded.PopParams.GetPopParametersNames());
+            PopParameters back = loaded.PopParams["Fox"];
+            Assert.Equal(250, back.InitialSize);
+            Assert.Equal(PopParameters.PopulationType.terrestrial, back.PopType);
+            Assert.Equal(new[] { "Sex" }, back.TraitsData.TraitNames);
+            Assert.Equal(new[] { "Female", "Male" }, Sorted(back.TraitsData.GetTraitValueNames("Sex")));
+            Assert.Contains(loaded.Events.Sequence, ev => ev.Permanent && ev.Population == back);
+        }
+
+        [Fact]
+        public void DuplicatePopulationNameRefused()
+        {
+            Scenario scenario = new Scenario(NewWorkspace());
+            Assert.True(scenario.PopParams.Add("Fox", PopParameters.PopulationType.terrestrial));
+            int events = scenario.Events.Sequence.Count;
+
+            MethodResult r = scenario.PopParams.Add("Fox", PopParameters.PopulationType.aquatic);
+
+            Assert.False(r);
+            Assert.Contains("already in use", r.Text);
+            Assert.Single(scenario.PopParams.Values);
+            Assert.Equal(PopParameters.PopulationType.terrestrial, scenario.PopParams["Fox"].PopType);
+            Assert.Equal(events, scenario.Events.Sequence.Count);
+        }
+
+        private static string[] Sorted(string[] a)
+        {
+            Array.Sort(a, StringComparer.Ordinal);
+            return a;
+        }
+    }
+
+    // Spatial data files of part 007: shapefile/DBF tables, .hxn hexmaps and 8-bit bitmaps.
+    public class SpatialDataTests
+    {
+        // A 3 x 4 wide grid of 1-hectare hexagons, with scores 0.5, 1.5, ... in hex id order.
+        private static GridGeometry Grid(out float[] scores)
+        {
+            GridGeometry grid = new GridGeometry(3, 4, false, 10000.0);
+            scores = new float[grid.HexCount + 1];
+            for (int h = 1; h <= grid.HexCount; h++) scores[h] = h - 0.5f;
+            return grid;
+        }
+
+        [Fact]
+        public void ShapefileScoresTableIsWrittenAndReadBackAsDbf()
+        {
+            string dir = TestUtil.NewDir("shp");
+            string shp = Path.Combine(dir, "scores.shp");
+            float[] scores;
+            GridGeometry grid = Grid(out scores);
+
+            MethodResult mr = new ShapeFile(grid).Write(shp, scores);
+            Assert.True(mr.Status, mr.Text);
+            // The index holds a 100-byte header and 8 bytes per hexagon.
+            Assert.Equal(100 + 8 * grid.HexCount, new FileInfo(Path.ChangeExtension(shp, ".shx")).Length);
+
+            string dbfName = Path.ChangeExtension(shp, ".dbf");
+            List<KeyValuePair<string, Type>> cols = ShapeFileToNetwork.GetColumnInfo2(dbfName);
+            Assert.Equal(new[] { "Hex_ID", "Score" }, cols.ConvertAll(c => c.Key).ToArray());
+            Assert.All(cols, c => Assert.Equal(typeof(double), c.Value));
+
+            // Read as HexMapScoreData.FillScores2 reads a table (its constructor needs the
+            // Windows short-name call).
+            IODbfFile f = new IODbfFile();
+            Assert.True(f.OpenDbfFile(dbfName, false));
+            Assert.True(f.ReadHeader());
+            int rec = 0;
+            while (f.ReadRecord(rec++))
+            {
+                int hex = int.Parse(f.GetColumn(0));
+                Assert.Equal(rec, hex);
+                Assert.Equal(scores[hex], float.Parse(f.GetString("Score"), System.Globalization.CultureInfo.InvariantCulture));
+            }
+            f.CloseDbfFile();
+            Assert.Equal(grid.HexCount + 1, (uint)rec);
+        }
+
+        [Fact]
+        public void NonDbfFileGivesNoColumns()
+        {
+            string txt = Path.Combine(TestUtil.NewDir("dbf"), "scores.dbf");
+            File.WriteAllText(txt, "Hex_ID,Score\n1,0.5\n");
+            Assert.Empty(ShapeFileToNetwork.GetColumnInfo2(txt));
+        }
+
+        [Fact]
+        public void HexmapWithHistoryAndCategoriesRoundTrips()
+        {
+            string dir = TestUtil.NewDir("hxn");
+            float[] scores;
+            GridGeometry grid = Grid(out scores);
+            HexMap map = new HexMap();
+            map.TimeStepPath = Path.Combine(dir, "Habitat", "Habitat.1.hxn");
+            map.FindScoreRange(scores);
+            map.History.SourceFile = "landcover.bmp";
+            map.History.XOffset = 0.25;
+            PixelCategory forest = new PixelCategory();
+            forest.Color = Color.FromArgb(0, 128, 0);
+            forest.Weight = 7;
+            forest.Text = "Forest";
+            map.History.Habitats.SetCategory(3, forest);
+
+            MethodResult mr = new HexMapIO(grid).SaveHexMap(map, scores);
+            Assert.True(mr.Status, mr.Text);
+
+            HexMap back = new HexMap();
+            back.TimeStepPath = map.TimeStepPath;
+            float[] read = new HexMapIO(grid).LoadHexMap(back);
+            Assert.Equal(scores, read);
+            Assert.Equal("landcover.bmp", back.History.SourceFile);
+            Assert.Equal(1, back.History.Habitats.Active);
+            PixelCategory cat = back.History.Habitats.GetCategory(3);
+            Assert.Equal(7, cat.Weight);
+            Assert.Equal("Forest", cat.Text);
+            Assert.Equal(Color.FromArgb(0, 128, 0).ToArgb(), cat.Color.ToArgb());
+
+            HexMapContext context = HexMapContext.GetContext(map.TimeStepPath);
+            Assert.Equal(8u, context.Version);
+            Assert.Equal(0.25, context.History.XOffset);
+        }
+
+        [Fact]
+        public void TruncatedHexmapGivesFailureResult()
+        {
+            string dir = TestUtil.NewDir("hxn");
+            float[] scores;
+            GridGeometry grid = Grid(out scores);
+            HexMap map = new HexMap();
+            map.TimeStepPath = Path.Combine(dir, "Habitat", "Habitat.1.hxn");
+            Assert.True(new HexMapIO(grid).SaveHexMap(map, scores).Status);
+            byte[] bytes = File.ReadAllBytes(map.TimeStepPath);
+            File.WriteAllBytes(map.TimeStepPath, new List<byte>(bytes).GetRange(0, 20).ToArray());
+
+            MethodResult mr = new HexMapIO(grid).LoadHexMapHeader(map);
+            Assert.False(mr.Status);
+            Assert.Null(HexMapContext.GetContext(map.TimeStepPath));
+        }
+
+        [Fact]
+        public void BitmapIsWrittenLoadedAndCutToARegion()
+        {
+            string dir = TestUtil.NewDir("bmp");
+            float[] scores;
+            GridGeometry grid = Grid(out scores);
+            HexMap map = new HexMap();
+            map.FindScoreRange(scores);
+            string bmp = Path.Combine(dir, "grid.bmp");
+
+            MethodResult mr = new BmpSpatialData(grid).Write(bmp, 4, new SpatialDataAndColor(map, scores, grid));
+            Assert.True(mr.Status, mr.Text);
+
+            RasterData raster = new RasterData();
+            mr = raster.Load(bmp, true);
+            Assert.True(mr.Status, mr.Text);
+            Assert.Equal(4 * 4 + 2, raster.ImageSize.Width);        // 4 columns of 4 pixels, plus half a hexagon
+            Assert.Equal(102, raster.ImageColors.Length);
+            Assert.Empty(raster.GetInvalidColorIndices());
+
+            PixelCategories cats = new PixelCategories();
+            cats.SetCategoriesByPixel(raster);
+            Assert.True(cats.Active > 1);
+
+            Rectangle area = new Rectangle(2, 1, 9, 5);
+            string part = Path.Combine(dir, "part.bmp");
+            Assert.True(raster.WriteBmpFile(part, area).Status);
+            RasterData cut = new RasterData();
+            Assert.True(cut.Load(part, true).Status);
+            Assert.Equal(area.Size, cut.ImageSize);
+            for (int y = 0; y < area.Height; y++)
+                for (int x = 0; x < area.Width; x++)
+                    Assert.Equal(raster.GetPixelColor(area.X + x, area.Y + y), cut.GetPixelColor(x, y));
+        }
+
+        [Fact]
+        public void NonBitmapFileFailsToLoad()
+        {
+            string txt = Path.Combine(TestUtil.NewDir("bmp"), "grid.bmp");
+            File.WriteAllText(txt, "not a bitmap");
+            Assert.False(new RasterData().Load(txt, true).Status);
+        }
+    }
+
+    public class BarrierTests
+    {
+        // A fresh workspace with a 20 x 20 grid, set as the current one.
+        private static WorkspaceManager NewWorkspace()
+        {
+            string ws = Path.Combine(TestUtil.NewDir("barriers"), "WS");
+            WorkspaceManager wsm = new WorkspaceManager();
+            Assert.True(wsm.CreateWorkspace(Path.Combine(ws, "WS.grid"), new GridGeometry(20, 20, false)).Status);
+            Assert.True(wsm.SetWorkspace(ws).Status);
+            return wsm;
+        }
+
+        [Fact]
+        public void BarriersAreSavedToHbfAndReadBackThroughTheManager()
+        {
+            WorkspaceManager wsm = NewWorkspace();
+            EdgeBarriers step = wsm.BMgr.GetOrCreateSeries("Roads").LocateTimeStep(1, true);
+            step.AssignTimeStepPath("Roads", 1);
+            step.SetAttributes(0.5F, 0.25F, 1, "Road");
+            step.Add(5, 1, 1);
+            uint west = wsm.Grid.GetIndex(5, 3);
+            uint east = wsm.Grid.GetIndex(5, 12);
+            sbyte river = step.AddCategory();
+            step.AddCategory();
+            step.SetBarriers(new BarrierAnchor(west, 3), new BarrierAnchor(east, 3), river);
+            Assert.True(step.WriteDataToFile());
+
+            // A rescan of the workspace finds the file as series "Roads", step 1.
+            wsm.BMgr.Clear();
+            Assert.True(wsm.BMgr.InitializeSeriesEntries(wsm.CurrentWorkspace.BarriersDir).Status);
+            EdgeBarriers read = wsm.BMgr["Roads"].LocateTimeStep(1);
+            Assert.True(read.LoadFromFile(read.TimeStepPath, false).Status);
+
+            Assert.Equal(new sbyte[] { 1, 2, 3, 4 }, read.Categories.ToArray());
+            Assert.Equal("Road", read.GetAttributes(1).Label);
+            Assert.Equal(0.5F, read.GetAttributes(1).Mortality);
+            Assert.Equal(0.25F, read.GetAttributes(1).Reflection);
+            Assert.True(read.IsBarrier(5, 1, 1));
+            Assert.False(read.IsBarrier(5, 2));
+            // The drawn line put the river on one side of its edges and its pair on the other.
+            Assert.True(read.HasBarriers(river, river));
+            Assert.True(read.HasBarriers((sbyte)(river + 1), (sbyte)(river + 1)));
+        }
+
+        [Fact]
+        public void DeletedCategoryPairsAreCollapsed()
+        {
+            EdgeBarriers barriers = new EdgeBarriers();
+            barriers.AddCategory();
+            barriers.AddCategory();
+            barriers.Add(7, 0, 3);
+            barriers.DeleteBarrierCategory(1);
+            barriers.DeleteBarrierCategory(2);
+            barriers.CollapseCategories();
+            Assert.Equal(new sbyte[] { 1, 2 }, barriers.Categories.ToArray());
+            Assert.Equal(1, barriers.Category(7, 0));
+        }
+
+        [Fact]
+        public void ABadHbfFileGivesAFailedResult()
+        {
+            string file = Path.Combine(TestUtil.NewDir("barriers"), "Bad.1.hbf");
+            File.WriteAllText(file, "not a barrier file");
+            MethodResult result = new EdgeBarriers().LoadFromFile(file, false);
+            Assert.False(result.Status);
+            Assert.Contains("Unrecognized .hbf file format", result.Text);
+        }
+
+        [Fact]
+        public void RecyclingAFileDeletesIt()
+        {
+            // Runs through the stand-in for shell32 (stubs/NativeStubs) under Mono.
+            string file = Path.Combine(TestUtil.NewDir("barriers"), "gone.hbf");
+            File.WriteAllText(file, "x");
+            Assert.Equal("gone.hbf", Interop.GetShortFileName(file));
+            Interop.RemoveFile(file, false);
+            Assert.False(File.Exists(file));
+        }
+    }
+
+    public class LogFileTests
+    {
+        // One population, one replicate, one step: two births at hexagon 5, a death there, and an
+        // individual census at hexagon 9.
+        private static string WriteLog(string dir)
+        {
+            string path = Path.Combine(dir, "deer.log");
+            File.WriteAllText(path,
+                "# Population(deer, 0)\n" +
+                "# POP,1,1,100,10,10,0\n" +
+                "STP,1,1\n" +
+                "EVR,1,1,0,Reproduction,Breed\n" +
+                "BTH,1,1,0,3,0,0,5,8,0,0\n" +
+                "BTH,1,1,0,3,0,0,5,9,0,0\n" +
+                "DTH,1,1,0,9,0,0,0,5\n" +
+                "CIN,1,1,0,8,0,0,0,1,9\n");
+            return path;
+        }
+
+        [Fact]
+        public void TalliesCountBirthsPerHexagon()
+        {
+            LogFile logFile = new LogFile(WriteLog(TestUtil.NewDir("log")));
+            LogFileTallies tallies = logFile.GetLogFileTallies(false, 0, uint.MaxValue, true);
+            logFile.Close();
+
+            Assert.Equal("deer", logFile.Header.PopulationNames[0]);
+            Assert.Equal(2.0f, tallies.births[0][5]);
+            Assert.Equal(1.0f, tallies.deaths[0][5]._second);
+            Assert.Equal(1.0f, tallies.usage[0][9]._second);
+        }
+
+        [Fact]
+        public void BirthsReportListsEachBirthWithItsEvent()
+        {
+            string dir = TestUtil.NewDir("log");
+            string log = WriteLog(dir);
+
+            CsvFromLogFile.CreateReport(false, "births", log, Path.Combine(dir, "out"));
+
+            string[] lines = File.ReadAllLines(Path.Combine(dir, "out_REPORT_births_deer.csv"));
+            Assert.Equal(3, lines.Length);
+            Assert.Equal(new[] { "1", "1", "Breed", "0", "0", "3", "0", "8", "0", "0" },
+                Array.ConvertAll(lines[1].Split(','), s => s.Trim()));
+        }
+
+        [Fact]
+        public void PlaybackJumpsToAStepAndEndsAtTheEndOfTheFile()
+        {
+            LogFile logFile = new LogFile(WriteLog(TestUtil.NewDir("log")));
+            LogFileFilter filter = new LogFileFilter();
+            filter.AddFilter(PvizRecordType.TraitCount);
+
+            logFile.FillJumpTable(1, 1);
+            PvizSimClock clock = Assert.IsType<PvizSimClock>(logFile.GetNextRecord(filter));
+            PvizTraitCount count = Assert.IsType<PvizTraitCount>(logFile.GetNextRecord(filter));
+            Assert.IsType<PvizEnd>(logFile.GetNextRecord(filter));
+            logFile.Close();
+
+            Assert.Equal(1u, clock.TimeStep);
+            Assert.Equal(new[] { 9u }, count.Hexagons);
+        }
+
+        [Fact]
+        public void FileWithoutHeaderIsReportedNotCrashed()
+        {
+            string dir = TestUtil.NewDir("log");
+            string log = Path.Combine(dir, "bad.log");
+            File.WriteAllText(log, "not a log file\n");
+
+            Assert.Throws<IOException>(() => new LogFile(log));
+            CsvFromLogFile.CreateReport(false, "births", log, Path.Combine(dir, "out"));
+            Assert.Empty(Directory.GetFiles(dir, "out*"));
+        }
+    }
+}
