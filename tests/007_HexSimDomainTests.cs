@@ -14,17 +14,6 @@ namespace Tests
     // through Scenario.SchemaValidate.
     public class ScenarioXmlTests
     {
-        private static WorkspaceManager NewWorkspace()
-        {
-            string dir = Path.Combine(TestUtil.NewDir("events"), "ws");
-            WorkspaceManager wsm = new WorkspaceManager();
-            MethodResult r = wsm.CreateWorkspace(Path.Combine(dir, "ws.grid"), new GridGeometry(10, 10, true, 1.0));
-            Assert.True(r, r.Text);
-            r = wsm.SetWorkspace(dir);
-            Assert.True(r, r.Text);
-            return wsm;
-        }
-
         private static T AddEvent<T>(Scenario scenario, string popName) where T : HexSimEvent
         {
             HexSimEvent ev = scenario.Events.ConstructNewHexSimEvent(typeof(T), popName);
@@ -79,7 +68,7 @@ namespace Tests
         [Fact]
         public void EventsSavedLoadedBackAndValid()
         {
-            WorkspaceManager wsm = NewWorkspace();
+            WorkspaceManager wsm = TestUtil.NewWorkspace(new GridGeometry(10, 10, true, 1.0));
             Scenario saved = SavedScenario(wsm);
 
             Scenario loaded = new Scenario(saved.XmlFullName, wsm);
@@ -115,7 +104,7 @@ namespace Tests
         [Fact]
         public void MissingElementReportedBySchemaValidate()
         {
-            WorkspaceManager wsm = NewWorkspace();
+            WorkspaceManager wsm = TestUtil.NewWorkspace(new GridGeometry(10, 10, true, 1.0));
             Scenario saved = SavedScenario(wsm);
 
             // Drop the required <simulationParameters> section from the saved file.
@@ -134,21 +123,10 @@ namespace Tests
     // WorkspaceManager, saved with Scenario.Save and read back.
     public class PopulationModelTests
     {
-        private static WorkspaceManager NewWorkspace()
-        {
-            string dir = Path.Combine(TestUtil.NewDir("pop"), "ws");
-            WorkspaceManager wsm = new WorkspaceManager();
-            MethodResult r = wsm.CreateWorkspace(Path.Combine(dir, "ws.grid"), new GridGeometry(10, 10, true, 1.0));
-            Assert.True(r, r.Text);
-            r = wsm.SetWorkspace(dir);
-            Assert.True(r, r.Text);
-            return wsm;
-        }
-
         [Fact]
         public void PopulationSavedAndLoadedBack()
         {
-            WorkspaceManager wsm = NewWorkspace();
+            WorkspaceManager wsm = TestUtil.NewWorkspace(new GridGeometry(10, 10, true, 1.0));
             Scenario scenario = new Scenario(wsm);
             scenario.Name = "popTest";
 
@@ -180,7 +158,7 @@ namespace Tests
         [Fact]
         public void DuplicatePopulationNameRefused()
         {
-            Scenario scenario = new Scenario(NewWorkspace());
+            Scenario scenario = new Scenario(TestUtil.NewWorkspace(new GridGeometry(10, 10, true, 1.0)));
             Assert.True(scenario.PopParams.Add("Fox", PopParameters.PopulationType.terrestrial));
             int events = scenario.Events.Sequence.Count;
 
@@ -353,20 +331,10 @@ namespace Tests
 
     public class BarrierTests
     {
-        // A fresh workspace with a 20 x 20 grid, set as the current one.
-        private static WorkspaceManager NewWorkspace()
-        {
-            string ws = Path.Combine(TestUtil.NewDir("barriers"), "WS");
-            WorkspaceManager wsm = new WorkspaceManager();
-            Assert.True(wsm.CreateWorkspace(Path.Combine(ws, "WS.grid"), new GridGeometry(20, 20, false)).Status);
-            Assert.True(wsm.SetWorkspace(ws).Status);
-            return wsm;
-        }
-
         [Fact]
         public void BarriersAreSavedToHbfAndReadBackThroughTheManager()
         {
-            WorkspaceManager wsm = NewWorkspace();
+            WorkspaceManager wsm = TestUtil.NewWorkspace(new GridGeometry(20, 20, false));
             EdgeBarriers step = wsm.BMgr.GetOrCreateSeries("Roads").LocateTimeStep(1, true);
             step.AssignTimeStepPath("Roads", 1);
             step.SetAttributes(0.5F, 0.25F, 1, "Road");

@@ -1,6 +1,8 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using HexSimDomain;
+using Xunit;
 
 namespace Tests
 {
@@ -14,6 +16,18 @@ namespace Tests
             string dir = Path.Combine(Path.GetTempPath(), "hexsimtests", name + "_" + Guid.NewGuid().ToString("N").Substring(0, 8));
             Directory.CreateDirectory(dir);
             return dir;
+        }
+
+        // A new workspace on the given grid, created and set through WorkspaceManager.
+        public static WorkspaceManager NewWorkspace(GridGeometry grid)
+        {
+            string dir = Path.Combine(NewDir("ws"), "ws");
+            WorkspaceManager wsm = new WorkspaceManager();
+            MethodResult r = wsm.CreateWorkspace(Path.Combine(dir, "ws.grid"), grid);
+            Assert.True(r, r.Text);
+            r = wsm.SetWorkspace(dir);
+            Assert.True(r, r.Text);
+            return wsm;
         }
 
         public static string Run(string exe, string arguments, out int exitCode, int timeoutMs = 60000)
