@@ -43,6 +43,7 @@ namespace HexMapConverter
                 string fullFile = String.Format("{0}{1}{2}.{3}.hxn", args[6], System.IO.Path.DirectorySeparatorChar, path, hexMapCol);
                 map.History.SourceFile = fullFile;
                 map.TimeStepPath = fullFile;
+                map.FindScoreRange(scores);
                 mapIO.SaveHexMap(map, scores);
             }
         }

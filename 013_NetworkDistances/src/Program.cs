@@ -56,7 +56,7 @@ namespace NetworkDistances
                     float[][] distances = dm.ComputeTreeDistanceMatrix();
                     dm.WriteDistanceMatrix(distances, args[8], dm.Ids);
                     // The dimensions file is written in the same directory as the matrix file.
-                    string path = string.Format("{0}{1}segment.dimensions.txt", Path.GetDirectoryName(args[8]), Path.DirectorySeparatorChar);
+                    string path = Path.Combine(Path.GetDirectoryName(args[8]), "segment.dimensions.txt");
                     dm.WriteDimensions(path);
 
                 }
