@@ -239,7 +239,7 @@ namespace OutputTransformer {
                 }
 
                 //Concatenate all the logfiles:
-                FileStream logs = File.Create(string.Format("{0}{1}{2}Combined.log", logfilePath, Path.DirectorySeparatorChar, Path.GetDirectoryName(logfilePath)));
+                FileStream logs = File.Create(string.Format("{0}{1}{2}Combined.log", logfilePath, Path.DirectorySeparatorChar, Path.GetFileName(logfilePath)));
                 StreamWriter sw = new StreamWriter(logs);
                 bool firstFile = true;
                 foreach (string s in logfiles) {
@@ -499,9 +499,9 @@ namespace OutputTransformer {
                         return;
                     }
 
-                    // A letter not in this list leaves the type as None and the title empty, so
+                    // A letter not in this list leaves the type as Tallies and the title empty, so
                     // the output name ends in "_".
-                    CsvFromLogFile.FileContentType fct = CsvFromLogFile.FileContentType.None;
+                    CsvFromLogFile.FileContentType fct = CsvFromLogFile.FileContentType.Tallies;
                     string title = "";
                     if (Args[1] == "b") {
                         fct = CsvFromLogFile.FileContentType.Births;
@@ -516,11 +516,11 @@ namespace OutputTransformer {
                         title = "BirthsMinusDeaths";
                     }
                     else if (Args[1] == "u") {
-                        fct = CsvFromLogFile.FileContentType.Occupancy;
+                        fct = CsvFromLogFile.FileContentType.Usage;
                         title = "Occupancy";
                     }
                     else if (Args[1] == "o") {
-                        fct = CsvFromLogFile.FileContentType.DispersalFlux;
+                        fct = CsvFromLogFile.FileContentType.DispersalUsage;
                         title = "DispersalFlux";
                     }
                     else if (Args[1] == "x") {

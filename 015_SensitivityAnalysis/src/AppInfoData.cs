@@ -226,7 +226,7 @@ namespace SensitivityAnalysis
             MethodResult result = new MethodResult(true);
             if (_data.Count < 1)
             {
-                result.SetStatus(MethodResult.FailLevel.ERROR, "No Parameterization Data Available.");
+                result.SetStatus(MethodResult.FailLevel.Error, "No Parameterization Data Available.");
             }
             else
             {
@@ -249,15 +249,15 @@ namespace SensitivityAnalysis
 
                 if (cntActiveRecords < 1)
                 {
-                    result.SetStatus(MethodResult.FailLevel.ERROR, "No Parameterization Data selected for use.");
+                    result.SetStatus(MethodResult.FailLevel.Error, "No Parameterization Data selected for use.");
                 }
                 else if (!bHasIncrements)
                 {
-                    result.SetStatus(MethodResult.FailLevel.ERROR, "All the in-use Increments are set to zero.");
+                    result.SetStatus(MethodResult.FailLevel.Error, "All the in-use Increments are set to zero.");
                 }
                 else if (cntInvalidRecords > 0)
                 {
-                    result.SetStatus(MethodResult.FailLevel.ERROR, "There are invalid parameterization records.");
+                    result.SetStatus(MethodResult.FailLevel.Error, "There are invalid parameterization records.");
                 }
             }
 

@@ -102,15 +102,15 @@ namespace SensitivityAnalysis
                 // everything, so it falls through to the last branch.
                 if (_minValue == _maxValue)
                 {
-                    result.SetStatus(MethodResult.FailLevel.ERROR, "Minimum value equals Maximum value.");
+                    result.SetStatus(MethodResult.FailLevel.Error, "Minimum value equals Maximum value.");
                 }
                 else if (_minValue > _maxValue)
                 {
-                    result.SetStatus(MethodResult.FailLevel.ERROR, "Minimum value is greater than Maximum value.");
+                    result.SetStatus(MethodResult.FailLevel.Error, "Minimum value is greater than Maximum value.");
                 }
                 else if (Double.IsInfinity(_minValue) || Double.IsNaN(_minValue))
                 {
-                    result.SetStatus(MethodResult.FailLevel.ERROR, "Mimimum value is not valid.");
+                    result.SetStatus(MethodResult.FailLevel.Error, "Mimimum value is not valid.");
                 }
             }
 
@@ -123,15 +123,15 @@ namespace SensitivityAnalysis
             {
                 if (_maxValue == _minValue)
                 {
-                    result.SetStatus(MethodResult.FailLevel.ERROR, "Maximum value equals Minimum value.");
+                    result.SetStatus(MethodResult.FailLevel.Error, "Maximum value equals Minimum value.");
                 }
                 else if (_maxValue < _minValue)
                 {
-                    result.SetStatus(MethodResult.FailLevel.ERROR, "Maximum value is less than Minimum value.");
+                    result.SetStatus(MethodResult.FailLevel.Error, "Maximum value is less than Minimum value.");
                 }
                 else if (Double.IsInfinity(_maxValue) || Double.IsNaN(_maxValue))
                 {
-                    result.SetStatus(MethodResult.FailLevel.ERROR, "Maximum value is not valid.");
+                    result.SetStatus(MethodResult.FailLevel.Error, "Maximum value is not valid.");
                 }
             }
 
@@ -143,7 +143,7 @@ namespace SensitivityAnalysis
             MethodResult result = new MethodResult(true);
             if (Double.IsInfinity(_maxValue) || Double.IsNaN(_maxValue))
             {
-                result.SetStatus(MethodResult.FailLevel.ERROR, "Mean value is not valid.");
+                result.SetStatus(MethodResult.FailLevel.Error, "Mean value is not valid.");
             }
 
             return result;
@@ -153,7 +153,7 @@ namespace SensitivityAnalysis
             MethodResult result = new MethodResult(true);
             if (Double.IsInfinity(_minValue) || Double.IsNaN(_minValue))
             {
-                result.SetStatus(MethodResult.FailLevel.ERROR, "Deviation value is not valid.");
+                result.SetStatus(MethodResult.FailLevel.Error, "Deviation value is not valid.");
             }
 
             return result;
@@ -168,7 +168,7 @@ namespace SensitivityAnalysis
                 // above zero.
                 if (_increments < 2)
                 {
-                    result.SetStatus(MethodResult.FailLevel.ERROR, "Not enough increments.");
+                    result.SetStatus(MethodResult.FailLevel.Error, "Not enough increments.");
                 }
                 else if (!_useNormal)
                 {
@@ -180,7 +180,7 @@ namespace SensitivityAnalysis
                     if (Type.GetTypeCode(_valueType)>TypeCode.Char && Type.GetTypeCode(_valueType)<TypeCode.Single) { increment = (int)increment; }
                     // Example: 0 to 2 in 4 steps gives 0.67, which truncates to 0, so every step
                     // would repeat the same value.
-                    if (increment == 0) { result.SetStatus(MethodResult.FailLevel.ERROR, "Increment interval size is too small."); }
+                    if (increment == 0) { result.SetStatus(MethodResult.FailLevel.Error, "Increment interval size is too small."); }
                 }
             }
 

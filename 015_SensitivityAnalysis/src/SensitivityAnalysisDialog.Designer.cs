@@ -93,6 +93,7 @@ namespace SensitivityAnalysis
             this._dgv.Size = new System.Drawing.Size(586, 330);
             this._dgv.TabIndex = 2;
             this._dgv.CellValidated += new System.Windows.Forms.DataGridViewCellEventHandler(this._dgv_CellValidated);
+            this._dgv.CellEndEdit += new System.Windows.Forms.DataGridViewCellEventHandler(this._dgv_CellValidated);
             this._dgv.CellContentDoubleClick += new System.Windows.Forms.DataGridViewCellEventHandler(this._dgv_CellContentDoubleClick);
             this._dgv.CellParsing += new System.Windows.Forms.DataGridViewCellParsingEventHandler(this._dgv_CellParsing);
             this._dgv.CellFormatting += new System.Windows.Forms.DataGridViewCellFormattingEventHandler(this._dgv_CellFormatting);

@@ -161,7 +161,7 @@ namespace SensitivityAnalysis
             this._colIncrements.HeaderCell.Style.Alignment = System.Windows.Forms.DataGridViewContentAlignment.MiddleCenter;
             // UpdateDgvState stores d.Increments here, so the column is typed UInt32.
             this._colIncrements.ValueType = typeof(System.UInt32);
-            this._colIncrements.ReadOnly = true;
+            this._colIncrements.ReadOnly = false;
             this._colIncrements.Visible = true;
             this._colIncrements.SortMode = System.Windows.Forms.DataGridViewColumnSortMode.NotSortable;
             this._colIncrements.AutoSizeMode = System.Windows.Forms.DataGridViewAutoSizeColumnMode.AllCells;
