@@ -385,13 +385,13 @@ namespace HexSimGUIUtils
 
             // Above Warning is shown as failure. Warning is shown as incomplete. Info and below
             // pass silently.
-            if (mr.Level > MethodResultLevel.Warning)
+            if (mr.Level > MethodResult.FailLevel.Warning)
             {
                 MessageBox.Show(mr.Text, "Ramp Operation Failed",
                     MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return;
             }
-            if (mr.Level > MethodResultLevel.Info)
+            if (mr.Level > MethodResult.FailLevel.Information)
             {
                 MessageBox.Show(mr.Text, "Incomplete Ramp Operation",
                     MessageBoxButtons.OK, MessageBoxIcon.Exclamation);

@@ -176,7 +176,7 @@ namespace HexSimGUIUtils
             }
             catch (Exception ex)
             {
-                result.SetStatus(MethodResult.FailLevel.abort, string.Format("Cannot parse type {0} from string \"{1}\"\n{2}", typeof(double).ToString(), sVal, ex.Message));
+                result.SetStatus(MethodResult.FailLevel.Error, string.Format("Cannot parse type {0} from string \"{1}\"\n{2}", typeof(double).ToString(), sVal, ex.Message));
             }
             return result;
         }

@@ -16,11 +16,11 @@ namespace HexSimGUIUtils {
                 icon = MessageBoxIcon.Error;
             } else {
                 switch (mres.Level) {
-                    case MethodResult.FailLevel.WARNING: {
+                    case MethodResult.FailLevel.Warning: {
                             icon = MessageBoxIcon.Warning;
                             break;
                         }
-                    case MethodResult.FailLevel.ERROR: {
+                    case MethodResult.FailLevel.Error: {
                             icon = MessageBoxIcon.Error;
                             break;
                         }

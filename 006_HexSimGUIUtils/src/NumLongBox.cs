@@ -34,7 +34,7 @@ namespace HexSimGUIUtils
 
     #region Internals
 
-    private void SetTextToNumber(double value)
+    private void SetTextToNumber(long value)
     {
       Text = value.ToString();
     }

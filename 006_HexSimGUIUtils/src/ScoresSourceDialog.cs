@@ -68,7 +68,7 @@ namespace HexSimGUIUtils
 
 			if ( defaultGrid == null )
 			{
-				_hex      = new HexDimensions(CoordinateType.OddRow);
+				_hex      = new HexDimensions(CoordinateType.meters);
 
 				_hex.Width = 0.0;
 				_rows      = 0;
@@ -77,7 +77,7 @@ namespace HexSimGUIUtils
 			}
 			else
 			{
-				_hex      = new HexDimensions(CoordinateType.OddRow);
+				_hex      = new HexDimensions(CoordinateType.meters);
 
 				_hex.Width = defaultGrid.HexWidth;
 				_rows      = defaultGrid.HexRows;
@@ -229,7 +229,7 @@ namespace HexSimGUIUtils
 
 			if ( HexHectares <= 0 )
 			{
-				result.SetStatus( MethodResult.FailLevel.Fatal, "Hexagon Area must be greater than zero." );
+				result.SetStatus( MethodResult.FailLevel.Error, "Hexagon Area must be greater than zero." );
 			}
 
 			return result;
@@ -241,7 +241,7 @@ namespace HexSimGUIUtils
 
 			if ( Rows < 1 )
 			{
-				result.SetStatus( MethodResult.FailLevel.Fatal, "Rows must be one or more." );
+				result.SetStatus( MethodResult.FailLevel.Error, "Rows must be one or more." );
 			}
 
 			// The product is taken in long so that two uint counts cannot wrap. For example, 70000
@@ -249,7 +249,7 @@ namespace HexSimGUIUtils
 			long nHex = ( (long)Rows * (long)Columns );
 			if ( nHex > uint.MaxValue)
 			{
-				result.SetStatus( MethodResult.FailLevel.Fatal, "Too many total hexagons" );
+				result.SetStatus( MethodResult.FailLevel.Error, "Too many total hexagons" );
 			}
 
 			return result;
@@ -262,18 +262,18 @@ namespace HexSimGUIUtils
 			// The narrow geometry needs at least two hexagons per row.
 			if ( Columns == 1  &&  Narrow )
 			{
-				result.SetStatus( MethodResult.FailLevel.Fatal, "Cannot use narrow with a single column." );
+				result.SetStatus( MethodResult.FailLevel.Error, "Cannot use narrow with a single column." );
 			}
 
 			if ( Columns < 1 )
 			{
-				result.SetStatus( MethodResult.FailLevel.Fatal, "Columns must be one or more." );
+				result.SetStatus( MethodResult.FailLevel.Error, "Columns must be one or more." );
 			}
 
 			long nHex = ( (long)Rows * (long)Columns );
 			if ( nHex > uint.MaxValue )
 			{
-				result.SetStatus( MethodResult.FailLevel.Fatal, "Too many total hexagons" );
+				result.SetStatus( MethodResult.FailLevel.Error, "Too many total hexagons" );
 			}
 
 			return result;

@@ -432,7 +432,7 @@ namespace HexSimGUIUtils
             MethodResult mr = new MethodResult(true);
             if (null == _tsData)
             {
-                mr.SetStatus(MethodResult.FailLevel.FATAL, "Matrix Data source is null; cannot import data to it.");
+                mr.SetStatus(MethodResult.FailLevel.Error, "Matrix Data source is null; cannot import data to it.");
                 return mr;
             }
             mr = _tsData.ImportValues(fileFullName);
@@ -447,7 +447,7 @@ namespace HexSimGUIUtils
             MethodResult mr = new MethodResult(true);
             if (null == _tsData)
             {
-                mr.SetStatus(MethodResult.FailLevel.FATAL, "Matrix Data source is null; cannot export data from it.");
+                mr.SetStatus(MethodResult.FailLevel.Error, "Matrix Data source is null; cannot export data from it.");
                 return mr;
             }
             mr = _tsData.ExportValues(fileFullName);

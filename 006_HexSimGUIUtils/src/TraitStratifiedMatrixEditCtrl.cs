@@ -334,7 +334,7 @@ namespace HexSimGUIUtils
       MethodResult res = new MethodResult(true);
       if (_tsMatrix == null)
       {
-        res.SetStatus(MethodResult.FailLevel.fl_Exception, "Matrix Data source is null; cannot import data to it.");
+        res.SetStatus(MethodResult.FailLevel.Error, "Matrix Data source is null; cannot import data to it.");
         return res;
       }
       res = _tsMatrix.ImportValues(fileFullName);
@@ -349,7 +349,7 @@ namespace HexSimGUIUtils
       MethodResult res = new MethodResult(true);
       if (_tsMatrix == null)
       {
-        res.SetStatus(MethodResult.FailLevel.fl_Exception, "Matrix Data source is null; cannot export data from it.");
+        res.SetStatus(MethodResult.FailLevel.Error, "Matrix Data source is null; cannot export data from it.");
         return res;
       }
       res = _tsMatrix.ExportValues(fileFullName);

@@ -6,14 +6,19 @@ namespace SpatialGraphics
     /// <summary>
     /// Wraps a bitmap so viewer drawing code can render off screen.
     /// </summary>
-    public class BitmapGDIGraphics : ViewerGDIGraphics
+    public class BitmapGDIGraphics : ViewerGDIGraphics, System.IDisposable
     {
         private Image _image;
+        private Graphics _graphics;
 
         public override Graphics GraphicsObj
         {
-            // Each call creates a new Graphics, which the caller must dispose.
-            get { return Graphics.FromImage(_image); }
+            // One Graphics serves every draw call on this bitmap; Dispose releases it.
+            get
+            {
+                if (_graphics == null) _graphics = Graphics.FromImage(_image);
+                return _graphics;
+            }
         }
 
         public Image TheImage
@@ -24,6 +29,12 @@ namespace SpatialGraphics
         public BitmapGDIGraphics(Bitmap bmp)
         {
             _image = bmp;
+        }
+
+        public void Dispose()
+        {
+            if (_graphics != null) _graphics.Dispose();
+            _graphics = null;
         }
     }
 }

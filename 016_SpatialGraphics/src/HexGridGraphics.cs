@@ -206,6 +206,7 @@ namespace SpatialGraphics {
                     }
                 }
             }
+            ((BitmapGDIGraphics)g).Dispose();
             return fullMap;
         }
         /// <summary>
@@ -236,13 +237,12 @@ namespace SpatialGraphics {
                 int stepcount = colors.Length - 2;
                 int stepwidth = map.Width / stepcount;
                 // Leftover pixels are spread one each over the first steps. Example: width 103
-                // with 10 steps gives stepwidth 10 and remainder 3; since the loop starts at 1,
-                // steps 1 and 2 get 11 pixels.
+                // with 10 steps gives stepwidth 10 and remainder 3, so steps 1 to 3 get 11 pixels.
                 int remainder = map.Width - stepcount * stepwidth;
                 int xpos = 0;
                 int markpos = -1;
                 for (int i = 1; i < colors.Length-1; i++) {
-                    int wid = (i < remainder) ? stepwidth + 1 : stepwidth;
+                    int wid = (i - 1 < remainder) ? stepwidth + 1 : stepwidth;
                     if (brush != null) brush.Dispose();
                     brush = new SolidBrush(colors[i]);
                     g.FillRectangle(brush, xpos, 0, wid, map.Height);

@@ -508,7 +508,7 @@ namespace SpatialGraphics
             // that contains it.
             int y = rowCol.Y / _scale * SqrHeight;
             int x = (rowCol.X / _scale) * SqrWidth;
-            if (GridGeometry.IsInsetRow(rowCol.Y)) x += this.SqrWidth / 2; // row starts half a hex to right of edge
+            if (GridGeometry.IsInsetRow(rowCol.Y / _scale * _scale)) x += this.SqrWidth / 2; // row starts half a hex to right of edge
             return new Point(x, y);
         }
 
@@ -580,8 +580,8 @@ namespace SpatialGraphics
         {
             // This must match the bitmap sizing in GenerateBitmap, or the size check below skips
             // all barriers.
-            int rows = (int)Rows / _scale;
-            int cols = (int)Columns / _scale;
+            int rows = Math.Max(1, (int)Rows / _scale);
+            int cols = Math.Max(1, (int)Columns / _scale);
 
             int heightBmp = rows * this.SqrHeight;
             int widthBmp = cols * this.SqrWidth;

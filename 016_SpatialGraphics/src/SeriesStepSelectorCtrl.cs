@@ -5,7 +5,6 @@ using System.Drawing;
 using System.Windows.Forms;
 
 using HexSimDomain;
-using HexSimGuiUtils;
 
 
 namespace SpatialGraphics
@@ -59,7 +58,7 @@ namespace SpatialGraphics
         // Set the selector's data to the contents of the given series type in the workspace.
         public void SetDgvData(WorkspaceManager wsm, SeriesType mgrType)
         {
-            string mgrDesc = mgrType.GetDescription();
+            string mgrDesc = AttributeUtils.GetDescription(mgrType);
 
             // Clearing the rows also drops any earlier selection.
             _dgv.Rows.Clear();
