@@ -448,7 +448,7 @@ namespace HexSimViewer
             // The series is stored even when null, so clearing it also clears the reference used
             // later by DoEnd and ResetPlayback.
             if (series == null) return;
-            uint stepNum = GetCurrentStepNum(SeriesType.HexmapSeries, series, seriesStep);
+            uint stepNum = GetCurrentStepNum(SeriesType.HexMap, series, seriesStep);
             SpatialDataAndColor dac = new SpatialDataAndColor(series, stepNum, _gg.Grid);
             _gg.SetHabitatData(dac);
             _ng.SetHabitatData(dac);
@@ -472,7 +472,7 @@ namespace HexSimViewer
         {
             _bSeries = series;
             if (series == null) return;
-            uint stepNum = GetCurrentStepNum(SeriesType.BarrierSeries, series, seriesStep);
+            uint stepNum = GetCurrentStepNum(SeriesType.Barrier, series, seriesStep);
             // Loads the barrier file for the resolved step. A load failure is reported to the user
             // and leaves the barriers already shown in place.
             EdgeBarriers barriers = _bSeries.LocateTimeStep(stepNum, false);
@@ -516,7 +516,7 @@ namespace HexSimViewer
             uint cycleLength = 0;
             if (_fe != null)
             {
-                if (seriesType == SeriesType.HexmapSeries)
+                if (seriesType == SeriesType.HexMap)
                 {
                     Dictionary<string, PvizSpatialDataSeries> sdUsed = _fe.GetSpatialDataUsed();
                     if (sdUsed.ContainsKey(seriesName))
@@ -524,7 +524,7 @@ namespace HexSimViewer
                         cycleLength = sdUsed[seriesName].CycleLength;
                     }
                 }
-                else if (seriesType == SeriesType.BarrierSeries)
+                else if (seriesType == SeriesType.Barrier)
                 {
                     Dictionary<string, PvizSpatialDataSeries> sdUsed = _fe.GetBarriersUsed();
                     if (sdUsed.ContainsKey(seriesName))
