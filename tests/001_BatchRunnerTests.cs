@@ -1,4 +1,5 @@
 using System.IO;
+using System.Text.RegularExpressions;
 using Xunit;
 
 namespace Tests
@@ -32,6 +33,25 @@ namespace Tests
             string noWorkspace = Path.Combine(dir, "noworkspace.xml");
             File.WriteAllText(noWorkspace, "<batchFile><scenario>fish</scenario></batchFile>");
             Assert.Contains("Batch file contains no scenarios.", TestUtil.Run("BatchRunner.exe", "\"" + noWorkspace + "\"", out _));
+        }
+
+        // A batch of one scenario with 2 replicates runs the engine (the stand-in in bin/) once per
+        // replicate, prints its output under the scenario's name and reports each completion.
+        [Fact]
+        public void BatchRunsEachReplicateThroughTheEngine()
+        {
+            string ws = Path.Combine(TestUtil.NewDir("br"), "ws");
+            Directory.CreateDirectory(Path.Combine(ws, "Scenarios"));
+            File.WriteAllText(Path.Combine(ws, "Scenarios", "fish.xml"), "<scenario><population><name>fish</name><initialSize>50</initialSize></population>"
+                + "<simulationParameters><timesteps>3</timesteps></simulationParameters></scenario>");
+            string batch = Path.Combine(ws, "batchFile_Scenarios.xml");
+            File.WriteAllText(batch, "<batchFile><workspace>" + ws + "</workspace><scenario replicates=\"2\">fish</scenario></batchFile>");
+
+            string output = TestUtil.Run("BatchRunner.exe", "2 \"" + batch + "\"", out _);
+
+            Assert.Equal(2, Regex.Matches(output, "Simulation Complete").Count);
+            Assert.Contains("fish: Replicate 1, time step 3 of 3, population fish: 50", output);
+            Assert.Contains("fish: Replicate 2, time step 3 of 3, population fish: 50", output);
         }
     }
 }

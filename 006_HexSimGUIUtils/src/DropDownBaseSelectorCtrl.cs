@@ -121,7 +121,7 @@ namespace HexSimGUIUtils
                 }
 
                 // if no named property to filter by
-                object item = (this.DisplayMember ?? "") == "" ? this.Items[e.Index] : this.FilterItemOnProperty(Items[e.Index]);
+                object item = (this.DisplayMember ?? "") == "" ? this.Items[e.Index] : this.FilterItemOnProperty(Items[e.Index], this.DisplayMember);
 
                 string text = item.ToString();
 

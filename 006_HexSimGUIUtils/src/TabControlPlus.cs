@@ -278,7 +278,6 @@ namespace HexSimGUIUtils
          StringFormat sf = new StringFormat();
          sf.Alignment = StringAlignment.Center;
          sf.LineAlignment = StringAlignment.Center;
-         sf.FormatFlags |= StringFormatFlags.LineLimit;
          sf.Trimming = StringTrimming.EllipsisCharacter;
          e.Graphics.DrawString(s, e.Font, bubTextColor, r1, sf);
 

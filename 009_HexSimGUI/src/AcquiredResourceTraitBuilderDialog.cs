@@ -452,7 +452,7 @@ namespace HexSimGUI
             // A resource trait needs at least two acquisition levels.
             if (_numberOfLevels < 2)
             {
-                r.SetStatus(HexSimDomain.MethodResult.FailLevel.Bad, "Number of Levels must be two or more.");
+                r.SetStatus(HexSimDomain.MethodResult.FailLevel.Error, "Number of Levels must be two or more.");
             }
             return r;
         }

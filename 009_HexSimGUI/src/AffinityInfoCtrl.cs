@@ -3,9 +3,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Data;
 using System.Windows.Forms;
-using ModelSystemClassLibrary;
 using HexSimGUIUtils;
-using Registration;
 using HexSimDomain;
 
 namespace HexSimGUI
@@ -311,9 +309,8 @@ namespace HexSimGUI
         private void UpdateSubTypeRelatedState(AffinityInfo.AffinitySubType subType)
         {
             // For field kinds only the name can be edited. The site settings are hidden.
-            if ((subType == AffinityInfo.AffinitySubType.spatialField) ||
-                (subType == AffinityInfo.AffinitySubType.temporalField) ||
-                (subType == AffinityInfo.AffinitySubType.genericField))
+            if ((subType == AffinityInfo.AffinitySubType.natal) ||
+                (subType == AffinityInfo.AffinitySubType.group))
             {
                 SetCtrlStatus(_lblName, ControlStatus.active);
                 SetCtrlStatus(_tbxName, ControlStatus.active);
@@ -326,8 +323,9 @@ namespace HexSimGUI
                 SetCtrlStatus(_ckbHeritable, ControlStatus.hidden);
                 SetCtrlStatus(_ckbReplaceOnEqual, ControlStatus.hidden);
             }
-            else if ((subType == AffinityInfo.AffinitySubType.genericValues) ||
-                (subType == AffinityInfo.AffinitySubType.genericClass))
+            else if ((subType == AffinityInfo.AffinitySubType.resource) ||
+                (subType == AffinityInfo.AffinitySubType.spatial) ||
+                (subType == AffinityInfo.AffinitySubType.reproduction))
             {
                 SetCtrlStatus(_lblName, ControlStatus.active);
                 SetCtrlStatus(_tbxName, ControlStatus.active);
@@ -337,8 +335,8 @@ namespace HexSimGUI
                 SetCtrlStatus(_nbxMinSiteValue, ControlStatus.active);
                 SetCtrlStatus(_lblStrategy, ControlStatus.active);
                 SetCtrlStatus(_cbxStrategy, ControlStatus.active);
-                // The heritable option appears only for genericClass.
-                SetCtrlStatus(_ckbHeritable, (subType == AffinityInfo.AffinitySubType.genericClass) ? ControlStatus.active : ControlStatus.hidden);
+                // The heritable option appears only for reproduction.
+                SetCtrlStatus(_ckbHeritable, (subType == AffinityInfo.AffinitySubType.reproduction) ? ControlStatus.active : ControlStatus.hidden);
                 SetCtrlStatus(_ckbReplaceOnEqual, ControlStatus.active);
             }
             else
@@ -361,10 +359,11 @@ namespace HexSimGUI
         {
             if (_curInfo == null) return;
 
-            if (_curInfo.SubType == HexSimDomain.AffinityInfo.AffinitySubType.genericValues)
+            if (_curInfo.SubType == HexSimDomain.AffinityInfo.AffinitySubType.resource ||
+                _curInfo.SubType == HexSimDomain.AffinityInfo.AffinitySubType.spatial)
             {
                 double siteValue = (double)_curInfo.MinSiteValue;
-                // Only genericValues switches precision: 3.0 shows as "3" with 0 decimals, 2.5
+                // Only resource and spatial switch precision: 3.0 shows as "3" with 0 decimals, 2.5
                 // shows with 8 decimals. Other kinds keep the designer's 4.
                 bool isIntValue = (siteValue == Math.Floor(siteValue));
 
@@ -450,8 +449,8 @@ namespace HexSimGUI
         {
             Object enumValueObj = _cbxStrategy.GetSelectionValue();
 
-            // An empty selection counts as firstFit, so the stored strategy always has a value.
-            AffinityInfo.SiteSelectionStrategy enumValue = (enumValueObj == null) ? AffinityInfo.SiteSelectionStrategy.firstFit : (AffinityInfo.SiteSelectionStrategy)enumValueObj;
+            // An empty selection counts as best, so the stored strategy always has a value.
+            AffinityInfo.SiteSelectionStrategy enumValue = (enumValueObj == null) ? AffinityInfo.SiteSelectionStrategy.best : (AffinityInfo.SiteSelectionStrategy)enumValueObj;
 
             if (_curInfo.Strategy != enumValue)
             {

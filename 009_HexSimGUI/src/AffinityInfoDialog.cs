@@ -33,8 +33,8 @@ namespace HexSimGUI
 				this.Text = string.Format("{0} {1}", title, TITLE_SUFFIX);
 			}
 
-			// OK stays disabled for missing info or subtype None. Cancel is always available.
-			_btnOK.Enabled = (info != null && info.SubType != AffinityInfo.AffinitySubType.None);
+			// OK stays disabled for missing info or subtype unspecified. Cancel is always available.
+			_btnOK.Enabled = (info != null && info.SubType != AffinityInfo.AffinitySubType.unspecified);
 
 			_affinityCtrl.SetDataSource(info, pop);
 		}

@@ -201,12 +201,12 @@ namespace HexSimGUI {
       }
       // The grid is refreshed before any message, so partial ramp results are shown. Levels above
       // Warning are failures, and levels above Info are warnings.
-      if (actionResult.Level > MessageLevel.Warning) {
+      if (actionResult.Level > MethodResult.FailLevel.Warning) {
         MessageBox.Show(actionResult.Text, "Ramp Operation Failed",
           MessageBoxButtons.OK, MessageBoxIcon.Error);
         return;
       }
-      if (actionResult.Level > MessageLevel.Info) {
+      if (actionResult.Level > MethodResult.FailLevel.Information) {
         MessageBox.Show(actionResult.Text, "Incomplete Ramp Operation",
           MessageBoxButtons.OK, MessageBoxIcon.Warning);
       }

@@ -167,10 +167,10 @@ namespace HexSimGUI {
         private MethodResult ValidWorkspaceDirectory() {
             MethodResult result = new MethodResult(true);
             if (WorkspaceDirectory == "") {
-                result.SetStatus(MethodResult.FailLevel.VALIDATION_FAILURE, "New Workspace Directory cannot be left unspecified.");
+                result.SetStatus(MethodResult.FailLevel.Error, "New Workspace Directory cannot be left unspecified.");
             }
             else if (!Directory.Exists(WorkspaceDirectory)) {
-                result.SetStatus(MethodResult.FailLevel.VALIDATION_FAILURE, string.Format("Cannot find directory \"{0}\"", WorkspaceDirectory));
+                result.SetStatus(MethodResult.FailLevel.Error, string.Format("Cannot find directory \"{0}\"", WorkspaceDirectory));
             }
             return result;
         }
@@ -178,7 +178,7 @@ namespace HexSimGUI {
         private MethodResult ValidWorkspaceName() {
             MethodResult result = new MethodResult(true);
             if (WorkspaceName == "") {
-                result.SetStatus(MethodResult.FailLevel.VALIDATION_FAILURE, "New Workspace Name cannot be left unspecified.");
+                result.SetStatus(MethodResult.FailLevel.Error, "New Workspace Name cannot be left unspecified.");
             }
             else {
                 result = ValidWorkspaceDirectory();
@@ -187,7 +187,7 @@ namespace HexSimGUI {
                     // tested for an existing workspace.
                     string dir = string.Format("{0}{1}{2}", WorkspaceDirectory, Path.DirectorySeparatorChar, WorkspaceName);
                     if (Directory.Exists(dir)) {
-                        result.SetStatus(MethodResult.FailLevel.VALIDATION_FAILURE, string.Format("A workspace named \"{0}\" already exists.\nCannot override existing workspace.", WorkspaceName));
+                        result.SetStatus(MethodResult.FailLevel.Error, string.Format("A workspace named \"{0}\" already exists.\nCannot override existing workspace.", WorkspaceName));
                     }
                 }
                 else {
@@ -203,10 +203,10 @@ namespace HexSimGUI {
         private MethodResult ValidNetworkName() {
             MethodResult result = new MethodResult(true);
             if (NetworkFileName == "") {
-                result.SetStatus(MethodResult.FailLevel.VALIDATION_FAILURE, "Network file cannot be left unspecified.");
+                result.SetStatus(MethodResult.FailLevel.Error, "Network file cannot be left unspecified.");
             }
             else if (!File.Exists(NetworkFileName)) {
-                result.SetStatus(MethodResult.FailLevel.VALIDATION_FAILURE, string.Format("Cannot find file \"{0}\"", NetworkFileName));
+                result.SetStatus(MethodResult.FailLevel.Error, string.Format("Cannot find file \"{0}\"", NetworkFileName));
             }
             return result;
         }
@@ -214,7 +214,7 @@ namespace HexSimGUI {
         private MethodResult ValidHectares() {
             MethodResult result = new MethodResult(true);
             if (HexHectares <= 0) {
-                result.SetStatus(MethodResult.FailLevel.VALIDATION_FAILURE, "Hexagon Area must be greater than zero.");
+                result.SetStatus(MethodResult.FailLevel.Error, "Hexagon Area must be greater than zero.");
             }
             return result;
         }
@@ -222,7 +222,7 @@ namespace HexSimGUI {
         private MethodResult ValidHexWidth() {
             MethodResult result = new MethodResult(true);
             if (_hex.Width <= 0) {
-                result.SetStatus(MethodResult.FailLevel.VALIDATION_FAILURE, "Hexagon Width must be greater than zero.");
+                result.SetStatus(MethodResult.FailLevel.Error, "Hexagon Width must be greater than zero.");
             }
             return result;
         }
@@ -230,13 +230,13 @@ namespace HexSimGUI {
         private MethodResult ValidRows() {
             MethodResult result = new MethodResult(true);
             if (Rows < _minRows) {
-                result.SetStatus(MethodResult.FailLevel.VALIDATION_FAILURE, string.Format("Rows must be at least \"{0}\" to fit network", _minRows));
+                result.SetStatus(MethodResult.FailLevel.Error, string.Format("Rows must be at least \"{0}\" to fit network", _minRows));
             }
             // The values are widened to long before multiplying so the product of two uints cannot
             // wrap. For example, 70000 * 70000 = 4.9e9 is above uint.MaxValue.
             long temp = ((long)Rows) * ((long)Columns);
             if (temp > (long)uint.MaxValue) {
-                result.SetStatus(MethodResult.FailLevel.VALIDATION_FAILURE, "Too many total hexagons");
+                result.SetStatus(MethodResult.FailLevel.Error, "Too many total hexagons");
             }
             return result;
         }
@@ -244,14 +244,14 @@ namespace HexSimGUI {
         private MethodResult ValidColumns() {
             MethodResult result = new MethodResult(true);
             if ((Columns == 1) && (Narrow)) {
-                result.SetStatus(MethodResult.FailLevel.VALIDATION_FAILURE, "Cannot use narrow with a single column.");
+                result.SetStatus(MethodResult.FailLevel.Error, "Cannot use narrow with a single column.");
             }
             if (Columns < _minColumns) {
-                result.SetStatus(MethodResult.FailLevel.VALIDATION_FAILURE, string.Format("Columns must be at least \"{0}\" to fit network", _minColumns));
+                result.SetStatus(MethodResult.FailLevel.Error, string.Format("Columns must be at least \"{0}\" to fit network", _minColumns));
             }
             long temp = ((long)Rows) * ((long)Columns);
             if (temp > (long)uint.MaxValue) {
-                result.SetStatus(MethodResult.FailLevel.VALIDATION_FAILURE, "Too many total hexagons");
+                result.SetStatus(MethodResult.FailLevel.Error, "Too many total hexagons");
             }
             return result;
         }

@@ -645,7 +645,7 @@ namespace HexSimGUI
 			_directory = _currentDir;
 			_name = "";
 
-			_hex = new HexDimensions( CoordinateType.Index );
+			_hex = new HexDimensions( CoordinateType.meters );
 			// The default hexagon is 100 meters wide, and the area in hectares is derived from it
 			// by _hex.
 			_hex.Width = 100;

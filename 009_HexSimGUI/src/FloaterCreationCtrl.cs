@@ -200,7 +200,7 @@ namespace HexSimGUI
 			_ckbTraits.Items.Clear();
 			if (_curEv != null && _curEv.Population != null)
 			{
-				List<string> tnames = _curEv.Population.TraitsData.TraitNames;
+				List<string> tnames = new List<string>(_curEv.Population.TraitsData.TraitNames);
 
 				foreach (string name in tnames)
 				{

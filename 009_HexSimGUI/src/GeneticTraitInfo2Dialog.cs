@@ -47,7 +47,7 @@ namespace HexSimGUI
             TraitInfo.TraitValueDifference d = _origInfo.GetTraitValueDifference(_workInfo);
             // Only a Different result asks the user to confirm. Any other difference value closes
             // the dialog straight away.
-            if (d == TraitInfo.TraitValueDifference.Different)
+            if (d == TraitInfo.TraitValueDifference.changed)
             {
                 s = "Changes made to this Trait's Data will clear\n" +
                     "the current trait and combination settings\n" +

@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using System.Text;
 using System.Drawing;
 
-using FormsUtils;
 
 using HexSimDomain;
 using HexSimGUIUtils;
@@ -546,7 +545,7 @@ namespace HexSimGUI {
       SetLociRowColor(SelectedLociRowIndex);
 
       // Any level below Error counts as completed, so warnings still report "Import Completed".
-      string msg = (int)mr.Level < (int)MessageLevel.Error ? "Import Completed" : "Import Failed";
+      string msg = (int)mr.Level < (int)MethodResult.FailLevel.Error ? "Import Completed" : "Import Failed";
       MessageBoxIcon mbi = MethodResultGui.GetLevelIcon(mr);
       MessageBox.Show(mr.Text, msg, MessageBoxButtons.OK, mbi);
     }
@@ -566,7 +565,7 @@ namespace HexSimGUI {
       MethodResult mr = _curInfo.ExportAlleles(locusName, dlg.FileName);
 
       MessageBoxIcon mbi = MethodResultGui.GetLevelIcon(mr);
-      string msg = (int)mr.Level < (int)MessageLevel.Error ? "Export Completed" : "Export Failed";
+      string msg = (int)mr.Level < (int)MethodResult.FailLevel.Error ? "Export Completed" : "Export Failed";
 
       MessageBox.Show(mr.Text, msg, MessageBoxButtons.OK, mbi);
     }
@@ -584,7 +583,7 @@ namespace HexSimGUI {
       UpdateLociDgvRows();
       UpdateLociLabelText();
 
-      string msg = (int)mr.Level < (int)MessageLevel.Error ? "Import Completed" : "Import Failed";
+      string msg = (int)mr.Level < (int)MethodResult.FailLevel.Error ? "Import Completed" : "Import Failed";
       MessageBoxIcon mbi = MethodResultGui.GetLevelIcon(mr);
       MessageBox.Show(mr.Text, msg, MessageBoxButtons.OK, mbi);
     }
@@ -602,7 +601,7 @@ namespace HexSimGUI {
       MethodResult mr = _curInfo.ExportLoci(dlg.FileName);
 
       MessageBoxIcon mbi = MethodResultGui.GetLevelIcon(mr);
-      string msg = (int)mr.Level < (int)MessageLevel.Error ? "Export Completed" : "Export Failed";
+      string msg = (int)mr.Level < (int)MethodResult.FailLevel.Error ? "Export Completed" : "Export Failed";
 
       MessageBox.Show(mr.Text, msg, MessageBoxButtons.OK, mbi);
     }

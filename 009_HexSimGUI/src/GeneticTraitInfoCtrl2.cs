@@ -415,9 +415,9 @@ namespace HexSimGUI
 			{
 				SetValidation(i);
 			}
-			MessageBoxIcon icn = mr.GetLevelIcon();
+			MessageBoxIcon icn = MethodResultGui.GetLevelIcon(mr);
 			// Results below Error level, such as warnings, still count as completed.
-			string caption = mr.Level < MethodResultLevel.Error ?
+			string caption = mr.Level < MethodResult.FailLevel.Error ?
 				"Import Completed" :
 				"Import Failed";
 			MessageBox.Show(mr.Text, caption, MessageBoxButtons.OK, icn);
@@ -435,8 +435,8 @@ namespace HexSimGUI
 				return;
 			}
 			MethodResult mr = _curInfo.ExportTraitValues(sfd.FileName);
-			MessageBoxIcon icn = mr.GetLevelIcon();
-			string caption = mr.Level < MethodResultLevel.Error ?
+			MessageBoxIcon icn = MethodResultGui.GetLevelIcon(mr);
+			string caption = mr.Level < MethodResult.FailLevel.Error ?
 				"Export Completed" :
 				"Export Failed";
 			MessageBox.Show(mr.Text, caption, MessageBoxButtons.OK, icn);

@@ -313,14 +313,14 @@ namespace HexSimGUI
             if (_curEv == null)
             {
                 string msg = "FATAL: HexMapStreamInteraction reference is NULL!";
-                return new MethodResult(MethodResult.FailLevel.FATAL, msg);
+                return new MethodResult(MethodResult.FailLevel.Error, msg);
             }
 
             // A new property name can only be checked against a valid stream network series.
             if (!_curEv.StreamNetworkSpatialData.ValidSpatialDataSource(TheScenario, false))
             {
                 string msg = "FATAL: Cannot add property name to an invalid Stream Network!";
-                return new MethodResult(MethodResult.FailLevel.FATAL, msg);
+                return new MethodResult(MethodResult.FailLevel.Error, msg);
             }
 
             StreamNetworksManager mgr = _curEv.TheScenario.WSMgr.SNMgr;

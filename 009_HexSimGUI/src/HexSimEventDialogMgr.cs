@@ -67,8 +67,8 @@ namespace HexSimGUI
         public HexSimDomain.MethodResult OpenEditorDialog(HexSimDomain.HexSimEvent ev, BaseForm theBaseForm)
         {
             HexSimDomain.MethodResult result = new HexSimDomain.MethodResult(true);
-            if (ev == null) { result.SetStatus(HexSimDomain.MethodResult.FailLevel.OperatorError, "Null HexSim Event Reference."); return result; }
-            if (theBaseForm == null) { result.SetStatus(HexSimDomain.MethodResult.FailLevel.OperatorError, "Null BaseForm Reference."); return result; }
+            if (ev == null) { result.SetStatus(HexSimDomain.MethodResult.FailLevel.Error, "Null HexSim Event Reference."); return result; }
+            if (theBaseForm == null) { result.SetStatus(HexSimDomain.MethodResult.FailLevel.Error, "Null BaseForm Reference."); return result; }
 
             HexSimEventDialog dlg = GetEditorDialog(ev.GetType(), ev.Population, ev.Name);
             if (dlg != null)

@@ -1,15 +1,8 @@
 using System;
 using System.Windows.Forms;
 
-using GeneralUtils;
-using HexSimUtils;
-using SpatialUtils;
-using GraphicsUtils;
-using HUDLayouts;
 using HexSimGUIUtils;
 
-using SpatialServices;
-using SpatialServicesGUI;
 using HexSimDomain;
 
 

@@ -1,6 +1,5 @@
 using System.Windows.Forms;
 
-using HexSimUtils;
 using HexSimDomain;
 using HexSimGUIUtils;
 

@@ -1693,7 +1693,7 @@ namespace HexSimGUI
 				GridGeometry newGrid = new GridGeometry();
 				// The hexagon width is kept in meters and converted to pixels for the new grid.
 				// For example, 150 m hexagons on 30 m pixels are 5 pixels wide.
-				HexDimensions width = new HexDimensions (CoordinateType.Pixels, _hex.Width / _raster.PixelSize);
+				HexDimensions width = new HexDimensions (CoordinateType.pixels, _hex.Width / _raster.PixelSize);
 				newGrid.UpdateGeometry (width, _region, _raster.PixelSize, _hex.Area);
 				result = _sdMgr.CreateWorkspace(workspaceGridFullName, newGrid);
 				if (!result) {
@@ -2115,14 +2115,14 @@ namespace HexSimGUI
 			// weights, but none of their placement values are used.
 			if (context.Version < 8) {
 				result.SetStatus (
-					MethodResult.FailLevel.Warn,
+					MethodResult.FailLevel.Warning,
 					string.Format(
 						"File \"{0}\" contains no usable registration data.\nOnly Category data will be set.",
 						Path.GetFileName(_ancillaryFullName)));
 			}
 
 			// Copy relevant parameter information to Categories and RasterData.
-			if (result.Level < MethodResult.FailLevel.Warn) {
+			if (result.Level < MethodResult.FailLevel.Warning) {
 				// pixelOrigin remains constant through absolute tracking.
 				double PixelSize = ancillaryHistory.PixelSize;
 				// Registration is copied only when the level is below Warn, so only files of
@@ -2474,7 +2474,7 @@ namespace HexSimGUI
 
 		private void UpdateSampleRegionControls()
 		{
-			if (GetUnits() == CoordinateType.Meters) {
+			if (GetUnits() == CoordinateType.meters) {
 				_nbxNorth.Number = _region.North;
 				_nbxSouth.Number = _region.South;
 				_nbxWest.Number = _region.West;
@@ -2533,7 +2533,7 @@ namespace HexSimGUI
 			}
 
 			// Work to come up with the smallest hexagon.
-			HexDimensions wPixelsHex = new HexDimensions (CoordinateType.Pixels);
+			HexDimensions wPixelsHex = new HexDimensions (CoordinateType.pixels);
 			// Each pass shrinks the hexagon width by 0.01%, for example 1000 then 999.9 then
 			// 999.80001, until at least one hexagon fits the region. A zero pixel size ends the
 			// loop after one pass.
@@ -2581,7 +2581,7 @@ namespace HexSimGUI
 			// This converts the hexagon width from meters to pixels. For example, 150 m over 30 m
 			// pixels gives 5.
 			double newWidth = _hex.Width / _raster.PixelSize;
-			HexDimensions wPixelsHex = new HexDimensions (CoordinateType.Pixels, newWidth);
+			HexDimensions wPixelsHex = new HexDimensions (CoordinateType.pixels, newWidth);
 
 			_nextDim.SetDimensions (wPixelsHex, _region, _raster.PixelSize);
 
@@ -2635,7 +2635,7 @@ namespace HexSimGUI
 
 		private double GetMeters(double val)
 		{
-			if (GetUnits() == CoordinateType.Meters) {
+			if (GetUnits() == CoordinateType.meters) {
 				return val;
 			}
 			// For example, 5 pixels at 30 m per pixel give 150 m.
@@ -2644,7 +2644,7 @@ namespace HexSimGUI
 
 		private double GetUTMPosition(double val, bool nORs)
 		{
-			if (GetUnits() == CoordinateType.Meters) {
+			if (GetUnits() == CoordinateType.meters) {
 				return val;
 			}
 			// Here the val is a pixel value, which we need to scale.
@@ -2666,8 +2666,8 @@ namespace HexSimGUI
 		/// <returns>The coordinate type currently chosen.</returns>
 		private CoordinateType GetUnits()
 		{
-			if (_rbnPixels.Checked)  return CoordinateType.Pixels;
-			return CoordinateType.Meters;
+			if (_rbnPixels.Checked)  return CoordinateType.pixels;
+			return CoordinateType.meters;
 		}
 
 		/// <summary>
@@ -2678,10 +2678,10 @@ namespace HexSimGUI
 		private HexMapSource.Method GetScoring()
 		{
 			// The first checked button wins. Mean is the designer default.
-			if (_rbnMean.Checked)		return HexMapSource.Method.Mean;
-			if (_rbnMode.Checked)		return HexMapSource.Method.Mode;
-			if (_rbnOccurrence.Checked)	return HexMapSource.Method.Occurrence;
-			if (_rbnSum.Checked)		return HexMapSource.Method.Sum;
+			if (_rbnMean.Checked)		return HexMapSource.Method.mean;
+			if (_rbnMode.Checked)		return HexMapSource.Method.mode;
+			if (_rbnOccurrence.Checked)	return HexMapSource.Method.occurrence;
+			if (_rbnSum.Checked)		return HexMapSource.Method.sum;
 
 			// This should never occur.
 			string title = "\"Calculate\" Radio Box Error";
@@ -2694,7 +2694,7 @@ namespace HexSimGUI
 				MessageBoxButtons.OK,
 				MessageBoxIcon.Hand);
 
-			return HexMapSource.Method.Mean;
+			return HexMapSource.Method.mean;
 		}
 
 		/// <summary>

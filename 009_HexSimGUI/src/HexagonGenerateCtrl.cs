@@ -112,7 +112,7 @@ namespace HexSimGUI
             _cbxScoreMethod.DataSource = EnumUtils.ToList(typeof(HexMapSource.Method));
             _cbxScoreMethod.DisplayMember = @"Value";
             _cbxScoreMethod.ValueMember = @"Key";
-            _cbxScoreMethod.SelectedValue = HexMapSource.Method.BirthRate;
+            _cbxScoreMethod.SelectedValue = HexMapSource.Method.mean;
 
             // Matches the 100 the sampling box starts with.
             _samplingFrequency = 100;
@@ -183,32 +183,32 @@ namespace HexSimGUI
             // calling the other one puts this option back.
             int unionIndex = options.IndexOf(
                 new KeyValuePair<Enum, string>(
-                    HexMapSource.Method.Mode,
-                    AttributeUtils.GetDescription(HexMapSource.Method.Mode)));
+                    HexMapSource.Method.mode,
+                    AttributeUtils.GetDescription(HexMapSource.Method.mode)));
             if (unionIndex != -1)
             { options.RemoveAt(unionIndex); }
 
-            // DataSource is set before the members, and BirthRate is selected again after every
+            // DataSource is set before the members, and mean is selected again after every
             // rebind.
             _cbxScoreMethod.DataSource = options; 
             _cbxScoreMethod.DisplayMember = @"Value";
             _cbxScoreMethod.ValueMember = @"Key";
-            _cbxScoreMethod.SelectedValue = HexMapSource.Method.BirthRate;
+            _cbxScoreMethod.SelectedValue = HexMapSource.Method.mean;
         }
         public void RemoveNonZeroBiasedModeOption()
         {
             List<KeyValuePair<Enum, string>> options = new List<KeyValuePair<Enum, string>>(EnumUtils.ToList(typeof(HexMapSource.Method)));
             int unionIndex = options.IndexOf(
                 new KeyValuePair<Enum, string>(
-                    HexMapSource.Method.BirthRateNonzeroBiased,
-                    AttributeUtils.GetDescription(HexMapSource.Method.BirthRateNonzeroBiased)));
+                    HexMapSource.Method.nonzerobiasedmode,
+                    AttributeUtils.GetDescription(HexMapSource.Method.nonzerobiasedmode)));
             if (unionIndex != -1)
             { options.RemoveAt(unionIndex); }
 
             _cbxScoreMethod.DataSource = options; 
             _cbxScoreMethod.DisplayMember = @"Value";
             _cbxScoreMethod.ValueMember = @"Key";
-            _cbxScoreMethod.SelectedValue = HexMapSource.Method.BirthRate;
+            _cbxScoreMethod.SelectedValue = HexMapSource.Method.mean;
         }
         public void ResetMethodOptions()
         {
@@ -217,7 +217,7 @@ namespace HexSimGUI
             _cbxScoreMethod.DataSource = options;
             _cbxScoreMethod.DisplayMember = @"Value";
             _cbxScoreMethod.ValueMember = @"Key";
-            _cbxScoreMethod.SelectedValue = HexMapSource.Method.BirthRate;
+            _cbxScoreMethod.SelectedValue = HexMapSource.Method.mean;
         }
 
         public MethodResult ValidSeriesName()
@@ -225,9 +225,9 @@ namespace HexSimGUI
             MethodResult retVal = new MethodResult(true);
 
             if (string.IsNullOrEmpty(SeriesName))
-            { retVal.SetStatus(MethodResult.FailLevel.FatalError, @"Series Name cannot be left unspecified."); }
+            { retVal.SetStatus(MethodResult.FailLevel.Error, @"Series Name cannot be left unspecified."); }
             else if (SeriesName.IndexOfAny(Path.GetInvalidFileNameChars()) >= 0)
-            { retVal.SetStatus(MethodResult.FailLevel.FatalError, @"Series Name contains one or more invalid characters."); }
+            { retVal.SetStatus(MethodResult.FailLevel.Error, @"Series Name contains one or more invalid characters."); }
 
             return retVal;
         }
@@ -238,13 +238,13 @@ namespace HexSimGUI
             // An empty step gets its own message. A step that is already present in the series is
             // rejected only when the workspace is valid.
             if (_cbxSeriesStep.Text == @"")
-            { retVal.SetStatus(MethodResult.FailLevel.FatalError, @"Series Step cannot be left unspecified."); }
+            { retVal.SetStatus(MethodResult.FailLevel.Error, @"Series Step cannot be left unspecified."); }
             else if (SeriesStep == uint.MaxValue)
-            { retVal.SetStatus(MethodResult.FailLevel.FatalError, @"Series Step is invalid."); }
+            { retVal.SetStatus(MethodResult.FailLevel.Error, @"Series Step is invalid."); }
             else if (HasValidWorkspace &&
                      _wMgr.HMMgr.Contains(SeriesName) &&
                      _wMgr.HMMgr[SeriesName].TimeSteps.Contains(SeriesStep))
-            { retVal.SetStatus(MethodResult.FailLevel.FatalError, string.Format(@"Series ""{0}"" already contains Step {1}.", SeriesName, SeriesStep)); }
+            { retVal.SetStatus(MethodResult.FailLevel.Error, string.Format(@"Series ""{0}"" already contains Step {1}.", SeriesName, SeriesStep)); }
 
             return retVal;
         }
@@ -264,7 +264,7 @@ namespace HexSimGUI
                 { sampFreqValMsg = string.Format(sampFreqValMsgErrFormat, PixelsPerHexagon, @"be at least twice the hexagon width, in pixels."); }
 
                 if (SamplingFrequency < RequiredMinimumSamplingFrequency)
-                { retVal.SetStatus(MethodResult.FailLevel.FatalError, sampFreqValMsg); }
+                { retVal.SetStatus(MethodResult.FailLevel.Error, sampFreqValMsg); }
             }
 
             return retVal;

@@ -335,7 +335,7 @@ namespace HexSimGUI
           return;
         }
 
-        HexDimensions dims = new HexDimensions(CoordinateType.Unitless);
+        HexDimensions dims = new HexDimensions(CoordinateType.meters);
         dims.Area = _wMgr.Grid.HexArea;
 
         // Create actual sample region

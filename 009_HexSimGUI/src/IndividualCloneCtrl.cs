@@ -6,7 +6,6 @@ namespace HexSimGUI
     using System.Windows.Forms;
     using HexSimDomain;
     using HexSimGUIUtils;
-    using SpatialGraphicsGUI.Utils;
 
     public class IndividualCloneCtrl : HexSimEventCtrl
     {
@@ -43,7 +42,7 @@ namespace HexSimGUI
         private void InitializeComponent()
         {
             this.components = new System.ComponentModel.Container();
-            this._vtt = new HexSimGUIUtils.ValidationToolTip(this.components);
+            this._vtt = new HexSimGUI.ValidationToolTip(this.components);
             this._tabCtrl = new System.Windows.Forms.TabControl();
             this._tabProps = new System.Windows.Forms.TabPage();
             this._tlpProps = new System.Windows.Forms.TableLayoutPanel();

@@ -422,34 +422,6 @@ namespace HexSimGUI
             _cbxPopulation.InitSelectionItems(popMgr.GetPopParametersNames(_curEv.GetType()));
             _cbxPresence.InitSelectionItems(typeof(InteractionPresenceMode));
             _cbxColocation.InitSelectionItems(typeof(InteractionColocationMode));
-            // When the primary population is not HSV, the zone of influence is the only allowed
-            // presence. The rule is fixed to Never and spatial data defaults to the first StateSea
-            // series if one exists, with both combo boxes locked. HSV populations instead lose the
-            // ZoneOfInfluence choice.
-            if (_curEv.Population != null)
-            {
-                if (_curEv.Population.PopType == PopParameters.PopulationType.HSV)
-                    _cbxPresence.RemoveItem(InteractionPresenceMode.ZoneOfInfluence);
-                else
-                {
-                    _cbxPresence.Items.Clear();
-                    _cbxPresence.Items.Add(EnumUtils.ToPair(InteractionPresenceMode.ZoneOfInfluence));
-                    _curEv.Presence = InteractionPresenceMode.ZoneOfInfluence;
-                    _cbxPresence.Enabled = false;
-                    _cbxColocation.SetSelection(InteractionColocationMode.Never);
-                    _curEv.ColocationValue = InteractionColocationMode.Never;
-                    _cbxColocation.Enabled = false;
-                    // Only an undefined series type is replaced, so a type already chosen is kept.
-                    if (_curEv.ColocationSpatialData.SeriesType == SeriesType.Undefined)
-                        _curEv.ColocationSpatialData.SeriesType = SeriesType.StateSea;
-                    // The first series name is assigned only if at least one StateSea series is
-                    // loaded; otherwise the name is left unchanged.
-                    if (TheScenario.WSMgr.GetManager(SeriesType.StateSea).SeriesNames.GetLength(0) > 0)
-                    _curEv.ColocationSpatialData.SetSeriesName(
-                        TheScenario.WSMgr.GetManager(SeriesType.StateSea).SeriesNames[0]);
-                }
-            }
-
             _sdsColocationSeries.SetDataSource(_curEv.ColocationSpatialData);
             _sdsColocationSeries.Enabled = _curEv.ColocationSeriesRequired;
 

@@ -352,27 +352,6 @@ namespace HexSimGUI {
 			if ( _primary.TheInteraction.Population != null ) _cbxPopulation.InitSelectionItems( pm.GetPopParametersNames( _primary.TheInteraction.Population.PopType ) );
 			_cbxColocation.InitSelectionItems( typeof( InteractionColocationMode ) );
 			_cbxPresence.InitSelectionItems( typeof( InteractionPresenceMode ) );
-			if ( _primary.TheInteraction.Population != null ) {
-				if ( _primary.TheInteraction.Population.PopType == PopParameters.PopulationType.Spatial ) {
-					// Spatial primaries get every presence mode except VicinityAndLocation, which
-					// is reserved for the non-spatial case below.
-					_cbxPresence.RemoveItem( InteractionPresenceMode.VicinityAndLocation );
-				} else {
-					_cbxPresence.Items.Clear();
-					_cbxPresence.Items.Add( InteractionPresenceMode.VicinityAndLocation.ToPair() );
-					// A primary population that isn't spatial supports only VicinityAndLocation
-					// presence. It is written into the source here, not just shown, so the stored
-					// instance stays consistent even though the user can no longer change it.
-					_curSrc.Presence = InteractionPresenceMode.VicinityAndLocation;
-					_cbxPresence.Enabled = false;
-					// Non-spatial primaries also fix the influence rule to Always. The combo and
-					// the source are both set and the combo is locked, so UpdateState reads back
-					// the same values.
-					_cbxColocation.SetSelection( InteractionColocationMode.Always );
-					_curSrc.ColocationValue = InteractionColocationMode.Always;
-					_cbxColocation.Enabled = false;
-				}
-			}
 			_sdsColocationSeries.TheScenario = TheScenario;
 			// The spatial data control needs its scenario and initial state before it is given a
 			// data source.

@@ -2,8 +2,6 @@ using System;
 using System.Windows.Forms;
 using HexSimDomain;
 using HexSimGUIUtils;
-using HexSimGUIUtils.ExtensionMethods;
-using StatisticsUtility;
 
 namespace HexSimGUI
 {

@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using System.IO;
 using HexSimGUIUtils;
 using System.Drawing;
-using CATDialog;
 
 using HexSimDomain;
 using LgfFile = HexSimDomain.LgfFile;
@@ -21,7 +20,7 @@ namespace HexSimGUI
         List<string> _hxnFullNameList;
         List<string> _costFullNameList;
         
-        OutputStringCallback _outputString;
+        CATDialog.OutputStringCallback _outputString;
 
         public LgfFileCtrl()
         {
@@ -128,7 +127,7 @@ namespace HexSimGUI
             // An empty cost list is accepted; otherwise counts must match, e.g. 3 source maps with
             // 2 cost maps is an error.
             if (HxnFullNames.Count > 0 && CostFullNames.Count > 0 && HxnFullNames.Count != CostFullNames.Count) {
-                mr.SetStatus (MethodResult.FailLevel.LEVEL_ERROR, "The number of Cost HexMaps must equal the number of Source HexMaps.");
+                mr.SetStatus (MethodResult.FailLevel.Error, "The number of Cost HexMaps must equal the number of Source HexMaps.");
             }
 
             return mr;
@@ -139,19 +138,19 @@ namespace HexSimGUI
             MethodResult mr = new MethodResult(true);
 
             if (LgfFullName == "")
-                mr.SetStatus(MethodResult.FailLevel.LEVEL_ERROR, "Must specify a File Name for the LGF data.");
+                mr.SetStatus(MethodResult.FailLevel.Error, "Must specify a File Name for the LGF data.");
 
             else
             {
-                if (GetCbxGraphTypeSelection() == LgfFile.LgfGraphType.Scatter 
-                    || GetCbxGraphTypeSelection() == LgfFile.LgfGraphType.Matrix)
+                if (GetCbxGraphTypeSelection() == LgfFile.LgfGraphType.LEMONDIRECTED 
+                    || GetCbxGraphTypeSelection() == LgfFile.LgfGraphType.LEMONUNDIRECTED)
                 {
-                    // Scatter and Matrix write LGF files; the extension is lower-cased first, so
+                    // LEMONDIRECTED and LEMONUNDIRECTED write LGF files; the extension is lower-cased first, so
                     // "out.LGF" passes if the suffix is lower case.
                     if (Path.GetExtension(LgfFullName).ToLower() != LgfFile.FileSuffix)
                     {
                         mr.SetStatus(
-                            MethodResult.FailLevel.LEVEL_ERROR,
+                            MethodResult.FailLevel.Error,
                             string.Format("File Name must have \"{0}\" as its file extension.", LgfFile.FileSuffix)
                             );
                     }
@@ -162,7 +161,7 @@ namespace HexSimGUI
                     if (Path.GetExtension(LgfFullName).ToLower() != ".txt")
                     {
                         mr.SetStatus(
-                            MethodResult.FailLevel.LEVEL_ERROR,
+                            MethodResult.FailLevel.Error,
                             "File Name must have \".txt\" as its file extension."
                             );
                     }
@@ -182,7 +181,7 @@ namespace HexSimGUI
                 // The same range check is shown as a tooltip on the decimals box.
                 if (_decimals < 0 || _decimals > 20)
                     mr.SetStatus(
-                        MethodResult.FailLevel.LEVEL_ERROR,
+                        MethodResult.FailLevel.Error,
                         "Decimal-for-conversion value must be between 0 and 20"
                         );
             }
@@ -246,7 +245,7 @@ namespace HexSimGUI
         {
             // Graph types are filled on load; until then GraphType returns the zero value.
             _cbxGraphType.InitSelectionItems(typeof(LgfFile.LgfGraphType));
-            _cbxGraphType.SetSelection(LgfFile.LgfGraphType.Scatter);
+            _cbxGraphType.SetSelection(LgfFile.LgfGraphType.LEMONDIRECTED);
 
             _hxnFilesCtrl.SetDataSource(_hxnFullNameList);
             _costFilesCtrl.SetDataSource(_costFullNameList);
@@ -272,8 +271,8 @@ namespace HexSimGUI
 
             sfd.Title = "Specify file name";
 
-            if (GetCbxGraphTypeSelection() == LgfFile.LgfGraphType.Scatter 
-                || GetCbxGraphTypeSelection() == LgfFile.LgfGraphType.Matrix)
+            if (GetCbxGraphTypeSelection() == LgfFile.LgfGraphType.LEMONDIRECTED 
+                || GetCbxGraphTypeSelection() == LgfFile.LgfGraphType.LEMONUNDIRECTED)
                 sfd.Filter
                     = ".lgf file|*.lgf||";
             else
@@ -296,8 +295,8 @@ namespace HexSimGUI
             LgfFile.LgfGraphType graphType
                 = GetCbxGraphTypeSelection();
 
-            if (graphType != LgfFile.LgfGraphType.Scatter
-                && graphType != LgfFile.LgfGraphType.Matrix)
+            if (graphType != LgfFile.LgfGraphType.LEMONDIRECTED
+                && graphType != LgfFile.LgfGraphType.LEMONUNDIRECTED)
             {
                 // Setting Checked in code raises no Click event, so the Toggle handler does not
                 // run and the number box's Enabled state is set here directly.
@@ -544,7 +543,7 @@ namespace HexSimGUI
 
         #endregion
 
-        public OutputStringCallback OutputString
+        public CATDialog.OutputStringCallback OutputString
         {
             set { _outputString = value; }
         }	

@@ -32,13 +32,13 @@ namespace HexSimGUI {
 			// Arrow glyphs are used only when the header font is Arial Unicode MS. Other fonts get
 			// ASCII arrows.
 			if (_dgv.ColumnHeadersDefaultCellStyle.Font.Name == "Arial Unicode MS") {
-				if (_curLocus.Distribution == LocusInfo.DistributionType.Uniform) {
+				if (_curLocus.Distribution == LocusInfo.DistributionType.regional) {
 					title = "Alleles ⇒\nIntervals ⇓";
 				} else {
 					title = "Alleles ⇒";
 				}
 			} else {
-				if (_curLocus.Distribution == LocusInfo.DistributionType.Uniform) {
+				if (_curLocus.Distribution == LocusInfo.DistributionType.regional) {
 					title = "Alleles ->\nIntervals v";
 				} else {
 					title = "Alleles ->";

@@ -243,12 +243,6 @@ namespace HexSimGUI
 			}
 
 			_cbxInheritance.InitSelectionItems(typeof(LocusInfo.InheritanceType));
-			if (_curInfo.Inheritance != LocusInfo.InheritanceType.Dominant)
-			{
-				// Dominant stays selectable only for a locus that is already Dominant; other loci
-				// cannot be switched to it here.
-				_cbxInheritance.RemoveItem(LocusInfo.InheritanceType.Dominant);
-			}
 
 			UpdateState();
 		}

@@ -51,7 +51,7 @@ namespace HexSimGUI
             // same value back to the source and refreshes the enabled state.
             _ckbUseMovingWindow.Checked = haveSrc ? _curSrc.UseMovingWindow : false;
             _ckbPreserveSum.Checked = _curSrc.MovingWindowPreserveSum;
-            var curMethod = haveSrc ? _curSrc.SelectedMovingWindowMode : MovingWindowMethod.Window;
+            var curMethod = haveSrc ? _curSrc.SelectedMovingWindowMode : MovingWindowMethod.Mean;
             _cbxMethod.SetSelection(curMethod);
             _nbxIterations.Number = haveSrc ? _curSrc.MovingWindowIterations : 1;
             _vtt.SetValidation(_nbxIterations, _curSrc.ValidMovingWindowIterations());
@@ -90,8 +90,8 @@ namespace HexSimGUI
         private void _cbxMode_SelectedIndexChanged(object sender, EventArgs e)
         {
             var val = _cbxMethod.GetSelectionValue();
-            // A null selection falls back to Window, matching the default UpdateState shows.
-            _curSrc.SelectedMovingWindowMode = val == null ? MovingWindowMethod.Window : (MovingWindowMethod) val;
+            // A null selection falls back to Mean, matching the default UpdateState shows.
+            _curSrc.SelectedMovingWindowMode = val == null ? MovingWindowMethod.Mean : (MovingWindowMethod) val;
         }
 
         /// <summary>

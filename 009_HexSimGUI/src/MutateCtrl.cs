@@ -587,8 +587,8 @@ namespace HexSimGUI {
                 return;
             }
             MethodResult mr = _tsdCtrl.ImportValues(ofd.FileName);
-            string title = (mr.Level == MethodResult.FailLevel.Failed) ? "Import Failed" : "Values Imported";
-            MessageBoxIcon iconMBI = (mr.Level == MethodResult.FailLevel.Failed) ? MessageBoxIcon.Error : MessageBoxIcon.Information;
+            string title = (mr.Level == MethodResult.FailLevel.Error) ? "Import Failed" : "Values Imported";
+            MessageBoxIcon iconMBI = (mr.Level == MethodResult.FailLevel.Error) ? MessageBoxIcon.Error : MessageBoxIcon.Information;
             MessageBox.Show(mr.Text, title, MessageBoxButtons.OK, iconMBI);
             return;
         }
@@ -613,8 +613,8 @@ namespace HexSimGUI {
             }
 
             MethodResult mr = _tsdCtrl.ExportValues(sfd.FileName);
-            string title = (mr.Level == MethodResult.FailLevel.Failed) ? "Export Failed" : "Values Exported";
-            MessageBoxIcon iconMBI = (mr.Level == MethodResult.FailLevel.Failed) ? MessageBoxIcon.Error : MessageBoxIcon.Information;
+            string title = (mr.Level == MethodResult.FailLevel.Error) ? "Export Failed" : "Values Exported";
+            MessageBoxIcon iconMBI = (mr.Level == MethodResult.FailLevel.Error) ? MessageBoxIcon.Error : MessageBoxIcon.Information;
             MessageBox.Show(mr.Text, title, MessageBoxButtons.OK, iconMBI);
             return;
         }

@@ -2,10 +2,8 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using System.Collections.Generic;
-using ExtensionMethods;
 using HexSimGUIUtils;
 using HexSimDomain;
-using HexGridUtils;
 
 namespace HexSimGUI {
   /// <summary>
@@ -36,8 +34,8 @@ namespace HexSimGUI {
       _tacCtrl.SetDataSource(_curEv.StratifiedData);
       _tsDistancesCtrl.SetDataSource(_curEv.DistanceData);
       _logParams.SetDataSource(_curEv);
-      _stoppingCtrl.SetDataSource(_curEv, NetworkMove.ConditionDataSelection.STOPPING);
-      _branchingCtrl.SetDataSource(_curEv, NetworkMove.ConditionDataSelection.BRANCHING);
+      _stoppingCtrl.SetDataSource(_curEv, NetworkMove.ConditionDataSelection.EndCondition);
+      _branchingCtrl.SetDataSource(_curEv, NetworkMove.ConditionDataSelection.Condition);
       // UpdateState runs last so the description, direction and validation reflect the event only
       // after every sub-control has its data source.
       UpdateState();
@@ -74,8 +72,8 @@ namespace HexSimGUI {
       // the population chosen for the event.
       _tacCtrl.SetDataSource(_curEv.StratifiedData);
       _tsDistancesCtrl.SetDataSource(_curEv.DistanceData);
-      _stoppingCtrl.SetDataSource(_curEv, NetworkMove.ConditionDataSelection.STOPPING);
-      _branchingCtrl.SetDataSource(_curEv, NetworkMove.ConditionDataSelection.BRANCHING);
+      _stoppingCtrl.SetDataSource(_curEv, NetworkMove.ConditionDataSelection.EndCondition);
+      _branchingCtrl.SetDataSource(_curEv, NetworkMove.ConditionDataSelection.Condition);
     }
 
     private void UpdateStreamNetworkPropertySelector(DropDownStringSelectorCtrl cbx, string selectedText) {
@@ -190,11 +188,11 @@ namespace HexSimGUI {
 
     private void InitializeComponent() {
       this.components = new System.ComponentModel.Container();
-      this._vtt = new HexSimGUIUtils.ValidationToolTip(this.components);
+      this._vtt = new HexSimGUI.ValidationToolTip(this.components);
       this._tabCtrl = new System.Windows.Forms.TabControl();
       this._tabProps = new System.Windows.Forms.TabPage();
       this._tlpProps = new System.Windows.Forms.TableLayoutPanel();
-      this._tacCtrl = new HexSimGUIUtils.TraitAndCombinationSelectorCtrl();
+      this._tacCtrl = new HexSimGUI.TraitAndCombinationSelectorCtrl();
       this._lblPopulation = new System.Windows.Forms.Label();
       this._lblMoveDirection = new System.Windows.Forms.Label();
       this._cbxPopulation = new HexSimGUIUtils.DropDownStringSelectorCtrl();

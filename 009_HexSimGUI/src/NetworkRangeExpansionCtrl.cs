@@ -51,11 +51,11 @@ namespace HexSimGUI {
 
         private void UpdatePopulationRelatedState() {
             _cbxPopulation.SetSelection(_curEv.PopulationName, false);
-            bool validPopulationName = _curEv.ValidPopulation();
+            MethodResult validPopulationName = _curEv.ValidPopulation();
             _vtt.SetValidation(_cbxPopulation, validPopulationName);
             List<string> names = new List<string>();
             if (_curEv.Population != null && _curEv.TheScenario != null) {
-                SNMgr         spm = _curEv.TheScenario.WSMgr.SNMgr;
+                StreamNetworksManager spm = _curEv.TheScenario.WSMgr.SNMgr;
                 string        seriesName = (_curEv.Population != null) ? _curEv.Population.StreamNetworkSpatialData.SeriesName : "";
                 names.AddRange(_curEv.TheScenario.WSMgr.SNMgr.GetPropertyNames(seriesName));
                 names.AddRange(_curEv.TheScenario.GetPersistantStreamDataNames());
@@ -78,7 +78,7 @@ namespace HexSimGUI {
         private void _cbxPopulation_SelectedIndexChanged(object sender, EventArgs e) {
             if (sender is DropDownStringSelectorCtrl cbx) {
                 string                         popName    = cbx.GetSelectionText();
-                SimulationOutputImporterParams importer   = _curEv.TheScenario.PopParams[popName];
+                PopParameters importer   = _curEv.TheScenario.PopParams[popName];
                 _curEv.Population = importer;
                 // The group-quality choices depend on the population's stream network, so they
                 // must be rebuilt whenever the population changes.

@@ -16,7 +16,7 @@ namespace HexSimGUI
 	{
 		private NetworkReproduction _curEv;
 		private System.ComponentModel.IContainer components;
-		private HexSimGUIUtils.ValidationToolTip _vtt;
+		private HexSimGUI.ValidationToolTip _vtt;
 		private System.Windows.Forms.TabControl _tabCtrl;
 		private System.Windows.Forms.TabPage _tabProps;
 		private System.Windows.Forms.TableLayoutPanel _tlpProps;
@@ -212,7 +212,7 @@ namespace HexSimGUI
 		private void InitializeComponent()
 		{
 			this.components = new System.ComponentModel.Container();
-			this._vtt = new HexSimGUIUtils.ValidationToolTip(this.components);
+			this._vtt = new HexSimGUI.ValidationToolTip(this.components);
 			this._tabCtrl = new System.Windows.Forms.TabControl();
 			this._tabProps = new System.Windows.Forms.TabPage();
 			this._tlpProps = new System.Windows.Forms.TableLayoutPanel();

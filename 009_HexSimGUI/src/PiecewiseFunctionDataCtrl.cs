@@ -3,10 +3,6 @@ namespace HexSimGUI
     using System;
     using System.Windows.Forms;
 
-    using RandomNumbers;
-    using HexSimPlugin;
-    using PopGenFactories;
-    using Species;
     using HexSimGUI.Properties;
     using HexSimDomain;
 
@@ -225,7 +221,7 @@ namespace HexSimGUI
         {
             if (String.IsNullOrEmpty(newText))
             {
-                return new MethodResult(MethodResult.FailLevel.Exceptional, "Cannot leave value unspecified");
+                return new MethodResult(MethodResult.FailLevel.Error, "Cannot leave value unspecified");
             }
 
             // string must be convertible to an integer
@@ -237,12 +233,12 @@ namespace HexSimGUI
             }
             catch (Exception)
             {
-                return new MethodResult(MethodResult.FailLevel.Exceptional, "Value entered is not an integer");
+                return new MethodResult(MethodResult.FailLevel.Error, "Value entered is not an integer");
             }
 
             if (this._pfd.Xvalues.Contains(value))
             {
-                return new MethodResult(MethodResult.FailLevel.Exceptional, "Value already exist in set of data points");
+                return new MethodResult(MethodResult.FailLevel.Error, "Value already exist in set of data points");
             }
 
             return new MethodResult(true);
@@ -708,7 +704,7 @@ namespace HexSimGUI
             }
             catch (Exception e)
             {
-                result.SetStatus(MethodResult.FailLevel.Exceptional,
+                result.SetStatus(MethodResult.FailLevel.Error,
                     String.Format("Cannot parse type {0} from string \"{1}\"\n{2}",
                     typeof(double).ToString(), sVal, e.Message));
             };
@@ -755,7 +751,7 @@ namespace HexSimGUI
         public MethodResult ExportValues(string fileFullName)
         {
             MethodResult mr = new MethodResult(true);
-            mr.SetStatus(MethodResult.FailLevel.Exceptional,
+            mr.SetStatus(MethodResult.FailLevel.Error,
                 "Export Values is not yet implemented");
             return mr;
         }
@@ -763,7 +759,7 @@ namespace HexSimGUI
         public MethodResult ImportValues(string fileFullName)
         {
             MethodResult mr = new MethodResult(true);
-            mr.SetStatus(MethodResult.FailLevel.Exceptional,
+            mr.SetStatus(MethodResult.FailLevel.Error,
                 "Import Values is not yet implemented");
             return mr;
         }

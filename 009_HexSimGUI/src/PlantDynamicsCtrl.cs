@@ -97,7 +97,7 @@ namespace HexSimGUI
 
         private void ValidatePollenMovementMatrix( object sender, EventArgs e )
         {
-            MethodResult res = _curEv.ValidMovementMatrix(PlantDynamics.MoveAspect.pollen);
+            MethodResult res = _curEv.ValidMovementMatrix(PlantDynamics.MoveAspect.Pollen);
             if (res.Status == false)
                 MessageBox.Show("Pollen movement matrix invalid.  Import from valid source.");
             else
@@ -106,7 +106,7 @@ namespace HexSimGUI
 
         private void ValidateSeedMovementMatrix(object sender, EventArgs e)
         {
-            MethodResult res = _curEv.ValidMovementMatrix(PlantDynamics.MoveAspect.seed);
+            MethodResult res = _curEv.ValidMovementMatrix(PlantDynamics.MoveAspect.Seed);
             if (res.Status == false)
                 MessageBox.Show("Seed movement matrix invalid.  Import from valid source.");
             else
@@ -194,7 +194,7 @@ namespace HexSimGUI
             // Both grids take their wrap mode from the pollen patch matrix's column count. For
             // example, with a threshold of 100, a 100-column matrix is shown with wrapping, but a
             // 101-column matrix is cleared and its title gets " NOT DISPLAYED".
-            if (_curEv.GetPatchMatrix(PlantDynamics.MoveAspect.pollen).NumberOfColumns <= _curEv.LargeMatrixThreshold)
+            if (_curEv.GetPatchMatrix(PlantDynamics.MoveAspect.Pollen).NumberOfColumns <= _curEv.LargeMatrixThreshold)
             {
                 _ikmPollenMove.SetDataSource(_curEv.PollenMovementData, true);
                 _ikmSeedMove.SetDataSource(_curEv.SeedMovementData, true);
@@ -284,8 +284,8 @@ namespace HexSimGUI
         private void _cbxFertilizationStrategy_SelectedIndexChanged(object sender, EventArgs e)
         {
             object val = _cbxFertilizationStrategy.GetSelectionValue();
-            // No selection is stored as FertilizationStrategy.None.
-            _curEv.SelectedFertilizationStrategy = val != null ? (PlantDynamics.FertilizationStrategy)val : PlantDynamics.FertilizationStrategy.None;
+            // No selection is stored as FertilizationStrategy.CrossPollinationOnly.
+            _curEv.SelectedFertilizationStrategy = val != null ? (PlantDynamics.FertilizationStrategy)val : PlantDynamics.FertilizationStrategy.CrossPollinationOnly;
             // The checkbox enable state is updated first, so UpdatePollenRelatedCtrls reads
             // IsPollenDataActive after the new strategy is in place.
             UpdateSimulatePollenCtrlState();

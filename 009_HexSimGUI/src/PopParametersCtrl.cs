@@ -163,7 +163,7 @@ namespace HexSimGUI {
 
             // Stream populations use network-based start settings in place of placement,
             // exclusion, genetics, mate and affinities.
-            if (_curPop.PopType == PopParameters.PopulationType.Stream) {
+            if (_curPop.PopType == PopParameters.PopulationType.aquatic) {
                 // for stream populations
                 _lblInitialization.Visible = false;
                 _sdsInitialization.Visible = false;
@@ -370,7 +370,7 @@ namespace HexSimGUI {
             Scenario scenario = curPop.TheScenario;
 
             // Stream populations cannot receive range data; stop before any sources are gathered.
-            if (curPop.PopType == PopParameters.PopulationType.Stream) {
+            if (curPop.PopType == PopParameters.PopulationType.aquatic) {
                 MessageBox.Show("Cannot import Range Data to an aquatic population.",
                                 "Import Not Possible", MessageBoxButtons.OK, MessageBoxIcon.Stop);
                 return;

@@ -120,7 +120,7 @@ namespace HexSimGUI
 
             //Set up the Affinities
             string[] natalAffinityNames = (null != _curEv.Population)
-                ? _curEv.Population.AffinitiesData.GetAffinityNames(AffinityInfo.AffinitySubType.Natal)
+                ? _curEv.Population.AffinitiesData.GetAffinityNames(AffinityInfo.AffinitySubType.natal)
                 : new string[] { };
 
             _cbxNatalAffinity.InitSelectionItems(natalAffinityNames, true);
@@ -130,7 +130,7 @@ namespace HexSimGUI
             
 
             string[] breedingAffinityNames = (null != _curEv.Population)
-                ? _curEv.Population.AffinitiesData.GetAffinityNames(AffinityInfo.AffinitySubType.Breeding)
+                ? _curEv.Population.AffinitiesData.GetAffinityNames(AffinityInfo.AffinitySubType.reproduction)
                 : new string[] { };
             _cbxBreedingAffinity.InitSelectionItems(breedingAffinityNames, true);
             _cbxBreedingAffinity.SetSelection(_curEv.BreedingAffinityName, true);

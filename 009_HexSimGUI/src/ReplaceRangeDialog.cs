@@ -103,20 +103,20 @@ namespace HexSimGUI
 
 			if (hiValue < loValue)
             {
-				mr.SetStatus(MethodResult.FailLevel.ERROR, "Range inversion");
+				mr.SetStatus(MethodResult.FailLevel.Error, "Range inversion");
 			}
 			//	Protect for the condition where the range is a singular value on the
 			//		new value itself	
 			//				i.e., marginal condition
 			else if (((loValue == hiValue) && (hiValue == newValue) ))
 			{
-				mr.SetStatus(MethodResult.FailLevel.ERROR, "Range singularity");
+				mr.SetStatus(MethodResult.FailLevel.Error, "Range singularity");
 			}
 			//	Protect for the condition where the range is a singular value,
 			//		and neither side has an interval designation
 			else if (((loValue == hiValue) && !loClosed && !hiClosed ))
 			{
-				mr.SetStatus(MethodResult.FailLevel.ERROR, "Range singularity");
+				mr.SetStatus(MethodResult.FailLevel.Error, "Range singularity");
 			}
 			return	mr;
 		}
@@ -128,7 +128,7 @@ namespace HexSimGUI
 
 			if (newValue < 0.0f)
             {
-				mr.SetStatus(MethodResult.FailLevel.ERROR, "New Value is less than zero");
+				mr.SetStatus(MethodResult.FailLevel.Error, "New Value is less than zero");
 			}
 			return mr;
 		}

@@ -157,13 +157,13 @@ namespace HexSimGUI
             // Fill in affinity choices and set current choices, if any.
 
             string[] natalAffinityNames =
-                (_curEv.Population != null) ? _curEv.Population.AffinitiesData.GetAffinityNames(AffinityInfo.AffinitySubType.Natal) : new string[0];
+                (_curEv.Population != null) ? _curEv.Population.AffinitiesData.GetAffinityNames(AffinityInfo.AffinitySubType.natal) : new string[0];
             _cbxNatalAffinity.InitSelectionItems(natalAffinityNames, true);
             _cbxNatalAffinity.SetSelection(_curEv.NatalAffinityName, true);
             _vtt.SetValidation(_cbxNatalAffinity, _curEv.ValidNatalAffinityName());
 
             string[] breedAffinityNames =
-                (_curEv.Population != null) ? _curEv.Population.AffinitiesData.GetAffinityNames(AffinityInfo.AffinitySubType.Reproduction) : new string[0];
+                (_curEv.Population != null) ? _curEv.Population.AffinitiesData.GetAffinityNames(AffinityInfo.AffinitySubType.reproduction) : new string[0];
             _cbxBreedingAffinity.InitSelectionItems(breedAffinityNames, true);
             _cbxBreedingAffinity.SetSelection(_curEv.BreedingAffinityName, true);
             _vtt.SetValidation(_cbxBreedingAffinity, _curEv.ValidBreedingAffinityName());
@@ -535,8 +535,8 @@ namespace HexSimGUI
             // The file is parsed by the grid control. A FAIL level shows an error box, and any
             // other level, warnings included, is shown as a success with the returned text.
             MethodResult mr = _tsdCtrl.ImportValues(dlogOpen.FileName);
-            string caption = ((mr.Level == MethodResult.FailLevel.FAIL) ? "Import Failed" : "Values Imported");
-            MessageBoxIcon mbicon = ((mr.Level == MethodResult.FailLevel.FAIL) ? MessageBoxIcon.Error : MessageBoxIcon.Information);
+            string caption = ((mr.Level == MethodResult.FailLevel.Error) ? "Import Failed" : "Values Imported");
+            MessageBoxIcon mbicon = ((mr.Level == MethodResult.FailLevel.Error) ? MessageBoxIcon.Error : MessageBoxIcon.Information);
             System.Windows.Forms.MessageBox.Show(mr.Text, caption, MessageBoxButtons.OK, mbicon);
         }
 
@@ -558,8 +558,8 @@ namespace HexSimGUI
             }
 
             MethodResult mr = _tsdCtrl.ExportValues(dlogSave.FileName);
-            string caption = ((mr.Level == MethodResult.FailLevel.FAIL) ? "Export Failed" : "Values Exported");
-            MessageBoxIcon mbicon = ((mr.Level == MethodResult.FailLevel.FAIL) ? MessageBoxIcon.Error : MessageBoxIcon.Information);
+            string caption = ((mr.Level == MethodResult.FailLevel.Error) ? "Export Failed" : "Values Exported");
+            MessageBoxIcon mbicon = ((mr.Level == MethodResult.FailLevel.Error) ? MessageBoxIcon.Error : MessageBoxIcon.Information);
             System.Windows.Forms.MessageBox.Show(mr.Text, caption, MessageBoxButtons.OK, mbicon);
         }
         #endregion

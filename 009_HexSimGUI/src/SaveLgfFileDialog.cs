@@ -71,11 +71,11 @@ namespace HexSimGUI {
 
 
 		/// <summary>
-		/// With nothing selected, this falls back to Student. That matches the selection OnLoad
+		/// With nothing selected, this falls back to LEMONUNDIRECTED. That matches the selection OnLoad
 		/// sets.
 		/// </summary>
 		private LgfGraphType GetCbxGraphTypeSelection() {
-			LgfGraphType t = LgfGraphType.Student;
+			LgfGraphType t = LgfGraphType.LEMONUNDIRECTED;
 			object o = _cbxGraphType.GetSelectionValue();
 			if (o != null) {
 				t = (LgfGraphType)o;
@@ -98,14 +98,14 @@ namespace HexSimGUI {
 			// The source map is required, while the cost map is optional and is only checked when
 			// a name is present.
 			if (HxnFullName == "") {
-				r.SetStatus(MethodResult.FailLevel.Fatal, "Must specify a HexMap File Name.");
+				r.SetStatus(MethodResult.FailLevel.Error, "Must specify a HexMap File Name.");
 			}
 			else if(!File.Exists(HxnFullName)) {
-				r.SetStatus(MethodResult.FailLevel.Fatal, 
+				r.SetStatus(MethodResult.FailLevel.Error, 
 					string.Format("Cannot find specified file \"{0}\".", HxnFullName));
 			}
 			else if(Path.GetExtension(HxnFullName).ToLower() != HexMap.FileSuffix) {
-				r.SetStatus(MethodResult.FailLevel.Fatal,
+				r.SetStatus(MethodResult.FailLevel.Error,
 					string.Format("File Name must have \"{0}\" as its file extension.",HexMap.FileSuffix));
 			}
 			return r;
@@ -115,11 +115,11 @@ namespace HexSimGUI {
 			MethodResult r = new MethodResult(true);
 			if (CostFullName != "") {
 				if (!File.Exists(CostFullName)) {
-					r.SetStatus(MethodResult.FailLevel.Fatal,
+					r.SetStatus(MethodResult.FailLevel.Error,
 						string.Format("Cannot find specified file \"{0}\".", CostFullName));
 				}
 				else if (Path.GetExtension(CostFullName).ToLower() != HexMap.FileSuffix) {
-					r.SetStatus(MethodResult.FailLevel.Fatal,
+					r.SetStatus(MethodResult.FailLevel.Error,
 						string.Format("File Name must have \"{0}\" as its file extension.", HexMap.FileSuffix));
 				}
 			}
@@ -129,21 +129,21 @@ namespace HexSimGUI {
 		private MethodResult ValidLgfFullName() {
 			MethodResult r = new MethodResult(true);
 			if (LgfFullName == "") {
-				r.SetStatus(MethodResult.FailLevel.Fatal, "Must specify a File Name for the LGF data.");
+				r.SetStatus(MethodResult.FailLevel.Error, "Must specify a File Name for the LGF data.");
 			}
 			else {
-				// Difference and Student need the LGF suffix, and every other graph type writes
+				// LEMONDIRECTED and LEMONUNDIRECTED need the LGF suffix, and every other graph type writes
 				// ".txt".
-				if (GetCbxGraphTypeSelection() == LgfGraphType.Difference ||
-					GetCbxGraphTypeSelection() == LgfGraphType.Student
+				if (GetCbxGraphTypeSelection() == LgfGraphType.LEMONDIRECTED ||
+					GetCbxGraphTypeSelection() == LgfGraphType.LEMONUNDIRECTED
 				) {
 					if (Path.GetExtension(LgfFullName).ToLower() != LgfFile.FileSuffix) {
-						r.SetStatus(MethodResult.FailLevel.Fatal,
+						r.SetStatus(MethodResult.FailLevel.Error,
 							string.Format("File Name must have \"{0}\" as its file extension.", LgfFile.FileSuffix));
 					}
 				}
 				else if (Path.GetExtension(LgfFullName).ToLower() != ".txt") {
-					r.SetStatus(MethodResult.FailLevel.Fatal,
+					r.SetStatus(MethodResult.FailLevel.Error,
 						"File Name must have \".txt\" as its file extension.");
 				}
 			}
@@ -154,7 +154,7 @@ namespace HexSimGUI {
 			MethodResult r = new MethodResult(true);
 			if (UseConversion) {
 				if (_decimals < 1 || _decimals > 20) {
-					r.SetStatus(MethodResult.FailLevel.Fatal,
+					r.SetStatus(MethodResult.FailLevel.Error,
 						"Decimal-for-conversion value must be between 1 and 20");
 				}
 			}
@@ -200,8 +200,8 @@ namespace HexSimGUI {
 				svg.InitialDirectory = _dlgInitialDirectory;
 			}
 			svg.Title = "Specify file name";
-			if (GetCbxGraphTypeSelection() == LgfGraphType.Difference || 
-				GetCbxGraphTypeSelection() == LgfGraphType.Student) {
+			if (GetCbxGraphTypeSelection() == LgfGraphType.LEMONDIRECTED || 
+				GetCbxGraphTypeSelection() == LgfGraphType.LEMONUNDIRECTED) {
 				svg.Filter = ".lgf file|*.lgf||";
 			}
 			else {
@@ -217,8 +217,8 @@ namespace HexSimGUI {
 
 		private void _cbxGraphType_SelectedIndexChanged(object sender, EventArgs e) {
 			LgfGraphType graphType = GetCbxGraphTypeSelection();
-			if (graphType == LgfGraphType.Difference || graphType == LgfGraphType.Student) {
-				// Difference and Student force integer conversion on. Every other type forces it
+			if (graphType == LgfGraphType.LEMONDIRECTED || graphType == LgfGraphType.LEMONUNDIRECTED) {
+				// LEMONDIRECTED and LEMONUNDIRECTED force integer conversion on. Every other type forces it
 				// off and locks the checkbox.
 				_ckbDecimals.Checked = true;
 				_ckbDecimals.Enabled = true;
@@ -304,11 +304,11 @@ namespace HexSimGUI {
 
 
 		protected override void OnLoad(EventArgs e) {
-			// Items must be loaded before SetSelection can pick Student. The initial validations
+			// Items must be loaded before SetSelection can pick LEMONUNDIRECTED. The initial validations
 			// below then run against the empty names, so the labels carry their error tooltips
 			// from the start.
 			_cbxGraphType.InitSelectionItems(typeof(LgfGraphType));
-			_cbxGraphType.SetSelection(LgfGraphType.Student);
+			_cbxGraphType.SetSelection(LgfGraphType.LEMONUNDIRECTED);
 
 			_vtt.SetValidation(_lblHxnFullName, ValidHxnFullName());
 			_vtt.SetValidation(_lblCostFullName, ValidCostFullName());

@@ -50,7 +50,7 @@ namespace HexSimGUI
             this._sdCtrl = new HexSimGUI.SimSpatialDataTreeView();
             this._gbxEvents = new System.Windows.Forms.GroupBox();
             this._esCtrl = new HexSimGUI.EventSequenceCtrl();
-            this._vtt = new HexSimGUIUtils.ValidationToolTip(this.components);
+            this._vtt = new HexSimGUI.ValidationToolTip(this.components);
             this._spl1.Panel1.SuspendLayout();
             this._spl1.Panel2.SuspendLayout();
             this._spl1.SuspendLayout();
@@ -237,7 +237,7 @@ namespace HexSimGUI
 		private HexSimGUI.SimSpatialDataTreeView _sdCtrl;
 		private GroupBox _gbxEvents;
         private HexSimGUI.EventSequenceCtrl _esCtrl;
-        private HexSimGUIUtils.ValidationToolTip _vtt;
+        private HexSimGUI.ValidationToolTip _vtt;
 		private HexSimGUI.SimParametersCtrl _simParCtrl;
 		private TableLayoutPanel _tlp1;
 		#endregion

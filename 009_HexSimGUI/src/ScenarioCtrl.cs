@@ -392,7 +392,7 @@ namespace HexSimGUI
             SpatialSeriesChangedEventArgs ssce = e as SpatialSeriesChangedEventArgs; 
             // This handler is also wired to Scenario.Changed, whose arguments are not
             // SpatialSeriesChangedEventArgs. In that case only the tree refreshes.
-            if (ssce != null && ssce.Type == SpatialSeriesChangeType.Renamed)
+            if (ssce != null && ssce.Type == SpatialSeriesChangeType.Rename)
             {
                 // Resolve hexmap persistant data names:
                 // Any reference in this scenario to the OLD name must be renamed to the NEW name,
@@ -694,7 +694,7 @@ namespace HexSimGUI
         private void GlobalAssignLogParameters(object sender, EventArgs e)
         {
             GlobalAssignmentDialog dlg = new GlobalAssignmentDialog();
-            dlg.SetDataSource(this.TheScenario, GlobalDataType.LogParameters);
+            dlg.SetDataSource(this.TheScenario, GlobalDataType.LogParameter);
 
             DialogResult result = dlg.ShowDialog();
             if( result != DialogResult.OK )
@@ -732,7 +732,7 @@ namespace HexSimGUI
                 if ((string)propertyInfo.GetValue(obj, null) != newDesc)
                 {
                     propertyInfo.SetValue(obj, newDesc, null);
-                    ((ISignalChange)obj).CallDependencyChanged(new DependencyChangedEventArgs(ChangeType.Description));
+                    ((ISignalChange)obj).CallDependencyChanged(new DependencyChangedEventArgs(ChangeType.DescriptionChange));
                 }
             }
         }
@@ -744,13 +744,13 @@ namespace HexSimGUI
             // This dispatches on the menu text set in the constructor. "Spatial Data" falls
             // through to hex maps.
             if (((ToolStripMenuItem)sender).Text == "Affinities")
-                dlg.SetDataSource(TheScenario, GlobalDataType.Affinities);
+                dlg.SetDataSource(TheScenario, GlobalDataType.Affinity);
             else if (((ToolStripMenuItem)sender).Text == "Barriers")
-                dlg.SetDataSource(TheScenario, SeriesType.Barriers);
+                dlg.SetDataSource(TheScenario, SeriesType.Barrier);
             else if (((ToolStripMenuItem)sender).Text == "Stream Networks")
                 dlg.SetDataSource(TheScenario, SeriesType.StreamNetwork);
             else
-                dlg.SetDataSource(TheScenario, SeriesType.HexMaps );
+                dlg.SetDataSource(TheScenario, SeriesType.HexMap );
 
             DialogResult result = dlg.ShowDialog();
             if( result != DialogResult.OK )
@@ -778,7 +778,7 @@ namespace HexSimGUI
                     valueReal.SetSeriesName(dlg.FromComboText((string)row[valueColIndex]), this._scenario);
                 }
 
-                ((ISignalChange)obj).CallDependencyChanged(new DependencyChangedEventArgs(ChangeType.SpatialSeriesName));
+                ((ISignalChange)obj).CallDependencyChanged(new DependencyChangedEventArgs(ChangeType.SpatialDataChange));
             }
 
             _esCtrl.UpdateState();

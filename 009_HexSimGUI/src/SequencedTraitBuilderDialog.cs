@@ -151,7 +151,7 @@ namespace HexSimGUI
 
             if (Single.IsNaN(_initialValue) || Single.IsInfinity(_initialValue))
             {
-                ok.SetStatus(MethodResult.FailLevel.FatalError, "Initial Value must be a valid number.");
+                ok.SetStatus(MethodResult.FailLevel.Error, "Initial Value must be a valid number.");
             }
 
             return ok;
@@ -163,12 +163,12 @@ namespace HexSimGUI
 
             if (Single.IsNaN(_incrementValue) || Single.IsInfinity(_incrementValue)) // Other invalid cases will be caught below
             {
-                ok.SetStatus(MethodResult.FailLevel.FatalError, "Increment Value must be a valid number.");
+                ok.SetStatus(MethodResult.FailLevel.Error, "Increment Value must be a valid number.");
             }
             else if (_incrementValue < MIN_INCREMENT_VALUE) // too small of Increment (e.g., 0.0) makes it useless
             {
                 String text = string.Format("Increment Value must be greater than {0}", MIN_INCREMENT_VALUE);
-                ok.SetStatus(MethodResult.FailLevel.FatalError, text);
+                ok.SetStatus(MethodResult.FailLevel.Error, text);
             }
 
             return ok;

@@ -4,7 +4,7 @@ using System.Drawing;
 using System.Windows.Forms;
 
 using HexSimDomain;
-using HexSimDomain.Move;
+using static HexSimDomain.Move;
 using HexSimGUIUtils;
 
 namespace HexSimGUI
@@ -107,13 +107,10 @@ namespace HexSimGUI
       _sdsDispersal.SetDataSource(_curEv.DispersalSpatialData);
 
       _cbxPathDist.InitSelectionItems(typeof(ProbabilityDistribution));
-      // The trend and constant_step choices are offered only when the event already uses them, so
-      // a loaded event keeps its setting while new choices stay limited to the rest of the
-      // distributions.
-      if(_curEv.ProbDistribution != ProbabilityDistribution.trend)
-        _cbxPathDist.RemoveItem(ProbabilityDistribution.trend);
-      if(_curEv.ProbDistribution != ProbabilityDistribution.constant_step)
-        _cbxPathDist.RemoveItem(ProbabilityDistribution.constant_step);
+      // The Fixed choice is offered only when the event already uses it, so a loaded event keeps
+      // its setting while new choices stay limited to the rest of the distributions.
+      if(_curEv.ProbDistribution != ProbabilityDistribution.Fixed)
+        _cbxPathDist.RemoveItem(ProbabilityDistribution.Fixed);
 
       _cbxExplorationAlgorithm.InitSelectionItems(typeof(Algorithm));
 
@@ -272,7 +269,7 @@ namespace HexSimGUI
 
       // With a constant step only the maximum path length is used, so the minimum box is disabled
       // while the maximum stays editable.
-      bool onlyMax = (dist == ProbabilityDistribution.constant_step);
+      bool onlyMax = (dist == ProbabilityDistribution.Fixed);
 
       _nbxMinDisperse.Enabled = !onlyMax;
 
@@ -286,13 +283,13 @@ namespace HexSimGUI
     }
 
     /// <summary>
-    /// The mean and standard deviation are editable only for the log_normal distribution.
+    /// The mean and standard deviation are editable only for the LogNormal distribution.
     /// </summary>
     private void ToggleLogNormalControls(DropDownEnumSelectorCtrl cbx)
     {
       ProbabilityDistribution dist = (ProbabilityDistribution)( object )cbx.GetSelectionValue();
 
-      bool inUse = (dist == ProbabilityDistribution.log_normal);
+      bool inUse = (dist == ProbabilityDistribution.LogNormal);
 
       _nbxLogNormMean.Enabled = inUse;
       _nbxLogNormSdev.Enabled = inUse;
@@ -311,7 +308,7 @@ namespace HexSimGUI
 
     private void UpdatePopulationRelatedState()
     {
-      _cbxPopulation.SetSelection(_curEv.PopulationName);
+      _cbxPopulation.SetSelection(_curEv.PopulationName, false);
 
       // With no population chosen, the affinity list is emptied instead of reading the affinity
       // data of a null population.

@@ -121,7 +121,7 @@ namespace HexSimGUI
             // With no population there are no spatial affinities, so the list is empty.
             if (_curEv.Population != null)
                 affinities = _curEv.Population.AffinitiesData.GetAffinityNames(
-                                AffinityInfo.AffinitySubType.Spatial);
+                                AffinityInfo.AffinitySubType.spatial);
             else
                 affinities = new string[] {};
             _cbxAffinity.InitSelectionItems(affinities, true);

@@ -36,8 +36,8 @@ namespace HexSimGUI
 			_simPar = _scenario.SimParams;
 
 			_cbxMatrixStochasticity.InitSelectionItems( typeof( SimParameters.MatrixStochasticityMode ) );
-			// NONE cannot be picked here; an empty selection later falls back to FIXED.
-			_cbxMatrixStochasticity.RemoveItem( SimParameters.MatrixStochasticityMode.NONE );
+			// none cannot be picked here; an empty selection later falls back to random.
+			_cbxMatrixStochasticity.RemoveItem( SimParameters.MatrixStochasticityMode.none );
 
 			UpdateState();
 		}
@@ -95,7 +95,7 @@ namespace HexSimGUI
 		private void _cbxMatrixStochasticity_SelectedIndexChanged(object sender, EventArgs e)
 		{
 			object selValue = _cbxMatrixStochasticity.GetSelectionValue();
-			_simPar.MatrixStochasticity = (selValue == null ) ? SimParameters.MatrixStochasticityMode.FIXED : (SimParameters.MatrixStochasticityMode) selValue;
+			_simPar.MatrixStochasticity = (selValue == null ) ? SimParameters.MatrixStochasticityMode.random : (SimParameters.MatrixStochasticityMode) selValue;
 			_vtt.SetValidation( _cbxMatrixStochasticity, _simPar.ValidMatrixStochasticity() );
 		}
 

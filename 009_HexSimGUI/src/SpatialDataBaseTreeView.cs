@@ -107,7 +107,7 @@ namespace HexSimGUI
 				RefreshTreeNode(seriesNode);
 				// GenHex series get only a top-level node with no step children, so they are never
 				// re-expanded and their keys fall out of the expanded list.
-				if (seriesType != SeriesType.GenHex) {
+				if (seriesType != SeriesType.Persisted) {
 					series = _wsm.GetSeries(seriesName, seriesType);
 					if (series != null) {
 						// get and refresh child nodes
@@ -184,7 +184,7 @@ namespace HexSimGUI
 			string seriesName = GetSeriesName(node);
 			SeriesType seriesType = GetSeriesType(node);
 			if (IsSeriesNode(node)) {  // series - not step
-				if (seriesType == SeriesType.GenHex) {
+				if (seriesType == SeriesType.Persisted) {
 					node.ImageKey = "GenHexReg";
 					node.SelectedImageKey = "GenHexSel";
 				} else if (seriesType == SeriesType.StreamNetwork) {

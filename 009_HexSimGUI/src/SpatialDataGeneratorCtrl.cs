@@ -340,7 +340,7 @@ namespace HexSimGUI
             this._colInputName = new System.Windows.Forms.DataGridViewTextBoxColumn();
             this._lblEquation = new System.Windows.Forms.Label();
             this._cbxSeries = new System.Windows.Forms.ComboBox();
-            this._vtt = new HexSimGUIUtils.ValidationToolTip(this.components);
+            this._vtt = new HexSimGUI.ValidationToolTip(this.components);
             this._tlp.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this._dgv)).BeginInit();
             this.SuspendLayout();

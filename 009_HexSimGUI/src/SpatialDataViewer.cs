@@ -743,9 +743,9 @@ namespace HexSimGUI
 		public bool IsEditingData( SeriesType seriesType )
 		{
 			// known cases
-			if ( seriesType == SeriesType.HexMaps ) { return this.IsEditingHexmap; }
-			if ( seriesType == SeriesType.BarrierMaps ) { return this.IsEditingBarriers; }
-			if ( seriesType == SeriesType.StreamFlow ) { return this.IsEditingStreamNetwork; }
+			if ( seriesType == SeriesType.HexMap ) { return this.IsEditingHexmap; }
+			if ( seriesType == SeriesType.Barrier ) { return this.IsEditingBarriers; }
+			if ( seriesType == SeriesType.StreamNetwork ) { return this.IsEditingStreamNetwork; }
 			return false;
 		}
 
@@ -788,9 +788,9 @@ namespace HexSimGUI
 		private ISpatialDataSeries CurrentSeries( SeriesType seriesType )
 		{
 			ISpatialDataSeries result = null;
-			if ( seriesType == SeriesType.HexMaps ) { result = this._hexmapSeries; }
-			if ( seriesType == SeriesType.BarrierMaps ) { result = this._barrierSeries; }
-			if ( seriesType == SeriesType.StreamFlow ) { result = this._streamNetworkSeries; }
+			if ( seriesType == SeriesType.HexMap ) { result = this._hexmapSeries; }
+			if ( seriesType == SeriesType.Barrier ) { result = this._barrierSeries; }
+			if ( seriesType == SeriesType.StreamNetwork ) { result = this._streamNetworkSeries; }
 			return result;
 		}
 
@@ -802,9 +802,9 @@ namespace HexSimGUI
 		private SpatialDataTimeStep CurrentStep( SeriesType seriesType )
 		{
 			SpatialDataTimeStep result = null;
-			if ( seriesType == SeriesType.HexMaps ) { result = this._curHexMap; }
-			if ( seriesType == SeriesType.BarrierMaps ) { result = this._barriers; }
-			if ( seriesType == SeriesType.StreamFlow ) { result = this._curStreamNetwork; }
+			if ( seriesType == SeriesType.HexMap ) { result = this._curHexMap; }
+			if ( seriesType == SeriesType.Barrier ) { result = this._barriers; }
+			if ( seriesType == SeriesType.StreamNetwork ) { result = this._curStreamNetwork; }
 			return result;
 		}
 		#endregion
@@ -838,19 +838,19 @@ namespace HexSimGUI
 		private void RefreshTitle()
 		{
 			var sb = new System.Text.StringBuilder();
-			if ( this.CurrentSeries( SeriesType.HexMaps ) != null )
+			if ( this.CurrentSeries( SeriesType.HexMap ) != null )
 			{
-				sb.AppendFormat( "{0} [{1}]", this.SeriesName( SeriesType.HexMaps ), this.SeriesStep( SeriesType.HexMaps ) );
+				sb.AppendFormat( "{0} [{1}]", this.SeriesName( SeriesType.HexMap ), this.SeriesStep( SeriesType.HexMap ) );
 			}
-			if ( this.CurrentSeries( SeriesType.BarrierMaps ) != null )
+			if ( this.CurrentSeries( SeriesType.Barrier ) != null )
 			{
 				if ( sb.Length > 0 ) { sb.Append( " + " ); }
-				sb.AppendFormat( "{0} [{1}]", this.SeriesName( SeriesType.BarrierMaps ), this.SeriesStep( SeriesType.BarrierMaps ) );
+				sb.AppendFormat( "{0} [{1}]", this.SeriesName( SeriesType.Barrier ), this.SeriesStep( SeriesType.Barrier ) );
 			}
-			if ( this.CurrentSeries( SeriesType.StreamFlow ) != null )
+			if ( this.CurrentSeries( SeriesType.StreamNetwork ) != null )
 			{
 				if ( sb.Length > 0 ) { sb.Append( " + " ); }
-				sb.AppendFormat( "{0} [{1}]", this.SeriesName( SeriesType.StreamFlow ), this.SeriesStep( SeriesType.StreamFlow ) );
+				sb.AppendFormat( "{0} [{1}]", this.SeriesName( SeriesType.StreamNetwork ), this.SeriesStep( SeriesType.StreamNetwork ) );
 			}
 			this.Text = sb.ToString();
 		}
@@ -891,7 +891,7 @@ namespace HexSimGUI
 				string frmt3 = "Scores: {0:F4} to {1:F4}";
 				// Without a hexmap series (a file or CSV display), the range comes from the scan
 				// done when the data was loaded.
-				this._tslblScores.Text = this.SeriesName( SeriesType.HexMaps ) == ""
+				this._tslblScores.Text = this.SeriesName( SeriesType.HexMap ) == ""
 					? string.Format( frmt3, this._curMinScore, this._curMaxScore )
 					: string.Format( frmt3, this._curHexMap.MinScore, this._curHexMap.MaxScore );
 				this._tslblCatA.Text = string.Format( " {0} ", this._currentCategory );
@@ -1086,7 +1086,7 @@ namespace HexSimGUI
 			if ( !this._wsm.HasSeriesStep( seriesName, seriesStep, seriesType ) ) { return; }
 
 			var holder = this._wsm.GetSeries( seriesName, seriesType );
-			if ( seriesType == SeriesType.HexMaps )
+			if ( seriesType == SeriesType.HexMap )
 			{
 				this._hexmapSeries = ( HexMapSeries )holder;
 				this._curHexMap = this._hexmapSeries.TimeSequence[seriesStep];
@@ -1096,7 +1096,7 @@ namespace HexSimGUI
 				this._gg.SetHabitatData( sdColor );
 				this._ng.SetHabitatData( sdColor );
 			}
-			else if ( seriesType == SeriesType.BarrierMaps )
+			else if ( seriesType == SeriesType.Barrier )
 			{
 				// Barrier data is not swapped while barrier edits are pending.
 				if ( this.IsEditingBarriers ) { return; }
@@ -1131,7 +1131,7 @@ namespace HexSimGUI
 					this._barriers = barloc;
 				}
 			}
-			else if ( seriesType == SeriesType.StreamFlow )
+			else if ( seriesType == SeriesType.StreamNetwork )
 			{
 				var sloc = this._streamNetworkSeries;
 				var nk = this._curStreamNetwork;
@@ -1185,7 +1185,7 @@ namespace HexSimGUI
 		/// <param name="seriesType"></param>
 		private void ClearSeriesData( SeriesType seriesType )
 		{
-			if ( seriesType == SeriesType.HexMaps )
+			if ( seriesType == SeriesType.HexMap )
 			{
 				this._hexmapSeries = null;
 				this._curHexMap = null;
@@ -1193,7 +1193,7 @@ namespace HexSimGUI
 				this._gg.ClearHabitatData();
 				this._ng.ClearHabitatData();
 			}
-			else if ( seriesType == SeriesType.BarrierMaps )
+			else if ( seriesType == SeriesType.Barrier )
 			{
 				// Barrier data in the middle of an edit is never cleared.
 				if ( this.IsEditingBarriers ) { return; }
@@ -1205,7 +1205,7 @@ namespace HexSimGUI
 				this._ng.Barriers = this._barriers;
 				this._ng.ShowBarriers = ( this._ng.Barriers != null );
 			}
-			else if ( seriesType == SeriesType.StreamFlow )
+			else if ( seriesType == SeriesType.StreamNetwork )
 			{
 				this._streamNetworkSeries = null;
 				this._curStreamNetwork = null;
@@ -1246,7 +1246,7 @@ namespace HexSimGUI
 		/// <param name="seriesStep"></param>
 		private void LoadBarrierData( string seriesName, uint seriesStep )
 		{
-			if ( !this._wsm.HasSeriesStep( seriesName, seriesStep, SeriesType.BarrierMaps ) ) { return; }
+			if ( !this._wsm.HasSeriesStep( seriesName, seriesStep, SeriesType.Barrier ) ) { return; }
 
 			//// restore bin and bout
 			var binhold = this._barrierSeries;
@@ -1516,7 +1516,7 @@ namespace HexSimGUI
 		private void CancelBarrierEdits()
 		{
 			if ( !this.IsEditingBarriers ) { return; }
-			LoadBarrierData( SeriesName( SeriesType.BarrierMaps ), SeriesStep( SeriesType.BarrierMaps ) );
+			LoadBarrierData( SeriesName( SeriesType.Barrier ), SeriesStep( SeriesType.Barrier ) );
 			this.ExitBarrierEditState();
 		}
 
@@ -1810,7 +1810,7 @@ namespace HexSimGUI
 
 					// The stream variant of the highlight is used whenever a stream network is
 					// loaded.
-					if ( this.CurrentSeries( SeriesType.StreamFlow ) != null ) { this._gg.HighLightStreamHexagon( e.X, e.Y, _hexEditMode == HexEditMode.None ); }
+					if ( this.CurrentSeries( SeriesType.StreamNetwork ) != null ) { this._gg.HighLightStreamHexagon( e.X, e.Y, _hexEditMode == HexEditMode.None ); }
 					else { this._gg.HighLightHexagon( e.X, e.Y, _hexEditMode == HexEditMode.None ); }
 				}
 				else
@@ -2610,14 +2610,14 @@ namespace HexSimGUI
 			else
 			{
 				// Creating a file in the watched directory reloads the current hexmap step.
-				SetDataSource( this._hexmapSeries.Name, this._curHexMap.TimeStep, SeriesType.HexMaps );
+				SetDataSource( this._hexmapSeries.Name, this._curHexMap.TimeStep, SeriesType.HexMap );
 			}
 		}
 
 		/// <summary>
 		/// Renamed files are ignored.
 		/// </summary>
-		private static void OnRenamed( Object source, RenamedEventArgs e )
+		private static void OnRenamed( Object source, System.IO.RenamedEventArgs e )
 		{
 		}
 

@@ -2,7 +2,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using HSGUI = HexSimGUI;
 using HS = HexSimDomain;
-using HexSimRegistration;
 
 namespace HexSimGUI
 {

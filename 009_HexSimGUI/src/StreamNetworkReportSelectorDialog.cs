@@ -33,10 +33,10 @@ namespace HexSimGUI
 			_tbxFile.TabStop = false;
 
 			_cbxReportType.InitSelectionItems(typeof(StreamReportMode));
-			// Undefined is removed from the list, but SelectedReport still returns it when nothing
+			// unspecified is removed from the list, but SelectedReport still returns it when nothing
 			// is selected, which checkForValidSelections rejects.
-			_cbxReportType.RemoveItem(StreamReportMode.Undefined);
-			_cbxReportType.SetSelection(StreamReportMode.Basic);
+			_cbxReportType.RemoveItem(StreamReportMode.unspecified);
+			_cbxReportType.SetSelection(StreamReportMode.fullcensus);
 
 			Scenario s = _sdMgr.Scenarios[_sdMgr.CurrentScenario];
 			string[] popChoices = s.PopParams.GetPopParametersNames();
@@ -130,7 +130,7 @@ namespace HexSimGUI
 			{
 				var selEnum = _cbxReportType.GetSelectionValue();
 
-				return (StreamReportMode)(selEnum == null ? StreamReportMode.Undefined : selEnum);
+				return (StreamReportMode)(selEnum == null ? StreamReportMode.unspecified : selEnum);
 			}
         }
 
@@ -148,7 +148,7 @@ namespace HexSimGUI
 		{
 			get
 			{
-				return SelectedReport == StreamReportMode.Advanced;
+				return SelectedReport == StreamReportMode.traitsperreach;
 			}
 		}
 
@@ -161,7 +161,7 @@ namespace HexSimGUI
 		{
 			get
 			{
-				return SelectedReport == StreamReportMode.Advanced;
+				return SelectedReport == StreamReportMode.traitsperreach;
 			}
 		}
 
@@ -364,9 +364,9 @@ namespace HexSimGUI
 									MessageBoxButtons.OK, MessageBoxIcon.Error);
 				return false;
 			}
-			else if (SelectedReport == StreamReportMode.Undefined)
+			else if (SelectedReport == StreamReportMode.unspecified)
 			{
-				MessageBox.Show(string.Format("Cannot {0} report of type \"{1}\"", msgStub, SelectedReport.GetDescription()), "Invalid Report Type",
+				MessageBox.Show(string.Format("Cannot {0} report of type \"{1}\"", msgStub, AttributeUtils.GetDescription(SelectedReport)), "Invalid Report Type",
 									MessageBoxButtons.OK, MessageBoxIcon.Error);
 				return false;
 			}

@@ -253,8 +253,8 @@ namespace HexSimGUI {
             }
 
             MethodResult wExpRes = _tsdCtrl.ImportValues(wDlg.FileName);
-            string wHeader = wExpRes.Level == MethodResult.FailLevel.Fail ? "Import Failed" : "Values Imported";
-            MessageBoxIcon wIcon = wExpRes.Level == MethodResult.FailLevel.Fail ? MessageBoxIcon.Error : MessageBoxIcon.Information;
+            string wHeader = wExpRes.Level == MethodResult.FailLevel.Error ? "Import Failed" : "Values Imported";
+            MessageBoxIcon wIcon = wExpRes.Level == MethodResult.FailLevel.Error ? MessageBoxIcon.Error : MessageBoxIcon.Information;
             MessageBox.Show(wExpRes.Text, wHeader, MessageBoxButtons.OK, wIcon);
         }
 
@@ -281,8 +281,8 @@ namespace HexSimGUI {
             }
 
             MethodResult wExpRes = _tsdCtrl.ExportValues(wDlg.FileName);
-            string wHeader = wExpRes.Level == MethodResult.FailLevel.Fail ? "Export Failed" : "Values Exported";
-            MessageBoxIcon wIcon = wExpRes.Level == MethodResult.FailLevel.Fail ? MessageBoxIcon.Error : MessageBoxIcon.Information;
+            string wHeader = wExpRes.Level == MethodResult.FailLevel.Error ? "Export Failed" : "Values Exported";
+            MessageBoxIcon wIcon = wExpRes.Level == MethodResult.FailLevel.Error ? MessageBoxIcon.Error : MessageBoxIcon.Information;
             MessageBox.Show(wExpRes.Text, wHeader, MessageBoxButtons.OK, wIcon);
         }
 

@@ -26,12 +26,12 @@ namespace HexSimGUI
         {
             InitializeComponent();
             _usageDgvs = new Dictionary<DataGridView, GlobalDataType>();
-            _usageDgvs.Add(_dgvHexMaps, GlobalDataType.HexMaps);
-            _usageDgvs.Add(_dgvBarriers, GlobalDataType.Barriers);
-            _usageDgvs.Add(_dgvTraits, GlobalDataType.Traits);
-            _usageDgvs.Add(_dgvAccumulators, GlobalDataType.Accumulators);
-            _usageDgvs.Add(_dgvAffinities, GlobalDataType.Affinities);
-            _usageDgvs.Add(_dgvGenetics, GlobalDataType.Genetics );
+            _usageDgvs.Add(_dgvHexMaps, GlobalDataType.SpatialData);
+            _usageDgvs.Add(_dgvBarriers, GlobalDataType.Barrier);
+            _usageDgvs.Add(_dgvTraits, GlobalDataType.Trait);
+            _usageDgvs.Add(_dgvAccumulators, GlobalDataType.Accumulator);
+            _usageDgvs.Add(_dgvAffinities, GlobalDataType.Affinity);
+            _usageDgvs.Add(_dgvGenetics, GlobalDataType.Locus );
 
             _rowHighLightColor = Color.Aquamarine;
             _colHighLightColor = Color.Gold;

@@ -5,7 +5,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using HexSimDomain;
 using SpatialGraphics;
-using HexSimGUI.StartupStuff;
 
 namespace HexSimGUI
 {
@@ -36,6 +35,9 @@ namespace HexSimGUI
 			// This call is required by the Windows.Forms Designer.
 			InitializeComponent();
             _sdCtrl.BaseFormSource = this;
+            _scenarioListCtrl.LoadScenario += DoLoadScenario;
+            _scenarioListCtrl.SaveScenario += DoSaveScenario;
+            _scenarioListCtrl.DeleteScenario += DoDeleteScenario;
 		}
 
 		/// <summary>

@@ -1410,6 +1410,8 @@ namespace SimulatorClient
             this._tbxReplicates.Location = new System.Drawing.Point(99, 169);
             this._tbxReplicates.Name = "_tbxReplicates";
             this._tbxReplicates.Size = new System.Drawing.Size(66, 20);
+            // Mono's table layout otherwise gives this left-anchored box no width.
+            this._tbxReplicates.MinimumSize = new System.Drawing.Size(66, 0);
             this._tbxReplicates.TabIndex = 14;
             this._tbxReplicates.Validated += new System.EventHandler(this._tbxReplicates_Validated);
             // 

@@ -1,0 +1,72 @@
+using System;
+using System.IO;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using SimulatorClient;
+using Xunit;
+
+namespace Tests
+{
+    public class HexSimMonitorTests
+    {
+        private static T Field<T>(object form, string name)
+        {
+            return (T)typeof(HexSimMonitor).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+        }
+
+        // Start with 2 replicates runs the engine (the stand-in in bin/) twice, one after the other,
+        // and shows its progress records in the Text tab and the chart; "Close On Completion"
+        // closes the window after the second run.
+        [Fact]
+        public void StartRunsTwoReplicatesAndShowsTheirProgress()
+        {
+            string scenarios = Path.Combine(TestUtil.NewDir("mon"), "ws", "Scenarios");
+            Directory.CreateDirectory(scenarios);
+            string scenario = Path.Combine(scenarios, "fish.xml");
+            File.WriteAllText(scenario, "<scenario><population><name>fish</name><initialSize>50</initialSize></population>"
+                + "<simulationParameters><timesteps>3</timesteps></simulationParameters></scenario>");
+
+            string text = null;
+            int chartedReplicates = -1;
+            Exception error = null;
+            Thread ui = new Thread(() =>
+            {
+                try
+                {
+                    HexSimMonitor form = new HexSimMonitor(scenario, "", TestUtil.BinDir);
+                    form.Shown += (s, e) =>
+                    {
+                        TextBox replicates = Field<TextBox>(form, "_tbxReplicates");
+                        replicates.Text = "2";
+                        typeof(HexSimMonitor).GetMethod("_tbxReplicates_Validated", BindingFlags.NonPublic | BindingFlags.Instance)
+                            .Invoke(form, new object[] { replicates, EventArgs.Empty });
+                        Field<CheckBox>(form, "_ckbCloseOnCompletion").Checked = true;
+                        Field<Button>(form, "_btnStart").PerformClick();
+                    };
+                    form.FormClosing += (s, e) =>
+                    {
+                        text = Field<RichTextBox>(form, "_rbxMonitorOutput").Text;
+                        object series = typeof(ChartCtrl).GetField("_series", BindingFlags.NonPublic | BindingFlags.Instance)
+                            .GetValue(Field<ChartCtrl>(form, "_chart"));
+                        chartedReplicates = ((System.Collections.ICollection)series).Count;
+                    };
+                    Application.Run(form);
+                }
+                catch (Exception ex)
+                {
+                    error = ex;
+                }
+            });
+            ui.SetApartmentState(ApartmentState.STA);
+            ui.Start();
+            Assert.True(ui.Join(60000), "the monitor did not close on completion");
+            Assert.Null(error);
+
+            Assert.Contains("Replicate: 1, Population: fish, time step: 3, group members: 50, floaters: 0", text);
+            Assert.Contains("Replicate: 2, Population: fish, time step: 3, group members: 50, floaters: 0", text);
+            Assert.Equal(2, text.Split(new[] { "Simulation Complete" }, StringSplitOptions.None).Length - 1);
+            Assert.Equal(2, chartedReplicates);
+        }
+    }
+}
