@@ -1085,7 +1085,7 @@ namespace HexSimGUI
             System.Diagnostics.Process simulation = new System.Diagnostics.Process();
             simulation.EnableRaisingEvents = true;
             simulation.Exited += new EventHandler(this.ProcessExited);
-            string exe = string.Format( "\"{0}{1}HexSimMonitor.exe\"", Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), Path.DirectorySeparatorChar );
+            string exe = string.Format( "{0}{1}HexSimMonitor.exe", Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), Path.DirectorySeparatorChar );
             simulation.StartInfo.FileName = exe;
             simulation.StartInfo.Arguments = string.Format("\"{0}\"", filename);
             simulation.StartInfo.UseShellExecute = false;
