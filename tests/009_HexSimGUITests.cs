@@ -179,6 +179,55 @@ namespace Tests
             }
         }
 
+        // Gives the scenario a population whose initialization event has a trait and its
+        // combinations, which is the least a scenario needs to be simulated.
+        private static void AddSimulatablePopulation(ScenarioCtrl ctrl)
+        {
+            Assert.True(ctrl.PPMCtrl.AddPopulation("Elk", PopParameters.PopulationType.terrestrial));
+            PopParameters elk = ctrl.TheScenario.PopParams["Elk"];
+            ProbabilisticTraitInfo sex = new ProbabilisticTraitInfo("Sex");
+            sex.Add("Male", new ProbabilisticTraitValue("Male", 50, 50));
+            sex.Add("Female", new ProbabilisticTraitValue("Female", 50, 50));
+            elk.TraitsData.SetValue(sex, true);
+            Move init = ctrl.TheScenario.Events.Sequence.OfType<Move>().Single();
+            init.Traits.Add("Sex");
+            foreach (TraitCombination combination in Traits.GetCombinations(init.Traits, elk.TraitsData))
+            {
+                combination.InUse = true;
+                init.TraitCombinations.Add(combination);
+            }
+            MethodResult valid = ctrl.TheScenario.ValidForSimulation();
+            Assert.True(valid.Level <= MethodResult.FailLevel.Warning, valid.Text);
+        }
+
+        [Fact]
+        public void SaveAndSaveToBatchFileWriteTheScenario()
+        {
+            string workspace = NewWorkspaceWithScenarios("Alpha");
+            using (BaseForm form = OpenMainWindow(workspace))
+            using (ModalAnswerer answerer = new ModalAnswerer())
+            {
+                ScenarioCtrl ctrl = OpenScenarioTab(form, "Alpha");
+                AddSimulatablePopulation(ctrl);
+                ctrl.TheScenario.SimParams.Steps = 7;
+                // The user reaches the Scenario menu from inside the tab, which makes it the
+                // workspace's current scenario.
+                Call(ctrl, "OnEnter", EventArgs.Empty);
+
+                Call(ctrl, "SaveHandler", ctrl, EventArgs.Empty);
+
+                Scenario saved = new Scenario(ctrl.TheScenario.XmlFullName, form.WSMgr);
+                Assert.Equal(new[] { "Elk" }, saved.PopParams.GetPopParametersNames());
+                Assert.Equal(7u, saved.SimParams.Steps);
+
+                answerer.NumberText = "3";
+                Call(ctrl, "SaveToBatchHandler", ctrl, EventArgs.Empty);
+
+                string batch = File.ReadAllText(form.WSMgr.CurrentWorkspace.BatchFileFullName);
+                Assert.Contains("<scenario replicates=\"3\">Alpha</scenario>", batch);
+            }
+        }
+
         [Fact]
         public void SaveOfAnIncompleteScenarioIsRefused()
         {
