@@ -1,9 +1,9 @@
-using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using System;
 using HexSimDomain;
 using HexSimGUI;
 using Xunit;
@@ -354,6 +354,1872 @@ namespace Tests
                 Assert.False((bool)Call(form, "OpenWorkspace", missing));
                 Assert.Contains("Cannot Open Workspace", answerer.Captions);
                 Assert.False(form.WSMgr.CurrentWorkspaceIsValid);
+            }
+        }
+    }
+
+    // Event editors: an event of the scenario tab's event list is opened as the list's Open
+    // button does (HexSimEventDialogMgr.OpenEditorDialog -> HexSimEventDialog -> the editor named
+    // by the event's ControlType), a value is changed in the editor as the user changes it, and
+    // the event holds the new value. Private handlers are called by reflection.
+    [Collection("GUI")]
+    public class EventEditorsTests
+    {
+        private const BindingFlags ANY = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+
+        private static object Call(object target, string method, params object[] args)
+        {
+            Type t = target.GetType();
+            while (t.GetMethod(method, ANY) == null)
+                t = t.BaseType;
+            try
+            {
+                return t.GetMethod(method, ANY).Invoke(target, args);
+            }
+            catch (TargetInvocationException ex)
+            {
+                throw ex.InnerException;
+            }
+        }
+
+        private static T Field<T>(object target, string name)
+        {
+            for (Type t = target.GetType(); t != null; t = t.BaseType)
+            {
+                FieldInfo fi = t.GetField(name, ANY);
+                if (fi != null)
+                    return (T)fi.GetValue(target);
+            }
+            throw new MissingFieldException(target.GetType().Name, name);
+        }
+
+        // The main window with a scenario tab open; its population Elk has a two-valued trait Sex.
+        private static ScenarioCtrl OpenScenarioWithElk(out BaseForm form, PopParameters.PopulationType popType = PopParameters.PopulationType.terrestrial)
+        {
+            // Editors left open by an earlier test would be counted with this test's.
+            foreach (HexSimEventDialog left in Application.OpenForms.OfType<HexSimEventDialog>().ToList())
+                left.Close();
+            WorkspaceManager wsm = TestUtil.NewWorkspace(new GridGeometry(10, 10, true, 1.0));
+            Scenario saved = new Scenario(wsm);
+            saved.Name = "Alpha";
+            Assert.True(saved.Save(Scenario.GetXmlFullName(wsm, "Alpha")));
+
+            form = new BaseForm(new WorkspaceManager());
+            form.Show();
+            Assert.True((bool)Call(form, "OpenWorkspace", wsm.CurrentWorkspace.FullName));
+            ScenarioListCtrl list = Field<ScenarioListCtrl>(form.WSCtrls, "_scenarioListCtrl");
+            Field<ListBox>(list, "_lbxScenarios").SelectedItem = "Alpha";
+            Call(list, "OpenScenarioHandler", list, EventArgs.Empty);
+            ScenarioCtrl ctrl = (ScenarioCtrl)form.GetScenarioTabPage("Alpha").Controls[0];
+
+            Assert.True(ctrl.PPMCtrl.AddPopulation("Elk", popType));
+            ProbabilisticTraitInfo sex = new ProbabilisticTraitInfo("Sex");
+            sex.Add("Male", new ProbabilisticTraitValue("Male", 50, 50));
+            sex.Add("Female", new ProbabilisticTraitValue("Female", 50, 50));
+            ctrl.TheScenario.PopParams["Elk"].TraitsData.SetValue(sex, true);
+            return ctrl;
+        }
+
+        // Adds an event of the type for Elk to the event list and opens it as the Open button does;
+        // gives back the editor inside the event's dialog.
+        private static T OpenEditor<T>(ScenarioCtrl ctrl, Type evType, out HexSimEvent ev) where T : HexSimEventCtrl
+        {
+            EventSequenceCtrl events = Field<EventSequenceCtrl>(ctrl, "_esCtrl");
+            ev = events.AddEvent(evType, "Elk");
+            Assert.NotNull(ev);
+            Call(events, "OpenEventHandler", events, EventArgs.Empty);
+            HexSimEvent opened = ev;
+            HexSimEventDialog dlg = Application.OpenForms.OfType<HexSimEventDialog>().Single(d => d.CurEv == opened);
+            // Away from the pointer, which Xvfb leaves in the middle of the screen: a validation
+            // tooltip shown under it would be entered and left over and over.
+            dlg.Location = new System.Drawing.Point(0, 0);
+            return Assert.IsAssignableFrom<T>(Field<HexSimEventCtrl>(dlg, "_curEvCtrl"));
+        }
+
+        // Each event type opens in the editor that its ControlType names.
+        [Theory]
+        [InlineData(typeof(Census), false)]
+        [InlineData(typeof(IndividualClone), false)]
+        [InlineData(typeof(Introduction), false)]
+        [InlineData(typeof(Morph), false)]
+        [InlineData(typeof(Propagation), true)]
+        [InlineData(typeof(NetworkReproduction), true)]
+        [InlineData(typeof(NetworkRangeExpansion), true)]
+        [InlineData(typeof(HexMapStreamInteraction), true)]
+        [InlineData(typeof(PersistStreamProperty), true)]
+        [InlineData(typeof(PersistHexmap), false)]
+        [InlineData(typeof(SetGroupAffinity), false)]
+        [InlineData(typeof(SetSpatialAffinity), false)]
+        [InlineData(typeof(JoinGroup), false)]
+        [InlineData(typeof(FloaterCreation), false)]
+        [InlineData(typeof(RangeDynamics), false)]
+        public void EventOpensInTheEditorItsControlTypeNames(Type evType, bool aquatic)
+        {
+            BaseForm form;
+            ScenarioCtrl ctrl = OpenScenarioWithElk(out form, aquatic ? PopParameters.PopulationType.aquatic : PopParameters.PopulationType.terrestrial);
+            using (form)
+            {
+                HexSimEvent ev;
+                HexSimEventCtrl editor = OpenEditor<HexSimEventCtrl>(ctrl, evType, out ev);
+                ControlTypeAttribute named = (ControlTypeAttribute)Attribute.GetCustomAttribute(evType, typeof(ControlTypeAttribute));
+                Assert.Equal(named.ControlType, editor.GetType().FullName);
+                Assert.Same(ctrl.TheScenario, editor.TheScenario);
+            }
+        }
+
+        [Fact]
+        public void CensusEditorWritesTheTickedTraitToTheEvent()
+        {
+            BaseForm form;
+            ScenarioCtrl ctrl = OpenScenarioWithElk(out form);
+            using (form)
+            {
+                HexSimEvent ev;
+                CensusCtrl editor = OpenEditor<CensusCtrl>(ctrl, typeof(Census), out ev);
+                Census census = (Census)ev;
+                Assert.Empty(census.Traits);
+
+                // A click on the list item ticks it, then raises SelectedIndexChanged.
+                CheckedListBox traits = Field<CheckedListBox>(editor, "_ckbTraits");
+                Assert.Equal(new[] { "Sex" }, traits.Items.Cast<string>());
+                traits.SetItemChecked(0, true);
+                traits.SelectedIndex = 0;
+
+                Assert.Equal(new[] { "Sex" }, census.Traits);
+                Assert.Equal(2, Field<RichTextBox>(editor, "_rbxCombos").Lines.Length);
+            }
+        }
+
+        [Fact]
+        public void LogParametersCtrlTogglesTheEventsLogFlag()
+        {
+            BaseForm form;
+            ScenarioCtrl ctrl = OpenScenarioWithElk(out form);
+            using (form)
+            {
+                HexSimEvent ev;
+                CensusCtrl editor = OpenEditor<CensusCtrl>(ctrl, typeof(Census), out ev);
+                int changes = 0;
+                ev.DependencyChanged += delegate { changes++; };
+
+                LogParametersCtrl log = Field<LogParametersCtrl>(editor, "_logParams");
+                CheckedListBox box = Field<CheckedListBox>(log, "_ckbLogParams");
+                int i = box.Items.IndexOf("Log Census Data");
+                Assert.True(box.GetItemChecked(i));
+                Assert.False(box.GetItemChecked(box.Items.IndexOf("Log Census Genomes")));
+
+                box.SetItemChecked(i, false);
+
+                Assert.False(ev.GetLogParameter(LogParams.logCensus));
+                Assert.Equal(1, changes);
+                // The saved scenario keeps the flag.
+                string file = Path.Combine(Path.GetTempPath(), "hexsimtests", Guid.NewGuid().ToString("N") + ".xml");
+                Directory.CreateDirectory(Path.GetDirectoryName(file));
+                Assert.True(ctrl.TheScenario.Save(file));
+                Census saved = new Scenario(file, form.WSMgr).Events.Sequence.OfType<Census>().Single();
+                Assert.False(saved.GetLogParameter(LogParams.logCensus));
+            }
+        }
+
+        [Fact]
+        public void TraitStratificationOfAMorphIsTickedInItsEditor()
+        {
+            BaseForm form;
+            ScenarioCtrl ctrl = OpenScenarioWithElk(out form);
+            using (form)
+            {
+                HexSimEvent ev;
+                MorphCtrl editor = OpenEditor<MorphCtrl>(ctrl, typeof(Morph), out ev);
+                TraitAndCombinationSelectorCtrl tac = Field<TraitAndCombinationSelectorCtrl>(editor, "_tacCtrl");
+                DataGridView traits = Field<DataGridView>(tac, "_dgvTraits");
+                Assert.Equal("Sex", traits[1, 0].Value);
+
+                // A click in the trait's check box cell.
+                Call(tac, "_dgvTraits_CellContentClick", traits, new DataGridViewCellEventArgs(0, 0));
+
+                Morph morph = (Morph)ev;
+                Assert.Equal(new[] { "Sex" }, morph.StratifiedData.RowTraits);
+                DataGridView combos = Field<DataGridView>(tac, "_dgvCombos");
+                Assert.Equal(2, combos.Rows.Count);
+                Assert.Contains("Male", (string)combos.Rows[0].HeaderCell.Value);
+            }
+        }
+
+        [Fact]
+        public void CloneCountIsWrittenAndANonPositiveCountRefused()
+        {
+            BaseForm form;
+            ScenarioCtrl ctrl = OpenScenarioWithElk(out form);
+            using (form)
+            {
+                HexSimEvent ev;
+                IndividualCloneCtrl editor = OpenEditor<IndividualCloneCtrl>(ctrl, typeof(IndividualClone), out ev);
+                HexSimGUIUtils.NumIntBox box = Field<HexSimGUIUtils.NumIntBox>(editor, "_nbxNumberOfClones");
+                IndividualClone clone = (IndividualClone)ev;
+
+                box.Number = 4;
+                Call(editor, "_nbxNumberOfClones_Validated", box, EventArgs.Empty);
+                Assert.Equal(4, clone.NumberOfClones);
+
+                box.Number = 0;
+                Call(editor, "_nbxNumberOfClones_Validated", box, EventArgs.Empty);
+                Assert.Equal(4, clone.NumberOfClones);
+                Assert.Equal(4, box.Number);
+            }
+        }
+
+        [Fact]
+        public void IntroductionEditorListsTheTraitToForceAndWritesTheCount()
+        {
+            BaseForm form;
+            ScenarioCtrl ctrl = OpenScenarioWithElk(out form);
+            using (form)
+            {
+                HexSimEvent ev;
+                IntroductionCtrl editor = OpenEditor<IntroductionCtrl>(ctrl, typeof(Introduction), out ev);
+                // The probabilistic trait is offered unforced.
+                DataGridView forced = Field<DataGridView>(Field<HexSimGUIUtils.ForcedTraitValueCtrl>(editor, "_ftvCtrl"), "_dgv");
+                Assert.Single(forced.Rows);
+                Assert.Equal(false, forced[0, 0].Value);
+                Assert.Equal("Sex", forced[1, 0].Value);
+
+                HexSimGUIUtils.NumIntBox size = Field<HexSimGUIUtils.NumIntBox>(editor, "_nbxInitialSize");
+                size.Number = 250;
+                Call(editor, "_nbxInitialSize_Validated", size, EventArgs.Empty);
+                Assert.Equal(250u, ((Introduction)ev).InitialSize);
+            }
+        }
+
+        [Fact]
+        public void OpeningAnOpenEventAgainReusesItsDialog()
+        {
+            BaseForm form;
+            ScenarioCtrl ctrl = OpenScenarioWithElk(out form);
+            using (form)
+            {
+                HexSimEvent ev;
+                OpenEditor<RangeDynamicsCtrl>(ctrl, typeof(RangeDynamics), out ev);
+                Assert.True(ctrl.EventDialogMgr.OpenEditorDialog(ev, form));
+                Assert.Single(Application.OpenForms.OfType<HexSimEventDialog>());
+                Assert.False(ctrl.EventDialogMgr.OpenEditorDialog(null, form));
+            }
+        }
+    }
+
+    // The Accumulate and PlantDynamics event editors, opened from a scenario tab's event list as
+    // the user does. Updater functions are added through the updater list's context menu; the
+    // small editing dialog it opens is answered by a timer.
+    [Collection("GUI")]
+    public class EventEditorsEVBTests
+    {
+        private const BindingFlags ANY = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+
+        private static object Call(object target, string method, params object[] args)
+        {
+            try
+            {
+                return target.GetType().GetMethod(method, ANY).Invoke(target, args);
+            }
+            catch (TargetInvocationException ex)
+            {
+                throw ex.InnerException;
+            }
+        }
+
+        private static T Field<T>(object target, string name)
+        {
+            return (T)target.GetType().GetField(name, ANY).GetValue(target);
+        }
+
+        // Answers modal windows while a handler runs: a message box is closed and its caption
+        // kept; any other form of a listed type is handed to its answer once.
+        private sealed class ModalAnswerer : IDisposable
+        {
+            private readonly Timer _timer = new Timer();
+            public readonly List<string> Captions = new List<string>();
+            public readonly Dictionary<Type, Action<Form>> Answers = new Dictionary<Type, Action<Form>>();
+
+            public ModalAnswerer()
+            {
+                _timer.Interval = 100;
+                _timer.Tick += Tick;
+                _timer.Start();
+            }
+
+            private void Tick(object sender, EventArgs e)
+            {
+                foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
+                {
+                    if (!form.Visible)
+                        continue;
+                    Action<Form> answer;
+                    if (form.GetType().Name.Contains("MessageBox"))
+                    {
+                        Captions.Add(form.Text);
+                        form.Close();
+                    }
+                    else if (Answers.TryGetValue(form.GetType(), out answer))
+                    {
+                        Answers.Remove(form.GetType());
+                        answer(form);
+                    }
+                }
+            }
+
+            public void Dispose()
+            {
+                _timer.Stop();
+                _timer.Dispose();
+            }
+        }
+
+        // The main window with a workspace holding scenario "Alpha", opened in its tab, with the
+        // terrestrial population "Elk" that has the trait Sex and the accumulator Energy.
+        private static BaseForm OpenScenarioWithElk(out ScenarioCtrl ctrl)
+        {
+            WorkspaceManager wsm = TestUtil.NewWorkspace(new GridGeometry(10, 10, true, 1.0));
+            Scenario scenario = new Scenario(wsm);
+            scenario.Name = "Alpha";
+            Assert.True(scenario.Save(Scenario.GetXmlFullName(wsm, "Alpha")));
+
+            BaseForm form = new BaseForm(new WorkspaceManager());
+            form.Show();
+            Assert.True((bool)Call(form, "OpenWorkspace", wsm.CurrentWorkspace.FullName));
+            ScenarioListCtrl list = Field<ScenarioListCtrl>(form.WSCtrls, "_scenarioListCtrl");
+            Field<ListBox>(list, "_lbxScenarios").SelectedItem = "Alpha";
+            Call(list, "OpenScenarioHandler", list, EventArgs.Empty);
+            ctrl = (ScenarioCtrl)form.GetScenarioTabPage("Alpha").Controls[0];
+
+            Assert.True(ctrl.PPMCtrl.AddPopulation("Elk", PopParameters.PopulationType.terrestrial));
+            PopParameters elk = ctrl.TheScenario.PopParams["Elk"];
+            ProbabilisticTraitInfo sex = new ProbabilisticTraitInfo("Sex");
+            sex.Add("Male", new ProbabilisticTraitValue("Male", 50, 50));
+            sex.Add("Female", new ProbabilisticTraitValue("Female", 50, 50));
+            elk.TraitsData.SetValue(sex, true);
+            elk.AccumulatorData.SetValue(new AccumulatorInfo(elk.AccumulatorData, "Energy"), true);
+            return form;
+        }
+
+        // Adds an event of the type for the population through the scenario's event list and
+        // opens its editor as a double click does; gives back the editor control.
+        private static HexSimEventCtrl OpenNewEvent(ScenarioCtrl ctrl, Type evType, string popName, out HexSimEvent ev)
+        {
+            EventSequenceCtrl events = Field<EventSequenceCtrl>(ctrl, "_esCtrl");
+            ev = events.AddEvent(evType, popName);
+            Assert.NotNull(ev);
+            Call(events, "OpenEventHandler", events, EventArgs.Empty);
+            HexSimEvent opened = ev;
+            HexSimEventDialog dlg = Application.OpenForms.OfType<HexSimEventDialog>().Single(d => d.CurEv == opened);
+            return Field<HexSimEventCtrl>(dlg, "_curEvCtrl");
+        }
+
+        // Clicks the Add item of the updater list's context menu for the function type.
+        private static void AddThroughMenu(UpdaterFunctionListCtrl list, string description)
+        {
+            Call(list, "_ctxMenu_Opening", list, new System.ComponentModel.CancelEventArgs());
+            ToolStripMenuItem add = Field<ToolStripMenuItem>(list, "_ctxAdd");
+            Assert.True(add.Enabled);
+            add.DropDownItems.Cast<ToolStripItem>().Single(i => i.Text == description).PerformClick();
+        }
+
+        private static IEnumerable<Control> AllControls(Control parent)
+        {
+            foreach (Control c in parent.Controls)
+            {
+                yield return c;
+                foreach (Control d in AllControls(c))
+                    yield return d;
+            }
+        }
+
+        // In the updater dialog: picks the target accumulator and types the first numeric
+        // parameter, then presses the given button.
+        private static Action<Form> FillUpdaterDialog(string target, string number, string button)
+        {
+            return f =>
+            {
+                UpdaterFunctionCtrl2 ufCtrl = AllControls(f).OfType<UpdaterFunctionCtrl2>().Single();
+                Field<HexSimGUIUtils.DropDownStringSelectorCtrl>(ufCtrl, "_cbxTgtAccumulatorName").SetSelection(target, false);
+                UpdaterFunctionParameterNumCtrl num = AllControls(f).OfType<UpdaterFunctionParameterNumCtrl>().First();
+                TextBox tbx = Field<TextBox>(num, "_tbx");
+                tbx.Text = number;
+                Call(num, "_tbx_Validated", tbx, EventArgs.Empty);
+                AllControls(f).OfType<Button>().Single(b => b.Text == button).PerformClick();
+            };
+        }
+
+        [Fact]
+        public void AccumulateEditorAddsAnUpdaterFunctionToTheEvent()
+        {
+            ScenarioCtrl ctrl;
+            using (BaseForm form = OpenScenarioWithElk(out ctrl))
+            using (ModalAnswerer answerer = new ModalAnswerer())
+            {
+                HexSimEvent hev;
+                HexSimEventCtrl editor = OpenNewEvent(ctrl, typeof(Accumulate), "Elk", out hev);
+                Accumulate ev = (Accumulate)hev;
+                Assert.IsType<AccumulateCtrl>(editor);
+                UpdaterFunctionListCtrl list = Field<UpdaterFunctionListCtrl>(editor, "_ufListCtrl");
+
+                answerer.Answers[typeof(Form)] = FillUpdaterDialog("Energy", "2.5", "OK");
+                AddThroughMenu(list, "Increment");
+
+                UpdaterFunction uf = Assert.Single(ev.Updaters);
+                Assert.IsType<IncrementUpdaterFunction>(uf);
+                Assert.Equal("Energy", uf.TargetAccumulatorName);
+                Assert.Equal(2.5f, uf.GetParameterAsFloat(0));
+                Assert.True(uf.ValidForSimulation(), uf.ValidForSimulation().Text);
+                Assert.Equal(1, Field<DataGridView>(list, "_dgv").Rows.Count);
+                Assert.True(ev.ValidUpdaterFunctionsCount());
+            }
+        }
+
+        [Fact]
+        public void CancelledNewUpdaterFunctionIsNotAdded()
+        {
+            ScenarioCtrl ctrl;
+            using (BaseForm form = OpenScenarioWithElk(out ctrl))
+            using (ModalAnswerer answerer = new ModalAnswerer())
+            {
+                HexSimEvent hev;
+                HexSimEventCtrl editor = OpenNewEvent(ctrl, typeof(Accumulate), "Elk", out hev);
+                Accumulate ev = (Accumulate)hev;
+                UpdaterFunctionListCtrl list = Field<UpdaterFunctionListCtrl>(editor, "_ufListCtrl");
+
+                answerer.Answers[typeof(Form)] = FillUpdaterDialog("Energy", "2.5", "Cancel");
+                AddThroughMenu(list, "Increment");
+
+                Assert.Empty(ev.Updaters);
+                // An event without updater functions is marked on the list.
+                DataGridView dgv = Field<DataGridView>(list, "_dgv");
+                Assert.Equal(0, dgv.Rows.Count);
+                Assert.Equal("No Updater Functions specified.", Field<ValidationToolTip>(list, "_vtt").GetToolTip(dgv));
+            }
+        }
+
+        [Fact]
+        public void StratifiedTabAddsItsUpdaterFunctionToItsGroup()
+        {
+            ScenarioCtrl ctrl;
+            using (BaseForm form = OpenScenarioWithElk(out ctrl))
+            using (ModalAnswerer answerer = new ModalAnswerer())
+            {
+                HexSimEvent hev;
+                HexSimEventCtrl editor = OpenNewEvent(ctrl, typeof(Accumulate), "Elk", out hev);
+                Accumulate ev = (Accumulate)hev;
+
+                Call(editor, "_ctxAdd_Click", editor, EventArgs.Empty);
+                Assert.Equal(1, ev.StratifiedUpdaterGroups.Count);
+                TabControl tabs = Field<TabControl>(editor, "_tabUpdatersCtrl");
+                StratifiedUpdaterFunctionsListCtrl strat = (StratifiedUpdaterFunctionsListCtrl)tabs.SelectedTab.Controls[0];
+                UpdaterFunctionListCtrl list = Field<UpdaterFunctionListCtrl>(strat, "_ufListCtrl");
+                Assert.Equal(0, list.IGroup);
+
+                answerer.Answers[typeof(Form)] = FillUpdaterDialog("Energy", "1", "OK");
+                AddThroughMenu(list, "Increment");
+
+                Assert.Empty(ev.Updaters);
+                UpdaterFunction uf = Assert.Single(ev.GetStratifiedUpdaterFunctionList(0));
+                Assert.Equal("Energy", uf.TargetAccumulatorName);
+            }
+        }
+
+        [Fact]
+        public void UpdaterListDeletesAndMovesFunctions()
+        {
+            ScenarioCtrl ctrl;
+            using (BaseForm form = OpenScenarioWithElk(out ctrl))
+            using (ModalAnswerer answerer = new ModalAnswerer())
+            {
+                HexSimEvent hev;
+                HexSimEventCtrl editor = OpenNewEvent(ctrl, typeof(Accumulate), "Elk", out hev);
+                Accumulate ev = (Accumulate)hev;
+                UpdaterFunctionListCtrl list = Field<UpdaterFunctionListCtrl>(editor, "_ufListCtrl");
+                answerer.Answers[typeof(Form)] = FillUpdaterDialog("Energy", "1", "OK");
+                AddThroughMenu(list, "Increment");
+                answerer.Answers[typeof(Form)] = FillUpdaterDialog("Energy", "0", "OK");
+                AddThroughMenu(list, "Stochastic Increment");
+                Assert.IsType<StochasticIncrementUpdaterFunction>(ev.Updaters[1]);
+
+                // The new function is the current row; Move Up puts it first.
+                Call(list, "_ctxMoveUp_Click", list, EventArgs.Empty);
+                Assert.IsType<StochasticIncrementUpdaterFunction>(ev.Updaters[0]);
+
+                Call(list, "_ctxDelete_Click", list, EventArgs.Empty);
+                Assert.IsType<IncrementUpdaterFunction>(Assert.Single(ev.Updaters));
+            }
+        }
+
+        [Fact]
+        public void ParameterEditorsWriteCheckBoxAndMarkABadNumber()
+        {
+            Accumulate ev = new Accumulate();
+            BirthsUpdaterFunction births = new BirthsUpdaterFunction(ev);
+            IncrementUpdaterFunction increment = new IncrementUpdaterFunction(ev);
+            using (Form host = new Form())
+            {
+                UpdaterFunctionParametersListCtrl birthsList = new UpdaterFunctionParametersListCtrl();
+                birthsList.SetDataSource(births);
+                UpdaterFunctionParametersListCtrl incrementList = new UpdaterFunctionParametersListCtrl();
+                incrementList.SetDataSource(increment);
+                host.Controls.Add(birthsList);
+                host.Controls.Add(incrementList);
+                host.Show();
+
+                // A "1"/"0" boolean is a check box.
+                UpdaterFunctionParameterCkbCtrl ckbCtrl = birthsList.Controls.OfType<UpdaterFunctionParameterCkbCtrl>().Single();
+                Field<CheckBox>(ckbCtrl, "_ckb").Checked = true;
+                Assert.True(births.GetParameterAsBool(0));
+
+                // A float is a text box; text that is no number is kept and marked invalid.
+                UpdaterFunctionParameterNumCtrl numCtrl = incrementList.Controls.OfType<UpdaterFunctionParameterNumCtrl>().Single();
+                TextBox tbx = Field<TextBox>(numCtrl, "_tbx");
+                tbx.Text = "abc";
+                Call(numCtrl, "_tbx_Validated", tbx, EventArgs.Empty);
+                Assert.Equal("abc", increment.GetParameterAsString(0));
+                Assert.False(increment.ValidParameter(0));
+                Assert.NotEqual("", Field<ValidationToolTip>(numCtrl, "_vtt").GetToolTip(tbx));
+            }
+        }
+
+        [Fact]
+        public void PlantDynamicsEditorWritesPollenTraitsAndProduction()
+        {
+            ScenarioCtrl ctrl;
+            using (BaseForm form = OpenScenarioWithElk(out ctrl))
+            using (ModalAnswerer answerer = new ModalAnswerer())
+            {
+                HexSimEvent hev;
+                HexSimEventCtrl editor = OpenNewEvent(ctrl, typeof(PlantDynamics), "Elk", out hev);
+                PlantDynamics ev = (PlantDynamics)hev;
+                Assert.IsType<PlantDynamicsCtrl>(editor);
+                TraitAndCombinationDataCtrl pollen = Field<TraitAndCombinationDataCtrl>(editor, "_tcdPollen");
+
+                // Ticking Sex stratifies pollen production by it.
+                DataGridView traits = Field<DataGridView>(pollen, "_dgvTraits");
+                int sexRow = traits.Rows.Cast<DataGridViewRow>().Single(r => (string)r.Cells[1].Value == "Sex").Index;
+                Call(pollen, "_dgvTraits_CellContentClick", traits, new DataGridViewCellEventArgs(0, sexRow));
+                Assert.Equal(new[] { "Sex" }, ev.PollenProductionData.RowTraits);
+                Assert.Equal(2, ev.PollenProductionData.RowCombinations.Count);
+
+                // A typed value is written for the row's combination.
+                DataGridView combos = Field<DataGridView>(pollen, "_dgvCombos");
+                Assert.Equal(2, combos.Rows.Count);
+                combos[0, 1].Value = "40";
+                Call(pollen, "_dgvCombos_CellEndEdit", combos, new DataGridViewCellEventArgs(0, 1));
+                TraitCombination second = ev.PollenProductionData.RowCombinations[1];
+                Assert.Equal(40u, ev.PollenProductionData.GetValue(0, second, 0));
+
+                // Simulate Pollen is written back too.
+                CheckBox simulate = Field<CheckBox>(editor, "_ckbSimulatePollen");
+                simulate.Checked = !ev.SimulatePollen;
+                Assert.Equal(simulate.Checked, ev.SimulatePollen);
+            }
+        }
+
+        [Fact]
+        public void PlantDynamicsEditorRefusesANegativeProduction()
+        {
+            ScenarioCtrl ctrl;
+            using (BaseForm form = OpenScenarioWithElk(out ctrl))
+            using (ModalAnswerer answerer = new ModalAnswerer())
+            {
+                HexSimEvent hev;
+                HexSimEventCtrl editor = OpenNewEvent(ctrl, typeof(PlantDynamics), "Elk", out hev);
+                PlantDynamics ev = (PlantDynamics)hev;
+                TraitAndCombinationDataCtrl ovule = Field<TraitAndCombinationDataCtrl>(editor, "_tcdOvule");
+                DataGridView traits = Field<DataGridView>(ovule, "_dgvTraits");
+                Call(ovule, "_dgvTraits_CellContentClick", traits, new DataGridViewCellEventArgs(0, 0));
+                DataGridView combos = Field<DataGridView>(ovule, "_dgvCombos");
+                TraitCombination first = ev.OvuleProductionData.RowCombinations[0];
+                uint before = ev.OvuleProductionData.GetValue(0, first, 0);
+
+                combos[0, 0].Value = "-3";
+                Call(ovule, "_dgvCombos_CellEndEdit", combos, new DataGridViewCellEventArgs(0, 0));
+
+                Assert.Equal(before, ev.OvuleProductionData.GetValue(0, first, 0));
+                Assert.Equal(before.ToString(), combos[0, 0].Value);
+            }
+        }
+    }
+
+    // The event editors MoveCtrl, AgingCtrl, TransitionCtrl and AdjustRangeParametersCtrl, opened
+    // on their events as the event list's double-click does, through the scenario's
+    // HexSimEventDialogMgr. Values are changed through the editors' own handlers.
+    [Collection("GUI")]
+    public class EventEditorsEVCTests
+    {
+        private const BindingFlags ANY = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+
+        private static object Call(object target, string method, params object[] args)
+        {
+            try
+            {
+                return target.GetType().GetMethod(method, ANY).Invoke(target, args);
+            }
+            catch (TargetInvocationException ex)
+            {
+                throw ex.InnerException;
+            }
+        }
+
+        private static T Field<T>(object target, string name)
+        {
+            return (T)target.GetType().GetField(name, ANY).GetValue(target);
+        }
+
+        // Closes message boxes while a handler runs and keeps their captions.
+        private sealed class ModalAnswerer : IDisposable
+        {
+            private readonly Timer _timer = new Timer();
+            public readonly List<string> Captions = new List<string>();
+
+            public ModalAnswerer()
+            {
+                _timer.Interval = 100;
+                _timer.Tick += Tick;
+                _timer.Start();
+            }
+
+            private void Tick(object sender, EventArgs e)
+            {
+                foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
+                {
+                    if (form.Visible && form.GetType().Name.Contains("MessageBox"))
+                    {
+                        Captions.Add(form.Text);
+                        form.Close();
+                    }
+                }
+            }
+
+            public void Dispose()
+            {
+                _timer.Stop();
+                _timer.Dispose();
+            }
+        }
+
+        // The main window on a new workspace holding one saved scenario, with that scenario's tab
+        // open and a terrestrial population "Elk" added to it.
+        private static ScenarioCtrl OpenScenarioWithElk(out BaseForm form)
+        {
+            WorkspaceManager wsm = TestUtil.NewWorkspace(new GridGeometry(10, 10, true, 1.0));
+            Scenario saved = new Scenario(wsm);
+            saved.Name = "Alpha";
+            Assert.True(saved.Save(Scenario.GetXmlFullName(wsm, "Alpha")));
+
+            form = new BaseForm(new WorkspaceManager());
+            form.Show();
+            Assert.True((bool)Call(form, "OpenWorkspace", wsm.CurrentWorkspace.FullName));
+            ScenarioListCtrl list = Field<ScenarioListCtrl>(form.WSCtrls, "_scenarioListCtrl");
+            Field<ListBox>(list, "_lbxScenarios").SelectedItem = "Alpha";
+            Call(list, "OpenScenarioHandler", list, EventArgs.Empty);
+            ScenarioCtrl ctrl = (ScenarioCtrl)form.GetScenarioTabPage("Alpha").Controls[0];
+            Assert.True(ctrl.PPMCtrl.AddPopulation("Elk", PopParameters.PopulationType.terrestrial));
+            return ctrl;
+        }
+
+        private static void AddSexTrait(PopParameters pop)
+        {
+            ProbabilisticTraitInfo sex = new ProbabilisticTraitInfo("Sex");
+            sex.Add("Male", new ProbabilisticTraitValue("Male", 50, 50));
+            sex.Add("Female", new ProbabilisticTraitValue("Female", 50, 50));
+            pop.TraitsData.SetValue(sex, true);
+        }
+
+        // Selects the event in the scenario's event list and opens it as a double-click does;
+        // returns the editor of the dialog that opened.
+        private static T OpenFromEventList<T>(ScenarioCtrl ctrl, HexSimEvent ev) where T : HexSimEventCtrl
+        {
+            EventSequenceCtrl esc = Field<EventSequenceCtrl>(ctrl, "_esCtrl");
+            esc.UpdateState();
+            ListView lvw = Field<ListView>(esc, "_lvwEvents");
+            foreach (ListViewItem item in lvw.Items)
+                item.Selected = (item.Tag == ev);
+            Call(esc, "OpenEventHandler", esc, EventArgs.Empty);
+            HexSimEventDialog dlg = ctrl.EventDialogMgr.GetEditorDialog(ev.GetType(), ev.Population, ev.Name);
+            Assert.NotNull(dlg);
+            return (T)dlg.Controls.Find("_curEvCtrl", false).Single();
+        }
+
+        [Fact]
+        public void MoveCtrlChoosesTheInitializationTraitsAndCombinationsSoTheScenarioSaves()
+        {
+            BaseForm form;
+            ScenarioCtrl ctrl = OpenScenarioWithElk(out form);
+            using (form)
+            using (ModalAnswerer answerer = new ModalAnswerer())
+            {
+                PopParameters elk = ctrl.TheScenario.PopParams["Elk"];
+                AddSexTrait(elk);
+                Move init = ctrl.TheScenario.Events.Sequence.OfType<Move>().Single();
+                Assert.False(ctrl.TheScenario.ValidForSimulation());
+
+                MoveCtrl mc = OpenFromEventList<MoveCtrl>(ctrl, init);
+                CheckedListBox traits = Field<CheckedListBox>(mc, "_ckbTraits");
+                CheckedListBox combos = Field<CheckedListBox>(mc, "_ckbCombos");
+                Assert.Equal(new[] { "Sex" }, traits.Items.Cast<string>());
+                traits.SetItemChecked(0, true);
+                Assert.Equal(2, combos.Items.Count);
+                combos.SetItemChecked(0, true);
+                combos.SetItemChecked(1, true);
+
+                Assert.Equal(new[] { "Sex" }, init.Traits);
+                Assert.Equal(2, init.TraitCombinations.Count);
+                MethodResult valid = ctrl.TheScenario.ValidForSimulation();
+                Assert.True(valid.Level <= MethodResult.FailLevel.Warning, valid.Text);
+
+                Call(ctrl, "OnEnter", EventArgs.Empty);
+                Call(ctrl, "SaveHandler", ctrl, EventArgs.Empty);
+                // Only the untitled "Scenario Alpha Saved." box is shown.
+                Assert.Equal(new[] { "" }, answerer.Captions);
+                Scenario saved = new Scenario(ctrl.TheScenario.XmlFullName, form.WSMgr);
+                Move savedInit = saved.Events.Sequence.OfType<Move>().Single();
+                Assert.Equal(new[] { "Sex" }, savedInit.Traits);
+                Assert.Equal(2, savedInit.TraitCombinations.Count);
+            }
+        }
+
+        [Fact]
+        public void MoveCtrlWithTraitsButNoCombinationsLeavesTheScenarioUnsaved()
+        {
+            BaseForm form;
+            ScenarioCtrl ctrl = OpenScenarioWithElk(out form);
+            using (form)
+            using (ModalAnswerer answerer = new ModalAnswerer())
+            {
+                AddSexTrait(ctrl.TheScenario.PopParams["Elk"]);
+                Move init = ctrl.TheScenario.Events.Sequence.OfType<Move>().Single();
+                MoveCtrl mc = OpenFromEventList<MoveCtrl>(ctrl, init);
+                Field<CheckedListBox>(mc, "_ckbTraits").SetItemChecked(0, true);
+                CheckedListBox combos = Field<CheckedListBox>(mc, "_ckbCombos");
+                combos.SetItemChecked(0, true);
+                // Unticking the trait drops the combinations chosen for it.
+                Field<CheckedListBox>(mc, "_ckbTraits").SetItemChecked(0, false);
+                Field<CheckedListBox>(mc, "_ckbTraits").SetItemChecked(0, true);
+
+                Assert.Empty(init.TraitCombinations);
+                Assert.Equal("At least one trait combination must be specified.", init.ValidTraitCombinationIndices().Text);
+                string file = ctrl.TheScenario.XmlFullName;
+                DateTime before = File.GetLastWriteTimeUtc(file);
+                Call(ctrl, "OnEnter", EventArgs.Empty);
+                Call(ctrl, "SaveHandler", ctrl, EventArgs.Empty);
+                Assert.Contains("Cannot Save Scenario", answerer.Captions);
+                Assert.Equal(before, File.GetLastWriteTimeUtc(file));
+            }
+        }
+
+        [Fact]
+        public void AgingCtrlWritesTheChosenAccumulatorToTheEvent()
+        {
+            BaseForm form;
+            ScenarioCtrl ctrl = OpenScenarioWithElk(out form);
+            using (form)
+            {
+                PopParameters elk = ctrl.TheScenario.PopParams["Elk"];
+                elk.AccumulatorData.SetValue(new AccumulatorInfo(elk.AccumulatorData, "Age"), true);
+                Aging aging = (Aging)ctrl.TheScenario.Events.ConstructNewHexSimEvent(typeof(Aging), "Elk");
+                ctrl.TheScenario.Events.Add(aging);
+                Assert.False(aging.ValidAccumulatorName());
+
+                AgingCtrl ac = OpenFromEventList<AgingCtrl>(ctrl, aging);
+                HexSimGUIUtils.DropDownStringSelectorCtrl cbx = Field<HexSimGUIUtils.DropDownStringSelectorCtrl>(ac, "_cbxAccumulator");
+                cbx.SetSelection("Age", false);
+
+                Assert.Equal("Age", aging.AccumulatorName);
+                Assert.True(aging.ValidAccumulatorName());
+            }
+        }
+
+        [Fact]
+        public void TransitionCtrlWritesTransitionAndRowTraits()
+        {
+            BaseForm form;
+            ScenarioCtrl ctrl = OpenScenarioWithElk(out form);
+            using (form)
+            {
+                PopParameters elk = ctrl.TheScenario.PopParams["Elk"];
+                AddSexTrait(elk);
+                ProbabilisticTraitInfo stage = new ProbabilisticTraitInfo("Stage");
+                stage.Add("Juvenile", new ProbabilisticTraitValue("Juvenile", 50, 50));
+                stage.Add("Adult", new ProbabilisticTraitValue("Adult", 50, 50));
+                elk.TraitsData.SetValue(stage, true);
+                Transition tr = (Transition)ctrl.TheScenario.Events.ConstructNewHexSimEvent(typeof(Transition), "Elk");
+                ctrl.TheScenario.Events.Add(tr);
+
+                TransitionCtrl tc = OpenFromEventList<TransitionCtrl>(ctrl, tr);
+                Field<HexSimGUIUtils.DropDownStringSelectorCtrl>(tc, "_cbxTransitionTrait").SetSelection("Stage", false);
+                CheckedListBox rows = Field<CheckedListBox>(tc, "_ckbTraits");
+                rows.SetItemChecked(rows.Items.IndexOf("Sex"), true);
+
+                Assert.Equal("Stage", tr.TransitionTraitName);
+                Assert.Equal(new[] { "Sex" }, tr.RowTraits);
+                Assert.Equal(2u, tr.StratifiedMatrix.NumberOfRows);
+                Assert.Equal(2u, tr.StratifiedMatrix.NumberOfColumns);
+                Assert.True(tr.ValidTransitionTraitName());
+            }
+        }
+
+        [Fact]
+        public void AdjustRangeParametersCtrlEditsTheEventsRangeData()
+        {
+            BaseForm form;
+            ScenarioCtrl ctrl = OpenScenarioWithElk(out form);
+            using (form)
+            {
+                AdjustRangeParameters arp = (AdjustRangeParameters)ctrl.TheScenario.Events.ConstructNewHexSimEvent(typeof(AdjustRangeParameters), "Elk");
+                ctrl.TheScenario.Events.Add(arp);
+
+                AdjustRangeParametersCtrl ac = OpenFromEventList<AdjustRangeParametersCtrl>(ctrl, arp);
+                RangeParametersCtrl rc = Field<RangeParametersCtrl>(ac, "_rangeCtrl");
+                HexSimGUIUtils.NumIntBox maxGroup = Field<HexSimGUIUtils.NumIntBox>(rc, "_nbxMaxGroup");
+                maxGroup.Number = 7;
+                Call(rc, "_nbxMaxGroup_Validated", maxGroup, EventArgs.Empty);
+
+                Assert.Equal(7, (int)arp.RangeData.MaxIndivInGroup);
+            }
+        }
+    }
+
+    // The population window's Traits and Affinities tabs: the traits, loci and affinities lists
+    // make new entries through their own context-menu handlers, whose editor dialogs are
+    // answered by a timer as a user would fill them in.
+    [Collection("GUI")]
+    public class PopulationEditorsTests
+    {
+        private const BindingFlags ANY = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+
+        private static object Call(object target, string method, params object[] args)
+        {
+            try
+            {
+                return target.GetType().GetMethod(method, ANY).Invoke(target, args);
+            }
+            catch (TargetInvocationException ex)
+            {
+                throw ex.InnerException;
+            }
+        }
+
+        private static T Field<T>(object target, string name)
+        {
+            return (T)target.GetType().GetField(name, ANY).GetValue(target);
+        }
+
+        // Answers modal windows while a handler runs: a message box is closed and its caption
+        // kept, or its OK pressed when its caption is in Confirm; a StringChangerForm gets the next of NewTexts; an editor dialog is filled in by
+        // the Fill action given for its type and then accepted with its OK button.
+        private sealed class ModalAnswerer : IDisposable
+        {
+            private readonly Timer _timer = new Timer();
+            public readonly List<string> Captions = new List<string>();
+            public readonly Queue<string> NewTexts = new Queue<string>();
+            public readonly Dictionary<Type, Action<Form>> Fill = new Dictionary<Type, Action<Form>>();
+            // Message boxes with these captions are answered with OK instead of being closed.
+            public readonly List<string> Confirm = new List<string>();
+            // Set while a dialog is being filled in, since filling may open a nested modal window
+            // that this timer answers too.
+            private readonly List<Form> _filling = new List<Form>();
+
+            public ModalAnswerer()
+            {
+                _timer.Interval = 100;
+                _timer.Tick += Tick;
+                _timer.Start();
+            }
+
+            private void Tick(object sender, EventArgs e)
+            {
+                foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
+                {
+                    if (!form.Visible || _filling.Contains(form))
+                        continue;
+                    if (form.GetType().Name.Contains("MessageBox"))
+                    {
+                        Captions.Add(form.Text);
+                        Button ok = form.Controls.OfType<Button>().FirstOrDefault(b => b.Text == "OK");
+                        if (Confirm.Contains(form.Text) && ok != null)
+                            ok.PerformClick();
+                        else
+                            form.Close();
+                    }
+                    else if (form is StringChangerForm && NewTexts.Count > 0)
+                    {
+                        Field<TextBox>(form, "_tbxNew").Text = NewTexts.Dequeue();
+                        Field<Button>(form, "_btnOK").PerformClick();
+                    }
+                    else if (Fill.ContainsKey(form.GetType()))
+                    {
+                        Action<Form> fill = Fill[form.GetType()];
+                        Fill.Remove(form.GetType());
+                        _filling.Add(form);
+                        // Run from the dialog's own message loop rather than inside this tick, so
+                        // the timer goes on answering any window the filling opens.
+                        Form dialog = form;
+                        dialog.BeginInvoke(new MethodInvoker(delegate
+                        {
+                            fill(dialog);
+                            _filling.Remove(dialog);
+                            Field<Button>(dialog, "_btnOK").PerformClick();
+                        }));
+                    }
+                }
+            }
+
+            public void Dispose()
+            {
+                _timer.Stop();
+                _timer.Dispose();
+            }
+        }
+
+        // A main window on a new workspace with one saved scenario, opened in its tab.
+        private static BaseForm OpenMainWindow(out ScenarioCtrl ctrl)
+        {
+            WorkspaceManager wsm = TestUtil.NewWorkspace(new GridGeometry(10, 10, true, 1.0));
+            Scenario scenario = new Scenario(wsm);
+            scenario.Name = "Alpha";
+            Assert.True(scenario.Save(Scenario.GetXmlFullName(wsm, "Alpha")));
+
+            BaseForm form = new BaseForm(new WorkspaceManager());
+            form.Show();
+            Assert.True((bool)Call(form, "OpenWorkspace", wsm.CurrentWorkspace.FullName));
+            ScenarioListCtrl list = Field<ScenarioListCtrl>(form.WSCtrls, "_scenarioListCtrl");
+            Field<ListBox>(list, "_lbxScenarios").SelectedItem = "Alpha";
+            Call(list, "OpenScenarioHandler", list, EventArgs.Empty);
+            ctrl = (ScenarioCtrl)form.GetScenarioTabPage("Alpha").Controls[0];
+            return form;
+        }
+
+        // Adds a population and opens its window as the population list's Open button does.
+        private static PopParametersCtrl OpenPopulationWindow(ScenarioCtrl ctrl, string popName)
+        {
+            Assert.True(ctrl.PPMCtrl.AddPopulation(popName, PopParameters.PopulationType.terrestrial));
+            Call(ctrl.PPMCtrl, "OpenPopulationHandler", ctrl.PPMCtrl, EventArgs.Empty);
+            PopParametersDialog dlg = Field<List<PopParametersDialog>>(ctrl.PPMCtrl, "_dialogs").Single();
+            return Field<PopParametersCtrl>(dlg, "_ppCtrl");
+        }
+
+        // The New menu item of the traits list that makes a trait of the given kind.
+        private static ToolStripMenuItem NewTraitItem(TraitsCtrl traits, string kind)
+        {
+            ToolStripMenuItem menu = Field<ToolStripMenuItem>(traits, "_ctxNew");
+            return menu.DropDownItems.OfType<ToolStripMenuItem>().Single(i => i.Text == kind);
+        }
+
+        // Types text into a grid cell as a user does, ending the edit by moving to another cell.
+        private static void TypeIntoCell(DataGridView dgv, int col, int row, string text)
+        {
+            dgv.CurrentCell = dgv[col, row];
+            dgv.BeginEdit(true);
+            dgv.EditingControl.Text = text;
+            dgv.CurrentCell = dgv[(col + 1) % dgv.ColumnCount, row];
+        }
+
+        private static List<string> Rows(Control list)
+        {
+            DataGridView dgv = Field<DataGridView>(list, "_dgv");
+            return dgv.Rows.Cast<DataGridViewRow>().Select(r => (string)r.Cells[0].Value).ToList();
+        }
+
+        [Fact]
+        public void NewProbabilisticTraitWithTwoValuesIsAddedToThePopulation()
+        {
+            ScenarioCtrl ctrl;
+            using (BaseForm form = OpenMainWindow(out ctrl))
+            using (ModalAnswerer answerer = new ModalAnswerer())
+            {
+                PopParametersCtrl ppc = OpenPopulationWindow(ctrl, "Fox");
+                TraitsCtrl traits = Field<TraitsCtrl>(ppc, "_traitsCtrl");
+                answerer.Fill[typeof(TraitInfoDialog)] = dlg =>
+                {
+                    TraitInfoCtrl tic = Field<TraitInfoCtrl>(dlg, "_traitInfoCtrl");
+                    Field<TextBox>(tic, "_tbxName").Text = "Sex";
+                    dlg.ValidateChildren();
+                    // Each Add asks for the value's name.
+                    answerer.NewTexts.Enqueue("Male");
+                    Call(tic, "_ctxAdd_Click", tic, EventArgs.Empty);
+                    answerer.NewTexts.Enqueue("Female");
+                    Call(tic, "_ctxAdd_Click", tic, EventArgs.Empty);
+                };
+
+                Call(traits, "NewTraitOfTypeHandler", NewTraitItem(traits, "Probabilistic"), EventArgs.Empty);
+
+                Assert.Empty(answerer.Captions);
+                PopParameters fox = ctrl.TheScenario.PopParams["Fox"];
+                TraitInfo sex = fox.TraitsData.Get("Sex");
+                Assert.IsType<ProbabilisticTraitInfo>(sex);
+                Assert.Equal(new[] { "Male", "Female" }, sex.TraitValueNames);
+                Assert.Equal(new[] { "Sex" }, Rows(traits));
+            }
+        }
+
+        [Fact]
+        public void NewTraitWithAnExistingNameIsRefused()
+        {
+            ScenarioCtrl ctrl;
+            using (BaseForm form = OpenMainWindow(out ctrl))
+            using (ModalAnswerer answerer = new ModalAnswerer())
+            {
+                PopParametersCtrl ppc = OpenPopulationWindow(ctrl, "Fox");
+                PopParameters fox = ctrl.TheScenario.PopParams["Fox"];
+                ProbabilisticTraitInfo sex = new ProbabilisticTraitInfo("Sex");
+                sex.Add("Male", new ProbabilisticTraitValue("Male", 50, 50));
+                sex.Add("Female", new ProbabilisticTraitValue("Female", 50, 50));
+                fox.TraitsData.SetValue(sex, true);
+                TraitsCtrl traits = Field<TraitsCtrl>(ppc, "_traitsCtrl");
+                answerer.Fill[typeof(TraitInfoDialog)] = dlg =>
+                {
+                    TraitInfoCtrl tic = Field<TraitInfoCtrl>(dlg, "_traitInfoCtrl");
+                    Field<TextBox>(tic, "_tbxName").Text = "Sex";
+                    dlg.ValidateChildren();
+                };
+
+                Call(traits, "NewTraitOfTypeHandler", NewTraitItem(traits, "Accumulated"), EventArgs.Empty);
+
+                Assert.Equal(new[] { "Invalid Trait Name" }, answerer.Captions);
+                // The new trait keeps its default name and the existing trait is untouched.
+                Assert.Same(sex, fox.TraitsData.Get("Sex"));
+                Assert.IsType<AccumulatedTraitInfo>(fox.TraitsData.Get("NewTrait_1"));
+                Assert.Equal(new[] { "NewTrait_1", "Sex" }, fox.TraitsData.TraitNames);
+            }
+        }
+
+        [Fact]
+        public void EditRenamesATraitValue()
+        {
+            ScenarioCtrl ctrl;
+            using (BaseForm form = OpenMainWindow(out ctrl))
+            using (ModalAnswerer answerer = new ModalAnswerer())
+            {
+                PopParametersCtrl ppc = OpenPopulationWindow(ctrl, "Fox");
+                PopParameters fox = ctrl.TheScenario.PopParams["Fox"];
+                ProbabilisticTraitInfo sex = new ProbabilisticTraitInfo("Sex");
+                sex.Add("Male", new ProbabilisticTraitValue("Male", 50, 50));
+                sex.Add("Female", new ProbabilisticTraitValue("Female", 50, 50));
+                fox.TraitsData.SetValue(sex, true);
+                ppc.UpdateTraitsCtrls();
+                TraitsCtrl traits = Field<TraitsCtrl>(ppc, "_traitsCtrl");
+                DataGridView dgv = Field<DataGridView>(traits, "_dgv");
+                dgv.CurrentCell = dgv[0, 0];
+                answerer.Fill[typeof(TraitInfoDialog)] = dlg =>
+                {
+                    TraitInfoCtrl tic = Field<TraitInfoCtrl>(dlg, "_traitInfoCtrl");
+                    TypeIntoCell(Field<DataGridView>(tic, "_dgv"), 0, 0, "M");
+                };
+
+                Call(traits, "_ctxEdit_Click", traits, EventArgs.Empty);
+
+                Assert.Empty(answerer.Captions);
+                TraitInfo edited = fox.TraitsData.Get("Sex");
+                Assert.Equal(new[] { "M", "Female" }, edited.TraitValueNames);
+                Assert.Equal("M", ((ITraitValue)edited["M"]).Name);
+                // The dialog edited a copy, which replaced the stored trait.
+                Assert.NotSame(sex, edited);
+                Assert.Equal(new[] { "Male", "Female" }, sex.TraitValueNames);
+            }
+        }
+
+        [Fact]
+        public void StageTraitBuilderAddsTheTraitItsAccumulatorAndEvent()
+        {
+            ScenarioCtrl ctrl;
+            using (BaseForm form = OpenMainWindow(out ctrl))
+            using (ModalAnswerer answerer = new ModalAnswerer())
+            {
+                PopParametersCtrl ppc = OpenPopulationWindow(ctrl, "Fox");
+                TraitsCtrl traits = Field<TraitsCtrl>(ppc, "_traitsCtrl");
+                answerer.Fill[typeof(StageTraitBuilderDialog)] = dlg => { };
+
+                Call(traits, "_ctxStageTrait_Click", traits, EventArgs.Empty);
+
+                Assert.Empty(answerer.Captions);
+                PopParameters fox = ctrl.TheScenario.PopParams["Fox"];
+                AccumulatedTraitInfo stages = Assert.IsType<AccumulatedTraitInfo>(fox.TraitsData.Get("Stages"));
+                Assert.Equal(new[] { "Stage 0", "Stage 1" }, stages.TraitValueNames);
+                Assert.Equal("Age", stages.AccumulatorName);
+                Assert.True(fox.AccumulatorData.Contains("Age"));
+                Assert.Contains(ctrl.TheScenario.Events.Sequence.OfType<Accumulate>(), ev => ev.Name == "Increment Age");
+                // The population editor lists the new accumulator as well.
+                Assert.Equal(new[] { "Stages" }, Rows(traits));
+                Assert.Equal(new[] { "Age" }, Rows(Field<AccumulatorsCtrl>(ppc, "_accumulatorsCtrl")));
+            }
+        }
+
+        [Fact]
+        public void DeleteRemovesTheTraitOnlyWhenConfirmed()
+        {
+            ScenarioCtrl ctrl;
+            using (BaseForm form = OpenMainWindow(out ctrl))
+            using (ModalAnswerer answerer = new ModalAnswerer())
+            {
+                PopParametersCtrl ppc = OpenPopulationWindow(ctrl, "Fox");
+                PopParameters fox = ctrl.TheScenario.PopParams["Fox"];
+                fox.TraitsData.SetValue(new ProbabilisticTraitInfo("Sex"), true);
+                ppc.UpdateTraitsCtrls();
+                TraitsCtrl traits = Field<TraitsCtrl>(ppc, "_traitsCtrl");
+                DataGridView dgv = Field<DataGridView>(traits, "_dgv");
+                dgv.CurrentCell = dgv[0, 0];
+
+                // A closed confirmation box is not OK: nothing goes.
+                Call(traits, "_ctxDelete_Click", traits, EventArgs.Empty);
+                Assert.Equal(new[] { "Confirm Trait Deletion" }, answerer.Captions);
+                Assert.True(fox.TraitsData.Contains("Sex"));
+
+                answerer.Confirm.Add("Confirm Trait Deletion");
+                Call(traits, "_ctxDelete_Click", traits, EventArgs.Empty);
+                Assert.False(fox.TraitsData.Contains("Sex"));
+                Assert.Empty(Rows(traits));
+            }
+        }
+
+        [Fact]
+        public void NewLocusIsAddedWithItsAllelesAndDistribution()
+        {
+            ScenarioCtrl ctrl;
+            using (BaseForm form = OpenMainWindow(out ctrl))
+            using (ModalAnswerer answerer = new ModalAnswerer())
+            {
+                PopParametersCtrl ppc = OpenPopulationWindow(ctrl, "Fox");
+                GeneticsCtrl genetics = Field<GeneticsCtrl>(ppc, "_geneticsCtrl");
+                answerer.Fill[typeof(LocusInfoDialog)] = dlg =>
+                {
+                    LocusInfoFlatCtrl lic = Field<LocusInfoFlatCtrl>(dlg, "_locusCtrl");
+                    Field<HexSimGUIUtils.NumIntBox>(lic, "_nbxNumberOfAlleles").Number = 2;
+                    dlg.ValidateChildren();
+                    LocusDistributionCtrl ldc = Field<LocusDistributionCtrl>(lic, "_ldCtrl");
+                    Field<HexSimGUIUtils.DropDownEnumSelectorCtrl>(ldc, "_cbxDistribution").SetSelection(LocusInfo.DistributionType.simple);
+                    // The first allele's frequency is typed into the grid.
+                    TypeIntoCell(Field<DataGridView>(Field<LocusAlleleFrequenciesCtrl>(ldc, "_lafCtrl"), "_dgv"), 0, 0, "100");
+                };
+
+                Call(genetics, "_ctxAdd_Click", genetics, EventArgs.Empty);
+
+                PopParameters fox = ctrl.TheScenario.PopParams["Fox"];
+                Assert.Equal(new[] { "NewLocus_1" }, fox.GeneticsData.LociNames);
+                LocusInfo locus = fox.GeneticsData["NewLocus_1"];
+                Assert.Equal(2, locus.NumberOfAlleles);
+                Assert.Equal(LocusInfo.DistributionType.simple, locus.Distribution);
+                Assert.Equal(1, locus.NumberOfIntervals);
+                Assert.Equal(new List<float> { 100f, 0f }, locus.GetAlleleVector(0));
+                Assert.True(locus.ValidAllelesVector(0));
+                Assert.Same(ctrl.TheScenario, locus.TheScenario);
+                Assert.Equal(new[] { "NewLocus_1" }, Rows(genetics));
+            }
+        }
+
+        [Fact]
+        public void NewAffinityIsAddedThroughTheAffinitiesList()
+        {
+            ScenarioCtrl ctrl;
+            using (BaseForm form = OpenMainWindow(out ctrl))
+            using (ModalAnswerer answerer = new ModalAnswerer())
+            {
+                PopParametersCtrl ppc = OpenPopulationWindow(ctrl, "Fox");
+                AffinitiesCtrl affinities = Field<AffinitiesCtrl>(ppc, "_affinitiesCtrl");
+                answerer.Fill[typeof(AffinityInfoDialog)] = dlg =>
+                {
+                    AffinityInfoCtrl aic = Field<AffinityInfoCtrl>(dlg, "_affinityCtrl");
+                    Field<TextBox>(aic, "_tbxName").Text = "Den";
+                    Field<HexSimGUIUtils.NumIntBox>(aic, "_nbxMaximumSites").Number = 3;
+                    dlg.ValidateChildren();
+                };
+                ToolStripMenuItem add = Field<ToolStripMenuItem>(affinities, "_ctxAdd");
+                ToolStripMenuItem resource = add.DropDownItems.OfType<ToolStripMenuItem>().Single(i => i.Text == "Resource");
+
+                Call(affinities, "AddAffinityOfSubTypeHandler", resource, EventArgs.Empty);
+
+                Assert.Empty(answerer.Captions);
+                PopParameters fox = ctrl.TheScenario.PopParams["Fox"];
+                Assert.Equal(new[] { "Den" }, fox.AffinitiesData.AffinityNames);
+                Assert.Equal(AffinityInfo.AffinitySubType.resource, fox.AffinitiesData["Den"].SubType);
+                Assert.Equal(3u, fox.AffinitiesData["Den"].MaximumSites);
+                Assert.Equal(new[] { "Den" }, Rows(affinities));
+            }
+        }
+    }
+
+    // The workspace panel's spatial data tree: a hexmap series made by the test is listed and
+    // displayed, and the tree's context menu handlers rename series and replace score ranges
+    // through their dialogs, which a timer answers.
+    [Collection("GUI")]
+    public class WSSpatialDataTreeViewTests
+    {
+        private const BindingFlags ANY = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+
+        private static object Call(object target, string method, params object[] args)
+        {
+            try
+            {
+                return target.GetType().GetMethod(method, ANY).Invoke(target, args);
+            }
+            catch (TargetInvocationException ex)
+            {
+                throw ex.InnerException;
+            }
+        }
+
+        private static T Field<T>(object target, string name)
+        {
+            return (T)target.GetType().GetField(name, ANY).GetValue(target);
+        }
+
+        // Answers modal windows while a handler runs: a message box is closed and its caption
+        // kept; each other dialog is given to the next answer in the queue, and closed with
+        // Cancel when no answer is left (a dialog that refused its answer stays open).
+        private sealed class ModalAnswerer : IDisposable
+        {
+            private readonly Timer _timer = new Timer();
+            public readonly List<string> Captions = new List<string>();
+            public readonly Queue<Action<Form>> Answers = new Queue<Action<Form>>();
+            // A message box with a Yes button is answered Yes rather than closed.
+            public bool Yes;
+            // Dialogs whose answer is running; a dialog it opens is answered meanwhile.
+            private readonly HashSet<Form> _busy = new HashSet<Form>();
+
+            public ModalAnswerer()
+            {
+                _timer.Interval = 100;
+                _timer.Tick += Tick;
+                _timer.Start();
+            }
+
+            private void Tick(object sender, EventArgs e)
+            {
+                foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
+                {
+                    if (!form.Visible || !form.Modal)
+                        continue;
+                    if (form.GetType().Name.Contains("MessageBox"))
+                    {
+                        Captions.Add(form.Text);
+                        Button yes = form.Controls.OfType<Button>().FirstOrDefault(b => b.Text.Replace("&", "") == "Yes");
+                        if (Yes && yes != null)
+                            yes.PerformClick();
+                        else
+                            form.Close();
+                    }
+                    else if (_busy.Contains(form))
+                        continue;
+                    else if (Answers.Count > 0)
+                    {
+                        // The answer runs after this tick, so the dialogs and message boxes it
+                        // opens are answered by later ticks.
+                        Action<Form> answer = Answers.Dequeue();
+                        _busy.Add(form);
+                        form.BeginInvoke((MethodInvoker)delegate
+                        {
+                            try { answer(form); }
+                            finally { _busy.Remove(form); }
+                        });
+                    }
+                    else
+                        form.DialogResult = DialogResult.Cancel;
+                }
+            }
+
+            public void Dispose()
+            {
+                _timer.Stop();
+                _timer.Dispose();
+            }
+        }
+
+        // Types a series name (and step) into the chooser as a user does, leaving each box, and
+        // presses its OK button.
+        private static Action<Form> ChooseSeries(string name, uint step = 0)
+        {
+            return form =>
+            {
+                Field<TextBox>(form, "_tbxSeries").Text = name;
+                Call(form, "_tbxSeries_Leave", form, EventArgs.Empty);
+                if (step > 0)
+                {
+                    Field<HexSimGUIUtils.NumIntBox>(form, "_nbxStep").Number = (int)step;
+                    Call(form, "_nbxStep_Leave", form, EventArgs.Empty);
+                }
+                Field<Button>(form, "_btnOK").PerformClick();
+            };
+        }
+
+        // Enters one conversion rule, picks Create or Overwrite and applies the conversions.
+        private static Action<Form> ConvertRange(bool loClosed, float lo, float hi, bool hiClosed, float newValue, bool overwrite)
+        {
+            return form =>
+            {
+                ScoreConversionsCtrl scc = Field<ScoreConversionsCtrl>(form, "_scc");
+                scc.ReplacementTable.Rows.Add(loClosed, lo, hi, hiClosed, newValue);
+                Field<RadioButton>(form, overwrite ? "_rbnOverwrite" : "_rbnCreate").Checked = true;
+                Field<Button>(form, "_btnAccept").PerformClick();
+            };
+        }
+
+        // The scores the test writes to step s of a series: hexagon i holds (i * s) % 10.
+        private static float[] Scores(GridGeometry grid, uint step)
+        {
+            float[] scores = HexMap.CreateScoresArray(grid.HexCount);
+            for (int i = 1; i < scores.Length; i++)
+                scores[i] = (i * step) % 10;
+            return scores;
+        }
+
+        private static string StepFile(string workspace, string series, uint step)
+        {
+            return Path.Combine(workspace, "Spatial Data", "Hexagons", series, series + "." + step + ".hxn");
+        }
+
+        // A workspace made by the test, holding hexmap series of two steps written through
+        // HexMapIO.
+        private static string NewWorkspaceWithHexmaps(params string[] names)
+        {
+            WorkspaceManager wsm = TestUtil.NewWorkspace(new GridGeometry(10, 12, true, 1.0));
+            foreach (string name in names)
+            {
+                for (uint step = 1; step <= 2; step++)
+                {
+                    HexMap map = new HexMap();
+                    map.TimeStepPath = wsm.CurrentWorkspace.GetStepFileInfo(name, step, SeriesType.HexMap).FullName;
+                    Directory.CreateDirectory(Path.GetDirectoryName(map.TimeStepPath));
+                    MethodResult r = new HexMapIO(wsm.Grid).SaveHexMap(map, Scores(wsm.Grid, step));
+                    Assert.True(r, r.Text);
+                }
+            }
+            return wsm.CurrentWorkspace.FullName;
+        }
+
+        private static float[] ReadScores(BaseForm form, string file)
+        {
+            HexMap map = new HexMap();
+            map.TimeStepPath = file;
+            return new HexMapIO(form.WSMgr.Grid).LoadHexMap(map);
+        }
+
+        private static BaseForm OpenMainWindow(string workspace)
+        {
+            BaseForm form = new BaseForm(new WorkspaceManager());
+            form.Show();
+            Assert.True((bool)Call(form, "OpenWorkspace", workspace));
+            return form;
+        }
+
+        private static WSSpatialDataTreeView Tree(BaseForm form)
+        {
+            return Field<WSSpatialDataTreeView>(form.WSCtrls, "_sdCtrl");
+        }
+
+        private static List<string> ListedSeries(BaseForm form)
+        {
+            return Tree(form).Nodes.Cast<TreeNode>().Select(n => n.Text).ToList();
+        }
+
+        // Selects the series node, or its step node, as the right click before the menu does.
+        private static WSSpatialDataTreeView Select(BaseForm form, string series, string step = null)
+        {
+            WSSpatialDataTreeView tree = Tree(form);
+            TreeNode node = tree.Nodes.Cast<TreeNode>().Single(n => n.Text == series);
+            tree.SelectedNode = (step == null) ? node : node.Nodes.Cast<TreeNode>().Single(n => n.Text == step);
+            return tree;
+        }
+
+        [Fact]
+        public void HexmapSeriesIsListedAndDisplayed()
+        {
+            string workspace = NewWorkspaceWithHexmaps("Habitat");
+            using (BaseForm form = OpenMainWindow(workspace))
+            {
+                Assert.Equal(new[] { "Habitat" }, ListedSeries(form));
+                TreeNode series = Tree(form).Nodes[0];
+                Assert.Equal(new[] { "1", "2" }, series.Nodes.Cast<TreeNode>().Select(n => n.Text));
+
+                WSSpatialDataTreeView tree = Select(form, "Habitat", "2");
+                Call(tree, "DisplayHandler", tree, EventArgs.Empty);
+
+                SpatialDataViewer viewer = Application.OpenForms.OfType<SpatialDataViewer>().Single();
+                try
+                {
+                    Assert.True(viewer.Visible);
+                    Assert.True(viewer.IsDisplayData("Habitat", 2, SeriesType.HexMap));
+                }
+                finally
+                {
+                    viewer.Close();
+                }
+            }
+        }
+
+        [Fact]
+        public void RenameMovesTheSeriesOnDisk()
+        {
+            string workspace = NewWorkspaceWithHexmaps("Habitat");
+            using (BaseForm form = OpenMainWindow(workspace))
+            using (ModalAnswerer answerer = new ModalAnswerer())
+            {
+                answerer.Answers.Enqueue(ChooseSeries("Cover"));
+                WSSpatialDataTreeView tree = Select(form, "Habitat");
+
+                Call(tree, "RenameHandler", tree, EventArgs.Empty);
+
+                Assert.Empty(answerer.Captions);
+                Assert.Equal(new[] { "Cover" }, ListedSeries(form));
+                Assert.True(File.Exists(StepFile(workspace, "Cover", 1)));
+                Assert.True(File.Exists(StepFile(workspace, "Cover", 2)));
+                Assert.False(Directory.Exists(Path.GetDirectoryName(StepFile(workspace, "Habitat", 1))));
+            }
+        }
+
+        [Fact]
+        public void RenameToAnExistingSeriesNameIsRefused()
+        {
+            string workspace = NewWorkspaceWithHexmaps("Cover", "Habitat");
+            using (BaseForm form = OpenMainWindow(workspace))
+            using (ModalAnswerer answerer = new ModalAnswerer())
+            {
+                answerer.Answers.Enqueue(ChooseSeries("Cover"));
+                WSSpatialDataTreeView tree = Select(form, "Habitat");
+
+                Call(tree, "RenameHandler", tree, EventArgs.Empty);
+
+                Assert.Equal(new[] { "Duplicate Series Name" }, answerer.Captions);
+                Assert.Equal(new[] { "Cover", "Habitat" }, ListedSeries(form));
+                Assert.True(File.Exists(StepFile(workspace, "Habitat", 1)));
+                Assert.Equal(Scores(form.WSMgr.Grid, 1), ReadScores(form, StepFile(workspace, "Cover", 1)));
+            }
+        }
+
+        [Fact]
+        public void RenameOfAStepToAnExistingStepIsRefused()
+        {
+            string workspace = NewWorkspaceWithHexmaps("Habitat");
+            using (BaseForm form = OpenMainWindow(workspace))
+            using (ModalAnswerer answerer = new ModalAnswerer())
+            {
+                answerer.Answers.Enqueue(ChooseSeries("Habitat", 1));
+                WSSpatialDataTreeView tree = Select(form, "Habitat", "2");
+
+                Call(tree, "RenameHandler", tree, EventArgs.Empty);
+
+                Assert.Equal(new[] { "Duplicate Series Name and Step" }, answerer.Captions);
+                Assert.Equal(Scores(form.WSMgr.Grid, 1), ReadScores(form, StepFile(workspace, "Habitat", 1)));
+                Assert.Equal(Scores(form.WSMgr.Grid, 2), ReadScores(form, StepFile(workspace, "Habitat", 2)));
+            }
+        }
+
+        [Fact]
+        public void ReplaceScoreRangesOverwritesTheStepsOnDisk()
+        {
+            string workspace = NewWorkspaceWithHexmaps("Habitat");
+            using (BaseForm form = OpenMainWindow(workspace))
+            using (ModalAnswerer answerer = new ModalAnswerer())
+            {
+                // [3, 7) becomes 0.
+                answerer.Answers.Enqueue(ConvertRange(true, 3, 7, false, 0, true));
+                WSSpatialDataTreeView tree = Select(form, "Habitat");
+
+                Call(tree, "ReplaceRangesHandler", tree, EventArgs.Empty);
+
+                Assert.Empty(answerer.Captions);
+                for (uint step = 1; step <= 2; step++)
+                {
+                    float[] expected = Scores(form.WSMgr.Grid, step).Select(v => (v >= 3 && v < 7) ? 0 : v).ToArray();
+                    Assert.Equal(expected, ReadScores(form, StepFile(workspace, "Habitat", step)));
+                }
+            }
+        }
+
+        [Fact]
+        public void ReplaceScoreRangesIntoANewSeriesKeepsTheSource()
+        {
+            string workspace = NewWorkspaceWithHexmaps("Habitat");
+            using (BaseForm form = OpenMainWindow(workspace))
+            using (ModalAnswerer answerer = new ModalAnswerer())
+            {
+                // [5, 9] becomes 1, written to a new series named in the chooser.
+                answerer.Answers.Enqueue(ConvertRange(true, 5, 9, true, 1, false));
+                answerer.Answers.Enqueue(ChooseSeries("Converted"));
+                WSSpatialDataTreeView tree = Select(form, "Habitat");
+
+                Call(tree, "ReplaceRangesHandler", tree, EventArgs.Empty);
+
+                Assert.Empty(answerer.Captions);
+                Assert.Equal(new[] { "Converted", "Habitat" }, ListedSeries(form));
+                for (uint step = 1; step <= 2; step++)
+                {
+                    float[] source = Scores(form.WSMgr.Grid, step);
+                    Assert.Equal(source, ReadScores(form, StepFile(workspace, "Habitat", step)));
+                    float[] expected = source.Select(v => (v >= 5 && v <= 9) ? 1 : v).ToArray();
+                    Assert.Equal(expected, ReadScores(form, StepFile(workspace, "Converted", step)));
+                }
+            }
+        }
+
+        [Fact]
+        public void ReplaceScoreRangesWithAnInvertedRangeIsRefused()
+        {
+            string workspace = NewWorkspaceWithHexmaps("Habitat");
+            using (BaseForm form = OpenMainWindow(workspace))
+            using (ModalAnswerer answerer = new ModalAnswerer())
+            {
+                answerer.Answers.Enqueue(ConvertRange(true, 7, 3, false, 0, true));
+                WSSpatialDataTreeView tree = Select(form, "Habitat");
+
+                Call(tree, "ReplaceRangesHandler", tree, EventArgs.Empty);
+
+                Assert.Equal(new[] { "Conversion Rule Errors" }, answerer.Captions);
+                Assert.Equal(Scores(form.WSMgr.Grid, 1), ReadScores(form, StepFile(workspace, "Habitat", 1)));
+            }
+        }
+        [Fact]
+        public void CopyWritesANewSeries()
+        {
+            string workspace = NewWorkspaceWithHexmaps("Habitat");
+            using (BaseForm form = OpenMainWindow(workspace))
+            using (ModalAnswerer answerer = new ModalAnswerer())
+            {
+                answerer.Answers.Enqueue(ChooseSeries("Cover"));
+                WSSpatialDataTreeView tree = Select(form, "Habitat");
+
+                Call(tree, "CopyHandler", tree, EventArgs.Empty);
+
+                Assert.Empty(answerer.Captions);
+                Assert.Equal(new[] { "Cover", "Habitat" }, ListedSeries(form));
+                for (uint step = 1; step <= 2; step++)
+                {
+                    Assert.Equal(Scores(form.WSMgr.Grid, step), ReadScores(form, StepFile(workspace, "Cover", step)));
+                    Assert.True(File.Exists(StepFile(workspace, "Habitat", step)));
+                }
+            }
+        }
+
+        [Fact]
+        public void DeleteOfAStepRemovesItsFile()
+        {
+            string workspace = NewWorkspaceWithHexmaps("Habitat");
+            using (BaseForm form = OpenMainWindow(workspace))
+            using (ModalAnswerer answerer = new ModalAnswerer())
+            {
+                answerer.Yes = true;
+                WSSpatialDataTreeView tree = Select(form, "Habitat", "2");
+
+                Call(tree, "DeleteHandler", tree, EventArgs.Empty);
+
+                Assert.Equal(new[] { "Delete Spatial Data" }, answerer.Captions);
+                Assert.False(File.Exists(StepFile(workspace, "Habitat", 2)));
+                Assert.True(File.Exists(StepFile(workspace, "Habitat", 1)));
+                Assert.Equal(new[] { "1" }, Tree(form).Nodes[0].Nodes.Cast<TreeNode>().Select(n => n.Text));
+            }
+        }
+        // A table of two score columns, one row per hexagon: i % 3 and 5.
+        private static string WriteScoreTable(BaseForm form)
+        {
+            string file = Path.Combine(TestUtil.NewDir("scores"), "scores.csv");
+            File.WriteAllLines(file, Enumerable.Range(1, (int)form.WSMgr.Grid.HexCount).Select(i => (i % 3) + ",5"));
+            return file;
+        }
+
+        // Picks the table as the Browse button does after its file dialog, names the series and
+        // imports.
+        private static Action<Form> ImportTable(string file, string series)
+        {
+            return form =>
+            {
+                form.GetType().GetField("_fileName", ANY).SetValue(form, file);
+                Field<TextBox>(form, "_tbxSeriesName").Text = series;
+                Call(form, "_tbxLayerName_Leave", form, EventArgs.Empty);
+                Field<Button>(form, "_btnOK").PerformClick();
+            };
+        }
+
+        [Fact]
+        public void ImportScoresMakesAHexmapSeries()
+        {
+            string workspace = NewWorkspaceWithHexmaps("Habitat");
+            using (BaseForm form = OpenMainWindow(workspace))
+            using (ModalAnswerer answerer = new ModalAnswerer())
+            {
+                answerer.Answers.Enqueue(ImportTable(WriteScoreTable(form), "Imported"));
+                WSSpatialDataTreeView tree = Tree(form);
+
+                Call(tree, "ImportScoresHandler", tree, EventArgs.Empty);
+
+                Assert.Empty(answerer.Captions);
+                Assert.Equal(new[] { "Habitat", "Imported" }, ListedSeries(form));
+                float[] first = ReadScores(form, StepFile(workspace, "Imported", 1));
+                Assert.Equal(Enumerable.Range(1, first.Length - 1).Select(i => (float)(i % 3)), first.Skip(1));
+                Assert.All(ReadScores(form, StepFile(workspace, "Imported", 2)).Skip(1), v => Assert.Equal(5f, v));
+            }
+        }
+
+        [Fact]
+        public void ImportScoresIntoAnExistingSeriesIsRefused()
+        {
+            string workspace = NewWorkspaceWithHexmaps("Habitat");
+            using (BaseForm form = OpenMainWindow(workspace))
+            using (ModalAnswerer answerer = new ModalAnswerer())
+            {
+                answerer.Answers.Enqueue(ImportTable(WriteScoreTable(form), "Habitat"));
+                WSSpatialDataTreeView tree = Tree(form);
+
+                Call(tree, "ImportScoresHandler", tree, EventArgs.Empty);
+
+                Assert.Equal(new[] { "Cannot Import Hexmap Scores" }, answerer.Captions);
+                Assert.Equal(Scores(form.WSMgr.Grid, 1), ReadScores(form, StepFile(workspace, "Habitat", 1)));
+            }
+        }
+    }
+
+    // The scenario tab's Tally Data, Reports and Generate Combined LogFile commands on a results
+    // log written by the test: each handler opens its selector dialog, which the test accepts as
+    // it comes up, and OutputTransformer.exe (beside the program) writes the CSV beside the log.
+    [Collection("GUI")]
+    public class ScenarioReportsTests
+    {
+        private const BindingFlags ANY = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+
+        private static object Call(object target, string method, params object[] args)
+        {
+            try
+            {
+                return target.GetType().GetMethod(method, ANY).Invoke(target, args);
+            }
+            catch (TargetInvocationException ex)
+            {
+                throw ex.InnerException;
+            }
+        }
+
+        private static T Field<T>(object target, string name)
+        {
+            return (T)target.GetType().GetField(name, ANY).GetValue(target);
+        }
+
+        // Answers modal windows while a handler runs: a message box is closed and its caption
+        // kept; a tally or report selector is accepted with its Generate button as it was set up.
+        private sealed class ModalAnswerer : IDisposable
+        {
+            private readonly Timer _timer = new Timer();
+            public readonly List<string> Captions = new List<string>();
+            public readonly List<string> Selectors = new List<string>();
+
+            public ModalAnswerer()
+            {
+                _timer.Interval = 100;
+                _timer.Tick += Tick;
+                _timer.Start();
+            }
+
+            private void Tick(object sender, EventArgs e)
+            {
+                foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
+                {
+                    if (!form.Visible)
+                        continue;
+                    if (form.GetType().Name.Contains("MessageBox"))
+                    {
+                        Captions.Add(form.Text);
+                        form.Close();
+                    }
+                    else if ((form is TallySelectorDialog || form is ReportSelectorDialog) && !Selectors.Contains(form.GetType().Name))
+                    {
+                        Selectors.Add(form.GetType().Name);
+                        Field<Button>(form, "_btnOk").PerformClick();
+                    }
+                }
+            }
+
+            public void Dispose()
+            {
+                _timer.Stop();
+                _timer.Dispose();
+            }
+        }
+
+        // One population, one replicate, two steps: two births at hexagon 5 in step 1, one at
+        // hexagon 7 in step 2 (the log of the 014 tests).
+        private const string Log =
+            "# Scenario: C:\\ws\\Scenarios\\deer.xml\n" +
+            "# Population(deer, 0)\n" +
+            "# Trait(deer) : Sex, Female, Male\n" +
+            "# Number of Replicates: 1\n" +
+            "# Time Steps: 2\n" +
+            "# POP,1,2,12,3,4,0\n" +
+            "STP,1,1\n" +
+            "EVR,1,1,0,Reproduction,Breed\n" +
+            "BTH,1,1,0,3,0,0,5,8,0,0\n" +
+            "BTH,1,1,0,3,0,0,5,9,0,0\n" +
+            "EVR,1,1,0,Census,Count deer\n" +
+            "CEN,1,1,0,10,2,5,5\n" +
+            "STP,1,2\n" +
+            "EVR,1,2,0,Reproduction,Breed\n" +
+            "BTH,1,2,0,3,0,0,7,10,0,0\n" +
+            "EVR,1,2,0,Census,Count deer\n" +
+            "CEN,1,2,0,12,3,6,6\n";
+
+        // A 3 by 4 workspace with the scenario "deer" and its results log where the scenario
+        // tab looks for it: Results/deer/deer.log.
+        private static string NewWorkspaceWithResults(out string results)
+        {
+            WorkspaceManager wsm = TestUtil.NewWorkspace(new GridGeometry(3, 4, false, 1.0));
+            Scenario scenario = new Scenario(wsm);
+            scenario.Name = "deer";
+            MethodResult r = scenario.Save(Scenario.GetXmlFullName(wsm, "deer"));
+            Assert.True(r, r.Text);
+            results = Path.Combine(wsm.CurrentWorkspace.ResultsDir.FullName, "deer");
+            Directory.CreateDirectory(results);
+            File.WriteAllText(Path.Combine(results, "deer" + LogFile.LogFileSuffix), Log);
+            return wsm.CurrentWorkspace.FullName;
+        }
+
+        // The main window with the workspace open and the scenario's tab entered, as the user
+        // reaches the Scenario menu.
+        private static ScenarioCtrl OpenScenarioTab(BaseForm form, string workspace, string name)
+        {
+            form.Show();
+            Assert.True((bool)Call(form, "OpenWorkspace", workspace));
+            ScenarioListCtrl list = Field<ScenarioListCtrl>(form.WSCtrls, "_scenarioListCtrl");
+            Field<ListBox>(list, "_lbxScenarios").SelectedItem = name;
+            Call(list, "OpenScenarioHandler", list, EventArgs.Empty);
+            ScenarioCtrl ctrl = (ScenarioCtrl)form.GetScenarioTabPage(name).Controls[0];
+            Call(ctrl, "OnEnter", EventArgs.Empty);
+            return ctrl;
+        }
+
+        // OutputTransformer runs on its own; the window's events are handled while it works.
+        private static string[] WaitForLines(string file)
+        {
+            DateTime end = DateTime.Now.AddSeconds(60);
+            while (!File.Exists(file) && DateTime.Now < end)
+            {
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(50);
+            }
+            Assert.True(File.Exists(file), file);
+            // The file is complete once the process has ended and closed its progress window.
+            System.Threading.Thread.Sleep(1000);
+            Application.DoEvents();
+            return File.ReadAllLines(file);
+        }
+
+        private static string[] Cells(string line)
+        {
+            return Array.ConvertAll(line.Split(','), s => s.Trim());
+        }
+
+        [Fact]
+        public void TallyDataGenerateWritesTheBirthsTally()
+        {
+            string workspace = NewWorkspaceWithResults(out string results);
+            using (BaseForm form = new BaseForm(new WorkspaceManager()))
+            using (ModalAnswerer answerer = new ModalAnswerer())
+            {
+                ScenarioCtrl ctrl = OpenScenarioTab(form, workspace, "deer");
+
+                // The selector opens on births for groups as a CSV over every step of the log.
+                Call(ctrl, "TallyGenerateDialogHandler", ctrl, EventArgs.Empty);
+
+                Assert.Equal(new[] { "TallySelectorDialog" }, answerer.Selectors);
+                string[] lines = WaitForLines(Path.Combine(results, "deer_Births_TALLY_deer_0_2_groups.csv"));
+                Assert.Equal(13, lines.Length);
+                Assert.Equal(new[] { "5", "2.000000" }, Cells(lines[5]));
+                Assert.Equal(new[] { "7", "1.000000" }, Cells(lines[7]));
+                Assert.Empty(answerer.Captions);
+            }
+        }
+
+        [Fact]
+        public void ReportsGenerateWritesTheBirthsReport()
+        {
+            string workspace = NewWorkspaceWithResults(out string results);
+            using (BaseForm form = new BaseForm(new WorkspaceManager()))
+            using (ModalAnswerer answerer = new ModalAnswerer())
+            {
+                ScenarioCtrl ctrl = OpenScenarioTab(form, workspace, "deer");
+
+                // The selector opens on the births report.
+                Call(ctrl, "ReportGenerateDialogHandler", ctrl, EventArgs.Empty);
+
+                Assert.Equal(new[] { "ReportSelectorDialog" }, answerer.Selectors);
+                string[] lines = WaitForLines(Path.Combine(results, "deer_REPORT_births_deer.csv"));
+                Assert.Equal(4, lines.Length);
+                Assert.Equal(new[] { "1", "2", "Breed", "0", "0", "3", "0", "10", "0", "0" }, Cells(lines[3]));
+                Assert.Empty(answerer.Captions);
+            }
+        }
+
+        [Fact]
+        public void GenerateCombinedLogFileJoinsTheRunsLogs()
+        {
+            string workspace = NewWorkspaceWithResults(out string results);
+            // Each run of the scenario has its own folder under the results folder.
+            File.WriteAllText(Path.Combine(Directory.CreateDirectory(Path.Combine(results, "deer-1")).FullName, "deer.log"), Log);
+            File.WriteAllText(Path.Combine(Directory.CreateDirectory(Path.Combine(results, "deer-2")).FullName, "deer.log"), Log);
+            using (BaseForm form = new BaseForm(new WorkspaceManager()))
+            {
+                ScenarioCtrl ctrl = OpenScenarioTab(form, workspace, "deer");
+
+                Call(ctrl, "GenerateCombinedLogFileHandler", ctrl, EventArgs.Empty);
+
+                string[] lines = File.ReadAllLines(Path.Combine(results, "deer-[all].log"));
+                Assert.Equal(28, lines.Length);
+                Assert.Equal("# POP,2,2,12,3,4,0", lines[5]);
+                Assert.Equal("BTH,2,2,0,3,0,0,7,10,0,0", lines[25]);
+            }
+        }
+
+        [Fact]
+        public void AquaticReportsBatchAddsTheReportToTheBatchFile()
+        {
+            string workspace = NewWorkspaceWithResults(out string results);
+            using (BaseForm form = new BaseForm(new WorkspaceManager()))
+            {
+                ScenarioCtrl ctrl = OpenScenarioTab(form, workspace, "deer");
+                // The selector opens on the full census report: Batch queues it, Done closes.
+                int clicks = 0;
+                Timer timer = new Timer { Interval = 100 };
+                timer.Tick += (s, e) =>
+                {
+                    StreamNetworkReportSelectorDialog dlg = Application.OpenForms.OfType<StreamNetworkReportSelectorDialog>().FirstOrDefault(f => f.Visible);
+                    if (dlg == null)
+                        return;
+                    Field<Button>(dlg, clicks++ == 0 ? "_btnOk" : "_btnCancel").PerformClick();
+                };
+                timer.Start();
+
+                Call(ctrl, "StreamNetworkOutputBatchDialogHandler", ctrl, EventArgs.Empty);
+
+                timer.Dispose();
+                string batch = File.ReadAllText(form.WSMgr.CurrentWorkspace.BatchReportsFileFullName);
+                Assert.Contains("<args><arg>-fullcensus</arg><arg>" + Path.Combine(results, "deer" + LogFile.LogFileSuffix) + "</arg></args>", batch);
+            }
+        }
+
+        [Fact]
+        public void ReportsWithoutAResultsLogOfferNoGenerate()
+        {
+            // No results yet: the selector opens with Generate off, and nothing runs.
+            string workspace = NewWorkspaceWithResults(out string results);
+            File.Delete(Path.Combine(results, "deer" + LogFile.LogFileSuffix));
+            using (BaseForm form = new BaseForm(new WorkspaceManager()))
+            {
+                ScenarioCtrl ctrl = OpenScenarioTab(form, workspace, "deer");
+                bool generateEnabled = true;
+                Timer timer = new Timer { Interval = 100 };
+                timer.Tick += (s, e) =>
+                {
+                    ReportSelectorDialog dlg = Application.OpenForms.OfType<ReportSelectorDialog>().FirstOrDefault(f => f.Visible);
+                    if (dlg == null)
+                        return;
+                    timer.Stop();
+                    generateEnabled = Field<Button>(dlg, "_btnOk").Enabled;
+                    Field<Button>(dlg, "_btnCancel").PerformClick();
+                };
+                timer.Start();
+
+                Call(ctrl, "ReportGenerateDialogHandler", ctrl, EventArgs.Empty);
+
+                timer.Dispose();
+                Assert.False(generateEnabled);
+                Assert.Empty(Directory.GetFiles(results));
             }
         }
     }

@@ -52,6 +52,14 @@ namespace HexSimDomain
         }
 
         /// <summary>
+        /// The region's extent as (DistanceNS, DistanceEW), the order HexDimensions.LargestHexagon takes.
+        /// </summary>
+        public DoublePair Size
+        {
+            get { return new DoublePair(DistanceNS, DistanceEW); }
+        }
+
+        /// <summary>
         /// True when the inner region lies within this one, within Qualified tolerance.
         /// </summary>
         public bool WithinQualifiedBounds(UTMcoordinates inner)

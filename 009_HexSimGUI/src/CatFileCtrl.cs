@@ -796,11 +796,11 @@ namespace HexSimGUI
                     proc.StartInfo.RedirectStandardOutput = true;
                     proc.StartInfo.RedirectStandardError = true;
 
-                    // The path is quoted because the program name contains a space.
-                    string executable = String.Format("\"{0}{1}Network Flow.exe\"", Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), Path.DirectorySeparatorChar);
+                    // The path is not quoted: FileName is taken as it is, space included.
+                    string executable = String.Format("{0}{1}Network Flow.exe", Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), Path.DirectorySeparatorChar);
                     if (FunctionType == functionType.PythonFlow)
                     {
-                        executable = String.Format("\"{0}{1}pythonflow{1}pythonflow.exe\"", Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), Path.DirectorySeparatorChar);
+                        executable = String.Format("{0}{1}pythonflow{1}pythonflow.exe", Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), Path.DirectorySeparatorChar);
                     }
                     proc.StartInfo.FileName = executable;
                     string option = GetOptionsString();

@@ -45,7 +45,7 @@ namespace HexSimGUI
         {
             string s;
             TraitInfo.TraitValueDifference d = _origInfo.GetTraitValueDifference(_workInfo);
-            // Only a Different result asks the user to confirm. Any other difference value closes
+            // Only a changed result asks the user to confirm. Any other difference value closes
             // the dialog straight away.
             if (d == TraitInfo.TraitValueDifference.changed)
             {

@@ -229,7 +229,8 @@ namespace HexSimGUI {
     }
 
     private string GetCellValueAsString(DataGridViewCell dgvCell) {
-      object obj = dgvCell.Value;
+      // The edited text, since Mono raises CellValidated before the edit is committed.
+      object obj = dgvCell.EditedFormattedValue;
       if (obj != null && obj != DBNull.Value) {
         return obj.ToString();
       } else { return ""; }

@@ -607,8 +607,9 @@ namespace HexSimGUI
 
             if (cell.OwningColumn.Name == COL_NAME_NAME)
             {
-                // not null
-                object cellVal = cell.Value;
+                // not null; the edited text, since Mono raises this event before the edit is
+                // committed
+                object cellVal = cell.EditedFormattedValue;
                 string cellText = (cellVal == null || cellVal == DBNull.Value)
                     ? "" : cellVal.ToString();
 
@@ -635,7 +636,7 @@ namespace HexSimGUI
                 GeneticTraitValue tVal
                     = (GeneticTraitValue)_curInfo[rowIndex];
 
-                object cellVal = cell.Value;
+                object cellVal = cell.EditedFormattedValue;
                 string cellDefString = (cellVal == null || cellVal == DBNull.Value)
                     ? "" : cellVal.ToString();
 

@@ -271,9 +271,12 @@ namespace HexSimGUI
 				_curInfo.Keys.CopyTo(hashKeys, 0);
 				string oldKey = (string)hashKeys[rowIndex];
 				var value = _curInfo[rowIndex] as ITraitValue;
-				if (oldKey != value.Name)
+				// The edited text is the new name: Mono raises this event before the grid writes
+				// the name into the value object, .NET after.
+				string newName = cell.EditedFormattedValue.ToString();
+				if (oldKey != newName)
 				{
-					_curInfo.Insert(rowIndex, value.Name, value);
+					_curInfo.Insert(rowIndex, newName, value);
 					_curInfo.RemoveAt(rowIndex + 1);
 				}
 			}

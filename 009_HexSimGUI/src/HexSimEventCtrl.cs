@@ -113,5 +113,25 @@ namespace HexSimGUI
         {
             ctrl.Enabled = (popName ?? "") != "";
         }
+
+        /// <summary>
+        /// True when both lists hold the same names, in any order.
+        /// </summary>
+        protected bool SameContents(IList<string> src, IList<string> tgt)
+        {
+            bool found = (src.Count == tgt.Count);
+            if (found)
+            {
+                foreach (string str in src)
+                {
+                    if (!tgt.Contains(str))
+                    {
+                        found = false;
+                        break;
+                    }
+                }
+            }
+            return found;
+        }
     }
 }

@@ -1763,15 +1763,15 @@ namespace HexSimGUI
 
 			// Write a file to be read and used by an external process.
 			mapSource.WriteHexMapParameterFile(
-				string.Format ("{0}{1}Spatial Data{1}Bitmaps", workspaceFullName, Path.DirectorySeparatorChar));
+				string.Format ("{0}{1}Spatial Data{1}Bitmaps{1}{2}.HexMapParams.xml", workspaceFullName, Path.DirectorySeparatorChar, mapSource.Series));
 
 			Process hexMapBuilder = new Process();
 			hexMapBuilder.EnableRaisingEvents = true;
 
 			string thisDir = Path.GetDirectoryName ( Assembly.GetExecutingAssembly().Location );
-			// The builder executable is expected beside this assembly. The path is quoted so that
-			// folders with spaces survive argument parsing.
-			string builderEXE = string.Format ("\"{0}{1}HexSimBuilder.exe\"", thisDir, Path.DirectorySeparatorChar);
+			// The builder executable is expected beside this assembly. The path is not quoted:
+			// FileName is taken as it is, spaces included.
+			string builderEXE = string.Format ("{0}{1}HexSimBuilder.exe", thisDir, Path.DirectorySeparatorChar);
 			hexMapBuilder.StartInfo.FileName = builderEXE;
 
 			//Note: The name should always be the default name.

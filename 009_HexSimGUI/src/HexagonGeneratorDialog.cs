@@ -487,7 +487,7 @@ namespace HexSimGUI
         _generateProc.EnableRaisingEvents = true;
         _generateProc.StartInfo.RedirectStandardError = true;
         _generateProc.StartInfo.RedirectStandardOutput = true;
-        _generateProc.StartInfo.FileName = buildProcessName;
+        _generateProc.StartInfo.FileName = buildProcessPath;
 
         // The parameters file path is quoted so that spaces in the workspace path survive as one
         // argument.

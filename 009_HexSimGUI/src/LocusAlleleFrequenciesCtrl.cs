@@ -104,7 +104,8 @@ namespace HexSimGUI {
 			return;
 		}
 		private	string	GetCellValueAsString(DataGridViewCell dgvCell) {
-			object			value	= dgvCell.Value;
+			// The edited text, since Mono raises CellValidated before the edit is committed.
+			object			value	= dgvCell.EditedFormattedValue;
 			return ((value == null) || (value == DBNull.Value)) ? "" : value.ToString();
 		}
 		private void _dgv_CellMouseDown(object sender, DataGridViewCellMouseEventArgs e) {

@@ -1776,7 +1776,7 @@ namespace HexSimGUI
         private void StreamNetworkOutputBatchDialogHandler(object sender, EventArgs e)
         {
             string logPath = string.Format("{0}{1}{2}{1}{2}{3}", TheScenario.WSMgr.CurrentWorkspace.ResultsDir, Path.DirectorySeparatorChar, TheScenario.Name, LogFile.LogFileSuffix);
-            StreamNetworkReportSelectorDialog dlg = new StreamNetworkReportSelectorDialog(TheScenario.WSMgr, StreamNetworkReportSelectorDialog.ActionRequest.Generate);
+            StreamNetworkReportSelectorDialog dlg = new StreamNetworkReportSelectorDialog(TheScenario.WSMgr, StreamNetworkReportSelectorDialog.ActionRequest.Batch);
             dlg.SetDataSource(logPath);
 
             DialogResult result = dlg.ShowDialog();

@@ -517,8 +517,11 @@ namespace HexSimGUI {
                 _curInfo.Keys.CopyTo(tempKeys, 0);
                 string originalName = (string)tempKeys[rowIndex];
                 ITraitValue itv = (ITraitValue)_curInfo[rowIndex];
-                if (originalName != itv.Name) {
-                    _curInfo.Insert(rowIndex, itv.Name, itv);
+                // The edited text is the new name: Mono raises this event before the grid writes
+                // the name into the value object, .NET after.
+                string newName = dgvc.EditedFormattedValue.ToString();
+                if (originalName != newName) {
+                    _curInfo.Insert(rowIndex, newName, itv);
                     _curInfo.RemoveAt(rowIndex + 1);
                 }
             }

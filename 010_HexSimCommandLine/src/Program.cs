@@ -241,11 +241,11 @@ namespace HexSimCommandLine
 
                     // Write the file header.
                     streamWriter.Write("HexID");
-                    // Headers are written for every file in the directory, including non-.hxn
-                    // files, while valueList only holds .hxn maps. Header names line up with data
-                    // columns only when every file is a .hxn map.
+                    // Headers are written for the .hxn maps only, so they line up with valueList.
                     foreach (string name in fileNames)
                     {
+                        if (System.IO.Path.GetExtension(name) != ".hxn")
+                            continue;
                         streamWriter.Write(", {0}", System.IO.Path.GetFileNameWithoutExtension(name));
                     }
                     streamWriter.WriteLine();

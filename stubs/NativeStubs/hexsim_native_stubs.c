@@ -5,6 +5,9 @@
  *   shell32.dll!SHFileOperation    - only FO_DELETE is used (Interop.Recycle); there is no recycle
  *                                    bin, so the file or directory (with its contents) is deleted.
  * "HexSim nongui.dll.config" maps kernel32.dll and shell32.dll to this library (libhexsimnative.so).
+ * Also for 010_HexSimCommandLine/src/MyComparer.cs (its App.config maps shlwapi.dll here):
+ *   shlwapi.dll!StrCmpLogicalW     - Explorer's name order: letters without regard to case, digit
+ *                                    runs by their numeric value ("map2" before "map10").
  */
 #define _XOPEN_SOURCE 700
 #include <ftw.h>
@@ -84,3 +87,37 @@ int SHFileOperation(SHFILEOPSTRUCT64 *op)
     return 0;
 }
 int SHFileOperationW(SHFILEOPSTRUCT64 *op) { return SHFileOperation(op); }
+
+/* Strings come as UTF-16 (CharSet.Unicode). Returns -1, 0 or 1 like StrCmpLogicalW. */
+static unsigned int fold(unsigned short c) { return (c >= 'A' && c <= 'Z') ? c + ('a' - 'A') : c; }
+static int is_digit16(unsigned short c) { return c >= '0' && c <= '9'; }
+
+int StrCmpLogicalW(const unsigned short *x, const unsigned short *y)
+{
+    while (*x != 0 && *y != 0)
+    {
+        if (is_digit16(*x) && is_digit16(*y))
+        {
+            const unsigned short *xs, *ys;
+            size_t xn = 0, yn = 0, i;
+            while (*x == '0') x++;
+            while (*y == '0') y++;
+            xs = x; ys = y;
+            while (is_digit16(x[xn])) xn++;
+            while (is_digit16(y[yn])) yn++;
+            /* Without leading zeros the longer run is the bigger number. */
+            if (xn != yn)
+                return xn < yn ? -1 : 1;
+            for (i = 0; i < xn; i++)
+                if (xs[i] != ys[i])
+                    return xs[i] < ys[i] ? -1 : 1;
+            x += xn; y += yn;
+            continue;
+        }
+        if (fold(*x) != fold(*y))
+            return fold(*x) < fold(*y) ? -1 : 1;
+        x++; y++;
+    }
+    if (*x == *y) return 0;
+    return *x == 0 ? -1 : 1;
+}

@@ -231,7 +231,11 @@ namespace HexSimDomain
                 // The row's combination goes in the hidden last column. It is read back later to
                 // find which data row an edited cell belongs to.
                 items.Add(row);
-                _dgvCombos.Rows.Add(items.ToArray());
+                // The row gets its values before it is added, because Mono raises RowsAdded
+                // before it fills the values that Rows.Add(values) is given.
+                DataGridViewRow dgvRow = new DataGridViewRow();
+                dgvRow.CreateCells(_dgvCombos, items.ToArray());
+                _dgvCombos.Rows.Add(dgvRow);
             }
             ValidateTraitCombinations();
             _dgvCombos.CellValidated += _dgvCombos_CellValidated;

@@ -1,0 +1,298 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using HexSimDomain;
+using HexSimGUI;
+using Xunit;
+
+namespace Tests
+{
+    // CATToolkit's window, CATDialog, opened stand-alone as 002's Main opens it. Its tabs' private
+    // handlers are called by reflection; the file dialogs and message boxes they open are
+    // answered by a timer. The Connectivity tab runs the "Network Flow.exe" stand-in from bin/.
+    [Collection("GUI")]
+    public class CATToolkitTests
+    {
+        private const BindingFlags ANY = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+
+        private static object Call(object target, string method, params object[] args)
+        {
+            try
+            {
+                return target.GetType().GetMethod(method, ANY).Invoke(target, args);
+            }
+            catch (TargetInvocationException ex)
+            {
+                throw ex.InnerException;
+            }
+        }
+
+        private static T Field<T>(object target, string name)
+        {
+            return (T)target.GetType().GetField(name, ANY).GetValue(target);
+        }
+
+        private static IEnumerable<Control> AllControls(Control parent)
+        {
+            foreach (Control c in parent.Controls)
+            {
+                yield return c;
+                foreach (Control d in AllControls(c))
+                    yield return d;
+            }
+        }
+
+        // Answers modal windows while a handler runs: a message box is closed and its caption
+        // kept; an open or save file dialog gets the next name of Files typed in and is accepted.
+        private sealed class ModalAnswerer : IDisposable
+        {
+            private readonly System.Windows.Forms.Timer _timer = new System.Windows.Forms.Timer();
+            public readonly List<string> Captions = new List<string>();
+            public readonly Queue<string> Files = new Queue<string>();
+
+            public ModalAnswerer()
+            {
+                _timer.Interval = 100;
+                _timer.Tick += Tick;
+                _timer.Start();
+            }
+
+            private void Tick(object sender, EventArgs e)
+            {
+                foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
+                {
+                    if (!form.Visible)
+                        continue;
+                    if (form.GetType().Name.Contains("MessageBox"))
+                    {
+                        Captions.Add(form.Text);
+                        form.Close();
+                    }
+                    else if (form.GetType().FullName.Contains("CommonDialog+DialogForm") && Files.Count > 0)
+                    {
+                        ComboBox name = AllControls(form).OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown);
+                        name.Text = Files.Dequeue();
+                        AllControls(form).OfType<Button>().First(b => b.Text == "Open" || b.Text == "Save").PerformClick();
+                    }
+                }
+            }
+
+            public void Dispose()
+            {
+                _timer.Stop();
+                _timer.Dispose();
+            }
+        }
+
+        // The window as 002's Main sets it up, shown without ShowDialog.
+        private static CATDialog OpenCatWindow()
+        {
+            CATDialog dialog = new CATDialog(new WorkspaceManager());
+            dialog.SetupForStandAlone();
+            dialog.Show();
+            return dialog;
+        }
+
+        // A 4 x 4 wide hexagon map with scores 1, 2, 3, 1, 2, 3, ...
+        private static string NewHexMap(string dir)
+        {
+            GridGeometry grid = new GridGeometry(4, 4, false);
+            float[] scores = HexMap.CreateScoresArray(grid.HexCount);
+            for (int i = 1; i < scores.Length; i++)
+                scores[i] = (i - 1) % 3 + 1;
+            HexMap map = new HexMap(1, new WorkspaceManager());
+            map.TimeStepPath = Path.Combine(dir, "habitat", "habitat.1.hxn");
+            MethodResult r = new HexMapIO(grid).SaveHexMap(map, scores);
+            Assert.True(r, r.Text);
+            return map.TimeStepPath;
+        }
+
+        // The user brings the tab to the front before working in it.
+        private static void SelectTab(CATDialog dialog, string tabField)
+        {
+            Field<TabControl>(dialog, "_tabCtrl").SelectedTab = Field<TabPage>(dialog, tabField);
+            Application.DoEvents();
+        }
+
+        private static string OutputLog(CATDialog dialog)
+        {
+            return Field<RichTextBox>(dialog, "_rbxOutput").Text;
+        }
+
+        private static void WaitFor(Func<bool> done, int timeoutMs = 30000)
+        {
+            DateTime end = DateTime.Now.AddMilliseconds(timeoutMs);
+            while (!done() && DateTime.Now < end)
+            {
+                Application.DoEvents();
+                Thread.Sleep(50);
+            }
+            Assert.True(done(), "timed out");
+        }
+
+        [Fact]
+        public void CatWindowOpensStandAloneWithItsFourTabs()
+        {
+            using (CATDialog dialog = OpenCatWindow())
+            {
+                TabControl tabs = Field<TabControl>(dialog, "_tabCtrl");
+                Assert.Equal(new[] { "HexMaps", "Graphs", "Connectivity", "Output" },
+                    tabs.TabPages.Cast<TabPage>().Select(p => p.Text));
+                Assert.Equal("Connectivity", tabs.SelectedTab.Text);
+                // Stand-alone, About replaces Other Functions.
+                Assert.Equal(new[] { "About" }, dialog.MainMenuStrip.Items.Cast<ToolStripItem>().Select(i => i.Text));
+            }
+        }
+
+        [Fact]
+        public void HexMapsTabWritesTheScoresAsText()
+        {
+            string dir = TestUtil.NewDir("cat");
+            string hxn = NewHexMap(dir);
+            string text = Path.Combine(dir, "habitat.txt");
+            using (CATDialog dialog = OpenCatWindow())
+            using (ModalAnswerer answerer = new ModalAnswerer())
+            {
+                SelectTab(dialog, "_tabHexMaps");
+                HxnAsciiFileCtrl ctrl = Field<HxnAsciiFileCtrl>(dialog, "_hxnFileCtrl");
+                answerer.Files.Enqueue(hxn);
+                Call(ctrl, "_btnHxnBrowse_Click", ctrl, EventArgs.Empty);
+                answerer.Files.Enqueue(text);
+                Call(ctrl, "_btnAsciiBrowse_Click", ctrl, EventArgs.Empty);
+
+                Call(ctrl, "_btnRun_Click", ctrl, EventArgs.Empty);
+
+                Assert.Empty(answerer.Captions);
+                string[] lines = File.ReadAllLines(text);
+                Assert.Equal(17, lines.Length);
+                Assert.Equal("Hex_ID, Score", lines[0]);
+                Assert.Equal("3, " + 3.0f.ToString("f6"), lines[3]);
+                Assert.Contains("Wrote file " + text, OutputLog(dialog));
+            }
+        }
+
+        [Fact]
+        public void HexMapsTabRefusesAFileThatIsNoHexMap()
+        {
+            string dir = TestUtil.NewDir("cat");
+            string notHxn = Path.Combine(dir, "scores.hxn");
+            File.WriteAllText(notHxn, "HexID,Score\n1,0.5\n");
+            string text = Path.Combine(dir, "scores.txt");
+            using (CATDialog dialog = OpenCatWindow())
+            using (ModalAnswerer answerer = new ModalAnswerer())
+            {
+                SelectTab(dialog, "_tabHexMaps");
+                HxnAsciiFileCtrl ctrl = Field<HxnAsciiFileCtrl>(dialog, "_hxnFileCtrl");
+                answerer.Files.Enqueue(notHxn);
+                Call(ctrl, "_btnHxnBrowse_Click", ctrl, EventArgs.Empty);
+                answerer.Files.Enqueue(text);
+                Call(ctrl, "_btnAsciiBrowse_Click", ctrl, EventArgs.Empty);
+
+                Call(ctrl, "_btnRun_Click", ctrl, EventArgs.Empty);
+
+                Assert.Equal(new[] { "Invalid HexMap Conversion" }, answerer.Captions);
+                Assert.False(File.Exists(text));
+            }
+        }
+
+        [Fact]
+        public void GraphsTabWritesAnLgfGraphOfTheHexMap()
+        {
+            string dir = TestUtil.NewDir("cat");
+            string hxn = NewHexMap(dir);
+            string lgf = Path.Combine(dir, "habitat.lgf");
+            using (CATDialog dialog = OpenCatWindow())
+            using (ModalAnswerer answerer = new ModalAnswerer())
+            {
+                SelectTab(dialog, "_tabGraphs");
+                LgfFileCtrl ctrl = Field<LgfFileCtrl>(dialog, "_lgfFileCtrl");
+                OrderedFileListCtrl hxnFiles = Field<OrderedFileListCtrl>(ctrl, "_hxnFilesCtrl");
+                answerer.Files.Enqueue(hxn);
+                Call(hxnFiles, "_btnAdd_Click", hxnFiles, EventArgs.Empty);
+                Assert.Equal(new[] { hxn }, ctrl.HxnFullNames);
+                answerer.Files.Enqueue(lgf);
+                Call(ctrl, "_btnLgfBrowse_Click", ctrl, EventArgs.Empty);
+
+                Call(ctrl, "_btnRun_Click", ctrl, EventArgs.Empty);
+
+                Assert.Empty(answerer.Captions);
+                List<string> lines = File.ReadAllLines(lgf).ToList();
+                int nodes = lines.IndexOf("@nodes");
+                int arcs = lines.IndexOf("@arcs");
+                // A header line, then one line per hexagon.
+                Assert.Equal(0, nodes);
+                Assert.Equal(1 + 1 + 16, arcs);
+                Assert.Contains("@attributes", lines);
+                Assert.Contains("Wrote file " + lgf, OutputLog(dialog));
+            }
+        }
+
+        [Fact]
+        public void GraphsTabRefusesToRunWithoutAHexMap()
+        {
+            string lgf = Path.Combine(TestUtil.NewDir("cat"), "none.lgf");
+            using (CATDialog dialog = OpenCatWindow())
+            using (ModalAnswerer answerer = new ModalAnswerer())
+            {
+                SelectTab(dialog, "_tabGraphs");
+                LgfFileCtrl ctrl = Field<LgfFileCtrl>(dialog, "_lgfFileCtrl");
+                answerer.Files.Enqueue(lgf);
+                Call(ctrl, "_btnLgfBrowse_Click", ctrl, EventArgs.Empty);
+
+                Call(ctrl, "_btnRun_Click", ctrl, EventArgs.Empty);
+
+                Assert.Equal(new[] { "Invalid LGF File Specification" }, answerer.Captions);
+                Assert.False(File.Exists(lgf));
+            }
+        }
+
+        [Fact]
+        public void ConnectivityTabRunsTheSolverOnTheGraph()
+        {
+            string dir = TestUtil.NewDir("cat");
+            string graph = Path.Combine(dir, "habitat.lgf");
+            LgfFile.ConvertHexmapToLgf(new float[] { 0, 1, 2, 3, 4 }, null, graph, new GridGeometry(2, 2, false),
+                LgfFile.LgfGraphType.LEMONDIRECTED, false, 0, false, 0);
+            string output = Path.Combine(dir, "flow.txt");
+            using (CATDialog dialog = OpenCatWindow())
+            using (ModalAnswerer answerer = new ModalAnswerer())
+            {
+                CatFileCtrl ctrl = Field<CatFileCtrl>(dialog, "_catFileCtrl");
+                answerer.Files.Enqueue(graph);
+                Call(ctrl, "_btnGraphFileBrowse_Click", ctrl, EventArgs.Empty);
+                answerer.Files.Enqueue(output);
+                Call(ctrl, "_btnOutputFileBrowse_Click", ctrl, EventArgs.Empty);
+
+                Call(ctrl, "_btnRun_Click", ctrl, EventArgs.Empty);
+
+                // The solver runs on its own; the panel logs the output file when it exits.
+                WaitFor(() => OutputLog(dialog).Contains("Wrote output file " + output));
+                Assert.Empty(answerer.Captions);
+                Assert.Contains("Network Flow.exe -mft ", OutputLog(dialog));
+                Assert.Equal(new[] { "node flow", "1 0", "2 0", "3 0", "4 0" }, File.ReadAllLines(output));
+            }
+        }
+
+        [Fact]
+        public void ConnectivityTabRefusesToRunWithoutAGraph()
+        {
+            string output = Path.Combine(TestUtil.NewDir("cat"), "flow.txt");
+            using (CATDialog dialog = OpenCatWindow())
+            using (ModalAnswerer answerer = new ModalAnswerer())
+            {
+                CatFileCtrl ctrl = Field<CatFileCtrl>(dialog, "_catFileCtrl");
+                answerer.Files.Enqueue(output);
+                Call(ctrl, "_btnOutputFileBrowse_Click", ctrl, EventArgs.Empty);
+
+                Call(ctrl, "_btnRun_Click", ctrl, EventArgs.Empty);
+
+                Assert.Equal(new[] { "Invalid Data" }, answerer.Captions);
+                Assert.False(File.Exists(output));
+            }
+        }
+    }
+}

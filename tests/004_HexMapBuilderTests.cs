@@ -1,0 +1,211 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using HexSimDomain;
+using HexSimGUI;
+using Xunit;
+
+namespace Tests
+{
+    // HexMapBuilder's hexagon builder window, HexagonBuilderForm, opened on a workspace as 004's
+    // Main opens it with two arguments. Its private handlers are called by reflection; the file,
+    // workspace and series dialogs and the message boxes they open are answered by a timer. Build
+    // Hexagon Data runs the HexSimBuilder.exe stand-in from bin/.
+    [Collection("GUI")]
+    public class HexMapBuilderTests
+    {
+        private const BindingFlags ANY = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+
+        private static object Call(object target, string method, params object[] args)
+        {
+            try
+            {
+                return target.GetType().GetMethod(method, ANY).Invoke(target, args);
+            }
+            catch (TargetInvocationException ex)
+            {
+                throw ex.InnerException;
+            }
+        }
+
+        private static T Field<T>(object target, string name)
+        {
+            return (T)target.GetType().GetField(name, ANY).GetValue(target);
+        }
+
+        private static IEnumerable<Control> AllControls(Control parent)
+        {
+            foreach (Control c in parent.Controls)
+            {
+                yield return c;
+                foreach (Control d in AllControls(c))
+                    yield return d;
+            }
+        }
+
+        // Answers modal windows while a handler runs: a message box is closed and its caption
+        // kept; an open file dialog gets File typed in and the series dialog Series and step 1,
+        // as a user types them; each is accepted.
+        private sealed class ModalAnswerer : IDisposable
+        {
+            private readonly Timer _timer = new Timer();
+            public readonly List<string> Captions = new List<string>();
+            public string File;
+            public string Series;
+
+            public ModalAnswerer()
+            {
+                _timer.Interval = 100;
+                _timer.Tick += Tick;
+                _timer.Start();
+            }
+
+            private void Tick(object sender, EventArgs e)
+            {
+                foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
+                {
+                    if (!form.Visible)
+                        continue;
+                    if (form.GetType().Name.Contains("MessageBox"))
+                    {
+                        Captions.Add(form.Text);
+                        form.Close();
+                    }
+                    else if (form.GetType().FullName.Contains("CommonDialog+DialogForm") && File != null)
+                    {
+                        AllControls(form).OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = File;
+                        File = null;
+                        AllControls(form).OfType<Button>().First(b => b.Text == "Open").PerformClick();
+                    }
+                    else if (form is SeriesStepChooserForm && Series != null)
+                    {
+                        Field<TextBox>(form, "_tbxSeries").Text = Series;
+                        Call(form, "_tbxSeries_Leave", form, EventArgs.Empty);
+                        Field<HexSimGUIUtils.NumIntBox>(form, "_nbxStep").Number = 1;
+                        Call(form, "_nbxStep_Leave", form, EventArgs.Empty);
+                        Series = null;
+                        Field<Button>(form, "_btnOK").PerformClick();
+                    }
+                }
+            }
+
+            public void Dispose()
+            {
+                _timer.Stop();
+                _timer.Dispose();
+            }
+        }
+
+        // The builder window on the workspace, as 004's Main opens it with two arguments; the
+        // workspace setter does what Program.SetWorkspace does.
+        private static HexagonBuilderForm OpenBuilderWindow(WorkspaceManager wsm)
+        {
+            HexagonBuilderForm form = new HexagonBuilderForm(wsm);
+            form.WorkspaceSetter = delegate (string name)
+            {
+                wsm.SetWorkspace(new WorkspaceInfo(name));
+                return new MethodResult(true);
+            };
+            form.Show();
+            // The user brings the window to the front.
+            Call(form, "OnActivated", EventArgs.Empty);
+            return form;
+        }
+
+        // A 40 x 30 pixel 8-bit bitmap of four colours in 10-pixel squares.
+        private static string NewBitmap(string dir)
+        {
+            const int width = 40, height = 30;
+            int stride = (width + 3) / 4 * 4;
+            using (BinaryWriter w = new BinaryWriter(System.IO.File.Create(Path.Combine(dir, "land.bmp"))))
+            {
+                int offset = 14 + 40 + 256 * 4;
+                w.Write((byte)'B'); w.Write((byte)'M');
+                w.Write(offset + stride * height); w.Write(0); w.Write(offset);
+                w.Write(40); w.Write(width); w.Write(height); w.Write((short)1); w.Write((short)8);
+                w.Write(0); w.Write(stride * height); w.Write(2835); w.Write(2835); w.Write(256); w.Write(0);
+                byte[][] colors = { new byte[] { 0, 0, 0 }, new byte[] { 0, 160, 0 }, new byte[] { 200, 0, 0 }, new byte[] { 0, 200, 200 } };
+                for (int i = 0; i < 256; i++)
+                {
+                    byte[] bgr = i < colors.Length ? colors[i] : colors[0];
+                    w.Write(bgr); w.Write((byte)0);
+                }
+                for (int y = height - 1; y >= 0; y--)
+                {
+                    for (int x = 0; x < stride; x++)
+                        w.Write((byte)(x < width ? (x / 10 + y / 10) % 4 : 0));
+                }
+            }
+            return Path.Combine(dir, "land.bmp");
+        }
+
+        [Fact]
+        public void BuilderWindowOpensOnTheWorkspace()
+        {
+            WorkspaceManager wsm = TestUtil.NewWorkspace(new GridGeometry(10, 10, true, 1.0));
+            using (HexagonBuilderForm form = OpenBuilderWindow(wsm))
+            {
+                Assert.Equal("Hexagon Data Constructor", form.Text);
+                Assert.Equal(wsm.Grid.HexCount.ToString(), Field<Label>(form, "_lblGCount").Text);
+                Assert.Equal("10", Field<Label>(form, "_lblGRows").Text);
+            }
+        }
+
+        [Fact]
+        public void BuildWithoutRasterDataIsRefused()
+        {
+            WorkspaceManager wsm = TestUtil.NewWorkspace(new GridGeometry(10, 10, true, 1.0));
+            using (HexagonBuilderForm form = OpenBuilderWindow(wsm))
+            using (ModalAnswerer answerer = new ModalAnswerer())
+            {
+                Call(form, "_btnGenerateHexmap_Click", form, EventArgs.Empty);
+
+                Assert.Equal(new[] { "No Raster Data Available" }, answerer.Captions);
+                Assert.True(wsm.HMMgr.Empty);
+            }
+        }
+
+        [Fact]
+        public void BuildWritesTheHexMapIntoTheWorkspace()
+        {
+            WorkspaceManager wsm = TestUtil.NewWorkspace(new GridGeometry(10, 10, true, 1.0));
+            string dir = TestUtil.NewDir("builder");
+            string bitmap = NewBitmap(dir);
+            using (HexagonBuilderForm form = OpenBuilderWindow(wsm))
+            using (ModalAnswerer answerer = new ModalAnswerer())
+            {
+                answerer.File = bitmap;
+                Call(form, "_mnuReadRaster_Click", form, EventArgs.Empty);
+                Assert.Empty(answerer.Captions);
+
+                // Display Raster Data shows the sample region (placed on the workspace grid),
+                // enlarged by a whole number.
+                Call(form, "_mnuShowRaster_Click", form, EventArgs.Empty);
+                SampleRegionViewForm view = Application.OpenForms.OfType<SampleRegionViewForm>().Single();
+                System.Drawing.Rectangle area;
+                Assert.True(Field<SampleRegion>(form, "_region").GetPixelRegistration(out area));
+                System.Drawing.Image image = Field<PictureBox>(view, "_pbxImage").Image;
+                Assert.Equal(0, image.Width % area.Width);
+                Assert.Equal(image.Width / area.Width * area.Height, image.Height);
+
+                // What the Categories dialog does when the user weights the green pixels.
+                Field<PixelCategories>(form, "_categories").GetCategory(1).Weight = 5;
+                answerer.Series = "Habitat";
+
+                // The region lies on the workspace grid, so the map goes into this workspace.
+                Call(form, "_btnGenerateHexmap_Click", form, EventArgs.Empty);
+
+                Assert.Empty(answerer.Captions);
+                Assert.True(System.IO.File.Exists(Path.Combine(wsm.CurrentWorkspace.BitmapDataDir.FullName, "land.bmp")));
+                Assert.True(System.IO.File.Exists(Path.Combine(wsm.CurrentWorkspace.BitmapDataDir.FullName, "Habitat.HexMapParams.xml")));
+                HexMap map = wsm.HMMgr["Habitat"].TimeSequence[1];
+                float[] scores = new HexMapIO(wsm.Grid).LoadHexMap(map);
+                Assert.Equal(wsm.Grid.HexCount + 1, (uint)scores.Length);
+                Assert.Equal(wsm.Grid.HexCount.ToString(), Field<Label>(form, "_lblGCount").Text);
+            }
+        }
+    }
+}
