@@ -2223,4 +2223,327 @@ namespace Tests
             }
         }
     }
+
+    // The Reproduction, Survival and Interaction event editors, opened from a scenario tab's
+    // event list as the user does, with their dialogs (fill columns, trait order, outcome and
+    // its likelihood) answered by a timer.
+    [Collection("GUI")]
+    public class EventEditorsEVDTests
+    {
+        private const BindingFlags ANY = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+
+        private static object Call(object target, string method, params object[] args)
+        {
+            try
+            {
+                return target.GetType().GetMethod(method, ANY).Invoke(target, args);
+            }
+            catch (TargetInvocationException ex)
+            {
+                System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(ex.InnerException).Throw();
+                throw;
+            }
+        }
+
+        private static T Field<T>(object target, string name)
+        {
+            return (T)target.GetType().GetField(name, ANY).GetValue(target);
+        }
+
+        // Answers modal windows while a handler runs: a message box is closed and its caption
+        // kept; any other form of a listed type is handed to its answer once.
+        private sealed class ModalAnswerer : IDisposable
+        {
+            private readonly Timer _timer = new Timer();
+            public readonly List<string> Captions = new List<string>();
+            public readonly Dictionary<Type, Action<Form>> Answers = new Dictionary<Type, Action<Form>>();
+
+            public ModalAnswerer()
+            {
+                _timer.Interval = 100;
+                _timer.Tick += Tick;
+                _timer.Start();
+            }
+
+            private void Tick(object sender, EventArgs e)
+            {
+                foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
+                {
+                    if (!form.Visible)
+                        continue;
+                    Action<Form> answer;
+                    if (form.GetType().Name.Contains("MessageBox"))
+                    {
+                        Captions.Add(form.Text);
+                        form.Close();
+                    }
+                    else if (Answers.TryGetValue(form.GetType(), out answer))
+                    {
+                        Answers.Remove(form.GetType());
+                        // Run after this tick, so that message boxes the answer opens are closed
+                        // by later ticks.
+                        Form target = form;
+                        form.BeginInvoke((Action)(() => answer(target)));
+                    }
+                }
+            }
+
+            public void Dispose()
+            {
+                _timer.Stop();
+                _timer.Dispose();
+            }
+        }
+
+        // The main window with a workspace holding scenario "Alpha", opened in its tab, with two
+        // terrestrial populations; "Elk" has the traits Sex and Age.
+        private static BaseForm OpenScenarioWithElk(out ScenarioCtrl ctrl)
+        {
+            WorkspaceManager wsm = TestUtil.NewWorkspace(new GridGeometry(10, 10, true, 1.0));
+            Scenario scenario = new Scenario(wsm);
+            scenario.Name = "Alpha";
+            Assert.True(scenario.Save(Scenario.GetXmlFullName(wsm, "Alpha")));
+
+            BaseForm form = new BaseForm(new WorkspaceManager());
+            form.Show();
+            Assert.True((bool)Call(form, "OpenWorkspace", wsm.CurrentWorkspace.FullName));
+            ScenarioListCtrl list = Field<ScenarioListCtrl>(form.WSCtrls, "_scenarioListCtrl");
+            Field<ListBox>(list, "_lbxScenarios").SelectedItem = "Alpha";
+            Call(list, "OpenScenarioHandler", list, EventArgs.Empty);
+            ctrl = (ScenarioCtrl)form.GetScenarioTabPage("Alpha").Controls[0];
+
+            Assert.True(ctrl.PPMCtrl.AddPopulation("Elk", PopParameters.PopulationType.terrestrial));
+            Assert.True(ctrl.PPMCtrl.AddPopulation("Wolf", PopParameters.PopulationType.terrestrial));
+            PopParameters elk = ctrl.TheScenario.PopParams["Elk"];
+            ProbabilisticTraitInfo sex = new ProbabilisticTraitInfo("Sex");
+            sex.Add("Male", new ProbabilisticTraitValue("Male", 50, 50));
+            sex.Add("Female", new ProbabilisticTraitValue("Female", 50, 50));
+            elk.TraitsData.SetValue(sex, true);
+            ProbabilisticTraitInfo age = new ProbabilisticTraitInfo("Age");
+            age.Add("Young", new ProbabilisticTraitValue("Young", 50, 50));
+            age.Add("Old", new ProbabilisticTraitValue("Old", 50, 50));
+            elk.TraitsData.SetValue(age, true);
+            return form;
+        }
+
+        // Adds an event of the type for the population through the scenario's event list and
+        // opens its editor as a double click does; gives back the editor control.
+        private static HexSimEventCtrl OpenNewEvent(ScenarioCtrl ctrl, Type evType, string popName, out HexSimEvent ev)
+        {
+            EventSequenceCtrl events = Field<EventSequenceCtrl>(ctrl, "_esCtrl");
+            ev = events.AddEvent(evType, popName);
+            Assert.NotNull(ev);
+            Call(events, "OpenEventHandler", events, EventArgs.Empty);
+            HexSimEvent opened = ev;
+            HexSimEventDialog dlg = Application.OpenForms.OfType<HexSimEventDialog>().Single(d => d.CurEv == opened);
+            return Field<HexSimEventCtrl>(dlg, "_curEvCtrl");
+        }
+
+        private static void CheckTrait(HexSimEventCtrl editor, string traitName)
+        {
+            CheckedListBox traits = Field<CheckedListBox>(editor, "_ckbTraits");
+            traits.SetItemChecked(traits.Items.IndexOf(traitName), true);
+        }
+
+        [Fact]
+        public void ReproductionEditorWritesTraitsBirthsAndAFilledRowToTheEvent()
+        {
+            ScenarioCtrl ctrl;
+            using (BaseForm form = OpenScenarioWithElk(out ctrl))
+            using (ModalAnswerer answerer = new ModalAnswerer())
+            {
+                HexSimEvent hev;
+                HexSimEventCtrl editor = OpenNewEvent(ctrl, typeof(Reproduction), "Elk", out hev);
+                Reproduction ev = (Reproduction)hev;
+                Assert.IsType<ReproductionCtrl>(editor);
+
+                CheckTrait(editor, "Sex");
+                Assert.Equal(new[] { "Sex" }, ev.Traits);
+                Assert.Equal(2, ev.StratifiedData.RowCombinations.Count);
+
+                HexSimGUIUtils.NumIntBox births = Field<HexSimGUIUtils.NumIntBox>(editor, "_nbxMaxBirths");
+                births.Number = 3;
+                Call(editor, "_nbxMaxBirths_Validated", births, EventArgs.Empty);
+                Assert.Equal(3, ev.MaximumNumberOfBirths);
+                uint columns = ev.StratifiedData.NumberOfColumns;
+                // The Rates grid's Add button makes the first matrix.
+                Call(Field<object>(editor, "_tsdCtrl"), "_btnAdd_Click", editor, EventArgs.Empty);
+                Assert.Equal(1u, ev.StratifiedData.NumberOfMatrices);
+
+                // Fill Columns: the first row is ticked and filled uniformly.
+                answerer.Answers[typeof(FillColumnsDialog)] = f =>
+                {
+                    FillColumnsDialog fill = (FillColumnsDialog)f;
+                    fill.GetParametersTable().Rows[0]["Set"] = true;
+                    Field<Button>(fill, "_btnOK").PerformClick();
+                };
+                Call(editor, "ctxFill_Click", editor, EventArgs.Empty);
+                TraitCombination first = ev.StratifiedData.RowCombinations[0];
+                for (uint j = 0; j < columns; j++)
+                    Assert.Equal(1f / columns, ev.StratifiedData.GetValue(0, first, j), 5);
+            }
+        }
+
+        [Fact]
+        public void ReproductionEditorRefusesZeroBirthsAndANormalFillWithoutSpread()
+        {
+            ScenarioCtrl ctrl;
+            using (BaseForm form = OpenScenarioWithElk(out ctrl))
+            using (ModalAnswerer answerer = new ModalAnswerer())
+            {
+                HexSimEvent hev;
+                HexSimEventCtrl editor = OpenNewEvent(ctrl, typeof(Reproduction), "Elk", out hev);
+                Reproduction ev = (Reproduction)hev;
+                CheckTrait(editor, "Sex");
+                Call(Field<object>(editor, "_tsdCtrl"), "_btnAdd_Click", editor, EventArgs.Empty);
+                int before = ev.MaximumNumberOfBirths;
+
+                HexSimGUIUtils.NumIntBox births = Field<HexSimGUIUtils.NumIntBox>(editor, "_nbxMaxBirths");
+                births.Number = 0;
+                Call(editor, "_nbxMaxBirths_Validated", births, EventArgs.Empty);
+                Assert.Equal(before, ev.MaximumNumberOfBirths);
+                Assert.Equal(before, births.Number);
+
+                // A normal fill with a standard deviation of 0 is refused; the dialog stays open
+                // until it is cancelled, and the row keeps its values.
+                TraitCombination first = ev.StratifiedData.RowCombinations[0];
+                float[] old = Enumerable.Range(0, (int)ev.StratifiedData.NumberOfColumns)
+                    .Select(j => ev.StratifiedData.GetValue(0, first, (uint)j)).ToArray();
+                bool stayedOpen = false;
+                answerer.Answers[typeof(FillColumnsDialog)] = f =>
+                {
+                    FillColumnsDialog fill = (FillColumnsDialog)f;
+                    Field<RadioButton>(fill, "_rbnNormal").Checked = true;
+                    fill.GetParametersTable().Rows[0]["Set"] = true;
+                    fill.GetParametersTable().Rows[0]["Standard Deviation"] = 0f;
+                    answerer.Answers[typeof(FillColumnsDialog)] = g =>
+                    {
+                        stayedOpen = true;
+                        Field<Button>(g, "_btnCancel").PerformClick();
+                    };
+                    Field<Button>(fill, "_btnOK").PerformClick();
+                };
+                Call(editor, "ctxFill_Click", editor, EventArgs.Empty);
+                Assert.True(stayedOpen);
+                Assert.Contains("Fill Columns", answerer.Captions);
+                for (int j = 0; j < old.Length; j++)
+                    Assert.Equal(old[j], ev.StratifiedData.GetValue(0, first, (uint)j));
+            }
+        }
+
+        [Fact]
+        public void SurvivalEditorOrdersTheRowTraits()
+        {
+            ScenarioCtrl ctrl;
+            using (BaseForm form = OpenScenarioWithElk(out ctrl))
+            using (ModalAnswerer answerer = new ModalAnswerer())
+            {
+                HexSimEvent hev;
+                HexSimEventCtrl editor = OpenNewEvent(ctrl, typeof(Survival), "Elk", out hev);
+                Survival ev = (Survival)hev;
+                Assert.IsType<SurvivalCtrl>(editor);
+
+                CheckTrait(editor, "Sex");
+                CheckTrait(editor, "Age");
+                Assert.Equal(new[] { "Sex", "Age" }, ev.Traits);
+                List<string> order = ev.StratifiedData.RowTraits.ToList();
+
+                // Order Rows: the first trait is moved down.
+                answerer.Answers[typeof(TraitOrderDialog)] = f =>
+                {
+                    Field<ListBox>(f, "_lbxTraits").SelectedIndex = 0;
+                    Field<Button>(f, "_btnDown").PerformClick();
+                    Field<Button>(f, "_btnOK").PerformClick();
+                };
+                Call(editor, "ctxOrder_Click", editor, EventArgs.Empty);
+                order.Reverse();
+                Assert.Equal(order, ev.StratifiedData.RowTraits);
+            }
+        }
+
+        [Fact]
+        public void InteractionEditorAddsAnInstanceAndAnOutcome()
+        {
+            ScenarioCtrl ctrl;
+            using (BaseForm form = OpenScenarioWithElk(out ctrl))
+            using (ModalAnswerer answerer = new ModalAnswerer())
+            {
+                HexSimEvent hev;
+                HexSimEventCtrl editor = OpenNewEvent(ctrl, typeof(Interaction), "Elk", out hev);
+                Interaction ev = (Interaction)hev;
+                Assert.IsType<InteractionCtrl>(editor);
+
+                // The "[ New Tab ]" menu offers the populations; choosing Wolf adds its instance.
+                Call(editor, "_ctxInstDefaultMenu_Opening", editor, new System.ComponentModel.CancelEventArgs());
+                ToolStripMenuItem add = Field<ToolStripMenuItem>(editor, "_ctxAdd");
+                Assert.True(add.Enabled);
+                add.DropDownItems.Cast<ToolStripMenuItem>().Single(i => i.Text == "Wolf").PerformClick();
+                InteractionInstance inst = Assert.Single(ev.Interactions);
+                Assert.Equal("Wolf", inst.PopulationName);
+                TabControl tabs = Field<TabControl>(editor, "_tabCtrlInstances");
+                Assert.Equal(2, tabs.TabCount);
+
+                // The instance's matrix adds an outcome through the outcome dialog: a death for
+                // the secondary interactor, at 40 %.
+                InteractionInstanceCtrl instCtrl = (InteractionInstanceCtrl)tabs.TabPages[1].Controls[0];
+                object matrix = Field<object>(instCtrl, "_mtxTraits");
+                DataGridView dgv = Field<DataGridView>(matrix, "_dgv");
+                answerer.Answers[typeof(InteractionOutcomeDialog2)] = f =>
+                {
+                    Field<HexSimGUIUtils.NumDoubleBox>(f, "_nbxLikelihood").Text = "40";
+                    Field<Button[]>(f, "_btnAddDeath")[1].PerformClick();
+                    Field<Button>(f, "_btnOK").PerformClick();
+                };
+                Call(matrix, "EditInteractionOutcome", dgv[0, 0]);
+                InteractionOutcome outcome = Assert.Single(inst.Outcomes);
+                Assert.Equal(40d, outcome.OutcomeLikelihood);
+                Assert.IsType<InteractionDeath>(Assert.Single(outcome.P2ChangesList));
+                Assert.Empty(outcome.P1ChangesList);
+            }
+        }
+
+        [Fact]
+        public void OutcomeLikelihoodAbove100IsRefused()
+        {
+            using (ModalAnswerer answerer = new ModalAnswerer())
+            using (InteractionOutcomeLikelihoodDialog dlg = new InteractionOutcomeLikelihoodDialog())
+            {
+                dlg.OutcomeLikelihood = 25;
+                answerer.Answers[typeof(InteractionOutcomeLikelihoodDialog)] = f =>
+                {
+                    Field<HexSimGUIUtils.NumDoubleBox>(f, "_nbxLikelihood").Text = "150";
+                    answerer.Answers[typeof(InteractionOutcomeLikelihoodDialog)] = g => Field<Button>(g, "_btnCancel").PerformClick();
+                    Field<Button>(f, "_btnOK").PerformClick();
+                };
+                Assert.Equal(DialogResult.Cancel, dlg.ShowDialog());
+                Assert.Contains("Outcome Likelihood", answerer.Captions);
+            }
+        }
+
+        [Fact]
+        public void NetworkMoveEditorAddsAStoppingConditionSet()
+        {
+            ScenarioCtrl ctrl;
+            using (BaseForm form = OpenScenarioWithElk(out ctrl))
+            {
+                Assert.True(ctrl.PPMCtrl.AddPopulation("Fish", PopParameters.PopulationType.aquatic));
+                HexSimEvent hev;
+                HexSimEventCtrl editor = OpenNewEvent(ctrl, typeof(NetworkMove), "Fish", out hev);
+                NetworkMove ev = (NetworkMove)hev;
+                Assert.IsType<NetworkMoveCtrl>(editor);
+
+                // "Add a New Set of Conditions" on the Stopping tab, then a condition typed in.
+                NetworkMoveConditionSetCtrl stopping = Field<NetworkMoveConditionSetCtrl>(editor, "_stoppingCtrl");
+                Call(stopping, "ctxDefaultAdd_Click", stopping, EventArgs.Empty);
+                Assert.Equal(1, ev.GetConditionSetsCount(NetworkMove.ConditionDataSelection.EndCondition));
+                Assert.Equal(0, ev.GetConditionSetsCount(NetworkMove.ConditionDataSelection.Condition));
+                TabControl sets = Field<TabControl>(stopping, "_tabCtrl");
+                NetworkMoveConditionDataListCtrl list = (NetworkMoveConditionDataListCtrl)sets.TabPages[1].Controls[0];
+                DataGridView dgv = Field<DataGridView>(list, "_dgv");
+                dgv.Rows.Add();
+                dgv.Rows[0].Cells[0].Value = "reach > 3";
+                Assert.Equal(new[] { "reach > 3" }, ev.GetConditionSet(0, NetworkMove.ConditionDataSelection.EndCondition));
+            }
+        }
+    }
 }

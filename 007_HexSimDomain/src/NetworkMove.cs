@@ -189,6 +189,7 @@ namespace HexSimDomain
             if (index >= 0 && index < sets.Count)
                 sets.RemoveAt(index);
         }
+        public List<string> GetConditionSet(int index, ConditionDataSelection selection) { return GetConditionSets(selection)[index]; }
         #endregion
 
         public override void PopulationChanged(object sender, DependencyChangedEventArgs args)
