@@ -98,6 +98,8 @@ namespace HexSimGUIUtils
             this._dgv.Size = new global::System.Drawing.Size(250, 231);
             this._dgv.TabIndex = 0;
             this._dgv.CellValidated += new global::System.Windows.Forms.DataGridViewCellEventHandler(this._dgv_CellValidated);
+            // Mono raises CellValidated before the typed value is committed; CellEndEdit comes after.
+            this._dgv.CellEndEdit += new global::System.Windows.Forms.DataGridViewCellEventHandler(this._dgv_CellValidated);
             this._dgv.CellParsing += new global::System.Windows.Forms.DataGridViewCellParsingEventHandler(this._dgv_CellParsing);
             this._dgv.RowsAdded += new global::System.Windows.Forms.DataGridViewRowsAddedEventHandler(this._dgv_RowsAdded);
             //

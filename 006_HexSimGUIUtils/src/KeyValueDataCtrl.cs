@@ -140,8 +140,9 @@ namespace HexSimGUIUtils
             if (!cell.ReadOnly && cell.OwningColumn.Name == COL_VAL_NAME && cell.RowIndex >= 0)
             {
                 // An emptied cell becomes "", which fails parsing and so brings back the stored
-                // value.
-                string sNewHelpCost = cell.Value == null ? "" : cell.Value.ToString();
+                // value. The edited text is read, since Mono raises this event before the edit is
+                // committed.
+                string sNewHelpCost = cell.EditedFormattedValue == null ? "" : cell.EditedFormattedValue.ToString();
                 Boolean bValid = IsStringValidAsValue(sNewHelpCost);
                 
                 // get the State id for the current row

@@ -542,8 +542,11 @@ namespace HexSimGUIUtils
                 values.Add(rtc);
                 // The values must follow column order: one string per data column, then the
                 // annotation, then the row combination. Adding the row raises RowsAdded, which
-                // fills the header and error texts.
-                _dgv.Rows.Add(values.ToArray());
+                // fills the header and error texts; the row gets its values before it is added,
+                // because Mono raises RowsAdded before it fills the values of Rows.Add(values).
+                DataGridViewRow row = new DataGridViewRow();
+                row.CreateCells(_dgv, values.ToArray());
+                _dgv.Rows.Add(row);
             }
             _dgv.CellValidated += this._dgv_CellValidated;
         }
@@ -662,7 +665,8 @@ namespace HexSimGUIUtils
             // because ConfigureDgv adds the data columns first.
             if (IsDataCell(_dgv[c, r]))
             {
-                string v = (null == _dgv[c, r].Value) ? "" : _dgv[c, r].Value.ToString();
+                // The edited text, since Mono raises this event before the edit is committed.
+                string v = (null == _dgv[c, r].EditedFormattedValue) ? "" : _dgv[c, r].EditedFormattedValue.ToString();
                 bool asValid = (bool)_tsData.IsStringValidAsValue(v);
                 TraitCombination rtc = GetRowTraitCombination(_dgv.Rows[r]);
                 // A string the source rejects is never stored: the cell is reset to the stored
@@ -775,9 +779,10 @@ namespace HexSimGUIUtils
 
         protected override void OnEnter(EventArgs e)
         {
-            // Requires a data source; with no matrices focus goes to Add.
-            if (_tsData.NumberOfMatrices > 0) _dgv.Select();
-            else _btnAdd.Select();
+            // Requires a data source; with no matrices focus goes to Add. Mono raises Enter again
+            // when a child is selected here, so a child already active is not reselected.
+            if (_tsData.NumberOfMatrices > 0) { if (ActiveControl != _dgv && !_dgv.Contains(ActiveControl)) _dgv.Select(); }
+            else if (ActiveControl != _btnAdd) _btnAdd.Select();
 
             base.OnEnter(e);
         }

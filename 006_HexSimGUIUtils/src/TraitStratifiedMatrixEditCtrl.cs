@@ -432,8 +432,12 @@ namespace HexSimGUIUtils
         }
         // Ends up in the hidden _colRowCombo column, so each row holds NumberOfColumns + 1 values.
         row.Add(combo);
-        // Triggers _dgv_RowsAdded, which sets the row header text and error marks.
-        _dgv.Rows.Add(row.ToArray());
+        // Triggers _dgv_RowsAdded, which sets the row header text and error marks. The row gets
+        // its values before it is added, because Mono raises RowsAdded before it fills the values
+        // of Rows.Add(values).
+        DataGridViewRow dgvRow = new DataGridViewRow();
+        dgvRow.CreateCells(_dgv, row.ToArray());
+        _dgv.Rows.Add(dgvRow);
       }
       _dgv.CellValidated += new DataGridViewCellEventHandler(_dgv_CellValidated);
     }
@@ -519,11 +523,13 @@ namespace HexSimGUIUtils
         {
           dgvRow.HeaderCell.Value = rowCombination.GetCombinationText(true, _tsMatrix.PopTraits);
 
-          // This also covers the hidden combination column, for which the column combination is
-          // null.
+          // The hidden combination column has no column combination and is skipped; the matrix
+          // cannot name a null column in its message.
           foreach (DataGridViewCell cell in dgvRow.Cells)
           {
             TraitCombination colCombination = GetColTraitCombination(cell.OwningColumn.Index);
+            if (colCombination == null)
+              continue;
             cell.ErrorText = _tsMatrix.IsValidValue(_curIndex, rowCombination, colCombination).Text;
           }
           dgvRow.ErrorText = _tsMatrix.IsValidRow(_curIndex, rowCombination).Text;
@@ -540,8 +546,9 @@ namespace HexSimGUIUtils
 
       Int32 rowNum = e.RowIndex;
       Int32 colNum = e.ColumnIndex;
-      // An empty cell is validated as an empty string.
-      String value = _dgv[colNum, rowNum].Value == null ? "" : _dgv[colNum, rowNum].Value.ToString();
+      // An empty cell is validated as an empty string. The edited text is read, since Mono raises
+      // this event before the edit is committed.
+      String value = _dgv[colNum, rowNum].EditedFormattedValue == null ? "" : _dgv[colNum, rowNum].EditedFormattedValue.ToString();
       MethodResult valueValidity = _tsMatrix.IsStringValidAsValue(value);
       TraitCombination rowCombination = GetRowTraitCombination(_dgv.Rows[rowNum]);
       TraitCombination colCombination = GetColTraitCombination(colNum);
@@ -646,14 +653,17 @@ namespace HexSimGUIUtils
 
     protected override void OnEnter(EventArgs e)
     {
-      // Requires SetDataSource to have been called before the control gets focus.
+      // Requires SetDataSource to have been called before the control gets focus. Mono raises
+      // Enter again when a child is selected here, so a child already active is not reselected.
       if (_tsMatrix.NumberOfMatrices > 0)
       {
-        _dgv.Select();    // put focus on matrix values
+        if (ActiveControl != _dgv && !_dgv.Contains(ActiveControl))
+          _dgv.Select();    // put focus on matrix values
       }
       else
       {
-        _btnAdd.Select(); // no matrix values, so put focus on add btn
+        if (ActiveControl != _btnAdd)
+          _btnAdd.Select(); // no matrix values, so put focus on add btn
       }
       base.OnEnter(e);
     }

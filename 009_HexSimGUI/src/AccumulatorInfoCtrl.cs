@@ -279,7 +279,8 @@ namespace HexSimGUI
 			
 			if ( cell.OwningColumn.Name == "Lower" )
 			{
-				string valueText = cell.Value.ToString();
+				// The edited text, since Mono raises this event before the edit is committed.
+				string valueText = cell.EditedFormattedValue.ToString();
 				float value;
 				
 				bool done = float.TryParse( valueText, out value );
@@ -297,7 +298,7 @@ namespace HexSimGUI
 			
 			if ( cell.OwningColumn.Name == "Upper" )
 			{
-				string valueText = cell.Value.ToString();
+				string valueText = cell.EditedFormattedValue.ToString();
 				float value;
 				
 				bool done = float.TryParse( valueText, out value );

@@ -76,8 +76,14 @@ namespace HexSimGUI
             if (_accumulators == null)
                 return;
 
+            // Each row gets its name before it is added, because Mono raises RowsAdded before it
+            // fills the values that Rows.Add(values) is given.
             foreach (string s in accumulators.AccumulatorNames)
-                _dgv.Rows.Add(new object[1] { s });
+            {
+                DataGridViewRow dgvRow = new DataGridViewRow();
+                dgvRow.CreateCells(_dgv, s);
+                _dgv.Rows.Add(dgvRow);
+            }
 
 
             if (rowIndex >= 0 && rowIndex < _dgv.Rows.Count)

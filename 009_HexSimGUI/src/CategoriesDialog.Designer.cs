@@ -101,6 +101,8 @@ namespace HexSimGUI {
       this._dgv.Size = new System.Drawing.Size(292, 242);
       this._dgv.TabIndex = 1;
       this._dgv.CellValidated += new System.Windows.Forms.DataGridViewCellEventHandler(this._dgv_CellValidated);
+      // Mono raises CellValidated before the typed value is committed; CellEndEdit comes after.
+      this._dgv.CellEndEdit += new System.Windows.Forms.DataGridViewCellEventHandler(this._dgv_CellValidated);
       this._dgv.CellParsing += new System.Windows.Forms.DataGridViewCellParsingEventHandler(this._dgv_CellParsing);
       // 
       // PcatScore

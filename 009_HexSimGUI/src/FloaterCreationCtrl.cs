@@ -60,6 +60,9 @@ namespace HexSimGUI
 		public FloaterCreationCtrl() : base()
 		{
 			InitializeComponent();
+			// Mono raises CellValidated before the typed priority is committed; CellEndEdit comes
+			// after.
+			this._dgv.CellEndEdit += _dgv_CellValidated;
 			InitializeDgvCtxMenu();
 			SetDgvCtxMenu();
 		}

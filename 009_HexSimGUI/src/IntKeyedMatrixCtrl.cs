@@ -236,7 +236,8 @@ namespace HexSimGUI {
 			}
 			int row = e.RowIndex;
 			int col = e.ColumnIndex;
-			string value = _dgv[col, row].Value == null ? "" : _dgv[col, row].Value.ToString(); 
+			// The edited text, since Mono raises this event before the edit is committed.
+			string value = _dgv[col, row].EditedFormattedValue == null ? "" : _dgv[col, row].EditedFormattedValue.ToString(); 
 			MethodResult b = _tsMatrix.IsStringValidAsValue(value);
 			int rowIndx = _tsMatrix.RowKeys[row];
 			int colIndx = _tsMatrix.ColumnKeys[col];

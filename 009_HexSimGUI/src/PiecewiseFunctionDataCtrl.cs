@@ -373,8 +373,9 @@ namespace HexSimGUI
             if (dgvc.OwningColumn.Name == PiecewiseFunctionDataCtrl.COL_VAL_NAME)
             {
                 // Parseable text is stored; anything else reverts the cell to the stored value, so
-                // the grid and _pfd stay in step.
-                string outValue = dgvc.Value == null ? "" : dgvc.Value.ToString();
+                // the grid and _pfd stay in step. The edited text is read, since Mono raises this
+                // event before the edit is committed.
+                string outValue = dgvc.EditedFormattedValue == null ? "" : dgvc.EditedFormattedValue.ToString();
                 bool isParseable = this.IsStringValidAsValue<double>(outValue);
                 int key = this.GetRowKey(dgvc.OwningRow);
                 if (isParseable)
@@ -491,7 +492,11 @@ namespace HexSimGUI
                 foreach (int x in this._pfd.Xvalues)
                 {
                     var y = this._pfd.getY(x, 0);
-                    this._dgv.Rows.Add(new object[] { x, y });
+                    // The row gets its values before it is added, because Mono raises RowsAdded
+                    // before it fills the values that Rows.Add(values) is given.
+                    DataGridViewRow dgvRow = new DataGridViewRow();
+                    dgvRow.CreateCells(this._dgv, x, y);
+                    this._dgv.Rows.Add(dgvRow);
                 }
             }
 

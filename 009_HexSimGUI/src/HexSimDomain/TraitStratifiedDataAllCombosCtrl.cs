@@ -267,7 +267,8 @@ namespace HexSimDomain
             int colIdx = e.ColumnIndex;
 
             if (IsDataCell(_dgvCombos[colIdx, rowIdx])) {
-                string valueAsString = _dgvCombos[colIdx, rowIdx].Value == null ? "" : _dgvCombos[colIdx, rowIdx].Value.ToString();
+                // The edited text, since Mono raises this event before the edit is committed.
+                string valueAsString = _dgvCombos[colIdx, rowIdx].EditedFormattedValue == null ? "" : _dgvCombos[colIdx, rowIdx].EditedFormattedValue.ToString();
                 Boolean isValid = (Boolean)_tsData.IsStringValidAsValue(valueAsString);
                 TraitCombination row = GetRowTraitCombination(_dgvCombos.Rows[rowIdx]);
 
