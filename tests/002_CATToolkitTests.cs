@@ -2,12 +2,12 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
-using System.Threading;
 using System.Windows.Forms;
 using HexSimDomain;
 using HexSimGUI;
 using Xunit;
+using static Tests.GuiTestUtil;
+using static Tests.TestUtil;
 
 namespace Tests
 {
@@ -17,77 +17,6 @@ namespace Tests
     [Collection("GUI")]
     public class CATToolkitTests
     {
-        private const BindingFlags ANY = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
-
-        private static object Call(object target, string method, params object[] args)
-        {
-            try
-            {
-                return target.GetType().GetMethod(method, ANY).Invoke(target, args);
-            }
-            catch (TargetInvocationException ex)
-            {
-                throw ex.InnerException;
-            }
-        }
-
-        private static T Field<T>(object target, string name)
-        {
-            return (T)target.GetType().GetField(name, ANY).GetValue(target);
-        }
-
-        private static IEnumerable<Control> AllControls(Control parent)
-        {
-            foreach (Control c in parent.Controls)
-            {
-                yield return c;
-                foreach (Control d in AllControls(c))
-                    yield return d;
-            }
-        }
-
-        // Answers modal windows while a handler runs: a message box is closed and its caption
-        // kept; an open or save file dialog gets the next name of Files typed in and is accepted.
-        private sealed class ModalAnswerer : IDisposable
-        {
-            private readonly System.Windows.Forms.Timer _timer = new System.Windows.Forms.Timer();
-            public readonly List<string> Captions = new List<string>();
-            public readonly Queue<string> Files = new Queue<string>();
-
-            public ModalAnswerer()
-            {
-                _timer.Interval = 100;
-                _timer.Tick += Tick;
-                _timer.Start();
-            }
-
-            private void Tick(object sender, EventArgs e)
-            {
-                foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
-                {
-                    if (!form.Visible)
-                        continue;
-                    if (form.GetType().Name.Contains("MessageBox"))
-                    {
-                        Captions.Add(form.Text);
-                        form.Close();
-                    }
-                    else if (form.GetType().FullName.Contains("CommonDialog+DialogForm") && Files.Count > 0)
-                    {
-                        ComboBox name = AllControls(form).OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown);
-                        name.Text = Files.Dequeue();
-                        AllControls(form).OfType<Button>().First(b => b.Text == "Open" || b.Text == "Save").PerformClick();
-                    }
-                }
-            }
-
-            public void Dispose()
-            {
-                _timer.Stop();
-                _timer.Dispose();
-            }
-        }
-
         // The window as 002's Main sets it up, shown without ShowDialog.
         private static CATDialog OpenCatWindow()
         {
@@ -123,17 +52,6 @@ namespace Tests
             return Field<RichTextBox>(dialog, "_rbxOutput").Text;
         }
 
-        private static void WaitFor(Func<bool> done, int timeoutMs = 30000)
-        {
-            DateTime end = DateTime.Now.AddMilliseconds(timeoutMs);
-            while (!done() && DateTime.Now < end)
-            {
-                Application.DoEvents();
-                Thread.Sleep(50);
-            }
-            Assert.True(done(), "timed out");
-        }
-
         [Fact]
         public void CatWindowOpensStandAloneWithItsFourTabs()
         {
@@ -159,9 +77,9 @@ namespace Tests
             {
                 SelectTab(dialog, "_tabHexMaps");
                 HxnAsciiFileCtrl ctrl = Field<HxnAsciiFileCtrl>(dialog, "_hxnFileCtrl");
-                answerer.Files.Enqueue(hxn);
+                answerer.Next.Enqueue(FileName(hxn));
                 Call(ctrl, "_btnHxnBrowse_Click", ctrl, EventArgs.Empty);
-                answerer.Files.Enqueue(text);
+                answerer.Next.Enqueue(FileName(text));
                 Call(ctrl, "_btnAsciiBrowse_Click", ctrl, EventArgs.Empty);
 
                 Call(ctrl, "_btnRun_Click", ctrl, EventArgs.Empty);
@@ -187,9 +105,9 @@ namespace Tests
             {
                 SelectTab(dialog, "_tabHexMaps");
                 HxnAsciiFileCtrl ctrl = Field<HxnAsciiFileCtrl>(dialog, "_hxnFileCtrl");
-                answerer.Files.Enqueue(notHxn);
+                answerer.Next.Enqueue(FileName(notHxn));
                 Call(ctrl, "_btnHxnBrowse_Click", ctrl, EventArgs.Empty);
-                answerer.Files.Enqueue(text);
+                answerer.Next.Enqueue(FileName(text));
                 Call(ctrl, "_btnAsciiBrowse_Click", ctrl, EventArgs.Empty);
 
                 Call(ctrl, "_btnRun_Click", ctrl, EventArgs.Empty);
@@ -211,10 +129,10 @@ namespace Tests
                 SelectTab(dialog, "_tabGraphs");
                 LgfFileCtrl ctrl = Field<LgfFileCtrl>(dialog, "_lgfFileCtrl");
                 OrderedFileListCtrl hxnFiles = Field<OrderedFileListCtrl>(ctrl, "_hxnFilesCtrl");
-                answerer.Files.Enqueue(hxn);
+                answerer.Next.Enqueue(FileName(hxn));
                 Call(hxnFiles, "_btnAdd_Click", hxnFiles, EventArgs.Empty);
                 Assert.Equal(new[] { hxn }, ctrl.HxnFullNames);
-                answerer.Files.Enqueue(lgf);
+                answerer.Next.Enqueue(FileName(lgf));
                 Call(ctrl, "_btnLgfBrowse_Click", ctrl, EventArgs.Empty);
 
                 Call(ctrl, "_btnRun_Click", ctrl, EventArgs.Empty);
@@ -240,7 +158,7 @@ namespace Tests
             {
                 SelectTab(dialog, "_tabGraphs");
                 LgfFileCtrl ctrl = Field<LgfFileCtrl>(dialog, "_lgfFileCtrl");
-                answerer.Files.Enqueue(lgf);
+                answerer.Next.Enqueue(FileName(lgf));
                 Call(ctrl, "_btnLgfBrowse_Click", ctrl, EventArgs.Empty);
 
                 Call(ctrl, "_btnRun_Click", ctrl, EventArgs.Empty);
@@ -262,9 +180,9 @@ namespace Tests
             using (ModalAnswerer answerer = new ModalAnswerer())
             {
                 CatFileCtrl ctrl = Field<CatFileCtrl>(dialog, "_catFileCtrl");
-                answerer.Files.Enqueue(graph);
+                answerer.Next.Enqueue(FileName(graph));
                 Call(ctrl, "_btnGraphFileBrowse_Click", ctrl, EventArgs.Empty);
-                answerer.Files.Enqueue(output);
+                answerer.Next.Enqueue(FileName(output));
                 Call(ctrl, "_btnOutputFileBrowse_Click", ctrl, EventArgs.Empty);
 
                 Call(ctrl, "_btnRun_Click", ctrl, EventArgs.Empty);
@@ -285,7 +203,7 @@ namespace Tests
             using (ModalAnswerer answerer = new ModalAnswerer())
             {
                 CatFileCtrl ctrl = Field<CatFileCtrl>(dialog, "_catFileCtrl");
-                answerer.Files.Enqueue(output);
+                answerer.Next.Enqueue(FileName(output));
                 Call(ctrl, "_btnOutputFileBrowse_Click", ctrl, EventArgs.Empty);
 
                 Call(ctrl, "_btnRun_Click", ctrl, EventArgs.Empty);

@@ -1,12 +1,12 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using HexSimDomain;
 using HexSimGUI;
 using Xunit;
+using static Tests.GuiTestUtil;
+using static Tests.TestUtil;
 
 namespace Tests
 {
@@ -17,88 +17,6 @@ namespace Tests
     [Collection("GUI")]
     public class HexMapBuilderTests
     {
-        private const BindingFlags ANY = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
-
-        private static object Call(object target, string method, params object[] args)
-        {
-            try
-            {
-                return target.GetType().GetMethod(method, ANY).Invoke(target, args);
-            }
-            catch (TargetInvocationException ex)
-            {
-                throw ex.InnerException;
-            }
-        }
-
-        private static T Field<T>(object target, string name)
-        {
-            return (T)target.GetType().GetField(name, ANY).GetValue(target);
-        }
-
-        private static IEnumerable<Control> AllControls(Control parent)
-        {
-            foreach (Control c in parent.Controls)
-            {
-                yield return c;
-                foreach (Control d in AllControls(c))
-                    yield return d;
-            }
-        }
-
-        // Answers modal windows while a handler runs: a message box is closed and its caption
-        // kept; an open file dialog gets File typed in and the series dialog Series and step 1,
-        // as a user types them; each is accepted.
-        private sealed class ModalAnswerer : IDisposable
-        {
-            private readonly Timer _timer = new Timer();
-            public readonly List<string> Captions = new List<string>();
-            public string File;
-            public string Series;
-
-            public ModalAnswerer()
-            {
-                _timer.Interval = 100;
-                _timer.Tick += Tick;
-                _timer.Start();
-            }
-
-            private void Tick(object sender, EventArgs e)
-            {
-                foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
-                {
-                    if (!form.Visible)
-                        continue;
-                    if (form.GetType().Name.Contains("MessageBox"))
-                    {
-                        Captions.Add(form.Text);
-                        form.Close();
-                    }
-                    else if (form.GetType().FullName.Contains("CommonDialog+DialogForm") && File != null)
-                    {
-                        AllControls(form).OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = File;
-                        File = null;
-                        AllControls(form).OfType<Button>().First(b => b.Text == "Open").PerformClick();
-                    }
-                    else if (form is SeriesStepChooserForm && Series != null)
-                    {
-                        Field<TextBox>(form, "_tbxSeries").Text = Series;
-                        Call(form, "_tbxSeries_Leave", form, EventArgs.Empty);
-                        Field<HexSimGUIUtils.NumIntBox>(form, "_nbxStep").Number = 1;
-                        Call(form, "_nbxStep_Leave", form, EventArgs.Empty);
-                        Series = null;
-                        Field<Button>(form, "_btnOK").PerformClick();
-                    }
-                }
-            }
-
-            public void Dispose()
-            {
-                _timer.Stop();
-                _timer.Dispose();
-            }
-        }
-
         // The builder window on the workspace, as 004's Main opens it with two arguments; the
         // workspace setter does what Program.SetWorkspace does.
         private static HexagonBuilderForm OpenBuilderWindow(WorkspaceManager wsm)
@@ -168,6 +86,38 @@ namespace Tests
             }
         }
 
+        // Types a weight for the green pixels (category 1) in the builder's Categories dialog and
+        // presses Enter, which moves to the next category's row.
+        private static void TypeGreenWeight(HexagonBuilderForm form, string weight)
+        {
+            Call(form, "DoShowCategories");
+            CategoriesDialog dlg = Field<CategoriesDialog>(form, "_catForm");
+            DataGridView dgv = Field<DataGridView>(dlg, "_dgv");
+            int score = dgv.Columns["PcatScore"].Index;
+            TypeIntoCell(dgv, score, 1, weight, score, 2);
+        }
+
+        [Fact]
+        public void WeightTypedInTheCategoriesDialogLetsTheBuilderGenerate()
+        {
+            WorkspaceManager wsm = TestUtil.NewWorkspace(new GridGeometry(10, 10, true, 1.0));
+            using (HexagonBuilderForm form = OpenBuilderWindow(wsm))
+            using (ModalAnswerer answerer = new ModalAnswerer())
+            {
+                answerer.Next.Enqueue(FileName(NewBitmap(TestUtil.NewDir("builder"))));
+                Call(form, "_mnuReadRaster_Click", form, EventArgs.Empty);
+
+                TypeGreenWeight(form, "5");
+                Assert.Equal(5, Field<PixelCategories>(form, "_categories").GetCategory(1).Weight);
+                Assert.True((bool)Call(form, "ValidHexMapGenerationParameterization"));
+
+                // A weight typed back to 0 leaves every weight at 0.
+                TypeGreenWeight(form, "0");
+                Assert.False((bool)Call(form, "ValidHexMapGenerationParameterization"));
+                Assert.Equal(new[] { "No Category Values Set" }, answerer.Captions);
+            }
+        }
+
         [Fact]
         public void BuildWritesTheHexMapIntoTheWorkspace()
         {
@@ -177,7 +127,7 @@ namespace Tests
             using (HexagonBuilderForm form = OpenBuilderWindow(wsm))
             using (ModalAnswerer answerer = new ModalAnswerer())
             {
-                answerer.File = bitmap;
+                answerer.Next.Enqueue(FileName(bitmap));
                 Call(form, "_mnuReadRaster_Click", form, EventArgs.Empty);
                 Assert.Empty(answerer.Captions);
 
@@ -193,7 +143,7 @@ namespace Tests
 
                 // What the Categories dialog does when the user weights the green pixels.
                 Field<PixelCategories>(form, "_categories").GetCategory(1).Weight = 5;
-                answerer.Series = "Habitat";
+                answerer.Answers[typeof(SeriesStepChooserForm)] = ChooseSeries("Habitat", 1);
 
                 // The region lies on the workspace grid, so the map goes into this workspace.
                 Call(form, "_btnGenerateHexmap_Click", form, EventArgs.Empty);

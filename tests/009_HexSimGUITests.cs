@@ -1,12 +1,13 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using System;
 using HexSimDomain;
 using HexSimGUI;
 using Xunit;
+using static Tests.GuiTestUtil;
+using static Tests.TestUtil;
 
 namespace Tests
 {
@@ -15,115 +16,10 @@ namespace Tests
     // reflection; the message boxes and the rename dialog they open are answered by a timer.
     public class HexSimGUITests
     {
-        private const BindingFlags ANY = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
-
-        private static object Call(object target, string method, params object[] args)
-        {
-            try
-            {
-                return target.GetType().GetMethod(method, ANY).Invoke(target, args);
-            }
-            catch (TargetInvocationException ex)
-            {
-                throw ex.InnerException;
-            }
-        }
-
-        private static T Field<T>(object target, string name)
-        {
-            return (T)target.GetType().GetField(name, ANY).GetValue(target);
-        }
-
-        // Answers modal windows while a handler runs: a message box is closed and its caption
-        // kept; a StringChangerForm gets NewText and a GetNumberDialog NumberText typed in, and
-        // both are accepted.
-        private sealed class ModalAnswerer : IDisposable
-        {
-            private readonly Timer _timer = new Timer();
-            public readonly List<string> Captions = new List<string>();
-            public string NewText;
-            public string NumberText;
-
-            public ModalAnswerer()
-            {
-                _timer.Interval = 100;
-                _timer.Tick += Tick;
-                _timer.Start();
-            }
-
-            private void Tick(object sender, EventArgs e)
-            {
-                foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
-                {
-                    if (!form.Visible)
-                        continue;
-                    if (form.GetType().Name.Contains("MessageBox"))
-                    {
-                        Captions.Add(form.Text);
-                        form.Close();
-                    }
-                    else if (form is StringChangerForm && NewText != null)
-                    {
-                        Field<TextBox>(form, "_tbxNew").Text = NewText;
-                        NewText = null;
-                        Field<Button>(form, "_btnOK").PerformClick();
-                    }
-                    else if (form is HexSimGUIUtils.GetNumberDialog && NumberText != null)
-                    {
-                        Field<TextBox>(form, "_txbNumber").Text = NumberText;
-                        NumberText = null;
-                        Field<Button>(form, "_btnOK").PerformClick();
-                    }
-                }
-            }
-
-            public void Dispose()
-            {
-                _timer.Stop();
-                _timer.Dispose();
-            }
-        }
-
-        // A workspace made by the test, holding a saved scenario for each name.
-        private static string NewWorkspaceWithScenarios(params string[] names)
-        {
-            WorkspaceManager wsm = TestUtil.NewWorkspace(new GridGeometry(10, 10, true, 1.0));
-            foreach (string name in names)
-            {
-                Scenario scenario = new Scenario(wsm);
-                scenario.Name = name;
-                MethodResult r = scenario.Save(Scenario.GetXmlFullName(wsm, name));
-                Assert.True(r, r.Text);
-            }
-            return wsm.CurrentWorkspace.FullName;
-        }
-
-        // The main window with the workspace opened as File > Open Workspace does after its
-        // folder dialog.
-        private static BaseForm OpenMainWindow(string workspace)
-        {
-            BaseForm form = new BaseForm(new WorkspaceManager());
-            form.Show();
-            Assert.True((bool)Call(form, "OpenWorkspace", workspace));
-            return form;
-        }
-
         private static List<string> ListedScenarios(BaseForm form)
         {
             ScenarioListCtrl list = Field<ScenarioListCtrl>(form.WSCtrls, "_scenarioListCtrl");
             return Field<ListBox>(list, "_lbxScenarios").Items.Cast<string>().ToList();
-        }
-
-        // Opens the named scenario as the list's Open button does.
-        private static ScenarioCtrl OpenScenarioTab(BaseForm form, string name)
-        {
-            ScenarioListCtrl list = Field<ScenarioListCtrl>(form.WSCtrls, "_scenarioListCtrl");
-            ListBox box = Field<ListBox>(list, "_lbxScenarios");
-            box.SelectedItem = name;
-            Call(list, "OpenScenarioHandler", list, EventArgs.Empty);
-            TabPage page = form.GetScenarioTabPage(name);
-            Assert.NotNull(page);
-            return (ScenarioCtrl)page.Controls[0];
         }
 
         [Fact]
@@ -185,10 +81,7 @@ namespace Tests
         {
             Assert.True(ctrl.PPMCtrl.AddPopulation("Elk", PopParameters.PopulationType.terrestrial));
             PopParameters elk = ctrl.TheScenario.PopParams["Elk"];
-            ProbabilisticTraitInfo sex = new ProbabilisticTraitInfo("Sex");
-            sex.Add("Male", new ProbabilisticTraitValue("Male", 50, 50));
-            sex.Add("Female", new ProbabilisticTraitValue("Female", 50, 50));
-            elk.TraitsData.SetValue(sex, true);
+            AddTrait(elk, "Sex", "Male", "Female");
             Move init = ctrl.TheScenario.Events.Sequence.OfType<Move>().Single();
             init.Traits.Add("Sex");
             foreach (TraitCombination combination in Traits.GetCombinations(init.Traits, elk.TraitsData))
@@ -220,7 +113,7 @@ namespace Tests
                 Assert.Equal(new[] { "Elk" }, saved.PopParams.GetPopParametersNames());
                 Assert.Equal(7u, saved.SimParams.Steps);
 
-                answerer.NumberText = "3";
+                answerer.Answers[typeof(HexSimGUIUtils.GetNumberDialog)] = TypeText("_txbNumber", "3");
                 Call(ctrl, "SaveToBatchHandler", ctrl, EventArgs.Empty);
 
                 string batch = File.ReadAllText(form.WSMgr.CurrentWorkspace.BatchFileFullName);
@@ -257,7 +150,7 @@ namespace Tests
             using (ModalAnswerer answerer = new ModalAnswerer())
             {
                 ScenarioCtrl ctrl = OpenScenarioTab(form, "Beta");
-                answerer.NewText = "Alpha";
+                answerer.Answers[typeof(StringChangerForm)] = TypeText("_tbxNew", "Alpha");
 
                 Call(ctrl, "RenameHandler", ctrl, EventArgs.Empty);
 
@@ -277,7 +170,7 @@ namespace Tests
             using (ModalAnswerer answerer = new ModalAnswerer())
             {
                 ScenarioCtrl ctrl = OpenScenarioTab(form, "Beta");
-                answerer.NewText = "Gamma";
+                answerer.Answers[typeof(StringChangerForm)] = TypeText("_tbxNew", "Gamma");
 
                 Call(ctrl, "RenameHandler", ctrl, EventArgs.Empty);
 
@@ -318,7 +211,7 @@ namespace Tests
             using (ModalAnswerer answerer = new ModalAnswerer())
             {
                 ScenarioCtrl ctrl = OpenScenarioTab(form, "Alpha");
-                answerer.NumberText = "3";
+                answerer.Answers[typeof(HexSimGUIUtils.GetNumberDialog)] = TypeText("_txbNumber", "3");
 
                 Call(ctrl, "SaveToBatchHandler", ctrl, EventArgs.Empty);
 
@@ -365,75 +258,11 @@ namespace Tests
     [Collection("GUI")]
     public class EventEditorsTests
     {
-        private const BindingFlags ANY = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
-
-        private static object Call(object target, string method, params object[] args)
-        {
-            Type t = target.GetType();
-            while (t.GetMethod(method, ANY) == null)
-                t = t.BaseType;
-            try
-            {
-                return t.GetMethod(method, ANY).Invoke(target, args);
-            }
-            catch (TargetInvocationException ex)
-            {
-                throw ex.InnerException;
-            }
-        }
-
-        private static T Field<T>(object target, string name)
-        {
-            for (Type t = target.GetType(); t != null; t = t.BaseType)
-            {
-                FieldInfo fi = t.GetField(name, ANY);
-                if (fi != null)
-                    return (T)fi.GetValue(target);
-            }
-            throw new MissingFieldException(target.GetType().Name, name);
-        }
-
-        // The main window with a scenario tab open; its population Elk has a two-valued trait Sex.
-        private static ScenarioCtrl OpenScenarioWithElk(out BaseForm form, PopParameters.PopulationType popType = PopParameters.PopulationType.terrestrial)
-        {
-            // Editors left open by an earlier test would be counted with this test's.
-            foreach (HexSimEventDialog left in Application.OpenForms.OfType<HexSimEventDialog>().ToList())
-                left.Close();
-            WorkspaceManager wsm = TestUtil.NewWorkspace(new GridGeometry(10, 10, true, 1.0));
-            Scenario saved = new Scenario(wsm);
-            saved.Name = "Alpha";
-            Assert.True(saved.Save(Scenario.GetXmlFullName(wsm, "Alpha")));
-
-            form = new BaseForm(new WorkspaceManager());
-            form.Show();
-            Assert.True((bool)Call(form, "OpenWorkspace", wsm.CurrentWorkspace.FullName));
-            ScenarioListCtrl list = Field<ScenarioListCtrl>(form.WSCtrls, "_scenarioListCtrl");
-            Field<ListBox>(list, "_lbxScenarios").SelectedItem = "Alpha";
-            Call(list, "OpenScenarioHandler", list, EventArgs.Empty);
-            ScenarioCtrl ctrl = (ScenarioCtrl)form.GetScenarioTabPage("Alpha").Controls[0];
-
-            Assert.True(ctrl.PPMCtrl.AddPopulation("Elk", popType));
-            ProbabilisticTraitInfo sex = new ProbabilisticTraitInfo("Sex");
-            sex.Add("Male", new ProbabilisticTraitValue("Male", 50, 50));
-            sex.Add("Female", new ProbabilisticTraitValue("Female", 50, 50));
-            ctrl.TheScenario.PopParams["Elk"].TraitsData.SetValue(sex, true);
-            return ctrl;
-        }
-
         // Adds an event of the type for Elk to the event list and opens it as the Open button does;
         // gives back the editor inside the event's dialog.
         private static T OpenEditor<T>(ScenarioCtrl ctrl, Type evType, out HexSimEvent ev) where T : HexSimEventCtrl
         {
-            EventSequenceCtrl events = Field<EventSequenceCtrl>(ctrl, "_esCtrl");
-            ev = events.AddEvent(evType, "Elk");
-            Assert.NotNull(ev);
-            Call(events, "OpenEventHandler", events, EventArgs.Empty);
-            HexSimEvent opened = ev;
-            HexSimEventDialog dlg = Application.OpenForms.OfType<HexSimEventDialog>().Single(d => d.CurEv == opened);
-            // Away from the pointer, which Xvfb leaves in the middle of the screen: a validation
-            // tooltip shown under it would be entered and left over and over.
-            dlg.Location = new System.Drawing.Point(0, 0);
-            return Assert.IsAssignableFrom<T>(Field<HexSimEventCtrl>(dlg, "_curEvCtrl"));
+            return Assert.IsAssignableFrom<T>(OpenNewEvent(ctrl, evType, "Elk", out ev));
         }
 
         // Each event type opens in the editor that its ControlType names.
@@ -455,9 +284,8 @@ namespace Tests
         [InlineData(typeof(RangeDynamics), false)]
         public void EventOpensInTheEditorItsControlTypeNames(Type evType, bool aquatic)
         {
-            BaseForm form;
-            ScenarioCtrl ctrl = OpenScenarioWithElk(out form, aquatic ? PopParameters.PopulationType.aquatic : PopParameters.PopulationType.terrestrial);
-            using (form)
+            ScenarioCtrl ctrl;
+            using (BaseForm form = OpenScenarioWithElk(out ctrl, aquatic ? PopParameters.PopulationType.aquatic : PopParameters.PopulationType.terrestrial))
             {
                 HexSimEvent ev;
                 HexSimEventCtrl editor = OpenEditor<HexSimEventCtrl>(ctrl, evType, out ev);
@@ -470,9 +298,8 @@ namespace Tests
         [Fact]
         public void CensusEditorWritesTheTickedTraitToTheEvent()
         {
-            BaseForm form;
-            ScenarioCtrl ctrl = OpenScenarioWithElk(out form);
-            using (form)
+            ScenarioCtrl ctrl;
+            using (BaseForm form = OpenScenarioWithElk(out ctrl))
             {
                 HexSimEvent ev;
                 CensusCtrl editor = OpenEditor<CensusCtrl>(ctrl, typeof(Census), out ev);
@@ -493,9 +320,8 @@ namespace Tests
         [Fact]
         public void LogParametersCtrlTogglesTheEventsLogFlag()
         {
-            BaseForm form;
-            ScenarioCtrl ctrl = OpenScenarioWithElk(out form);
-            using (form)
+            ScenarioCtrl ctrl;
+            using (BaseForm form = OpenScenarioWithElk(out ctrl))
             {
                 HexSimEvent ev;
                 CensusCtrl editor = OpenEditor<CensusCtrl>(ctrl, typeof(Census), out ev);
@@ -524,9 +350,8 @@ namespace Tests
         [Fact]
         public void TraitStratificationOfAMorphIsTickedInItsEditor()
         {
-            BaseForm form;
-            ScenarioCtrl ctrl = OpenScenarioWithElk(out form);
-            using (form)
+            ScenarioCtrl ctrl;
+            using (BaseForm form = OpenScenarioWithElk(out ctrl))
             {
                 HexSimEvent ev;
                 MorphCtrl editor = OpenEditor<MorphCtrl>(ctrl, typeof(Morph), out ev);
@@ -548,9 +373,8 @@ namespace Tests
         [Fact]
         public void CloneCountIsWrittenAndANonPositiveCountRefused()
         {
-            BaseForm form;
-            ScenarioCtrl ctrl = OpenScenarioWithElk(out form);
-            using (form)
+            ScenarioCtrl ctrl;
+            using (BaseForm form = OpenScenarioWithElk(out ctrl))
             {
                 HexSimEvent ev;
                 IndividualCloneCtrl editor = OpenEditor<IndividualCloneCtrl>(ctrl, typeof(IndividualClone), out ev);
@@ -571,9 +395,8 @@ namespace Tests
         [Fact]
         public void IntroductionEditorListsTheTraitToForceAndWritesTheCount()
         {
-            BaseForm form;
-            ScenarioCtrl ctrl = OpenScenarioWithElk(out form);
-            using (form)
+            ScenarioCtrl ctrl;
+            using (BaseForm form = OpenScenarioWithElk(out ctrl))
             {
                 HexSimEvent ev;
                 IntroductionCtrl editor = OpenEditor<IntroductionCtrl>(ctrl, typeof(Introduction), out ev);
@@ -593,9 +416,8 @@ namespace Tests
         [Fact]
         public void OpeningAnOpenEventAgainReusesItsDialog()
         {
-            BaseForm form;
-            ScenarioCtrl ctrl = OpenScenarioWithElk(out form);
-            using (form)
+            ScenarioCtrl ctrl;
+            using (BaseForm form = OpenScenarioWithElk(out ctrl))
             {
                 HexSimEvent ev;
                 OpenEditor<RangeDynamicsCtrl>(ctrl, typeof(RangeDynamics), out ev);
@@ -612,105 +434,13 @@ namespace Tests
     [Collection("GUI")]
     public class EventEditorsEVBTests
     {
-        private const BindingFlags ANY = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
-
-        private static object Call(object target, string method, params object[] args)
-        {
-            try
-            {
-                return target.GetType().GetMethod(method, ANY).Invoke(target, args);
-            }
-            catch (TargetInvocationException ex)
-            {
-                throw ex.InnerException;
-            }
-        }
-
-        private static T Field<T>(object target, string name)
-        {
-            return (T)target.GetType().GetField(name, ANY).GetValue(target);
-        }
-
-        // Answers modal windows while a handler runs: a message box is closed and its caption
-        // kept; any other form of a listed type is handed to its answer once.
-        private sealed class ModalAnswerer : IDisposable
-        {
-            private readonly Timer _timer = new Timer();
-            public readonly List<string> Captions = new List<string>();
-            public readonly Dictionary<Type, Action<Form>> Answers = new Dictionary<Type, Action<Form>>();
-
-            public ModalAnswerer()
-            {
-                _timer.Interval = 100;
-                _timer.Tick += Tick;
-                _timer.Start();
-            }
-
-            private void Tick(object sender, EventArgs e)
-            {
-                foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
-                {
-                    if (!form.Visible)
-                        continue;
-                    Action<Form> answer;
-                    if (form.GetType().Name.Contains("MessageBox"))
-                    {
-                        Captions.Add(form.Text);
-                        form.Close();
-                    }
-                    else if (Answers.TryGetValue(form.GetType(), out answer))
-                    {
-                        Answers.Remove(form.GetType());
-                        answer(form);
-                    }
-                }
-            }
-
-            public void Dispose()
-            {
-                _timer.Stop();
-                _timer.Dispose();
-            }
-        }
-
-        // The main window with a workspace holding scenario "Alpha", opened in its tab, with the
-        // terrestrial population "Elk" that has the trait Sex and the accumulator Energy.
+        // The shared scenario tab with Elk, which also has the accumulator Energy.
         private static BaseForm OpenScenarioWithElk(out ScenarioCtrl ctrl)
         {
-            WorkspaceManager wsm = TestUtil.NewWorkspace(new GridGeometry(10, 10, true, 1.0));
-            Scenario scenario = new Scenario(wsm);
-            scenario.Name = "Alpha";
-            Assert.True(scenario.Save(Scenario.GetXmlFullName(wsm, "Alpha")));
-
-            BaseForm form = new BaseForm(new WorkspaceManager());
-            form.Show();
-            Assert.True((bool)Call(form, "OpenWorkspace", wsm.CurrentWorkspace.FullName));
-            ScenarioListCtrl list = Field<ScenarioListCtrl>(form.WSCtrls, "_scenarioListCtrl");
-            Field<ListBox>(list, "_lbxScenarios").SelectedItem = "Alpha";
-            Call(list, "OpenScenarioHandler", list, EventArgs.Empty);
-            ctrl = (ScenarioCtrl)form.GetScenarioTabPage("Alpha").Controls[0];
-
-            Assert.True(ctrl.PPMCtrl.AddPopulation("Elk", PopParameters.PopulationType.terrestrial));
+            BaseForm form = GuiTestUtil.OpenScenarioWithElk(out ctrl);
             PopParameters elk = ctrl.TheScenario.PopParams["Elk"];
-            ProbabilisticTraitInfo sex = new ProbabilisticTraitInfo("Sex");
-            sex.Add("Male", new ProbabilisticTraitValue("Male", 50, 50));
-            sex.Add("Female", new ProbabilisticTraitValue("Female", 50, 50));
-            elk.TraitsData.SetValue(sex, true);
             elk.AccumulatorData.SetValue(new AccumulatorInfo(elk.AccumulatorData, "Energy"), true);
             return form;
-        }
-
-        // Adds an event of the type for the population through the scenario's event list and
-        // opens its editor as a double click does; gives back the editor control.
-        private static HexSimEventCtrl OpenNewEvent(ScenarioCtrl ctrl, Type evType, string popName, out HexSimEvent ev)
-        {
-            EventSequenceCtrl events = Field<EventSequenceCtrl>(ctrl, "_esCtrl");
-            ev = events.AddEvent(evType, popName);
-            Assert.NotNull(ev);
-            Call(events, "OpenEventHandler", events, EventArgs.Empty);
-            HexSimEvent opened = ev;
-            HexSimEventDialog dlg = Application.OpenForms.OfType<HexSimEventDialog>().Single(d => d.CurEv == opened);
-            return Field<HexSimEventCtrl>(dlg, "_curEvCtrl");
         }
 
         // Clicks the Add item of the updater list's context menu for the function type.
@@ -720,16 +450,6 @@ namespace Tests
             ToolStripMenuItem add = Field<ToolStripMenuItem>(list, "_ctxAdd");
             Assert.True(add.Enabled);
             add.DropDownItems.Cast<ToolStripItem>().Single(i => i.Text == description).PerformClick();
-        }
-
-        private static IEnumerable<Control> AllControls(Control parent)
-        {
-            foreach (Control c in parent.Controls)
-            {
-                yield return c;
-                foreach (Control d in AllControls(c))
-                    yield return d;
-            }
         }
 
         // In the updater dialog: picks the target accumulator and types the first numeric
@@ -949,85 +669,6 @@ namespace Tests
     [Collection("GUI")]
     public class EventEditorsEVCTests
     {
-        private const BindingFlags ANY = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
-
-        private static object Call(object target, string method, params object[] args)
-        {
-            try
-            {
-                return target.GetType().GetMethod(method, ANY).Invoke(target, args);
-            }
-            catch (TargetInvocationException ex)
-            {
-                throw ex.InnerException;
-            }
-        }
-
-        private static T Field<T>(object target, string name)
-        {
-            return (T)target.GetType().GetField(name, ANY).GetValue(target);
-        }
-
-        // Closes message boxes while a handler runs and keeps their captions.
-        private sealed class ModalAnswerer : IDisposable
-        {
-            private readonly Timer _timer = new Timer();
-            public readonly List<string> Captions = new List<string>();
-
-            public ModalAnswerer()
-            {
-                _timer.Interval = 100;
-                _timer.Tick += Tick;
-                _timer.Start();
-            }
-
-            private void Tick(object sender, EventArgs e)
-            {
-                foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
-                {
-                    if (form.Visible && form.GetType().Name.Contains("MessageBox"))
-                    {
-                        Captions.Add(form.Text);
-                        form.Close();
-                    }
-                }
-            }
-
-            public void Dispose()
-            {
-                _timer.Stop();
-                _timer.Dispose();
-            }
-        }
-
-        // The main window on a new workspace holding one saved scenario, with that scenario's tab
-        // open and a terrestrial population "Elk" added to it.
-        private static ScenarioCtrl OpenScenarioWithElk(out BaseForm form)
-        {
-            WorkspaceManager wsm = TestUtil.NewWorkspace(new GridGeometry(10, 10, true, 1.0));
-            Scenario saved = new Scenario(wsm);
-            saved.Name = "Alpha";
-            Assert.True(saved.Save(Scenario.GetXmlFullName(wsm, "Alpha")));
-
-            form = new BaseForm(new WorkspaceManager());
-            form.Show();
-            Assert.True((bool)Call(form, "OpenWorkspace", wsm.CurrentWorkspace.FullName));
-            ScenarioListCtrl list = Field<ScenarioListCtrl>(form.WSCtrls, "_scenarioListCtrl");
-            Field<ListBox>(list, "_lbxScenarios").SelectedItem = "Alpha";
-            Call(list, "OpenScenarioHandler", list, EventArgs.Empty);
-            ScenarioCtrl ctrl = (ScenarioCtrl)form.GetScenarioTabPage("Alpha").Controls[0];
-            Assert.True(ctrl.PPMCtrl.AddPopulation("Elk", PopParameters.PopulationType.terrestrial));
-            return ctrl;
-        }
-
-        private static void AddSexTrait(PopParameters pop)
-        {
-            ProbabilisticTraitInfo sex = new ProbabilisticTraitInfo("Sex");
-            sex.Add("Male", new ProbabilisticTraitValue("Male", 50, 50));
-            sex.Add("Female", new ProbabilisticTraitValue("Female", 50, 50));
-            pop.TraitsData.SetValue(sex, true);
-        }
-
         // Selects the event in the scenario's event list and opens it as a double-click does;
         // returns the editor of the dialog that opened.
         private static T OpenFromEventList<T>(ScenarioCtrl ctrl, HexSimEvent ev) where T : HexSimEventCtrl
@@ -1046,13 +687,10 @@ namespace Tests
         [Fact]
         public void MoveCtrlChoosesTheInitializationTraitsAndCombinationsSoTheScenarioSaves()
         {
-            BaseForm form;
-            ScenarioCtrl ctrl = OpenScenarioWithElk(out form);
-            using (form)
+            ScenarioCtrl ctrl;
+            using (BaseForm form = OpenScenarioWithElk(out ctrl))
             using (ModalAnswerer answerer = new ModalAnswerer())
             {
-                PopParameters elk = ctrl.TheScenario.PopParams["Elk"];
-                AddSexTrait(elk);
                 Move init = ctrl.TheScenario.Events.Sequence.OfType<Move>().Single();
                 Assert.False(ctrl.TheScenario.ValidForSimulation());
 
@@ -1084,12 +722,10 @@ namespace Tests
         [Fact]
         public void MoveCtrlWithTraitsButNoCombinationsLeavesTheScenarioUnsaved()
         {
-            BaseForm form;
-            ScenarioCtrl ctrl = OpenScenarioWithElk(out form);
-            using (form)
+            ScenarioCtrl ctrl;
+            using (BaseForm form = OpenScenarioWithElk(out ctrl))
             using (ModalAnswerer answerer = new ModalAnswerer())
             {
-                AddSexTrait(ctrl.TheScenario.PopParams["Elk"]);
                 Move init = ctrl.TheScenario.Events.Sequence.OfType<Move>().Single();
                 MoveCtrl mc = OpenFromEventList<MoveCtrl>(ctrl, init);
                 Field<CheckedListBox>(mc, "_ckbTraits").SetItemChecked(0, true);
@@ -1113,9 +749,8 @@ namespace Tests
         [Fact]
         public void AgingCtrlWritesTheChosenAccumulatorToTheEvent()
         {
-            BaseForm form;
-            ScenarioCtrl ctrl = OpenScenarioWithElk(out form);
-            using (form)
+            ScenarioCtrl ctrl;
+            using (BaseForm form = OpenScenarioWithElk(out ctrl))
             {
                 PopParameters elk = ctrl.TheScenario.PopParams["Elk"];
                 elk.AccumulatorData.SetValue(new AccumulatorInfo(elk.AccumulatorData, "Age"), true);
@@ -1135,16 +770,10 @@ namespace Tests
         [Fact]
         public void TransitionCtrlWritesTransitionAndRowTraits()
         {
-            BaseForm form;
-            ScenarioCtrl ctrl = OpenScenarioWithElk(out form);
-            using (form)
+            ScenarioCtrl ctrl;
+            using (BaseForm form = OpenScenarioWithElk(out ctrl))
             {
-                PopParameters elk = ctrl.TheScenario.PopParams["Elk"];
-                AddSexTrait(elk);
-                ProbabilisticTraitInfo stage = new ProbabilisticTraitInfo("Stage");
-                stage.Add("Juvenile", new ProbabilisticTraitValue("Juvenile", 50, 50));
-                stage.Add("Adult", new ProbabilisticTraitValue("Adult", 50, 50));
-                elk.TraitsData.SetValue(stage, true);
+                AddTrait(ctrl.TheScenario.PopParams["Elk"], "Stage", "Juvenile", "Adult");
                 Transition tr = (Transition)ctrl.TheScenario.Events.ConstructNewHexSimEvent(typeof(Transition), "Elk");
                 ctrl.TheScenario.Events.Add(tr);
 
@@ -1164,9 +793,8 @@ namespace Tests
         [Fact]
         public void AdjustRangeParametersCtrlEditsTheEventsRangeData()
         {
-            BaseForm form;
-            ScenarioCtrl ctrl = OpenScenarioWithElk(out form);
-            using (form)
+            ScenarioCtrl ctrl;
+            using (BaseForm form = OpenScenarioWithElk(out ctrl))
             {
                 AdjustRangeParameters arp = (AdjustRangeParameters)ctrl.TheScenario.Events.ConstructNewHexSimEvent(typeof(AdjustRangeParameters), "Elk");
                 ctrl.TheScenario.Events.Add(arp);
@@ -1188,110 +816,6 @@ namespace Tests
     [Collection("GUI")]
     public class PopulationEditorsTests
     {
-        private const BindingFlags ANY = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
-
-        private static object Call(object target, string method, params object[] args)
-        {
-            try
-            {
-                return target.GetType().GetMethod(method, ANY).Invoke(target, args);
-            }
-            catch (TargetInvocationException ex)
-            {
-                throw ex.InnerException;
-            }
-        }
-
-        private static T Field<T>(object target, string name)
-        {
-            return (T)target.GetType().GetField(name, ANY).GetValue(target);
-        }
-
-        // Answers modal windows while a handler runs: a message box is closed and its caption
-        // kept, or its OK pressed when its caption is in Confirm; a StringChangerForm gets the next of NewTexts; an editor dialog is filled in by
-        // the Fill action given for its type and then accepted with its OK button.
-        private sealed class ModalAnswerer : IDisposable
-        {
-            private readonly Timer _timer = new Timer();
-            public readonly List<string> Captions = new List<string>();
-            public readonly Queue<string> NewTexts = new Queue<string>();
-            public readonly Dictionary<Type, Action<Form>> Fill = new Dictionary<Type, Action<Form>>();
-            // Message boxes with these captions are answered with OK instead of being closed.
-            public readonly List<string> Confirm = new List<string>();
-            // Set while a dialog is being filled in, since filling may open a nested modal window
-            // that this timer answers too.
-            private readonly List<Form> _filling = new List<Form>();
-
-            public ModalAnswerer()
-            {
-                _timer.Interval = 100;
-                _timer.Tick += Tick;
-                _timer.Start();
-            }
-
-            private void Tick(object sender, EventArgs e)
-            {
-                foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
-                {
-                    if (!form.Visible || _filling.Contains(form))
-                        continue;
-                    if (form.GetType().Name.Contains("MessageBox"))
-                    {
-                        Captions.Add(form.Text);
-                        Button ok = form.Controls.OfType<Button>().FirstOrDefault(b => b.Text == "OK");
-                        if (Confirm.Contains(form.Text) && ok != null)
-                            ok.PerformClick();
-                        else
-                            form.Close();
-                    }
-                    else if (form is StringChangerForm && NewTexts.Count > 0)
-                    {
-                        Field<TextBox>(form, "_tbxNew").Text = NewTexts.Dequeue();
-                        Field<Button>(form, "_btnOK").PerformClick();
-                    }
-                    else if (Fill.ContainsKey(form.GetType()))
-                    {
-                        Action<Form> fill = Fill[form.GetType()];
-                        Fill.Remove(form.GetType());
-                        _filling.Add(form);
-                        // Run from the dialog's own message loop rather than inside this tick, so
-                        // the timer goes on answering any window the filling opens.
-                        Form dialog = form;
-                        dialog.BeginInvoke(new MethodInvoker(delegate
-                        {
-                            fill(dialog);
-                            _filling.Remove(dialog);
-                            Field<Button>(dialog, "_btnOK").PerformClick();
-                        }));
-                    }
-                }
-            }
-
-            public void Dispose()
-            {
-                _timer.Stop();
-                _timer.Dispose();
-            }
-        }
-
-        // A main window on a new workspace with one saved scenario, opened in its tab.
-        private static BaseForm OpenMainWindow(out ScenarioCtrl ctrl)
-        {
-            WorkspaceManager wsm = TestUtil.NewWorkspace(new GridGeometry(10, 10, true, 1.0));
-            Scenario scenario = new Scenario(wsm);
-            scenario.Name = "Alpha";
-            Assert.True(scenario.Save(Scenario.GetXmlFullName(wsm, "Alpha")));
-
-            BaseForm form = new BaseForm(new WorkspaceManager());
-            form.Show();
-            Assert.True((bool)Call(form, "OpenWorkspace", wsm.CurrentWorkspace.FullName));
-            ScenarioListCtrl list = Field<ScenarioListCtrl>(form.WSCtrls, "_scenarioListCtrl");
-            Field<ListBox>(list, "_lbxScenarios").SelectedItem = "Alpha";
-            Call(list, "OpenScenarioHandler", list, EventArgs.Empty);
-            ctrl = (ScenarioCtrl)form.GetScenarioTabPage("Alpha").Controls[0];
-            return form;
-        }
-
         // Adds a population and opens its window as the population list's Open button does.
         private static PopParametersCtrl OpenPopulationWindow(ScenarioCtrl ctrl, string popName)
         {
@@ -1306,15 +830,6 @@ namespace Tests
         {
             ToolStripMenuItem menu = Field<ToolStripMenuItem>(traits, "_ctxNew");
             return menu.DropDownItems.OfType<ToolStripMenuItem>().Single(i => i.Text == kind);
-        }
-
-        // Types text into a grid cell as a user does, ending the edit by moving to another cell.
-        private static void TypeIntoCell(DataGridView dgv, int col, int row, string text)
-        {
-            dgv.CurrentCell = dgv[col, row];
-            dgv.BeginEdit(true);
-            dgv.EditingControl.Text = text;
-            dgv.CurrentCell = dgv[(col + 1) % dgv.ColumnCount, row];
         }
 
         private static List<string> Rows(Control list)
@@ -1332,16 +847,17 @@ namespace Tests
             {
                 PopParametersCtrl ppc = OpenPopulationWindow(ctrl, "Fox");
                 TraitsCtrl traits = Field<TraitsCtrl>(ppc, "_traitsCtrl");
-                answerer.Fill[typeof(TraitInfoDialog)] = dlg =>
+                answerer.Answers[typeof(TraitInfoDialog)] = dlg =>
                 {
                     TraitInfoCtrl tic = Field<TraitInfoCtrl>(dlg, "_traitInfoCtrl");
                     Field<TextBox>(tic, "_tbxName").Text = "Sex";
                     dlg.ValidateChildren();
                     // Each Add asks for the value's name.
-                    answerer.NewTexts.Enqueue("Male");
+                    answerer.Answers[typeof(StringChangerForm)] = TypeText("_tbxNew", "Male");
                     Call(tic, "_ctxAdd_Click", tic, EventArgs.Empty);
-                    answerer.NewTexts.Enqueue("Female");
+                    answerer.Answers[typeof(StringChangerForm)] = TypeText("_tbxNew", "Female");
                     Call(tic, "_ctxAdd_Click", tic, EventArgs.Empty);
+                    Field<Button>(dlg, "_btnOK").PerformClick();
                 };
 
                 Call(traits, "NewTraitOfTypeHandler", NewTraitItem(traits, "Probabilistic"), EventArgs.Empty);
@@ -1364,16 +880,14 @@ namespace Tests
             {
                 PopParametersCtrl ppc = OpenPopulationWindow(ctrl, "Fox");
                 PopParameters fox = ctrl.TheScenario.PopParams["Fox"];
-                ProbabilisticTraitInfo sex = new ProbabilisticTraitInfo("Sex");
-                sex.Add("Male", new ProbabilisticTraitValue("Male", 50, 50));
-                sex.Add("Female", new ProbabilisticTraitValue("Female", 50, 50));
-                fox.TraitsData.SetValue(sex, true);
+                ProbabilisticTraitInfo sex = AddTrait(fox, "Sex", "Male", "Female");
                 TraitsCtrl traits = Field<TraitsCtrl>(ppc, "_traitsCtrl");
-                answerer.Fill[typeof(TraitInfoDialog)] = dlg =>
+                answerer.Answers[typeof(TraitInfoDialog)] = dlg =>
                 {
                     TraitInfoCtrl tic = Field<TraitInfoCtrl>(dlg, "_traitInfoCtrl");
                     Field<TextBox>(tic, "_tbxName").Text = "Sex";
                     dlg.ValidateChildren();
+                    Field<Button>(dlg, "_btnOK").PerformClick();
                 };
 
                 Call(traits, "NewTraitOfTypeHandler", NewTraitItem(traits, "Accumulated"), EventArgs.Empty);
@@ -1395,18 +909,16 @@ namespace Tests
             {
                 PopParametersCtrl ppc = OpenPopulationWindow(ctrl, "Fox");
                 PopParameters fox = ctrl.TheScenario.PopParams["Fox"];
-                ProbabilisticTraitInfo sex = new ProbabilisticTraitInfo("Sex");
-                sex.Add("Male", new ProbabilisticTraitValue("Male", 50, 50));
-                sex.Add("Female", new ProbabilisticTraitValue("Female", 50, 50));
-                fox.TraitsData.SetValue(sex, true);
+                ProbabilisticTraitInfo sex = AddTrait(fox, "Sex", "Male", "Female");
                 ppc.UpdateTraitsCtrls();
                 TraitsCtrl traits = Field<TraitsCtrl>(ppc, "_traitsCtrl");
                 DataGridView dgv = Field<DataGridView>(traits, "_dgv");
                 dgv.CurrentCell = dgv[0, 0];
-                answerer.Fill[typeof(TraitInfoDialog)] = dlg =>
+                answerer.Answers[typeof(TraitInfoDialog)] = dlg =>
                 {
                     TraitInfoCtrl tic = Field<TraitInfoCtrl>(dlg, "_traitInfoCtrl");
                     TypeIntoCell(Field<DataGridView>(tic, "_dgv"), 0, 0, "M");
+                    Field<Button>(dlg, "_btnOK").PerformClick();
                 };
 
                 Call(traits, "_ctxEdit_Click", traits, EventArgs.Empty);
@@ -1430,7 +942,7 @@ namespace Tests
             {
                 PopParametersCtrl ppc = OpenPopulationWindow(ctrl, "Fox");
                 TraitsCtrl traits = Field<TraitsCtrl>(ppc, "_traitsCtrl");
-                answerer.Fill[typeof(StageTraitBuilderDialog)] = dlg => { };
+                answerer.Answers[typeof(StageTraitBuilderDialog)] = Press("_btnOK");
 
                 Call(traits, "_ctxStageTrait_Click", traits, EventArgs.Empty);
 
@@ -1483,7 +995,7 @@ namespace Tests
             {
                 PopParametersCtrl ppc = OpenPopulationWindow(ctrl, "Fox");
                 GeneticsCtrl genetics = Field<GeneticsCtrl>(ppc, "_geneticsCtrl");
-                answerer.Fill[typeof(LocusInfoDialog)] = dlg =>
+                answerer.Answers[typeof(LocusInfoDialog)] = dlg =>
                 {
                     LocusInfoFlatCtrl lic = Field<LocusInfoFlatCtrl>(dlg, "_locusCtrl");
                     Field<HexSimGUIUtils.NumIntBox>(lic, "_nbxNumberOfAlleles").Number = 2;
@@ -1492,6 +1004,7 @@ namespace Tests
                     Field<HexSimGUIUtils.DropDownEnumSelectorCtrl>(ldc, "_cbxDistribution").SetSelection(LocusInfo.DistributionType.simple);
                     // The first allele's frequency is typed into the grid.
                     TypeIntoCell(Field<DataGridView>(Field<LocusAlleleFrequenciesCtrl>(ldc, "_lafCtrl"), "_dgv"), 0, 0, "100");
+                    Field<Button>(dlg, "_btnOK").PerformClick();
                 };
 
                 Call(genetics, "_ctxAdd_Click", genetics, EventArgs.Empty);
@@ -1518,12 +1031,13 @@ namespace Tests
             {
                 PopParametersCtrl ppc = OpenPopulationWindow(ctrl, "Fox");
                 AffinitiesCtrl affinities = Field<AffinitiesCtrl>(ppc, "_affinitiesCtrl");
-                answerer.Fill[typeof(AffinityInfoDialog)] = dlg =>
+                answerer.Answers[typeof(AffinityInfoDialog)] = dlg =>
                 {
                     AffinityInfoCtrl aic = Field<AffinityInfoCtrl>(dlg, "_affinityCtrl");
                     Field<TextBox>(aic, "_tbxName").Text = "Den";
                     Field<HexSimGUIUtils.NumIntBox>(aic, "_nbxMaximumSites").Number = 3;
                     dlg.ValidateChildren();
+                    Field<Button>(dlg, "_btnOK").PerformClick();
                 };
                 ToolStripMenuItem add = Field<ToolStripMenuItem>(affinities, "_ctxAdd");
                 ToolStripMenuItem resource = add.DropDownItems.OfType<ToolStripMenuItem>().Single(i => i.Text == "Resource");
@@ -1546,103 +1060,6 @@ namespace Tests
     [Collection("GUI")]
     public class WSSpatialDataTreeViewTests
     {
-        private const BindingFlags ANY = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
-
-        private static object Call(object target, string method, params object[] args)
-        {
-            try
-            {
-                return target.GetType().GetMethod(method, ANY).Invoke(target, args);
-            }
-            catch (TargetInvocationException ex)
-            {
-                throw ex.InnerException;
-            }
-        }
-
-        private static T Field<T>(object target, string name)
-        {
-            return (T)target.GetType().GetField(name, ANY).GetValue(target);
-        }
-
-        // Answers modal windows while a handler runs: a message box is closed and its caption
-        // kept; each other dialog is given to the next answer in the queue, and closed with
-        // Cancel when no answer is left (a dialog that refused its answer stays open).
-        private sealed class ModalAnswerer : IDisposable
-        {
-            private readonly Timer _timer = new Timer();
-            public readonly List<string> Captions = new List<string>();
-            public readonly Queue<Action<Form>> Answers = new Queue<Action<Form>>();
-            // A message box with a Yes button is answered Yes rather than closed.
-            public bool Yes;
-            // Dialogs whose answer is running; a dialog it opens is answered meanwhile.
-            private readonly HashSet<Form> _busy = new HashSet<Form>();
-
-            public ModalAnswerer()
-            {
-                _timer.Interval = 100;
-                _timer.Tick += Tick;
-                _timer.Start();
-            }
-
-            private void Tick(object sender, EventArgs e)
-            {
-                foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
-                {
-                    if (!form.Visible || !form.Modal)
-                        continue;
-                    if (form.GetType().Name.Contains("MessageBox"))
-                    {
-                        Captions.Add(form.Text);
-                        Button yes = form.Controls.OfType<Button>().FirstOrDefault(b => b.Text.Replace("&", "") == "Yes");
-                        if (Yes && yes != null)
-                            yes.PerformClick();
-                        else
-                            form.Close();
-                    }
-                    else if (_busy.Contains(form))
-                        continue;
-                    else if (Answers.Count > 0)
-                    {
-                        // The answer runs after this tick, so the dialogs and message boxes it
-                        // opens are answered by later ticks.
-                        Action<Form> answer = Answers.Dequeue();
-                        _busy.Add(form);
-                        form.BeginInvoke((MethodInvoker)delegate
-                        {
-                            try { answer(form); }
-                            finally { _busy.Remove(form); }
-                        });
-                    }
-                    else
-                        form.DialogResult = DialogResult.Cancel;
-                }
-            }
-
-            public void Dispose()
-            {
-                _timer.Stop();
-                _timer.Dispose();
-            }
-        }
-
-        // Types a series name (and step) into the chooser as a user does, leaving each box, and
-        // presses its OK button.
-        private static Action<Form> ChooseSeries(string name, uint step = 0)
-        {
-            return form =>
-            {
-                Field<TextBox>(form, "_tbxSeries").Text = name;
-                Call(form, "_tbxSeries_Leave", form, EventArgs.Empty);
-                if (step > 0)
-                {
-                    Field<HexSimGUIUtils.NumIntBox>(form, "_nbxStep").Number = (int)step;
-                    Call(form, "_nbxStep_Leave", form, EventArgs.Empty);
-                }
-                Field<Button>(form, "_btnOK").PerformClick();
-            };
-        }
-
         // Enters one conversion rule, picks Create or Overwrite and applies the conversions.
         private static Action<Form> ConvertRange(bool loClosed, float lo, float hi, bool hiClosed, float newValue, bool overwrite)
         {
@@ -1693,14 +1110,6 @@ namespace Tests
             HexMap map = new HexMap();
             map.TimeStepPath = file;
             return new HexMapIO(form.WSMgr.Grid).LoadHexMap(map);
-        }
-
-        private static BaseForm OpenMainWindow(string workspace)
-        {
-            BaseForm form = new BaseForm(new WorkspaceManager());
-            form.Show();
-            Assert.True((bool)Call(form, "OpenWorkspace", workspace));
-            return form;
         }
 
         private static WSSpatialDataTreeView Tree(BaseForm form)
@@ -1755,7 +1164,7 @@ namespace Tests
             using (BaseForm form = OpenMainWindow(workspace))
             using (ModalAnswerer answerer = new ModalAnswerer())
             {
-                answerer.Answers.Enqueue(ChooseSeries("Cover"));
+                answerer.Next.Enqueue(ChooseSeries("Cover"));
                 WSSpatialDataTreeView tree = Select(form, "Habitat");
 
                 Call(tree, "RenameHandler", tree, EventArgs.Empty);
@@ -1775,7 +1184,9 @@ namespace Tests
             using (BaseForm form = OpenMainWindow(workspace))
             using (ModalAnswerer answerer = new ModalAnswerer())
             {
-                answerer.Answers.Enqueue(ChooseSeries("Cover"));
+                answerer.Next.Enqueue(ChooseSeries("Cover"));
+                // The dialog refuses the answer and stays open until cancelled.
+                answerer.Next.Enqueue(Cancel);
                 WSSpatialDataTreeView tree = Select(form, "Habitat");
 
                 Call(tree, "RenameHandler", tree, EventArgs.Empty);
@@ -1794,7 +1205,9 @@ namespace Tests
             using (BaseForm form = OpenMainWindow(workspace))
             using (ModalAnswerer answerer = new ModalAnswerer())
             {
-                answerer.Answers.Enqueue(ChooseSeries("Habitat", 1));
+                answerer.Next.Enqueue(ChooseSeries("Habitat", 1));
+                // The dialog refuses the answer and stays open until cancelled.
+                answerer.Next.Enqueue(Cancel);
                 WSSpatialDataTreeView tree = Select(form, "Habitat", "2");
 
                 Call(tree, "RenameHandler", tree, EventArgs.Empty);
@@ -1813,7 +1226,7 @@ namespace Tests
             using (ModalAnswerer answerer = new ModalAnswerer())
             {
                 // [3, 7) becomes 0.
-                answerer.Answers.Enqueue(ConvertRange(true, 3, 7, false, 0, true));
+                answerer.Next.Enqueue(ConvertRange(true, 3, 7, false, 0, true));
                 WSSpatialDataTreeView tree = Select(form, "Habitat");
 
                 Call(tree, "ReplaceRangesHandler", tree, EventArgs.Empty);
@@ -1835,8 +1248,8 @@ namespace Tests
             using (ModalAnswerer answerer = new ModalAnswerer())
             {
                 // [5, 9] becomes 1, written to a new series named in the chooser.
-                answerer.Answers.Enqueue(ConvertRange(true, 5, 9, true, 1, false));
-                answerer.Answers.Enqueue(ChooseSeries("Converted"));
+                answerer.Next.Enqueue(ConvertRange(true, 5, 9, true, 1, false));
+                answerer.Next.Enqueue(ChooseSeries("Converted"));
                 WSSpatialDataTreeView tree = Select(form, "Habitat");
 
                 Call(tree, "ReplaceRangesHandler", tree, EventArgs.Empty);
@@ -1860,7 +1273,9 @@ namespace Tests
             using (BaseForm form = OpenMainWindow(workspace))
             using (ModalAnswerer answerer = new ModalAnswerer())
             {
-                answerer.Answers.Enqueue(ConvertRange(true, 7, 3, false, 0, true));
+                answerer.Next.Enqueue(ConvertRange(true, 7, 3, false, 0, true));
+                // The dialog refuses the answer and stays open until cancelled.
+                answerer.Next.Enqueue(Cancel);
                 WSSpatialDataTreeView tree = Select(form, "Habitat");
 
                 Call(tree, "ReplaceRangesHandler", tree, EventArgs.Empty);
@@ -1876,7 +1291,7 @@ namespace Tests
             using (BaseForm form = OpenMainWindow(workspace))
             using (ModalAnswerer answerer = new ModalAnswerer())
             {
-                answerer.Answers.Enqueue(ChooseSeries("Cover"));
+                answerer.Next.Enqueue(ChooseSeries("Cover"));
                 WSSpatialDataTreeView tree = Select(form, "Habitat");
 
                 Call(tree, "CopyHandler", tree, EventArgs.Empty);
@@ -1898,7 +1313,7 @@ namespace Tests
             using (BaseForm form = OpenMainWindow(workspace))
             using (ModalAnswerer answerer = new ModalAnswerer())
             {
-                answerer.Yes = true;
+                answerer.Confirm.Add("Delete Spatial Data");
                 WSSpatialDataTreeView tree = Select(form, "Habitat", "2");
 
                 Call(tree, "DeleteHandler", tree, EventArgs.Empty);
@@ -1937,7 +1352,7 @@ namespace Tests
             using (BaseForm form = OpenMainWindow(workspace))
             using (ModalAnswerer answerer = new ModalAnswerer())
             {
-                answerer.Answers.Enqueue(ImportTable(WriteScoreTable(form), "Imported"));
+                answerer.Next.Enqueue(ImportTable(WriteScoreTable(form), "Imported"));
                 WSSpatialDataTreeView tree = Tree(form);
 
                 Call(tree, "ImportScoresHandler", tree, EventArgs.Empty);
@@ -1957,7 +1372,7 @@ namespace Tests
             using (BaseForm form = OpenMainWindow(workspace))
             using (ModalAnswerer answerer = new ModalAnswerer())
             {
-                answerer.Answers.Enqueue(ImportTable(WriteScoreTable(form), "Habitat"));
+                answerer.Next.Enqueue(ImportTable(WriteScoreTable(form), "Habitat"));
                 WSSpatialDataTreeView tree = Tree(form);
 
                 Call(tree, "ImportScoresHandler", tree, EventArgs.Empty);
@@ -1974,89 +1389,8 @@ namespace Tests
     [Collection("GUI")]
     public class ScenarioReportsTests
     {
-        private const BindingFlags ANY = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
-
-        private static object Call(object target, string method, params object[] args)
-        {
-            try
-            {
-                return target.GetType().GetMethod(method, ANY).Invoke(target, args);
-            }
-            catch (TargetInvocationException ex)
-            {
-                throw ex.InnerException;
-            }
-        }
-
-        private static T Field<T>(object target, string name)
-        {
-            return (T)target.GetType().GetField(name, ANY).GetValue(target);
-        }
-
-        // Answers modal windows while a handler runs: a message box is closed and its caption
-        // kept; a tally or report selector is accepted with its Generate button as it was set up.
-        private sealed class ModalAnswerer : IDisposable
-        {
-            private readonly Timer _timer = new Timer();
-            public readonly List<string> Captions = new List<string>();
-            public readonly List<string> Selectors = new List<string>();
-
-            public ModalAnswerer()
-            {
-                _timer.Interval = 100;
-                _timer.Tick += Tick;
-                _timer.Start();
-            }
-
-            private void Tick(object sender, EventArgs e)
-            {
-                foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
-                {
-                    if (!form.Visible)
-                        continue;
-                    if (form.GetType().Name.Contains("MessageBox"))
-                    {
-                        Captions.Add(form.Text);
-                        form.Close();
-                    }
-                    else if ((form is TallySelectorDialog || form is ReportSelectorDialog) && !Selectors.Contains(form.GetType().Name))
-                    {
-                        Selectors.Add(form.GetType().Name);
-                        Field<Button>(form, "_btnOk").PerformClick();
-                    }
-                }
-            }
-
-            public void Dispose()
-            {
-                _timer.Stop();
-                _timer.Dispose();
-            }
-        }
-
-        // One population, one replicate, two steps: two births at hexagon 5 in step 1, one at
-        // hexagon 7 in step 2 (the log of the 014 tests).
-        private const string Log =
-            "# Scenario: C:\\ws\\Scenarios\\deer.xml\n" +
-            "# Population(deer, 0)\n" +
-            "# Trait(deer) : Sex, Female, Male\n" +
-            "# Number of Replicates: 1\n" +
-            "# Time Steps: 2\n" +
-            "# POP,1,2,12,3,4,0\n" +
-            "STP,1,1\n" +
-            "EVR,1,1,0,Reproduction,Breed\n" +
-            "BTH,1,1,0,3,0,0,5,8,0,0\n" +
-            "BTH,1,1,0,3,0,0,5,9,0,0\n" +
-            "EVR,1,1,0,Census,Count deer\n" +
-            "CEN,1,1,0,10,2,5,5\n" +
-            "STP,1,2\n" +
-            "EVR,1,2,0,Reproduction,Breed\n" +
-            "BTH,1,2,0,3,0,0,7,10,0,0\n" +
-            "EVR,1,2,0,Census,Count deer\n" +
-            "CEN,1,2,0,12,3,6,6\n";
-
-        // A 3 by 4 workspace with the scenario "deer" and its results log where the scenario
-        // tab looks for it: Results/deer/deer.log.
+        // A 3 by 4 workspace with the scenario "deer" and its results log (the log of the 014
+        // tests) where the scenario tab looks for it: Results/deer/deer.log.
         private static string NewWorkspaceWithResults(out string results)
         {
             WorkspaceManager wsm = TestUtil.NewWorkspace(new GridGeometry(3, 4, false, 1.0));
@@ -2066,7 +1400,7 @@ namespace Tests
             Assert.True(r, r.Text);
             results = Path.Combine(wsm.CurrentWorkspace.ResultsDir.FullName, "deer");
             Directory.CreateDirectory(results);
-            File.WriteAllText(Path.Combine(results, "deer" + LogFile.LogFileSuffix), Log);
+            File.WriteAllText(Path.Combine(results, "deer" + LogFile.LogFileSuffix), DeerLog);
             return wsm.CurrentWorkspace.FullName;
         }
 
@@ -2076,10 +1410,7 @@ namespace Tests
         {
             form.Show();
             Assert.True((bool)Call(form, "OpenWorkspace", workspace));
-            ScenarioListCtrl list = Field<ScenarioListCtrl>(form.WSCtrls, "_scenarioListCtrl");
-            Field<ListBox>(list, "_lbxScenarios").SelectedItem = name;
-            Call(list, "OpenScenarioHandler", list, EventArgs.Empty);
-            ScenarioCtrl ctrl = (ScenarioCtrl)form.GetScenarioTabPage(name).Controls[0];
+            ScenarioCtrl ctrl = GuiTestUtil.OpenScenarioTab(form, name);
             Call(ctrl, "OnEnter", EventArgs.Empty);
             return ctrl;
         }
@@ -2087,22 +1418,11 @@ namespace Tests
         // OutputTransformer runs on its own; the window's events are handled while it works.
         private static string[] WaitForLines(string file)
         {
-            DateTime end = DateTime.Now.AddSeconds(60);
-            while (!File.Exists(file) && DateTime.Now < end)
-            {
-                Application.DoEvents();
-                System.Threading.Thread.Sleep(50);
-            }
-            Assert.True(File.Exists(file), file);
+            WaitFor(() => File.Exists(file), 60000, file);
             // The file is complete once the process has ended and closed its progress window.
             System.Threading.Thread.Sleep(1000);
             Application.DoEvents();
             return File.ReadAllLines(file);
-        }
-
-        private static string[] Cells(string line)
-        {
-            return Array.ConvertAll(line.Split(','), s => s.Trim());
         }
 
         [Fact]
@@ -2113,11 +1433,12 @@ namespace Tests
             using (ModalAnswerer answerer = new ModalAnswerer())
             {
                 ScenarioCtrl ctrl = OpenScenarioTab(form, workspace, "deer");
+                answerer.Answers[typeof(TallySelectorDialog)] = Press("_btnOk");
 
                 // The selector opens on births for groups as a CSV over every step of the log.
                 Call(ctrl, "TallyGenerateDialogHandler", ctrl, EventArgs.Empty);
 
-                Assert.Equal(new[] { "TallySelectorDialog" }, answerer.Selectors);
+                Assert.Equal(new[] { "TallySelectorDialog" }, answerer.Answered);
                 string[] lines = WaitForLines(Path.Combine(results, "deer_Births_TALLY_deer_0_2_groups.csv"));
                 Assert.Equal(13, lines.Length);
                 Assert.Equal(new[] { "5", "2.000000" }, Cells(lines[5]));
@@ -2134,11 +1455,12 @@ namespace Tests
             using (ModalAnswerer answerer = new ModalAnswerer())
             {
                 ScenarioCtrl ctrl = OpenScenarioTab(form, workspace, "deer");
+                answerer.Answers[typeof(ReportSelectorDialog)] = Press("_btnOk");
 
                 // The selector opens on the births report.
                 Call(ctrl, "ReportGenerateDialogHandler", ctrl, EventArgs.Empty);
 
-                Assert.Equal(new[] { "ReportSelectorDialog" }, answerer.Selectors);
+                Assert.Equal(new[] { "ReportSelectorDialog" }, answerer.Answered);
                 string[] lines = WaitForLines(Path.Combine(results, "deer_REPORT_births_deer.csv"));
                 Assert.Equal(4, lines.Length);
                 Assert.Equal(new[] { "1", "2", "Breed", "0", "0", "3", "0", "10", "0", "0" }, Cells(lines[3]));
@@ -2151,8 +1473,8 @@ namespace Tests
         {
             string workspace = NewWorkspaceWithResults(out string results);
             // Each run of the scenario has its own folder under the results folder.
-            File.WriteAllText(Path.Combine(Directory.CreateDirectory(Path.Combine(results, "deer-1")).FullName, "deer.log"), Log);
-            File.WriteAllText(Path.Combine(Directory.CreateDirectory(Path.Combine(results, "deer-2")).FullName, "deer.log"), Log);
+            File.WriteAllText(Path.Combine(Directory.CreateDirectory(Path.Combine(results, "deer-1")).FullName, "deer.log"), DeerLog);
+            File.WriteAllText(Path.Combine(Directory.CreateDirectory(Path.Combine(results, "deer-2")).FullName, "deer.log"), DeerLog);
             using (BaseForm form = new BaseForm(new WorkspaceManager()))
             {
                 ScenarioCtrl ctrl = OpenScenarioTab(form, workspace, "deer");
@@ -2171,23 +1493,18 @@ namespace Tests
         {
             string workspace = NewWorkspaceWithResults(out string results);
             using (BaseForm form = new BaseForm(new WorkspaceManager()))
+            using (ModalAnswerer answerer = new ModalAnswerer())
             {
                 ScenarioCtrl ctrl = OpenScenarioTab(form, workspace, "deer");
                 // The selector opens on the full census report: Batch queues it, Done closes.
-                int clicks = 0;
-                Timer timer = new Timer { Interval = 100 };
-                timer.Tick += (s, e) =>
+                answerer.Answers[typeof(StreamNetworkReportSelectorDialog)] = dlg =>
                 {
-                    StreamNetworkReportSelectorDialog dlg = Application.OpenForms.OfType<StreamNetworkReportSelectorDialog>().FirstOrDefault(f => f.Visible);
-                    if (dlg == null)
-                        return;
-                    Field<Button>(dlg, clicks++ == 0 ? "_btnOk" : "_btnCancel").PerformClick();
+                    answerer.Answers[typeof(StreamNetworkReportSelectorDialog)] = Press("_btnCancel");
+                    Field<Button>(dlg, "_btnOk").PerformClick();
                 };
-                timer.Start();
 
                 Call(ctrl, "StreamNetworkOutputBatchDialogHandler", ctrl, EventArgs.Empty);
 
-                timer.Dispose();
                 string batch = File.ReadAllText(form.WSMgr.CurrentWorkspace.BatchReportsFileFullName);
                 Assert.Contains("<args><arg>-fullcensus</arg><arg>" + Path.Combine(results, "deer" + LogFile.LogFileSuffix) + "</arg></args>", batch);
             }
@@ -2200,24 +1517,18 @@ namespace Tests
             string workspace = NewWorkspaceWithResults(out string results);
             File.Delete(Path.Combine(results, "deer" + LogFile.LogFileSuffix));
             using (BaseForm form = new BaseForm(new WorkspaceManager()))
+            using (ModalAnswerer answerer = new ModalAnswerer())
             {
                 ScenarioCtrl ctrl = OpenScenarioTab(form, workspace, "deer");
                 bool generateEnabled = true;
-                Timer timer = new Timer { Interval = 100 };
-                timer.Tick += (s, e) =>
+                answerer.Answers[typeof(ReportSelectorDialog)] = dlg =>
                 {
-                    ReportSelectorDialog dlg = Application.OpenForms.OfType<ReportSelectorDialog>().FirstOrDefault(f => f.Visible);
-                    if (dlg == null)
-                        return;
-                    timer.Stop();
                     generateEnabled = Field<Button>(dlg, "_btnOk").Enabled;
                     Field<Button>(dlg, "_btnCancel").PerformClick();
                 };
-                timer.Start();
 
                 Call(ctrl, "ReportGenerateDialogHandler", ctrl, EventArgs.Empty);
 
-                timer.Dispose();
                 Assert.False(generateEnabled);
                 Assert.Empty(Directory.GetFiles(results));
             }
@@ -2230,113 +1541,14 @@ namespace Tests
     [Collection("GUI")]
     public class EventEditorsEVDTests
     {
-        private const BindingFlags ANY = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
-
-        private static object Call(object target, string method, params object[] args)
-        {
-            try
-            {
-                return target.GetType().GetMethod(method, ANY).Invoke(target, args);
-            }
-            catch (TargetInvocationException ex)
-            {
-                System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(ex.InnerException).Throw();
-                throw;
-            }
-        }
-
-        private static T Field<T>(object target, string name)
-        {
-            return (T)target.GetType().GetField(name, ANY).GetValue(target);
-        }
-
-        // Answers modal windows while a handler runs: a message box is closed and its caption
-        // kept; any other form of a listed type is handed to its answer once.
-        private sealed class ModalAnswerer : IDisposable
-        {
-            private readonly Timer _timer = new Timer();
-            public readonly List<string> Captions = new List<string>();
-            public readonly Dictionary<Type, Action<Form>> Answers = new Dictionary<Type, Action<Form>>();
-
-            public ModalAnswerer()
-            {
-                _timer.Interval = 100;
-                _timer.Tick += Tick;
-                _timer.Start();
-            }
-
-            private void Tick(object sender, EventArgs e)
-            {
-                foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
-                {
-                    if (!form.Visible)
-                        continue;
-                    Action<Form> answer;
-                    if (form.GetType().Name.Contains("MessageBox"))
-                    {
-                        Captions.Add(form.Text);
-                        form.Close();
-                    }
-                    else if (Answers.TryGetValue(form.GetType(), out answer))
-                    {
-                        Answers.Remove(form.GetType());
-                        // Run after this tick, so that message boxes the answer opens are closed
-                        // by later ticks.
-                        Form target = form;
-                        form.BeginInvoke((Action)(() => answer(target)));
-                    }
-                }
-            }
-
-            public void Dispose()
-            {
-                _timer.Stop();
-                _timer.Dispose();
-            }
-        }
-
-        // The main window with a workspace holding scenario "Alpha", opened in its tab, with two
-        // terrestrial populations; "Elk" has the traits Sex and Age.
+        // The shared scenario tab with Elk, which also has the trait Age, and a second
+        // terrestrial population "Wolf".
         private static BaseForm OpenScenarioWithElk(out ScenarioCtrl ctrl)
         {
-            WorkspaceManager wsm = TestUtil.NewWorkspace(new GridGeometry(10, 10, true, 1.0));
-            Scenario scenario = new Scenario(wsm);
-            scenario.Name = "Alpha";
-            Assert.True(scenario.Save(Scenario.GetXmlFullName(wsm, "Alpha")));
-
-            BaseForm form = new BaseForm(new WorkspaceManager());
-            form.Show();
-            Assert.True((bool)Call(form, "OpenWorkspace", wsm.CurrentWorkspace.FullName));
-            ScenarioListCtrl list = Field<ScenarioListCtrl>(form.WSCtrls, "_scenarioListCtrl");
-            Field<ListBox>(list, "_lbxScenarios").SelectedItem = "Alpha";
-            Call(list, "OpenScenarioHandler", list, EventArgs.Empty);
-            ctrl = (ScenarioCtrl)form.GetScenarioTabPage("Alpha").Controls[0];
-
-            Assert.True(ctrl.PPMCtrl.AddPopulation("Elk", PopParameters.PopulationType.terrestrial));
+            BaseForm form = GuiTestUtil.OpenScenarioWithElk(out ctrl);
             Assert.True(ctrl.PPMCtrl.AddPopulation("Wolf", PopParameters.PopulationType.terrestrial));
-            PopParameters elk = ctrl.TheScenario.PopParams["Elk"];
-            ProbabilisticTraitInfo sex = new ProbabilisticTraitInfo("Sex");
-            sex.Add("Male", new ProbabilisticTraitValue("Male", 50, 50));
-            sex.Add("Female", new ProbabilisticTraitValue("Female", 50, 50));
-            elk.TraitsData.SetValue(sex, true);
-            ProbabilisticTraitInfo age = new ProbabilisticTraitInfo("Age");
-            age.Add("Young", new ProbabilisticTraitValue("Young", 50, 50));
-            age.Add("Old", new ProbabilisticTraitValue("Old", 50, 50));
-            elk.TraitsData.SetValue(age, true);
+            AddTrait(ctrl.TheScenario.PopParams["Elk"], "Age", "Young", "Old");
             return form;
-        }
-
-        // Adds an event of the type for the population through the scenario's event list and
-        // opens its editor as a double click does; gives back the editor control.
-        private static HexSimEventCtrl OpenNewEvent(ScenarioCtrl ctrl, Type evType, string popName, out HexSimEvent ev)
-        {
-            EventSequenceCtrl events = Field<EventSequenceCtrl>(ctrl, "_esCtrl");
-            ev = events.AddEvent(evType, popName);
-            Assert.NotNull(ev);
-            Call(events, "OpenEventHandler", events, EventArgs.Empty);
-            HexSimEvent opened = ev;
-            HexSimEventDialog dlg = Application.OpenForms.OfType<HexSimEventDialog>().Single(d => d.CurEv == opened);
-            return Field<HexSimEventCtrl>(dlg, "_curEvCtrl");
         }
 
         private static void CheckTrait(HexSimEventCtrl editor, string traitName)
@@ -2543,6 +1755,106 @@ namespace Tests
                 dgv.Rows.Add();
                 dgv.Rows[0].Cells[0].Value = "reach > 3";
                 Assert.Equal(new[] { "reach > 3" }, ev.GetConditionSet(0, NetworkMove.ConditionDataSelection.EndCondition));
+            }
+        }
+    }
+
+    // Values typed into the editors' grids, through the grid's own edit path, reach the data.
+    [Collection("GUI")]
+    public class GridTypedValuesTests
+    {
+        // A Transition event of Elk (traits Sex and Stage) open in its editor, with Stage as the
+        // transition trait, Sex as row trait, and the first matrix added with the Add button.
+        private static DataGridView OpenTransitionMatrix(ScenarioCtrl ctrl, out Transition tr)
+        {
+            AddTrait(ctrl.TheScenario.PopParams["Elk"], "Stage", "Juvenile", "Adult");
+            HexSimEvent ev;
+            TransitionCtrl tc = (TransitionCtrl)OpenNewEvent(ctrl, typeof(Transition), "Elk", out ev);
+            tr = (Transition)ev;
+            Field<HexSimGUIUtils.DropDownStringSelectorCtrl>(tc, "_cbxTransitionTrait").SetSelection("Stage", false);
+            CheckedListBox rows = Field<CheckedListBox>(tc, "_ckbTraits");
+            rows.SetItemChecked(rows.Items.IndexOf("Sex"), true);
+            HexSimGUIUtils.TraitStratifiedMatrixEditCtrl tsm = Field<HexSimGUIUtils.TraitStratifiedMatrixEditCtrl>(tc, "_tsmCtrl");
+            Field<TabControl>(tc, "_tabCtrl").SelectedTab = Field<TabPage>(tc, "_tabMatrices");
+            Field<Button>(tsm, "_btnAdd").PerformClick();
+            return Field<DataGridView>(tsm, "_dgv");
+        }
+
+        [Fact]
+        public void TransitionProbabilityTypedInTheMatrixReachesTheEvent()
+        {
+            ScenarioCtrl ctrl;
+            using (OpenScenarioWithElk(out ctrl))
+            {
+                Transition tr;
+                DataGridView dgv = OpenTransitionMatrix(ctrl, out tr);
+                TraitCombination male = tr.StratifiedMatrix.RowCombinations[0];
+                TraitCombination female = tr.StratifiedMatrix.RowCombinations[1];
+                TraitCombination adult = tr.StratifiedMatrix.ColCombinations[1];
+                // Row 0 is the hidden row of column combinations; the data rows follow it and are
+                // headed by their combination's text.
+                Assert.Equal(male.GetCombinationText(true, tr.StratifiedMatrix.PopTraits), dgv.Rows[1].HeaderCell.Value);
+                Assert.Equal(female.GetCombinationText(true, tr.StratifiedMatrix.PopTraits), dgv.Rows[2].HeaderCell.Value);
+
+                TypeIntoCell(dgv, 1, 1, "0.25", 1, 2);
+                TypeIntoCell(dgv, 1, 1, "lots", 0, 1);
+
+                Assert.Equal(0.25f, tr.StratifiedMatrix.GetValue(0, male, adult));
+                Assert.Equal(0f, tr.StratifiedMatrix.GetValue(0, female, adult));
+            }
+        }
+
+        [Fact]
+        public void SurvivalRateTypedInTheStratifiedDataEditorReachesTheEvent()
+        {
+            ScenarioCtrl ctrl;
+            using (OpenScenarioWithElk(out ctrl))
+            using (Form host = new Form())
+            {
+                Survival survival = (Survival)ctrl.TheScenario.Events.ConstructNewHexSimEvent(typeof(Survival), "Elk");
+                survival.Traits = new List<string> { "Sex" };
+                // 006's editor as the survival editor hosts it, on the event's stratified data.
+                HexSimGUIUtils.TraitStratifiedDataEditCtrl tsd = new HexSimGUIUtils.TraitStratifiedDataEditCtrl();
+                tsd.Dock = DockStyle.Fill;
+                host.Controls.Add(tsd);
+                tsd.SetDataSource(survival.StratifiedData);
+                host.Show();
+                Field<Button>(tsd, "_btnAdd").PerformClick();
+                DataGridView dgv = Field<DataGridView>(tsd, "_dgv");
+                TraitCombination male = survival.StratifiedData.RowCombinations[0];
+                TraitCombination female = survival.StratifiedData.RowCombinations[1];
+                Assert.Equal(male.GetCombinationText(true, survival.StratifiedData.PopTraits), dgv.Rows[0].HeaderCell.Value);
+
+                TypeIntoCell(dgv, 0, 1, "0.75", 0, 0);
+                TypeIntoCell(dgv, 0, 0, "lots", 0, 1);
+
+                Assert.Equal(0.75f, survival.StratifiedData.GetValue(0, female, 0));
+                Assert.Equal(0f, survival.StratifiedData.GetValue(0, male, 0));
+            }
+        }
+
+        [Fact]
+        public void BoundTypedInTheAccumulatorDialogReachesTheAccumulator()
+        {
+            ScenarioCtrl ctrl;
+            using (OpenScenarioWithElk(out ctrl))
+            {
+                PopParameters elk = ctrl.TheScenario.PopParams["Elk"];
+                AccumulatorInfo age = new AccumulatorInfo(elk.AccumulatorData, "Age");
+                using (AccumulatorDialog dlg = new AccumulatorDialog())
+                {
+                    dlg.SetDataSource(age, elk);
+                    dlg.Show();
+                    DataGridView dgv = Field<DataGridView>(Field<AccumulatorInfoCtrl>(dlg, "_accumCtrl"), "_dgv");
+                    int lower = dgv.Columns["Lower"].Index, upper = dgv.Columns["Upper"].Index;
+
+                    TypeIntoCell(dgv, upper, 0, "12.5", lower, 0);
+                    TypeIntoCell(dgv, lower, 0, "2", upper, 0);
+
+                    Assert.Equal(2f, age.Bounds[0].Lower);
+                    Assert.Equal(12.5f, age.Bounds[0].Upper);
+                    Assert.Equal("", dgv.Rows[0].ErrorText);
+                }
             }
         }
     }

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using HexSimDomain;
 using Xunit;
+using static Tests.TestUtil;
 
 namespace Tests
 {
@@ -12,11 +13,6 @@ namespace Tests
         private static string Q(string path)
         {
             return "\"" + path + "\"";
-        }
-
-        private static string[] Cells(string line)
-        {
-            return Array.ConvertAll(line.Split(','), s => s.Trim());
         }
 
         // A 3 by 4 workspace with a two-step series "Habitat": step 1 holds id + 0.5, step 2 twice

@@ -1,20 +1,15 @@
 using System;
 using System.IO;
-using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using SimulatorClient;
 using Xunit;
+using static Tests.TestUtil;
 
 namespace Tests
 {
     public class HexSimMonitorTests
     {
-        private static T Field<T>(object form, string name)
-        {
-            return (T)typeof(HexSimMonitor).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
-        }
-
         // Start with 2 replicates runs the engine (the stand-in in bin/) twice, one after the other,
         // and shows its progress records in the Text tab and the chart; "Close On Completion"
         // closes the window after the second run.
@@ -39,16 +34,14 @@ namespace Tests
                     {
                         TextBox replicates = Field<TextBox>(form, "_tbxReplicates");
                         replicates.Text = "2";
-                        typeof(HexSimMonitor).GetMethod("_tbxReplicates_Validated", BindingFlags.NonPublic | BindingFlags.Instance)
-                            .Invoke(form, new object[] { replicates, EventArgs.Empty });
+                        Call(form, "_tbxReplicates_Validated", replicates, EventArgs.Empty);
                         Field<CheckBox>(form, "_ckbCloseOnCompletion").Checked = true;
                         Field<Button>(form, "_btnStart").PerformClick();
                     };
                     form.FormClosing += (s, e) =>
                     {
                         text = Field<RichTextBox>(form, "_rbxMonitorOutput").Text;
-                        object series = typeof(ChartCtrl).GetField("_series", BindingFlags.NonPublic | BindingFlags.Instance)
-                            .GetValue(Field<ChartCtrl>(form, "_chart"));
+                        object series = Field<object>(Field<ChartCtrl>(form, "_chart"), "_series");
                         chartedReplicates = ((System.Collections.ICollection)series).Count;
                     };
                     Application.Run(form);

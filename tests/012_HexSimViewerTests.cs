@@ -1,10 +1,10 @@
 using System;
 using System.IO;
-using System.Reflection;
 using System.Windows.Forms;
 using HexSimDomain;
 using SpatialGraphics;
 using Xunit;
+using static Tests.TestUtil;
 
 namespace Tests
 {
@@ -54,19 +54,6 @@ namespace Tests
             filter.AddFilter(PvizRecordType.MovePath);
             Call(eng, "SetFilter", filter);
             return eng;
-        }
-
-        private static object Call(object eng, string name, params object[] args)
-        {
-            foreach (MethodInfo m in eng.GetType().GetMethods())
-            {
-                if (m.Name == name && m.GetParameters().Length == args.Length)
-                {
-                    try { return m.Invoke(eng, args); }
-                    catch (TargetInvocationException ex) { throw ex.InnerException; }
-                }
-            }
-            throw new MissingMethodException(name);
         }
 
         private static T Get<T>(object eng, string name)

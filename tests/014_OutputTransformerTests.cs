@@ -1,40 +1,18 @@
 using System;
 using System.IO;
 using Xunit;
+using static Tests.TestUtil;
 
 namespace Tests
 {
     public class OutputTransformerTests
     {
-        // One population, one replicate, two steps: two births at hexagon 5 in step 1, one at
-        // hexagon 7 in step 2, and a census after each step.
+        // Writes TestUtil.DeerLog into the folder as deer.log.
         private static string WriteLog(string dir)
         {
             string path = Path.Combine(dir, "deer.log");
-            File.WriteAllText(path,
-                "# Scenario: C:\\ws\\Scenarios\\deer.xml\n" +
-                "# Population(deer, 0)\n" +
-                "# Trait(deer) : Sex, Female, Male\n" +
-                "# Number of Replicates: 1\n" +
-                "# Time Steps: 2\n" +
-                "# POP,1,2,12,3,4,0\n" +
-                "STP,1,1\n" +
-                "EVR,1,1,0,Reproduction,Breed\n" +
-                "BTH,1,1,0,3,0,0,5,8,0,0\n" +
-                "BTH,1,1,0,3,0,0,5,9,0,0\n" +
-                "EVR,1,1,0,Census,Count deer\n" +
-                "CEN,1,1,0,10,2,5,5\n" +
-                "STP,1,2\n" +
-                "EVR,1,2,0,Reproduction,Breed\n" +
-                "BTH,1,2,0,3,0,0,7,10,0,0\n" +
-                "EVR,1,2,0,Census,Count deer\n" +
-                "CEN,1,2,0,12,3,6,6\n");
+            File.WriteAllText(path, DeerLog);
             return path;
-        }
-
-        private static string[] Cells(string line)
-        {
-            return Array.ConvertAll(line.Split(','), s => s.Trim());
         }
 
         [Fact]

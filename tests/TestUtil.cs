@@ -1,14 +1,79 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.ExceptionServices;
 using HexSimDomain;
 using Xunit;
 
 namespace Tests
 {
-    // Starts a program of the build from bin/, as a user would, and gives back what it printed.
+    // Starts a program of the build from bin/, as a user would, and gives back what it printed;
+    // reaches private members by reflection.
     internal static class TestUtil
     {
+        public const BindingFlags ANY = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+
+        // One population, one replicate, two steps: two births at hexagon 5 in step 1, one at
+        // hexagon 7 in step 2, and a census after each step.
+        public const string DeerLog =
+            "# Scenario: C:\\ws\\Scenarios\\deer.xml\n" +
+            "# Population(deer, 0)\n" +
+            "# Trait(deer) : Sex, Female, Male\n" +
+            "# Number of Replicates: 1\n" +
+            "# Time Steps: 2\n" +
+            "# POP,1,2,12,3,4,0\n" +
+            "STP,1,1\n" +
+            "EVR,1,1,0,Reproduction,Breed\n" +
+            "BTH,1,1,0,3,0,0,5,8,0,0\n" +
+            "BTH,1,1,0,3,0,0,5,9,0,0\n" +
+            "EVR,1,1,0,Census,Count deer\n" +
+            "CEN,1,1,0,10,2,5,5\n" +
+            "STP,1,2\n" +
+            "EVR,1,2,0,Reproduction,Breed\n" +
+            "BTH,1,2,0,3,0,0,7,10,0,0\n" +
+            "EVR,1,2,0,Census,Count deer\n" +
+            "CEN,1,2,0,12,3,6,6\n";
+
+        // Calls the method of that name and number of arguments, a private one of a base class
+        // too, and throws what the method throws.
+        public static object Call(object target, string method, params object[] args)
+        {
+            MethodInfo mi = null;
+            for (Type t = target.GetType(); mi == null && t != null; t = t.BaseType)
+                mi = t.GetMethods(ANY).FirstOrDefault(m => m.Name == method && m.GetParameters().Length == args.Length);
+            if (mi == null)
+                throw new MissingMethodException(target.GetType().Name, method);
+            try
+            {
+                return mi.Invoke(target, args);
+            }
+            catch (TargetInvocationException ex)
+            {
+                ExceptionDispatchInfo.Capture(ex.InnerException).Throw();
+                throw;
+            }
+        }
+
+        // The value of the field, a private one of a base class too.
+        public static T Field<T>(object target, string name)
+        {
+            for (Type t = target.GetType(); t != null; t = t.BaseType)
+            {
+                FieldInfo fi = t.GetField(name, ANY);
+                if (fi != null)
+                    return (T)fi.GetValue(target);
+            }
+            throw new MissingFieldException(target.GetType().Name, name);
+        }
+
+        // The cells of a comma-separated line, trimmed.
+        public static string[] Cells(string line)
+        {
+            return Array.ConvertAll(line.Split(','), s => s.Trim());
+        }
+
         public static string BinDir => Path.GetDirectoryName(typeof(TestUtil).Assembly.Location);
 
         public static string NewDir(string name)
