@@ -72,6 +72,21 @@ namespace Tests
         }
 
         [Fact]
+        public void ABadCellWritesNoMapForItsColumn()
+        {
+            string dir = TestUtil.NewDir("hmc");
+            string csv = Path.Combine(dir, "scores.csv");
+            File.WriteAllText(csv, "HexID,Cover,Depth\n1,0.5,1\n2,1,x\n3,2.5,7\n4,3,8\n");
+            string maps = Path.Combine(dir, "Habitat");
+
+            string output = TestUtil.Run("HexMapConverter.exe", "\"" + csv + "\" true true 2 2 false \"" + maps + "\"", out _);
+
+            Assert.Contains("Error parsing file", output);
+            Assert.True(File.Exists(Path.Combine(maps, "Habitat.1.hxn")));
+            Assert.False(File.Exists(Path.Combine(maps, "Habitat.2.hxn")));
+        }
+
+        [Fact]
         public void TooFewArgumentsPrintUsage()
         {
             string output = TestUtil.Run("HexMapConverter.exe", "scores.csv true true 2 2 false", out int code);

@@ -286,6 +286,39 @@ namespace Tests
         }
 
         [Fact]
+        public void ScoresThatDoNotFitTheGridAreRefusedAndWriteNoMap()
+        {
+            // 130 rows for the 115 hexagons of a 10 x 12 narrow grid.
+            WorkspaceManager wsm = TestUtil.NewWorkspace(new GridGeometry(10, 12, true, 1.0));
+            string csv = Path.Combine(wsm.CurrentWorkspace.FullName, "scores.csv");
+            string text = "HexID,Cover\n";
+            for (int i = 1; i <= 130; i++) text += i + "," + i + "\n";
+            File.WriteAllText(csv, text);
+
+            MethodResult r = wsm.HMMgr.LoadTimeSeriesData("Cover", new HexMapScoreData(csv, true, true));
+
+            Assert.False(r.Status);
+            Assert.StartsWith("Error parsing file", r.Text);
+            Assert.False(File.Exists(Path.Combine(wsm.CurrentWorkspace.FullName, "Spatial Data", "Hexagons", "Cover", "Cover.1.hxn")));
+        }
+
+        [Fact]
+        public void SnxReachesCarryOnlyTheirOwnProperties()
+        {
+            WorkspaceManager wsm = TestUtil.NewWorkspace(new GridGeometry(10, 12, true, 1.0));
+            string snx = Path.Combine(wsm.CurrentWorkspace.FullName, "net.snx");
+            // Reach 1 drains into reach 2; each line is rid, four coordinates, then as in .snw.
+            File.WriteAllText(snx, "1,1,1,2,2,0,1,2,0,len,282.8\n2,2,2,3,3,1,1,0,1,1,len,100,temp,12\n");
+            StreamNetwork network = new StreamNetwork(1, wsm);
+
+            MethodResult r = network.ReadSNX(snx, 0, 0);
+
+            Assert.True(r, r.Text);
+            Assert.Equal(new[] { "len", "temp" }, network.PropertyNames.ToArray());
+            Assert.Equal(282.8f, network.GetNode(1).GetProperty("len"));
+        }
+
+        [Fact]
         public void BitmapIsWrittenLoadedAndCutToARegion()
         {
             string dir = TestUtil.NewDir("bmp");

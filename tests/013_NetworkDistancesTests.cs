@@ -120,6 +120,21 @@ namespace Tests
         }
 
         [Fact]
+        public void OneReachGivesItsOneByOneMatrix()
+        {
+            // A headwater that drains straight into the outlet has no reach below it.
+            string dir = TestUtil.NewDir("nd");
+            string dbf = Path.Combine(dir, "reaches.dbf");
+            WriteDbf(dbf, new[] { "FROM", "TO", "LENGTH" }, new double[,] { { 1, 0, 10 } });
+            string output = Path.Combine(dir, "matrix.txt");
+
+            TestUtil.Run("NetworkDistances.exe", "-dm \"" + dbf + "\" FROM TO LENGTH \"" + output + "\"", out int code);
+
+            Assert.Equal(0, code);
+            Assert.Equal(new[] { "0 " }, File.ReadAllLines(output));
+        }
+
+        [Fact]
         public void DrainageTableGivesSegmentDimensions()
         {
             string dir = TestUtil.NewDir("nd");

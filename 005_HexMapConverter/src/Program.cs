@@ -31,10 +31,12 @@ namespace HexMapConverter
                     continue;
                 // In a 64-bit process the scores are filled through FillScores2, otherwise through
                 // FillScores.
-                if (IntPtr.Size == 8)
-                    d.FillScores2(scores, colId);
-                else 
-                    d.FillScores(scores, colId);
+                MethodResult fill = (IntPtr.Size == 8) ? d.FillScores2(scores, colId) : d.FillScores(scores, colId);
+                if (!fill)
+                {
+                    Console.WriteLine(fill.Text);
+                    continue;
+                }
                 var mapIO = new HexMapIO(gg);
                 var map = new HexMap((uint)hexMapCol, work);
                 string path = System.IO.Path.GetFileName(args[6]);

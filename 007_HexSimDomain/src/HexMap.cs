@@ -508,7 +508,9 @@ namespace HexSimDomain
 		public MethodResult SetSpatialValues(HexMapScoreData hsData, int column, uint count)
 		{
 			float[] scores = CreateScoresArray(count);
-			hsData.FillScores2(scores, column);
+			MethodResult fill = hsData.FillScores2(scores, column);
+			if (!fill)
+				return fill;
 			FindScoreRange(scores);
 
 			_history.SourceFile = hsData.SourceFile;

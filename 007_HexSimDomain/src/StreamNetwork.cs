@@ -356,7 +356,7 @@ namespace HexSimDomain
                         {
                             node.AccessibleReaches.Add(uint.Parse(toks[7 + numIn + numOut + n + 1]));
                         }
-                        for (int n = 6 + numIn + numOut + numAccess; n < max; n += 2)
+                        for (int n = 8 + numIn + numOut + numAccess; n < max; n += 2)
                         {
                             node.AddProperty(toks[n], float.Parse(toks[n + 1]));
                         }

@@ -238,11 +238,13 @@ namespace NetworkDistances
                 // At a headwater the order moves to the next sibling that shares this to-point.
                 // Failing that, it climbs downstream until it finds a reach that still has an
                 // unvisited sibling.
-                int nextTo = _reachesFrom[to][0];
                 List<int> tos = _reachesTo[to];
                 int index = tos.IndexOf(reach);
                 if (index < tos.Count - 1)
                     return tos[index + 1];
+                if (!_reachesFrom.ContainsKey(to))
+                    return -1;
+                int nextTo = _reachesFrom[to][0];
 
                 int done = 0;
                 while (done == 0)
