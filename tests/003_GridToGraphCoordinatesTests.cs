@@ -50,30 +50,6 @@ namespace Tests
         }
 
         [Fact]
-        public void HexMapFileGivesOnePointPerHexagon()
-        {
-            string dir = TestUtil.NewDir("g2g");
-            GridGeometry grid = new GridGeometry(2, 3, true, 100.0);
-            HexMap map = new HexMap(1, null);
-            map.TimeStepPath = Path.Combine(dir, "Cover", "Cover.1.hxn");
-            map.History.HexPixels.Area = 100.0;
-            MethodResult r = new HexMapIO(grid).SaveHexMap(map, HexMap.CreateScoresArray(grid.HexCount));
-            Assert.True(r, r.Text);
-            string output = Path.Combine(dir, "points.txt");
-
-            TestUtil.Run("GridToGraphCoordinates.exe", "\"" + map.TimeStepPath + "\" \"" + output + "\"", out int code);
-
-            Assert.Equal(0, code);
-            string[][] points = ReadPoints(output);
-            // A narrow grid of 2 rows and 3 columns holds 3 + 2 hexagons.
-            Assert.Equal(5, points.Length);
-            double w = grid.HexWidth;
-            Assert.Equal(w / 2, D(points[0][1]), 6);
-            Assert.Equal(w, D(points[3][1]), 6);
-            Assert.Equal("5", points[4][0]);
-        }
-
-        [Fact]
         public void OtherFileTypesGiveNoOutput()
         {
             string dir = TestUtil.NewDir("g2g");

@@ -33,10 +33,10 @@ namespace Tests
             return form;
         }
 
-        // A 40 x 30 pixel 8-bit bitmap of four colours in 10-pixel squares.
-        private static string NewBitmap(string dir)
+        // An 8-bit bitmap of four colours, by default 40 x 30 pixels in 10-pixel squares.
+        private static string NewBitmap(string dir, int width = 40, int height = 30, Func<int, int, int> index = null)
         {
-            const int width = 40, height = 30;
+            index = index ?? ((x, y) => (x / 10 + y / 10) % 4);
             int stride = (width + 3) / 4 * 4;
             using (BinaryWriter w = new BinaryWriter(System.IO.File.Create(Path.Combine(dir, "land.bmp"))))
             {
@@ -54,7 +54,7 @@ namespace Tests
                 for (int y = height - 1; y >= 0; y--)
                 {
                     for (int x = 0; x < stride; x++)
-                        w.Write((byte)(x < width ? (x / 10 + y / 10) % 4 : 0));
+                        w.Write((byte)(x < width ? index(x, y) : 0));
                 }
             }
             return Path.Combine(dir, "land.bmp");
@@ -119,11 +119,16 @@ namespace Tests
         }
 
         [Fact]
-        public void BuildWritesTheHexMapIntoTheWorkspace()
+        public void BuildScoresEachHexagonByTheMeanOfItsPixelsWeights()
         {
-            WorkspaceManager wsm = TestUtil.NewWorkspace(new GridGeometry(10, 10, true, 1.0));
+            // A grid of 4 rows and 5 columns of 20 m hexagons, on a 12 x 9 bitmap of 10 m pixels
+            // (its world file puts its north-west corner at 0, 90): red (2) left of x = 4 and on
+            // the top line, which lies north of the grid, green (1) elsewhere.
+            WorkspaceManager wsm = TestUtil.NewWorkspace(new GridGeometry(4, 5, true, Math.Sqrt(3) * 200));
+            GridGeometry grid = wsm.Grid;
             string dir = TestUtil.NewDir("builder");
-            string bitmap = NewBitmap(dir);
+            string bitmap = NewBitmap(dir, 12, 9, (x, y) => x < 4 || y == 0 ? 2 : 1);
+            System.IO.File.WriteAllText(Path.Combine(dir, "land.bpw"), "10\n0\n0\n-10\n5\n85\n");
             using (HexagonBuilderForm form = OpenBuilderWindow(wsm))
             using (ModalAnswerer answerer = new ModalAnswerer())
             {
@@ -141,20 +146,43 @@ namespace Tests
                 Assert.Equal(0, image.Width % area.Width);
                 Assert.Equal(image.Width / area.Width * area.Height, image.Height);
 
-                // What the Categories dialog does when the user weights the green pixels.
-                Field<PixelCategories>(form, "_categories").GetCategory(1).Weight = 5;
+                // What the Categories dialog does when the user weights green 1 and red 5.
+                Field<PixelCategories>(form, "_categories").GetCategory(1).Weight = 1;
+                Field<PixelCategories>(form, "_categories").GetCategory(2).Weight = 5;
                 answerer.Answers[typeof(SeriesStepChooserForm)] = ChooseSeries("Habitat", 1);
 
                 // The region lies on the workspace grid, so the map goes into this workspace.
                 Call(form, "_btnGenerateHexmap_Click", form, EventArgs.Empty);
 
                 Assert.Empty(answerer.Captions);
-                Assert.True(System.IO.File.Exists(Path.Combine(wsm.CurrentWorkspace.BitmapDataDir.FullName, "land.bmp")));
                 Assert.True(System.IO.File.Exists(Path.Combine(wsm.CurrentWorkspace.BitmapDataDir.FullName, "Habitat.HexMapParams.xml")));
                 HexMap map = wsm.HMMgr["Habitat"].TimeSequence[1];
-                float[] scores = new HexMapIO(wsm.Grid).LoadHexMap(map);
-                Assert.Equal(wsm.Grid.HexCount + 1, (uint)scores.Length);
-                Assert.Equal(wsm.Grid.HexCount.ToString(), Field<Label>(form, "_lblGCount").Text);
+                float[] scores = new HexMapIO(grid).LoadHexMap(map);
+                Assert.Equal(grid.HexCount.ToString(), Field<Label>(form, "_lblGCount").Text);
+                // Hexagons are 2 pixels wide, the first one of each row 0 to 2 pixels from the
+                // west edge, or 1 to 3 on the inset rows: the first two (one on inset rows) lie
+                // on red, the inset rows' second one half on red, the others on green.
+                for (uint hex = 1; hex <= grid.HexCount; hex++)
+                {
+                    System.Drawing.Point cr = grid.GetColumnRow(hex);
+                    bool inset = GridGeometry.IsInsetRow(cr.Y);
+                    double mean = cr.X == 0 || (cr.X == 1 && !inset) ? 5 : cr.X == 1 ? 3 : 1;
+                    Assert.Equal(mean, scores[hex], mean == 3 ? 0.2 : 0);
+                }
+
+                // GridToGraphCoordinates places the hexagons where the grid has their centres,
+                // from the map's pixel origin (0, 1) at 10 m, y counted up from the grid's south.
+                string points = Path.Combine(dir, "points.txt");
+                TestUtil.Run("GridToGraphCoordinates.exe", "\"" + map.TimeStepPath + "\" \"" + points + "\"", out int code);
+                string[] lines = System.IO.File.ReadAllLines(points);
+                Assert.Equal(grid.HexCount, (uint)lines.Length);
+                for (uint hex = 1; hex <= grid.HexCount; hex++)
+                {
+                    System.Drawing.PointF centre = grid.CentralCoordinates(hex);
+                    string[] p = lines[hex - 1].Split(' ');
+                    Assert.Equal(centre.X * grid.HexWidth, double.Parse(p[1]), 3);
+                    Assert.Equal(10 + grid.DistanceNS - centre.Y * grid.HexWidth, double.Parse(p[2]), 3);
+                }
             }
         }
     }

@@ -41,7 +41,7 @@ namespace GridToGraphCoordinates
 
                     HexMapHistory history = HexMapHistory.GetHistory (inputFilePath);
 
-                    grid = new GridGeometry (map.Rows, map.Columns, map.Narrow, history.HexPixels.Area);
+                    grid = new GridGeometry (map.Rows, map.Columns, map.Narrow, history.HexPixels.Area * history.PixelSize * history.PixelSize);
 
                     // The history origin is in pixels, so it is scaled by pixel size to match grid
                     // units.

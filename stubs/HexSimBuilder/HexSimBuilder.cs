@@ -1,13 +1,31 @@
 // Stand-in for the outside hexagon map generator HexSimBuilder.exe, which is not part of this
-// source. It samples no raster. It takes the command lines that 009 gives it,
+// source. It takes the command lines that 009 gives it,
 //   HexSimBuilder "<params.xml>"            (HexagonBuilderForm, which waits for it)
 //   HexSimBuilder -n "<params.xml>" true    (HexagonGeneratorDialog)
-// reads the workspace, the series name and the time step of each <bitmap> or <ascii> from the
-// parameter file that HexMapSource.WriteHexMapParameterFile writes, and writes
-// "<workspace>/Spatial Data/Hexagons/<series>/<series>.<step>.hxn" on the workspace grid with
-// 007's own HexMap writer, every hexagon scored 1. Errors go to stderr, with exit code 1.
+// and reads the parameter file that HexMapSource.WriteHexMapParameterFile writes. Each <bitmap>
+// names an 8-bit bitmap in the workspace's Spatial Data/Bitmaps folder, whose pixels are worth
+// the <weight> of their palette index (0 when not listed); each <ascii> names an ascii grid, whose
+// cells are worth their value (cells holding a nonzero NODATA value are left out). The sample
+// region starts xOffset, yOffset from the raster's north-west corner and is width by height; the
+// workspace grid lies on it, its north-west corner on the region's. Each pixel is sampled at k x k
+// evenly spread points, k the least whole number that puts at least minimumResolution points in a
+// hexagon of the given area; a point inside the region counts for the grid hexagon that holds it
+// (007's GridGeometry) with its pixel's value. A hexagon's score, by <method>:
+//   mean               the mean value of its points
+//   mode               the value most of its points hold (the smaller one on a tie)
+//   nonzerobiasedmode  the mode of its nonzero points, 0 only when all of them are 0
+//   occurrence         1 when any of its points is nonzero, else 0
+//   sum                the sum of its pixels' values, each pixel counted by the share of its
+//                      points that fall in the hexagon
+// A hexagon with no points scores 0. It writes "<workspace>/Spatial Data/Hexagons/<series>/
+// <series>.<step>.hxn" with 007's HexMap writer, and a history with the source, the hexagon size
+// in pixels, the pixel size, the pixel origin (the region offsets in whole pixels), the fraction
+// of a pixel left over, and the weighted categories. Errors go to stderr, with exit code 1.
 using System;
+using System.Collections.Generic;
+using System.Drawing;
 using System.IO;
+using System.Reflection;
 using System.Xml;
 using HexSimDomain;
 
@@ -15,8 +33,6 @@ namespace HexSimBuilder
 {
     static class HexSimBuilder
     {
-        private const float SCORE = 1.0f;
-
         static int Main(string[] args)
         {
             string paramsFile = null;
@@ -35,24 +51,85 @@ namespace HexSimBuilder
                 XmlElement root = doc.DocumentElement;
                 string workspace = root["workspace"].InnerText;
                 string series = root["seriesName"].InnerText;
+                HexMapSource.Method method = (HexMapSource.Method)XMLutil.GetEnum(root, "method", typeof(HexMapSource.Method));
+                double pixelSize = double.Parse(root["pixelSize"].InnerText);
+                double area = XMLutil.GetDouble(root, "area");
+                // The sample region in pixels: west and north offsets, extent east and south.
+                double[] region = new double[4];
+                string[] names = { "xOffset", "yOffset", "width", "height" };
+                for (int i = 0; i < region.Length; i++)
+                    region[i] = XMLutil.GetDouble(root, names[i]) / pixelSize;
 
                 WorkspaceManager wsm = new WorkspaceManager();
                 MethodResult r = wsm.SetWorkspace(workspace);
                 if (!r)
                     return Fail("cannot open workspace " + workspace + ": " + r.Text);
 
-                HexMapIO io = new HexMapIO(wsm.Grid);
-                float[] scores = HexMap.CreateScoresArray(wsm.Grid.HexCount);
-                for (int i = 1; i < scores.Length; i++)
-                    scores[i] = SCORE;
+                float[] weights = new float[256];
+                PixelCategories habitats = new PixelCategories();
+                foreach (XmlElement w in root.SelectNodes("weights/weight"))
+                {
+                    int index = int.Parse(w.GetAttribute("index"));
+                    PixelCategory cat = habitats.GetCategory(index);
+                    cat.Color = Color.FromArgb(int.Parse(w.GetAttribute("color")));
+                    cat.Weight = int.Parse(w.InnerText);
+                    cat.Text = w.GetAttribute("text");
+                    weights[index] = cat.Weight;
+                }
 
+                // Hexagon width and area in pixels; k x k points a pixel give a hexagon at least
+                // minimumResolution points.
+                HexDimensions hexPixels = new HexDimensions(CoordinateType.pixels);
+                hexPixels.Area = area / (pixelSize * pixelSize);
+                int k = Math.Max(1, (int)Math.Ceiling(Math.Sqrt(XMLutil.GetUInt32(root, "minimumResolution") / hexPixels.Area)));
+
+                HexMapIO io = new HexMapIO(wsm.Grid);
                 foreach (XmlElement source in root.SelectNodes("bitmaps/bitmap|asciis/ascii"))
                 {
+                    float[,] values;
+                    if (source.Name == "bitmap")
+                    {
+                        BmpData bmp = new BmpData();
+                        r = bmp.Load(Path.Combine(wsm.CurrentWorkspace.BitmapDataDir.FullName, source.InnerText + ".bmp"));
+                        if (!r)
+                            return Fail(r.Text);
+                        values = new float[bmp.Height, bmp.Width];
+                        for (int y = 0; y < bmp.Height; y++)
+                            for (int x = 0; x < bmp.Width; x++)
+                                values[y, x] = weights[bmp.PixelData[y * bmp.PixelDataStride + x]];
+                    }
+                    else
+                    {
+                        AsciiData ascii = new AsciiData();
+                        r = ascii.Load(source.InnerText);
+                        if (!r)
+                            return Fail(source.InnerText + ": " + r.Text);
+                        values = new float[ascii.Height, ascii.Width];
+                        for (int y = 0; y < ascii.Height; y++)
+                            for (int x = 0; x < ascii.Width; x++)
+                            {
+                                float v = ascii.Data[y * ascii.Width + x];
+                                values[y, x] = (v == ascii.NoData && v != 0) ? float.NaN : v;
+                            }
+                    }
+
                     uint step = uint.Parse(source.GetAttribute("timeStep"));
                     HexMap map = new HexMap(step, wsm);
-                    map.MaxScore = SCORE;
-                    map.MinScore = SCORE;
-                    map.History.SourceFile = source.InnerText;
+                    float[] scores = Score(values, region, k, hexPixels.Width, wsm.Grid, method);
+                    map.FindScoreRange(scores);
+
+                    HexMapHistory history = map.History;
+                    history.SourceFile = source.InnerText;
+                    history.HexPixels.Area = hexPixels.Area;
+                    history.RasterPixelEdge = pixelSize;
+                    // The history has no setter for the pixel size, which only ReadHistory fills;
+                    // its writer writes the field.
+                    typeof(HexMapHistory).GetField("_pixelSize", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(history, pixelSize);
+                    history.PixelOrigin = new Point(Qualified.Floor(region[0]), Qualified.Floor(region[1]));
+                    history.XOffset = region[0] - history.PixelOrigin.X;
+                    history.YOffset = region[1] - history.PixelOrigin.Y;
+                    history.Habitats = habitats;
+
                     map.AssignTimeStepPath(series, step);
                     r = io.SaveHexMap(map, scores);
                     if (!r)
@@ -64,6 +141,73 @@ namespace HexSimBuilder
                 return Fail(ex.Message);
             }
             return 0;
+        }
+
+        // Scores each hexagon of the grid from the raster values (in [row, column], pixel units)
+        // at the k x k points a pixel that lie inside the region.
+        private static float[] Score(float[,] values, double[] region, int k, double hexWidth, GridGeometry grid, HexMapSource.Method method)
+        {
+            float[] scores = HexMap.CreateScoresArray(grid.HexCount);
+            double[] sums = new double[scores.Length];
+            int[] counts = new int[scores.Length];
+            int[] nonzero = new int[scores.Length];
+            Dictionary<float, int>[] tallies = new Dictionary<float, int>[scores.Length];
+            bool mode = method == HexMapSource.Method.mode || method == HexMapSource.Method.nonzerobiasedmode;
+
+            for (int row = Math.Max(0, (int)region[1]); row < Math.Min(values.GetLength(0), region[1] + region[3]); row++)
+                for (int col = Math.Max(0, (int)region[0]); col < Math.Min(values.GetLength(1), region[0] + region[2]); col++)
+                {
+                    float v = values[row, col];
+                    if (float.IsNaN(v))
+                        continue;
+                    for (int i = 0; i < k * k; i++)
+                    {
+                        // The point from the region's north-west corner, in pixels.
+                        double x = col + (i % k + 0.5) / k - region[0];
+                        double y = row + (i / k + 0.5) / k - region[1];
+                        if (x < 0 || y < 0 || x >= region[2] || y >= region[3])
+                            continue;
+                        Point cr = grid.GetColumnRow(new PointF((float)(x / hexWidth), (float)(y / hexWidth)));
+                        if (!grid.ValidColumnRow(cr))
+                            continue;
+                        uint hex = grid.GetIndex((uint)cr.Y, (uint)cr.X);
+                        sums[hex] += v;
+                        counts[hex]++;
+                        if (v != 0)
+                            nonzero[hex]++;
+                        if (!mode)
+                            continue;
+                        if (tallies[hex] == null)
+                            tallies[hex] = new Dictionary<float, int>();
+                        int n;
+                        tallies[hex].TryGetValue(v, out n);
+                        tallies[hex][v] = n + 1;
+                    }
+                }
+
+            for (int hex = 1; hex < scores.Length; hex++)
+            {
+                if (counts[hex] == 0)
+                    continue;
+                switch (method)
+                {
+                    case HexMapSource.Method.mean: scores[hex] = (float)(sums[hex] / counts[hex]); break;
+                    case HexMapSource.Method.sum: scores[hex] = (float)(sums[hex] / (k * k)); break;
+                    case HexMapSource.Method.occurrence: scores[hex] = nonzero[hex] > 0 ? 1 : 0; break;
+                    default:
+                        bool skipZero = method == HexMapSource.Method.nonzerobiasedmode && nonzero[hex] > 0;
+                        int best = 0;
+                        foreach (KeyValuePair<float, int> t in tallies[hex])
+                        {
+                            if ((skipZero && t.Key == 0) || t.Value < best || (t.Value == best && t.Key > scores[hex]))
+                                continue;
+                            best = t.Value;
+                            scores[hex] = t.Key;
+                        }
+                        break;
+                }
+            }
+            return scores;
         }
 
         private static int Fail(string message)
