@@ -7,16 +7,17 @@
 // the <weight> of their palette index (0 when not listed); each <ascii> names an ascii grid, whose
 // cells are worth their value (cells holding a nonzero NODATA value are left out). The sample
 // region starts xOffset, yOffset from the raster's north-west corner and is width by height; the
-// workspace grid lies on it, its north-west corner on the region's. Each pixel is sampled at k x k
-// evenly spread points, k the least whole number that puts at least minimumResolution points in a
-// hexagon of the given area; a point inside the region counts for the grid hexagon that holds it
-// (007's GridGeometry) with its pixel's value. A hexagon's score, by <method>:
+// workspace grid lies on it, its north-west corner on the region's. The region is sampled on a
+// square lattice of minimumResolution points to a hexagon width (the generator's "Sampling
+// Frequency", at least twice the pixels a hexagon is wide); each point counts for the grid hexagon
+// that holds it (007's GridGeometry) with the value of the pixel under it. A hexagon's score, by
+// <method>:
 //   mean               the mean value of its points
 //   mode               the value most of its points hold (the smaller one on a tie)
 //   nonzerobiasedmode  the mode of its nonzero points, 0 only when all of them are 0
 //   occurrence         1 when any of its points is nonzero, else 0
 //   sum                the sum of its pixels' values, each pixel counted by the share of its
-//                      points that fall in the hexagon
+//                      area that its points in the hexagon cover
 // A hexagon with no points scores 0. It writes "<workspace>/Spatial Data/Hexagons/<series>/
 // <series>.<step>.hxn" with 007's HexMap writer, and a history with the source, the hexagon size
 // in pixels, the pixel size, the pixel origin (the region offsets in whole pixels), the fraction
@@ -77,11 +78,9 @@ namespace HexSimBuilder
                     weights[index] = cat.Weight;
                 }
 
-                // Hexagon width and area in pixels; k x k points a pixel give a hexagon at least
-                // minimumResolution points.
                 HexDimensions hexPixels = new HexDimensions(CoordinateType.pixels);
                 hexPixels.Area = area / (pixelSize * pixelSize);
-                int k = Math.Max(1, (int)Math.Ceiling(Math.Sqrt(XMLutil.GetUInt32(root, "minimumResolution") / hexPixels.Area)));
+                uint frequency = XMLutil.GetUInt32(root, "minimumResolution");
 
                 HexMapIO io = new HexMapIO(wsm.Grid);
                 foreach (XmlElement source in root.SelectNodes("bitmaps/bitmap|asciis/ascii"))
@@ -115,7 +114,7 @@ namespace HexSimBuilder
 
                     uint step = uint.Parse(source.GetAttribute("timeStep"));
                     HexMap map = new HexMap(step, wsm);
-                    float[] scores = Score(values, region, k, hexPixels.Width, wsm.Grid, method);
+                    float[] scores = Score(values, region, frequency, hexPixels.Width, wsm.Grid, method);
                     map.FindScoreRange(scores);
 
                     HexMapHistory history = map.History;
@@ -144,8 +143,8 @@ namespace HexSimBuilder
         }
 
         // Scores each hexagon of the grid from the raster values (in [row, column], pixel units)
-        // at the k x k points a pixel that lie inside the region.
-        private static float[] Score(float[,] values, double[] region, int k, double hexWidth, GridGeometry grid, HexMapSource.Method method)
+        // at the lattice points in the region, frequency of them to a hexagon width.
+        private static float[] Score(float[,] values, double[] region, uint frequency, double hexWidth, GridGeometry grid, HexMapSource.Method method)
         {
             float[] scores = HexMap.CreateScoresArray(grid.HexCount);
             double[] sums = new double[scores.Length];
@@ -153,36 +152,38 @@ namespace HexSimBuilder
             int[] nonzero = new int[scores.Length];
             Dictionary<float, int>[] tallies = new Dictionary<float, int>[scores.Length];
             bool mode = method == HexMapSource.Method.mode || method == HexMapSource.Method.nonzerobiasedmode;
+            double spacing = hexWidth / frequency;
 
-            for (int row = Math.Max(0, (int)region[1]); row < Math.Min(values.GetLength(0), region[1] + region[3]); row++)
-                for (int col = Math.Max(0, (int)region[0]); col < Math.Min(values.GetLength(1), region[0] + region[2]); col++)
+            for (int j = 0; (j + 0.5) * spacing < region[3]; j++)
+                for (int i = 0; (i + 0.5) * spacing < region[2]; i++)
                 {
-                    float v = values[row, col];
-                    if (float.IsNaN(v))
+                    // The point from the region's north-west corner, in hexagon widths.
+                    double x = (i + 0.5) / frequency, y = (j + 0.5) / frequency;
+                    int row = (int)Math.Floor(region[1] + y * hexWidth), col = (int)Math.Floor(region[0] + x * hexWidth);
+                    if (row < 0 || col < 0 || row >= values.GetLength(0) || col >= values.GetLength(1) || float.IsNaN(values[row, col]))
                         continue;
-                    for (int i = 0; i < k * k; i++)
-                    {
-                        // The point from the region's north-west corner, in pixels.
-                        double x = col + (i % k + 0.5) / k - region[0];
-                        double y = row + (i / k + 0.5) / k - region[1];
-                        if (x < 0 || y < 0 || x >= region[2] || y >= region[3])
-                            continue;
-                        Point cr = grid.GetColumnRow(new PointF((float)(x / hexWidth), (float)(y / hexWidth)));
-                        if (!grid.ValidColumnRow(cr))
-                            continue;
-                        uint hex = grid.GetIndex((uint)cr.Y, (uint)cr.X);
-                        sums[hex] += v;
-                        counts[hex]++;
-                        if (v != 0)
-                            nonzero[hex]++;
-                        if (!mode)
-                            continue;
-                        if (tallies[hex] == null)
-                            tallies[hex] = new Dictionary<float, int>();
-                        int n;
-                        tallies[hex].TryGetValue(v, out n);
-                        tallies[hex][v] = n + 1;
-                    }
+                    Point cr = grid.GetColumnRow(new PointF((float)x, (float)y));
+                    if (!grid.ValidColumnRow(cr))
+                        continue;
+                    uint hex = grid.GetIndex((uint)cr.Y, (uint)cr.X);
+                    // GetColumnRow moves points of the notches that narrow grids leave at the ends
+                    // of the inset rows to a neighbour; a point counts only inside its hexagon.
+                    PointF centre = grid.CentralCoordinates(hex);
+                    double dx = Math.Abs(x - centre.X);
+                    if (dx > 0.5 || Math.Abs(y - centre.Y) > (1 - dx) / HexDimensions.SqRt3)
+                        continue;
+                    float v = values[row, col];
+                    sums[hex] += v;
+                    counts[hex]++;
+                    if (v != 0)
+                        nonzero[hex]++;
+                    if (!mode)
+                        continue;
+                    if (tallies[hex] == null)
+                        tallies[hex] = new Dictionary<float, int>();
+                    int n;
+                    tallies[hex].TryGetValue(v, out n);
+                    tallies[hex][v] = n + 1;
                 }
 
             for (int hex = 1; hex < scores.Length; hex++)
@@ -192,7 +193,7 @@ namespace HexSimBuilder
                 switch (method)
                 {
                     case HexMapSource.Method.mean: scores[hex] = (float)(sums[hex] / counts[hex]); break;
-                    case HexMapSource.Method.sum: scores[hex] = (float)(sums[hex] / (k * k)); break;
+                    case HexMapSource.Method.sum: scores[hex] = (float)(sums[hex] * spacing * spacing); break;
                     case HexMapSource.Method.occurrence: scores[hex] = nonzero[hex] > 0 ? 1 : 0; break;
                     default:
                         bool skipZero = method == HexMapSource.Method.nonzerobiasedmode && nonzero[hex] > 0;
