@@ -1,7 +1,7 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
-using HexSimDomain;
 using SpatialGraphics;
 using Xunit;
 using static Tests.TestUtil;
@@ -34,74 +34,77 @@ namespace Tests
             return path;
         }
 
-        // SimViewerEngine is internal to HexSimViewer.dll, so it is made and driven by reflection,
-        // set up as a viewer host would: population and traits chosen, trait counts and dispersal
-        // paths let through the filter.
-        private static object NewEngine(string log, out GridGraphics gg, out PvizFromLogFile src)
+        // The viewer's main window, opened on the log as HexSimViewer.exe opens it.
+        private static Form OpenViewer(string log)
         {
-            src = new PvizFromLogFile(log);
-            gg = new GridGraphics(new GridViewCtrl(), new GridGeometry(10, 10, false));
-            NavGraphics ng = new NavGraphics(new NavViewCtrl());
-            Type type = Type.GetType("HexSimViewer.SimViewerEngine, HexSimViewer", true);
-            object eng = Activator.CreateInstance(type, gg, ng, new StatusStrip(), src);
-            Call(eng, "InitializeData");
-            gg.InitDisplay();
-            ng.InitDisplay(gg.CenterHexId, gg.Grid);
-            type.GetProperty("PopulationToUse").SetValue(eng, src.GetPopulationsUsed()["deer"], null);
-            Call(eng, "SelectTraitsInPlaybackData", 0u, null, null);
-            LogFileFilter filter = new LogFileFilter();
-            filter.AddFilter(PvizRecordType.TraitCount);
-            filter.AddFilter(PvizRecordType.MovePath);
-            Call(eng, "SetFilter", filter);
-            return eng;
+            Type type = Type.GetType("HexSimViewer.SimViewerForm, HexSimViewer", true);
+            Form form = (Form)Activator.CreateInstance(type, log);
+            form.Show();
+            return form;
         }
 
-        private static T Get<T>(object eng, string name)
+        // A key pressed on the map view.
+        private static void Press(Form form, Keys key)
         {
+            Call(Field<GridViewCtrl>(form, "_gvc"), "OnKeyDown", new KeyEventArgs(key));
+        }
+
+        private static string Status(Form form)
+        {
+            return string.Join(" ", Field<StatusStrip>(form, "_stsMain").Items.Cast<ToolStripItem>().Where(i => i.Visible).Select(i => i.Text));
+        }
+
+        private static T Get<T>(Form form, string name)
+        {
+            object eng = Field<object>(form, "_engine");
             return (T)eng.GetType().GetProperty(name).GetValue(eng, null);
         }
 
         [Fact]
-        public void PlaybackStepsJumpsAndRunsToTheEndOfTheLog()
+        public void ViewerKeysStepJumpRunToTheEndAndReset()
         {
-            GridGraphics gg;
-            PvizFromLogFile src;
-            object eng = NewEngine(WriteLog(false), out gg, out src);
+            using (Form form = OpenViewer(WriteLog(false)))
+            using (var modal = new GuiTestUtil.ModalAnswerer())
+            {
+                Assert.Contains("R = 1 T = 0", Status(form));
+                Press(form, Keys.T);
+                Press(form, Keys.T);
+                Assert.Equal(2u, Get<uint>(form, "Step"));
 
-            Call(eng, "StepNYears", 2u);
-            Assert.Equal(1u, Get<uint>(eng, "Replicate"));
-            Assert.Equal(2u, Get<uint>(eng, "Step"));
+                modal.Next.Enqueue(dlg =>
+                {
+                    Field<NumericUpDown>(dlg, "_nudReplicate").Value = 2;
+                    Field<NumericUpDown>(dlg, "_nudStep").Value = 2;
+                    Field<Button>(dlg, "_btnOK").PerformClick();
+                });
+                Press(form, Keys.J);
+                Assert.Equal(2u, Get<uint>(form, "Replicate"));
+                Assert.Equal(2u, Get<uint>(form, "Step"));
 
-            Assert.True((MethodResult)Call(eng, "JumpToStep", 2u, 2u));
-            Assert.Equal(2u, Get<uint>(eng, "Replicate"));
-            Assert.Equal(2u, Get<uint>(eng, "Step"));
+                Press(form, Keys.E);
+                Assert.True(Get<bool>(form, "AtEnd"));
+                Assert.Contains("R = 2 T = 3", Status(form));
+                // The last step's trait count is drawn at hexagon 12; step 1's count at 9 is gone.
+                GridGraphics gg = Field<GridGraphics>(form, "_gg");
+                Assert.Equal(1, gg.GetHexagonColor(12));
+                Assert.Equal(0, gg.GetHexagonColor(9));
 
-            Call(eng, "StepToEnd");
-            Assert.True(Get<bool>(eng, "AtEnd"));
-            Assert.Equal(3u, Get<uint>(eng, "Step"));
-            // The last step's trait count is drawn at hexagon 12; step 1's count at 9 is gone.
-            Assert.Equal(1, gg.GetHexagonColor(12));
-            Assert.Equal(0, gg.GetHexagonColor(9));
-
-            Assert.True((MethodResult)Call(eng, "ResetPlayback"));
-            Assert.Equal(1u, Get<uint>(eng, "Replicate"));
-            Assert.Equal(0u, Get<uint>(eng, "Step"));
-            src.CloseFile();
+                Press(form, Keys.Z);
+                Assert.Contains("R = 1 T = 0", Status(form));
+            }
         }
 
         [Fact]
         public void DispersalRecordWithoutPathStopsPlayback()
         {
-            GridGraphics gg;
-            PvizFromLogFile src;
-            object eng = NewEngine(WriteLog(true), out gg, out src);
-
-            Exception ex = Assert.Throws<Exception>(() => Call(eng, "StepToEnd"));
-            Assert.Contains("movepath record with no path data", ex.Message);
-            Assert.False(Get<bool>(eng, "InPlayback"));
-            Assert.False(Get<bool>(eng, "AtEnd"));
-            Assert.Equal(2u, Get<uint>(eng, "Step"));
-            src.CloseFile();
+            using (Form form = OpenViewer(WriteLog(true)))
+            {
+                Exception ex = Assert.Throws<Exception>(() => Press(form, Keys.E));
+                Assert.Contains("movepath record with no path data", ex.Message);
+                Assert.False(Get<bool>(form, "InPlayback"));
+                Assert.False(Get<bool>(form, "AtEnd"));
+                Assert.Equal(2u, Get<uint>(form, "Step"));
+            }
         }
     }
 }

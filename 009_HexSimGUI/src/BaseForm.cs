@@ -286,11 +286,23 @@ namespace HexSimGUI
         #endregion Scenario tabs
 
         /// <summary>
-        /// There is no simulation viewer in this program.
+        /// Starts the simulation viewer, HexSimViewer.exe beside this program, which asks for the
+        /// results log to replay. A viewer that can't be started gives the reason.
         /// </summary>
         public MethodResult LaunchSimViewer()
         {
-            return new MethodResult(false, "The simulation viewer is not available.");
+            System.Diagnostics.Process viewer = new System.Diagnostics.Process();
+            viewer.StartInfo.FileName = string.Format("{0}{1}HexSimViewer.exe", Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), Path.DirectorySeparatorChar);
+            viewer.StartInfo.UseShellExecute = false;
+            try
+            {
+                viewer.Start();
+            }
+            catch (Exception ex)
+            {
+                return new MethodResult(false, ex.Message);
+            }
+            return new MethodResult(true);
         }
 
         #region File menu
