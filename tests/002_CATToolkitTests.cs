@@ -13,7 +13,8 @@ namespace Tests
 {
     // CATToolkit's window, CATDialog, opened stand-alone as 002's Main opens it. Its tabs' private
     // handlers are called by reflection; the file dialogs and message boxes they open are
-    // answered by a timer. The Connectivity tab runs the "Network Flow.exe" stand-in from bin/.
+    // answered by a timer. The Connectivity tab runs the "Network Flow.exe" and pythonflow stand-ins
+    // from bin/.
     [Collection("GUI")]
     public class CATToolkitTests
     {
@@ -168,18 +169,30 @@ namespace Tests
             }
         }
 
-        [Fact]
-        public void ConnectivityTabRunsTheSolverOnTheGraph()
+        // Five nodes and the arcs 1->2 (3), 1->3 (2), 2->4 (2), 3->4 (4), 4->5 (5), as the Graphs
+        // tab writes an LGF graph; the values are capacities to the flow solver and lengths to
+        // the betweenness solver.
+        private static string FiveNodeGraph(string dir)
+        {
+            string graph = Path.Combine(dir, "five.lgf");
+            File.WriteAllLines(graph, new[] { "@nodes", "label ", "1 ", "2 ", "3 ", "4 ", "5 ", "@arcs", "     label capacity ",
+                "1 2 0 3 ", "1 3 1 2 ", "2 4 2 2 ", "3 4 3 4 ", "4 5 4 5 ", "@attributes" });
+            return graph;
+        }
+
+        // Picks the function by its text in the drop-down, sets the graph and output files, runs
+        // and waits for the solver to end; returns the output file's lines.
+        private static string[] RunConnectivity(string function, string expectedCommand)
         {
             string dir = TestUtil.NewDir("cat");
-            string graph = Path.Combine(dir, "habitat.lgf");
-            LgfFile.ConvertHexmapToLgf(new float[] { 0, 1, 2, 3, 4 }, null, graph, new GridGeometry(2, 2, false),
-                LgfFile.LgfGraphType.LEMONDIRECTED, false, 0, false, 0);
-            string output = Path.Combine(dir, "flow.txt");
+            string graph = FiveNodeGraph(dir);
+            string output = Path.Combine(dir, "values.txt");
             using (CATDialog dialog = OpenCatWindow())
             using (ModalAnswerer answerer = new ModalAnswerer())
             {
                 CatFileCtrl ctrl = Field<CatFileCtrl>(dialog, "_catFileCtrl");
+                ComboBox functions = Field<ComboBox>(ctrl, "_cbxFunction");
+                functions.SelectedIndex = functions.Items.Cast<KeyValuePair<Enum, string>>().ToList().FindIndex(i => i.Value == function);
                 answerer.Next.Enqueue(FileName(graph));
                 Call(ctrl, "_btnGraphFileBrowse_Click", ctrl, EventArgs.Empty);
                 answerer.Next.Enqueue(FileName(output));
@@ -190,9 +203,28 @@ namespace Tests
                 // The solver runs on its own; the panel logs the output file when it exits.
                 WaitFor(() => OutputLog(dialog).Contains("Wrote output file " + output));
                 Assert.Empty(answerer.Captions);
-                Assert.Contains("Network Flow.exe -mft ", OutputLog(dialog));
-                Assert.Equal(new[] { "node flow", "1 0", "2 0", "3 0", "4 0" }, File.ReadAllLines(output));
+                Assert.Contains(expectedCommand, OutputLog(dialog));
+                return File.ReadAllLines(output);
             }
+        }
+
+        [Fact]
+        public void ConnectivityTabRunsMaxFlowOnTheGraph()
+        {
+            // Maximum flows: 1->2 3, 1->3 2, 1->4 and 1->5 4 (2 by way of 2, 2 by way of 3),
+            // 2->4 and 2->5 2, 3->4 and 3->5 4, 4->5 5, the others 0; a node's value is the flow
+            // it sends or takes in, summed over all of them.
+            Assert.Equal(new[] { "node flow", "1 13", "2 11", "3 14", "4 25", "5 15" },
+                RunConnectivity("[Beta] Maximum Flow", "Network Flow.exe -mft "));
+        }
+
+        [Fact]
+        public void ConnectivityTabRunsBetweennessCentralityOnTheGraph()
+        {
+            // Shortest paths through a node: 1->4 (length 5 by way of 2, not 6 by way of 3) and
+            // 1->5 pass 2; 1->5, 2->5 and 3->5 pass 4.
+            Assert.Equal(new[] { "node value", "1 0", "2 2", "3 0", "4 3", "5 0" },
+                RunConnectivity("Shortest-Path Betweenness Centrality", "pythonflow.exe -b -a 0.05"));
         }
 
         [Fact]
