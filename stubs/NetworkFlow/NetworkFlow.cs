@@ -20,11 +20,12 @@
 //   -mcf2  Time-Series Min Cost Flow: the graph's node supplies (the Graphs tab writes them on a
 //          graph of two or more hexmaps: positive on the first layer, negative on the last) are
 //          moved at least cost: each positive node sends the supply fraction of its supply, each
-//          negative node takes up to its demand; a node's value is the flow through it.
+//          negative node takes up to its demand; a node's value is the flow through it. It
+//          fails on a graph without supplies.
 // The nodes that take part: all, less those whose data value equals the -n no-data value (data
 // is the -i file's second column, else the node's supply); arcs whose capacity equals it are left
-// out too. Without -d, a -i file lists the sources (one node id a line, as a "node value" file or
-// the HexMaps tab's table). With -d (Coordinate Data) the -i file is 003's "id x y" file, and only
+// out too. Without -d, a -i file lists the sources of the pairs (one node id a line, as a
+// "node value" file or the HexMaps tab's table). With -d (Coordinate Data) the -i file is 003's "id x y" file, and only
 // pairs at most maxDistance apart are taken (0: any distance). -s divides every value by the
 // largest one. -t is accepted and unused. Progress lines go to stdout, which CatFileCtrl copies
 // into its log; errors go to stderr, with exit code 1.
