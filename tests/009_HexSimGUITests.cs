@@ -1858,4 +1858,132 @@ namespace Tests
             }
         }
     }
+
+    // The Scenario menu's Display Spatial Data, Show Usage and Import Event, the workspace
+    // panel's Save As, and the event list's double-click, in the main window as the user opens it.
+    [Collection("GUI")]
+    public class ScenarioMenuAndEventListTests
+    {
+        private static ToolStripMenuItem Item(ToolStripMenuItem menu, string text)
+        {
+            return menu.DropDownItems.OfType<ToolStripMenuItem>().Single(i => i.Text == text);
+        }
+
+        [Fact]
+        public void ScenarioMenuOffersItsItemsAndTheSpatialDataViewerExportsACsvLinePerHexagon()
+        {
+            ScenarioCtrl ctrl;
+            using (BaseForm form = OpenMainWindow(out ctrl))
+            using (ModalAnswerer answerer = new ModalAnswerer())
+            {
+                ToolStripMenuItem menu = Field<ToolStripMenuItem>(ctrl, "_mnuScenario");
+                Assert.Subset(new HashSet<string>(menu.DropDownItems.Cast<ToolStripItem>().Select(i => i.Text)),
+                    new HashSet<string> { "Display Spatial Data", "Show Usage", "Import Event" });
+
+                // A hexmap file of the workspace grid, scores 0 to 6, displayed and saved as CSV.
+                GridGeometry grid = form.WSMgr.Grid;
+                string dir = NewDir("display");
+                HexMap map = new HexMap();
+                map.TimeStepPath = Path.Combine(dir, "Habitat.1.hxn");
+                float[] scores = HexMap.CreateScoresArray(grid.HexCount);
+                for (int i = 1; i < scores.Length; i++)
+                    scores[i] = i % 7;
+                Assert.True(new HexMapIO(grid).SaveHexMap(map, scores));
+
+                Item(menu, "Display Spatial Data").PerformClick();
+                SpatialDataViewer viewer = Application.OpenForms.OfType<SpatialDataViewer>().Single();
+                try
+                {
+                    ToolStripMenuItem file = Field<ToolStripMenuItem>(viewer, "_mnuFile");
+                    answerer.Next.Enqueue(FileName(map.TimeStepPath));
+                    Item(file, "Display HexMap").PerformClick();
+                    string csv = Path.Combine(dir, "habitat.csv");
+                    answerer.Next.Enqueue(FileName(csv));
+                    Item(Item(file, "Save As"), "CSV File").PerformClick();
+
+                    string[] lines = File.ReadAllLines(csv);
+                    Assert.Equal((int)grid.HexCount + 1, lines.Length);
+                    Assert.Equal(new[] { "9", "2.000000" }, Cells(lines[9]));
+                    Assert.Empty(answerer.Captions);
+                }
+                finally
+                {
+                    viewer.Close();
+                }
+            }
+        }
+
+        [Fact]
+        public void SaveAsOfAListedScenarioListsTheCopyAtOnce()
+        {
+            string workspace = NewWorkspaceWithScenarios("Alpha");
+            using (BaseForm form = OpenMainWindow(workspace))
+            using (ModalAnswerer answerer = new ModalAnswerer())
+            {
+                ScenarioListCtrl list = Field<ScenarioListCtrl>(form.WSCtrls, "_scenarioListCtrl");
+                ListBox box = Field<ListBox>(list, "_lbxScenarios");
+                box.SelectedItem = "Alpha";
+                answerer.Next.Enqueue(FileName(Path.Combine(workspace, "Scenarios", "Beta.xml")));
+
+                Call(list, "SaveScenarioAsHandler", list, EventArgs.Empty);
+
+                Assert.Equal(new[] { "Alpha", "Beta" }, box.Items.Cast<string>());
+                Assert.Equal("Beta", form.WSMgr.Scenarios["Beta"].Name);
+                Assert.Empty(answerer.Captions);
+            }
+        }
+
+        [Fact]
+        public void EventOpenedByADoubleClickKeepsItsTick()
+        {
+            ScenarioCtrl ctrl;
+            using (BaseForm form = OpenScenarioWithElk(out ctrl))
+            {
+                EventSequenceCtrl events = Field<EventSequenceCtrl>(ctrl, "_esCtrl");
+                HexSimEvent ev = events.AddEvent(typeof(Census), "Elk");
+                ListView list = Field<ListView>(events, "_lvwEvents");
+                ListViewItem item = list.Items.Cast<ListViewItem>().Single(i => i.Tag == ev);
+
+                // Two presses on the event's name as the window system delivers them to the
+                // control that Mono's list view draws its items in.
+                Control items = Field<Control>(list, "item_control");
+                System.Drawing.Rectangle r = item.Bounds;
+                IntPtr at = (IntPtr)(((r.Top + r.Height / 2) << 16) | (r.Left + 60));
+                foreach (int msg in new[] { 0x201, 0x202, 0x203, 0x202 })
+                    Call(items, "WndProc", Message.Create(items.Handle, msg, (IntPtr)(msg == 0x202 ? 0 : 1), at));
+
+                Assert.Contains(Application.OpenForms.OfType<HexSimEventDialog>(), d => d.CurEv == ev);
+                Assert.False(ev.EventOff);
+                Assert.True(item.Checked);
+            }
+        }
+
+        [Fact]
+        public void MutationEventWithAMutatorLocusOpens()
+        {
+            ScenarioCtrl ctrl;
+            using (BaseForm form = OpenScenarioWithElk(out ctrl))
+            {
+                PopParameters elk = ctrl.TheScenario.PopParams["Elk"];
+                elk.UseGeneticsData = true;
+                elk.GeneticsData.SetValue(new LocusInfo("L1", 3, LocusInfo.DistributionType.random));
+                HexSimEvent ev;
+                MutateCtrl editor = Assert.IsType<MutateCtrl>(OpenNewEvent(ctrl, typeof(Mutate), "Elk", out ev));
+
+                // Add Locus > L1 in the mutators' context menu.
+                Call(editor, "ctxDgv_Opening", editor, new System.ComponentModel.CancelEventArgs());
+                Item(Field<ToolStripMenuItem>(editor, "_mnuAddMutator"), "L1").PerformClick();
+                Assert.Equal(new[] { "L1" }, ((Mutate)ev).LocusNames);
+
+                // Closed and opened again, the editor lists the locus with its error text.
+                Application.OpenForms.OfType<HexSimEventDialog>().Single(d => d.CurEv == ev).Close();
+                Assert.True(ctrl.EventDialogMgr.OpenEditorDialog(ev, form));
+                HexSimEventDialog dlg = Application.OpenForms.OfType<HexSimEventDialog>().Single(d => d.CurEv == ev);
+                DataGridView dgv = Field<DataGridView>(Field<MutateCtrl>(dlg, "_curEvCtrl"), "_dgvMutators");
+                DataGridViewCell cell = Assert.Single(dgv.Rows.Cast<DataGridViewRow>()).Cells[0];
+                Assert.Equal("L1", cell.Value);
+                Assert.Equal(((Mutate)ev).ValidMutatorData("L1").Text, cell.ErrorText);
+            }
+        }
+    }
 }

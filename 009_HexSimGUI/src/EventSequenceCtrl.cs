@@ -29,6 +29,9 @@ namespace HexSimGUI
         private HexSimEventDialogMgr _dialogMgr;
         // True while the list is rebuilt, so the check handler ignores the ticks it sets.
         private bool _updating;
+        // True while a double-click is pressed: it opens the event, and the list's own toggle of
+        // the tick that comes with it is undone.
+        private bool _doubleClicking;
 
         public EventsMgr EvMgr
         {
@@ -77,8 +80,11 @@ namespace HexSimGUI
             this._lvwEvents.TabIndex = 0;
             this._lvwEvents.View = View.Details;
             this._lvwEvents.ItemCheck += new ItemCheckEventHandler(this._lvwEvents_ItemCheck);
+            this._lvwEvents.ItemChecked += new ItemCheckedEventHandler(this._lvwEvents_ItemChecked);
             this._lvwEvents.SelectedIndexChanged += new EventHandler(this._lvwEvents_SelectedIndexChanged);
             this._lvwEvents.DoubleClick += new EventHandler(this.OpenEventHandler);
+            this._lvwEvents.MouseDown += new MouseEventHandler(this._lvwEvents_MouseDown);
+            this._lvwEvents.MouseUp += new MouseEventHandler(this._lvwEvents_MouseUp);
             // 
             // _flpButtons
             // 
@@ -228,19 +234,44 @@ namespace HexSimGUI
         }
 
         /// <summary>
-        /// Ticking switches the event on, unticking switches it off. Permanent events stay on.
+        /// Ticking switches the event on, unticking switches it off. Permanent events stay on, and
+        /// a double-click, which opens the event, leaves its tick as it was.
         /// </summary>
         private void _lvwEvents_ItemCheck(object sender, ItemCheckEventArgs e)
         {
             if (_updating)
                 return;
             HexSimEvent ev = (HexSimEvent)_lvwEvents.Items[e.Index].Tag;
-            if (ev.Permanent)
+            if (ev.Permanent || _doubleClicking)
             {
                 e.NewValue = e.CurrentValue;
                 return;
             }
             ev.EventOff = (e.NewValue != CheckState.Checked);
+        }
+
+        /// <summary>
+        /// Mono ticks or unticks the item whatever ItemCheck left in NewValue, so a tick that
+        /// disagrees with the event is put back.
+        /// </summary>
+        private void _lvwEvents_ItemChecked(object sender, ItemCheckedEventArgs e)
+        {
+            if (_updating || e.Item.Checked != ((HexSimEvent)e.Item.Tag).EventOff)
+                return;
+            HexSimEvent ev = (HexSimEvent)e.Item.Tag;
+            _updating = true;
+            e.Item.Checked = !ev.EventOff;
+            _updating = false;
+        }
+
+        private void _lvwEvents_MouseDown(object sender, MouseEventArgs e)
+        {
+            _doubleClicking = e.Clicks > 1;
+        }
+
+        private void _lvwEvents_MouseUp(object sender, MouseEventArgs e)
+        {
+            _doubleClicking = false;
         }
 
         private void OpenEventHandler(object sender, EventArgs e)

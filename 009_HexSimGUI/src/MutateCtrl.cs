@@ -248,7 +248,11 @@ namespace HexSimGUI {
                 return;
             }
             foreach (string locusName in _curEv.LocusNames) {
-                _dgvMutators.Rows.Add(new object[] { locusName });
+                // The row gets its name before it is added, because Mono raises RowsAdded before
+                // it fills the values that Rows.Add(values) is given.
+                DataGridViewRow dgvRow = new DataGridViewRow();
+                dgvRow.CreateCells(_dgvMutators, locusName);
+                _dgvMutators.Rows.Add(dgvRow);
             }
             // Reattached only after the refill. The early return above leaves the handler
             // detached, so no grid reload runs until a later call reaches this line.

@@ -27,6 +27,9 @@ namespace HexSimGUI
         public ReportSelectorDialog(WorkspaceManager sdMgr, ActionRequest requestedAction)
         {
             InitializeComponent();
+            // The trait list's height as laid out at the designed size, before its row takes up
+            // the room that hidden rows leave.
+            _tSelHeight = _tSel.Height;
 
             _sdMgr = sdMgr;
             // This runs before the report type list is filled, so every dependent control starts
@@ -441,14 +444,20 @@ namespace HexSimGUI
             _stepCtrlsHeight += _nbxStepStop.Height + _nbxStepStop.Margin.Vertical;
 
 			_traitCtrlsHeight = _cbxPopulation.Height + _cbxPopulation.Margin.Vertical;
-			_traitCtrlsHeight += _tSel.Height + _tSel.Margin.Vertical;
+			_traitCtrlsHeight += _tSelHeight + _tSel.Margin.Vertical;
 
-			// The base height is the whole table minus the optional step and trait rows, so
-			// AdjustFormSize adds back only the rows in use. For example, two step boxes 20 px
-			// tall with 3 px margins give 2 * (20 + 6) = 52.
-			_baseHeight = _tlp.Height + _tlp.Margin.Vertical;
-            _baseHeight -= _stepCtrlsHeight;
-			_baseHeight -= _traitCtrlsHeight;
+			// The base height is the rows that always show (file, report type, raw count and
+			// buttons), so AdjustFormSize adds back only the optional rows in use. The rows are
+			// measured one by one: rows of hidden controls may already be laid out at 0 and the
+			// trait list's row stretched over the room they leave. For example, two step boxes
+			// 20 px tall with 3 px margins give 2 * (20 + 6) = 52.
+			int[] rowHeights = _tlp.GetRowHeights();
+			_baseHeight = _tlp.Margin.Vertical + _chkOutputRawCount.Height + _chkOutputRawCount.Margin.Vertical;
+			for (int row = 0; row < rowHeights.Length; row++)
+			{
+				if (row < _tlp.GetRow(_nbxStepStart) || row > _tlp.GetRow(_tSel))
+					_baseHeight += rowHeights[row];
+			}
 
 			AdjustFormSize();
         }
@@ -465,6 +474,7 @@ namespace HexSimGUI
 		private int																	_baseHeight;
 		private int																	_stepCtrlsHeight;
 		private int																	_traitCtrlsHeight;
+		private int																	_tSelHeight;
 		private WorkspaceManager													_sdMgr;
 		private string																_logFileFullName;
 		private LogFile																_logFile;

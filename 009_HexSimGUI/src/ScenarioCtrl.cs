@@ -195,7 +195,10 @@ namespace HexSimGUI
             _mnuScenario.DropDownItems.Add(_recoverAllMenuItem);
             _mnuScenario.DropDownItems.Add(new ToolStripSeparator());
             _mnuScenario.DropDownItems.Add(_assignGloballyMenuItem);
+            _mnuScenario.DropDownItems.Add(_showUsageItem);
+            _mnuScenario.DropDownItems.Add(_importEventMenuItem);
             _mnuScenario.DropDownItems.Add( _generateTallyHexmap );
+            _mnuScenario.DropDownItems.Add(_displayHexmapMenuItem);
             _mnuScenario.DropDownItems.Add(_generateReport);
             if (BaseForm.GetPreference("//aquatic/use") == "true")
             {

@@ -189,6 +189,12 @@ namespace HexSimGUI
 				// This removes the companion file with a trailing "~", for example "A.xml~".
 				// File.Delete does not throw when the file is absent.
 				File.Delete(string.Format("{0}~", saveFile));
+                // A copy written among the workspace's scenarios is listed at once, as reopening
+                // the workspace would list it.
+                string copyName = Path.GetFileNameWithoutExtension(saveFile);
+                if (Path.GetDirectoryName(Path.GetFullPath(saveFile)) == workspace.ScenariosDir.FullName.TrimEnd(Path.DirectorySeparatorChar)
+                    && Scenario.IsScenarioFile(saveFile) && !TheBaseForm.WSMgr.Scenarios.ContainsKey(copyName))
+                    TheBaseForm.WSMgr.Scenarios.Add(copyName, new Scenario(saveFile, TheBaseForm.WSMgr));
             }
             catch (Exception ex)
             {
