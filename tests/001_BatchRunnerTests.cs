@@ -1,5 +1,7 @@
+using System.Collections.Generic;
 using System.IO;
 using System.Text.RegularExpressions;
+using HexSimDomain;
 using Xunit;
 
 namespace Tests
@@ -36,13 +38,18 @@ namespace Tests
         }
 
         // A batch of one scenario with 2 replicates runs the engine (the stand-in in bin/) once per
-        // replicate, prints its output under the scenario's name and reports each completion.
+        // replicate, prints its output under the scenario's name and reports each completion. Each
+        // replicate leaves its results log in its own run folder under the scenario's results
+        // folder, with both populations, every step and a census of each population.
         [Fact]
         public void BatchRunsEachReplicateThroughTheEngine()
         {
             string ws = Path.Combine(TestUtil.NewDir("br"), "ws");
             Directory.CreateDirectory(Path.Combine(ws, "Scenarios"));
-            File.WriteAllText(Path.Combine(ws, "Scenarios", "fish.xml"), "<scenario><population><name>fish</name><initialSize>50</initialSize></population>"
+            File.WriteAllText(Path.Combine(ws, "Scenarios", "fish.xml"), "<scenario><population><name>fish</name><initialSize>50</initialSize><traits><accumulatedTrait name=\"Age\" accumulator=\"Years\">"
+                + "<value name=\"Young\" threshold=\"0\" /><value name=\"Old\" threshold=\"2\" /></accumulatedTrait></traits></population>"
+                + "<population><name>heron</name><initialSize>4</initialSize><traits><probabilisticTrait name=\"Sex\">"
+                + "<value name=\"Female\" init=\"50\" birth=\"50\" /><value name=\"Male\" init=\"50\" birth=\"50\" /></probabilisticTrait></traits></population>"
                 + "<simulationParameters><timesteps>3</timesteps></simulationParameters></scenario>");
             string batch = Path.Combine(ws, "batchFile_Scenarios.xml");
             File.WriteAllText(batch, "<batchFile><workspace>" + ws + "</workspace><scenario replicates=\"2\">fish</scenario></batchFile>");
@@ -52,6 +59,25 @@ namespace Tests
             Assert.Equal(2, Regex.Matches(output, "Simulation Complete").Count);
             Assert.Contains("fish: Replicate 1, time step 3 of 3, population fish: 50", output);
             Assert.Contains("fish: Replicate 2, time step 3 of 3, population fish: 50", output);
+
+            for (int rep = 1; rep <= 2; rep++)
+            {
+                string logPath = Path.Combine(ws, "Results", "fish", "fish-" + rep, "fish.log");
+                LogFile log = new LogFile(logPath);
+                Assert.Equal(new[] { "fish", "heron" }, log.Header.PopulationNames.Values);
+                Assert.Equal(new[] { "Young", "Old" }, log.Header.Traits[0]["Age"]);
+                Assert.Equal(new[] { "Female", "Male" }, log.Header.Traits[1]["Sex"]);
+                List<uint> steps = new List<uint>();
+                for (PvizData r = log.GetNextRecord(new LogFileFilter()); r is PvizSimClock clock; r = log.GetNextRecord(new LogFileFilter()))
+                    steps.Add(clock.TimeStep);
+                log.Close();
+                Assert.Equal(new uint[] { 1, 2, 3 }, steps);
+
+                CensusFromLogFile.Create(logPath, false);
+                string[] census = File.ReadAllLines(Path.Combine(ws, "Results", "fish", "fish-" + rep, "fish.1.Census.csv"));
+                Assert.Equal(4, census.Length);
+                Assert.Equal(new[] { "1", "3", "4", "4", "0", "1" }, TestUtil.Cells(census[3]));
+            }
         }
     }
 }
