@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -1060,15 +1061,24 @@ namespace Tests
     [Collection("GUI")]
     public class WSSpatialDataTreeViewTests
     {
-        // Enters one conversion rule, picks Create or Overwrite and applies the conversions.
+        // Types one conversion rule into the grid's new row as a user does, picks Create or
+        // Overwrite and applies the conversions.
         private static Action<Form> ConvertRange(bool loClosed, float lo, float hi, bool hiClosed, float newValue, bool overwrite)
         {
             return form =>
             {
-                ScoreConversionsCtrl scc = Field<ScoreConversionsCtrl>(form, "_scc");
-                scc.ReplacementTable.Rows.Add(loClosed, lo, hi, hiClosed, newValue);
+                DataGridView dgv = Field<DataGridView>(Field<ScoreConversionsCtrl>(form, "_scc"), "_dgv");
+                int row = dgv.NewRowIndex;
+                TypeIntoCell(dgv, 1, row, lo.ToString());
+                TypeIntoCell(dgv, 2, row, hi.ToString());
+                TypeIntoCell(dgv, 4, row, newValue.ToString(), 1, row);
+                dgv[0, row].Value = loClosed;
+                dgv[3, row].Value = hiClosed;
                 Field<RadioButton>(form, overwrite ? "_rbnOverwrite" : "_rbnCreate").Checked = true;
                 Field<Button>(form, "_btnAccept").PerformClick();
+                // A refused rule leaves the dialog open.
+                if (form.DialogResult != DialogResult.OK)
+                    form.DialogResult = DialogResult.Cancel;
             };
         }
 
@@ -1274,8 +1284,6 @@ namespace Tests
             using (ModalAnswerer answerer = new ModalAnswerer())
             {
                 answerer.Next.Enqueue(ConvertRange(true, 7, 3, false, 0, true));
-                // The dialog refuses the answer and stays open until cancelled.
-                answerer.Next.Enqueue(Cancel);
                 WSSpatialDataTreeView tree = Select(form, "Habitat");
 
                 Call(tree, "ReplaceRangesHandler", tree, EventArgs.Empty);
@@ -1379,6 +1387,143 @@ namespace Tests
 
                 Assert.Equal(new[] { "Cannot Import Hexmap Scores" }, answerer.Captions);
                 Assert.Equal(Scores(form.WSMgr.Grid, 1), ReadScores(form, StepFile(workspace, "Habitat", 1)));
+            }
+        }
+
+        // Issue 14: Import Barriers, the menu of the right-clicked node, typed network path.
+
+        [Fact]
+        public void ImportBarriersOfAPolylineShapefileSetsEdgesAlongItsSegments()
+        {
+            string workspace = NewWorkspaceWithHexmaps("Habitat");
+            using (BaseForm form = OpenMainWindow(workspace))
+            using (ModalAnswerer answerer = new ModalAnswerer())
+            {
+                // Two segments, west to north to east, in coordinates 1000 east and 2000 north of
+                // the grid's; the offsets take them back.
+                GridGeometry grid = form.WSMgr.Grid;
+                double ew = grid.DistanceEW, ns = grid.DistanceNS;
+                List<EsriPoint> points = new List<EsriPoint> {
+                    new EsriPoint(1000 + 0.1 * ew, 2000 + 0.5 * ns), new EsriPoint(1000 + 0.5 * ew, 2000 + 0.9 * ns), new EsriPoint(1000 + 0.9 * ew, 2000 + 0.2 * ns) };
+                string shp = Path.Combine(TestUtil.NewDir("shp"), "roads.shp");
+                EsriPolyLineShpFileWriter writer = new EsriPolyLineShpFileWriter(shp, new EsriBoundingBox(1000, 2000, 1000 + ew, 2000 + ns));
+                writer.WriteRecords(new List<EsriPolyLineRecord> { new EsriPolyLineRecord(points) });
+                writer.Close();
+                answerer.Next.Enqueue(form2 =>
+                {
+                    Field<Button>(form2, "_btnBrowse").PerformClick();
+                    ComboBox series = Field<ComboBox>(form2, "_cbxSeries");
+                    series.Text = "Roads";
+                    Call(form2, "_cbxSeries_Validated", series, EventArgs.Empty);
+                    Field<ComboBox>(form2, "_cbxStep").SelectedIndex = 0;
+                    Field<HexSimGUIUtils.NumDoubleBox>(form2, "_nbxXoffset").Number = 1000;
+                    Field<HexSimGUIUtils.NumDoubleBox>(form2, "_nbxYoffset").Number = 2000;
+                    Field<Button>(form2, "_btnOK").PerformClick();
+                });
+                answerer.Next.Enqueue(FileName(shp));
+                WSSpatialDataTreeView tree = Tree(form);
+
+                Call(tree, "ImportBarriersHandler", tree, EventArgs.Empty);
+
+                Assert.Empty(answerer.Captions);
+                Assert.Equal(new[] { "Habitat", "Roads" }, ListedSeries(form));
+                EdgeBarriers step = new EdgeBarriers(1, form.WSMgr);
+                string file = Path.Combine(workspace, "Spatial Data", "Barriers", "Roads", "Roads.1.hbf");
+                Assert.True(step.LoadFromFile(file, false));
+                // The segments as the grid draws them: y from the north edge.
+                PointF[] line = points.Select(p => grid.AbstractCoordinates((float)p.X - 1000, (float)(ns - (p.Y - 2000)))).ToArray();
+                float along = 0;
+                for (uint hex = 1; hex <= grid.HexCount; hex++)
+                {
+                    PointF[] corners = grid.GetAbstractPoints(hex);
+                    for (uint edge = 0; edge < GridGeometry.EDGES; edge++)
+                    {
+                        if (step.Category(hex, edge) == 0)
+                            continue;
+                        // Each barrier edge of the pair lies within a hexagon's height of a segment.
+                        PointF a = corners[edge], b = corners[(edge + 1) % 6];
+                        PointF mid = new PointF((a.X + b.X) / 2, (a.Y + b.Y) / 2);
+                        Assert.True(Enumerable.Range(0, 2).Min(i => DistanceToSegment(mid, line[i], line[i + 1])) < grid.AbsHexHeight, string.Format("edge {0} of hexagon {1}", edge, hex));
+                        if (step.Category(hex, edge) == 1)
+                            along += grid.AbsHexEdge;
+                    }
+                }
+                // The edges of the primary category run the whole length of both segments.
+                Assert.True(along >= LineF.Distance(line[0], line[1]) + LineF.Distance(line[1], line[2]));
+                Assert.True(step.HasBarriers(2, 2));
+            }
+        }
+
+        private static float DistanceToSegment(PointF p, PointF a, PointF b)
+        {
+            float dx = b.X - a.X, dy = b.Y - a.Y;
+            float t = Math.Max(0, Math.Min(1, ((p.X - a.X) * dx + (p.Y - a.Y) * dy) / (dx * dx + dy * dy)));
+            return LineF.Distance(p, new PointF(a.X + t * dx, a.Y + t * dy));
+        }
+
+        [Fact]
+        public void MenuEnablesItsCommandsForTheRightClickedNode()
+        {
+            string workspace = NewWorkspaceWithHexmaps("Habitat");
+            using (BaseForm form = OpenMainWindow(workspace))
+            {
+                EdgeBarriers barriers = form.WSMgr.BMgr.GetOrCreateSeries("Roads").LocateTimeStep(1, true);
+                barriers.AssignTimeStepPath("Roads", 1);
+                Assert.True(barriers.WriteDataToFile());
+                form.WSMgr.BMgr.BroadcastChanged();
+                WSSpatialDataTreeView tree = Select(form, "Roads", "1");
+                TreeNode hexmapStep = tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "Habitat").Nodes[0];
+                hexmapStep.EnsureVisible();
+
+                Call(tree, "OnMouseDown", new MouseEventArgs(MouseButtons.Right, 1, hexmapStep.Bounds.X + 2, hexmapStep.Bounds.Y + 2, 0));
+                Call(tree, "MenuOpeningHandler", tree, new System.ComponentModel.CancelEventArgs());
+
+                Assert.Same(hexmapStep, tree.SelectedNode);
+                Assert.True(Field<ToolStripMenuItem>(tree, "_mnuReplaceRanges").Enabled);
+            }
+        }
+
+        [Fact]
+        public void TypedNetworkPathMakesTheSameWorkspaceAsBrowse()
+        {
+            string dir = TestUtil.NewDir("netws");
+            string snx = Path.Combine(dir, "net.snx");
+            File.WriteAllLines(snx, new[] { "1,100,200,600,800,0,1,2,0", "2,600,800,1600,1300,1,1,0,0" });
+            using (BaseForm form = OpenMainWindow(NewWorkspaceWithHexmaps()))
+            using (ModalAnswerer answerer = new ModalAnswerer())
+            {
+                foreach (string name in new[] { "Browsed", "Typed" })
+                {
+                    answerer.Next.Enqueue(form2 =>
+                    {
+                        Field<TextBox>(form2, "_txbDirectory").Text = dir;
+                        Call(form2, "_txbDirectory_Validated", form2, EventArgs.Empty);
+                        Field<TextBox>(form2, "_txbName").Text = name;
+                        Call(form2, "_txbName_Validated", form2, EventArgs.Empty);
+                        if (name == "Browsed")
+                            Field<Button>(form2, "_btnBrowseNetwork").PerformClick();
+                        else
+                        {
+                            Field<TextBox>(form2, "_txbNetwork").Text = snx;
+                            Call(form2, "_txbNetwork_Validated", form2, EventArgs.Empty);
+                        }
+                        Field<Button>(form2, "_btnOK").PerformClick();
+                        // A refused definition leaves the dialog open.
+                        if (form2.DialogResult != DialogResult.OK)
+                            form2.DialogResult = DialogResult.Cancel;
+                    });
+                    if (name == "Browsed")
+                        answerer.Next.Enqueue(FileName(snx));
+
+                    Call(form, "NewNetworkWorkspaceHandler", form, EventArgs.Empty);
+                }
+
+                Assert.Empty(answerer.Captions);
+                Assert.Equal(13u, form.WSMgr.Grid.HexRows);
+                Func<string, string, byte[]> read = (name, file) => File.ReadAllBytes(Path.Combine(dir, name, file.Replace("*", name)));
+                Assert.Equal(read("Browsed", "*.grid"), read("Typed", "*.grid"));
+                string network = Path.Combine("Spatial Data", "Stream Networks", "net", "net.1.snw");
+                Assert.Equal(read("Browsed", network), read("Typed", network));
             }
         }
     }

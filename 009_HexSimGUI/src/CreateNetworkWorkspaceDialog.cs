@@ -303,10 +303,11 @@ namespace HexSimGUI {
             _vtt.SetValidation(_lblName, dir);
         }
         private void _txbNetwork_Validated(object sender, EventArgs e) {
-            _networkFilePath = _txbNetwork.Text;
-            MethodResult dir = ValidNetworkName();
-            _vtt.SetValidation(_txbNetwork, dir);
-            _vtt.SetValidation(_lblStreamNetwork, dir);
+            // A typed network file is read as a browsed one is; the file already read is not
+            // read again.
+            if (_txbNetwork.Text != _networkFilePath) {
+                SetNetworkFile(_txbNetwork.Text);
+            }
         }
         private void _nbxHectares_Validated(object sender, EventArgs e) {
             if (_nbxHectares.Number >= 0.0) {
@@ -432,27 +433,31 @@ namespace HexSimGUI {
             DialogResult result = dialog.ShowDialog();
             if (result == DialogResult.OK) {
                 _txbNetwork.Text = dialog.FileName;
-                _networkFilePath = dialog.FileName;
-                MethodResult dir = ValidNetworkName();
-                _vtt.SetValidation(_txbNetwork, dir);
-                _vtt.SetValidation(_lblStreamNetwork, dir);
-                // Picking a network switches the grid entry to meters, so the size can be seeded
-                // from the network extents.
-                _nbxGridHeight.Enabled = true;
-                _nbxGridWidth.Enabled = true;
-                _nbxCols.Enabled = false;
-                _nbxRows.Enabled = false;
-                // The file must be read first, because the grid boxes below are seeded from
-                // _networkHeight and _networkWidth.
-                if(ProcessStreamNetworkData()){
-                    _lblStreamNetwork.Text = "Stream Network ("+_networkHeight+","+_networkWidth+")";
-                    // One hex width of margin is added before converting to rows. The handler is
-                    // called directly with null arguments, and it does not use them.
-                    _nbxGridHeight.Number = _networkHeight + _hex.Width;
-                    _nbxGridHeight_Validated(null, null);
-                    _nbxGridWidth.Number = _networkWidth + _hex.Width;
-                    _nbxGridWidth_Validated(null, null);
-                }
+                SetNetworkFile(dialog.FileName);
+            }
+        }
+
+        private void SetNetworkFile(string fileName) {
+            _networkFilePath = fileName;
+            MethodResult dir = ValidNetworkName();
+            _vtt.SetValidation(_txbNetwork, dir);
+            _vtt.SetValidation(_lblStreamNetwork, dir);
+            // Picking a network switches the grid entry to meters, so the size can be seeded
+            // from the network extents.
+            _nbxGridHeight.Enabled = true;
+            _nbxGridWidth.Enabled = true;
+            _nbxCols.Enabled = false;
+            _nbxRows.Enabled = false;
+            // The file must be read first, because the grid boxes below are seeded from
+            // _networkHeight and _networkWidth.
+            if(ProcessStreamNetworkData()){
+                _lblStreamNetwork.Text = "Stream Network ("+_networkHeight+","+_networkWidth+")";
+                // One hex width of margin is added before converting to rows. The handler is
+                // called directly with null arguments, and it does not use them.
+                _nbxGridHeight.Number = _networkHeight + _hex.Width;
+                _nbxGridHeight_Validated(null, null);
+                _nbxGridWidth.Number = _networkWidth + _hex.Width;
+                _nbxGridWidth_Validated(null, null);
             }
         }
 

@@ -39,17 +39,38 @@ namespace HexSimGUI
 			get { return "NewValue"; }
 		}
 
+		/// <summary>
+		/// The rules of the grid, its new row left out, each cell left empty taking its
+		/// default. The grid is not bound to the table: Mono's bound grid keeps its blank new row
+		/// as a rule and fails when that row is deleted.
+		/// </summary>
 		public DataTable ReplacementTable
 		{
-			get { return _table; }
+			get
+			{
+				_table.Rows.Clear();
+				foreach (DataGridViewRow row in _dgv.Rows)
+				{
+					if (row.IsNewRow)
+						continue;
+					DataRow rule = _table.NewRow();
+					foreach (DataGridViewCell cell in row.Cells)
+					{
+						if (Convert.ToString(cell.Value) != "")
+							rule[cell.OwningColumn.Name] = cell.Value;
+					}
+					_table.Rows.Add(rule);
+				}
+				return _table;
+			}
 		}
 
 		public ScoreConversionsCtrl()
 		{
-			// Every cell has a default, so a new row never holds DBNull, which the dialog's casts
-			// cannot take.
+			// Every cell has a default, so a rule never holds DBNull, which the dialog's casts
+			// cannot take. An empty check box cell shows unchecked, so it is read as false.
 			_table = new DataTable("ScoreConversions");
-			AddColumn(ColLoIntervalName, typeof(bool), true);
+			AddColumn(ColLoIntervalName, typeof(bool), false);
 			AddColumn(ColLoValueName, typeof(float), 0.0f);
 			AddColumn(ColHiValueName, typeof(float), 0.0f);
 			AddColumn(ColHiIntervalName, typeof(bool), false);
@@ -64,14 +85,25 @@ namespace HexSimGUI
 			AddGridColumn(new DataGridViewTextBoxColumn(), ColHiValueName, "High Value");
 			AddGridColumn(new DataGridViewCheckBoxColumn(), ColHiIntervalName, "High Closed");
 			AddGridColumn(new DataGridViewTextBoxColumn(), ColNewValueName, "New Value");
-			_dgv.DataSource = _table;
+			_dgv.CellValidating += _dgv_CellValidating;
 			Controls.Add(_dgv);
+		}
+
+		/// <summary>
+		/// A value that is not a number is refused, so that every rule can be read as numbers.
+		/// </summary>
+		private void _dgv_CellValidating(object sender, DataGridViewCellValidatingEventArgs e)
+		{
+			float number;
+			string text = Convert.ToString(e.FormattedValue);
+			e.Cancel = _dgv.Columns[e.ColumnIndex].ValueType == typeof(float) && text != "" && !float.TryParse(text, out number);
+			_dgv.Rows[e.RowIndex].ErrorText = e.Cancel ? "Not a number" : "";
 		}
 
 		private void AddGridColumn(DataGridViewColumn col, string name, string headerText)
 		{
 			col.Name = name;
-			col.DataPropertyName = name;
+			col.ValueType = _table.Columns[name].DataType;
 			col.HeaderText = headerText;
 			_dgv.Columns.Add(col);
 		}

@@ -8,8 +8,8 @@ namespace HexSimGUI
 	/// <summary>
 	/// Spatial data tree of the whole workspace: every hexmap, barrier and stream network series.
 	/// Double-clicking a step displays it. The context menu displays, renames, copies and deletes
-	/// series and steps, replaces score ranges of hexmaps, and imports hexmap scores and stream
-	/// networks. The managers' Changed events refresh the tree through WSControls.
+	/// series and steps, replaces score ranges of hexmaps, and imports hexmap scores, barriers and
+	/// stream networks. The managers' Changed events refresh the tree through WSControls.
 	/// </summary>
 	public class WSSpatialDataTreeView : SpatialDataBaseTreeView
 	{
@@ -20,6 +20,7 @@ namespace HexSimGUI
 		private ToolStripMenuItem _mnuDelete;
 		private ToolStripMenuItem _mnuReplaceRanges;
 		private ToolStripMenuItem _mnuImportScores;
+		private ToolStripMenuItem _mnuImportBarriers;
 		private ToolStripMenuItem _mnuImportStreamNetwork;
 
 		public WSSpatialDataTreeView()
@@ -30,12 +31,13 @@ namespace HexSimGUI
 			_mnuDelete = new ToolStripMenuItem("Delete", null, DeleteHandler);
 			_mnuReplaceRanges = new ToolStripMenuItem("Replace Score Ranges...", null, ReplaceRangesHandler);
 			_mnuImportScores = new ToolStripMenuItem("Import Hexmap Scores...", null, ImportScoresHandler);
+			_mnuImportBarriers = new ToolStripMenuItem("Import Barriers...", null, ImportBarriersHandler);
 			_mnuImportStreamNetwork = new ToolStripMenuItem("Import Stream Network...", null, ImportStreamNetworkHandler);
 			_menu = new ContextMenuStrip();
 			_menu.Items.AddRange(new ToolStripItem[] {
 				_mnuDisplay, _mnuRename, _mnuCopy, _mnuDelete, new ToolStripSeparator(),
 				_mnuReplaceRanges, new ToolStripSeparator(),
-				_mnuImportScores, _mnuImportStreamNetwork });
+				_mnuImportScores, _mnuImportBarriers, _mnuImportStreamNetwork });
 			_menu.Opening += MenuOpeningHandler;
 			ContextMenuStrip = _menu;
 		}
@@ -81,13 +83,14 @@ namespace HexSimGUI
 		}
 
 		/// <summary>
-		/// A right click selects the node, so the context menu works on the node under the mouse.
+		/// A right click selects the node under the mouse as the button goes down, before the
+		/// context menu opens, so the menu enables its commands for that node.
 		/// </summary>
-		protected override void OnNodeMouseClick(TreeNodeMouseClickEventArgs e)
+		protected override void OnMouseDown(MouseEventArgs e)
 		{
-			if (e.Button == MouseButtons.Right)
-				SelectedNode = e.Node;
-			base.OnNodeMouseClick(e);
+			if (e.Button == MouseButtons.Right && GetNodeAt(e.Location) != null)
+				SelectedNode = GetNodeAt(e.Location);
+			base.OnMouseDown(e);
 		}
 
 		/// <summary>
@@ -108,6 +111,7 @@ namespace HexSimGUI
 			_mnuDelete.Enabled = managed && !editing;
 			_mnuReplaceRanges.Enabled = managed && !editing && GetSeriesType(node) == SeriesType.HexMap;
 			_mnuImportScores.Enabled = validWorkspace;
+			_mnuImportBarriers.Enabled = validWorkspace;
 			_mnuImportStreamNetwork.Enabled = validWorkspace;
 		}
 
@@ -239,6 +243,21 @@ namespace HexSimGUI
 				// A series made while loading raises no Changed event of its own.
 				_wsm.HMMgr.BroadcastChanged();
 				ShowFailure(result, "Cannot Import Hexmap Scores");
+			}
+		}
+
+		/// <summary>
+		/// The dialog's polyline shapefile or .hbf file becomes the chosen barrier series step.
+		/// </summary>
+		private void ImportBarriersHandler(object sender, EventArgs e)
+		{
+			using (ImportBarrierDialog dlg = new ImportBarrierDialog(_wsm))
+			{
+				if (dlg.ShowDialog() != DialogResult.OK)
+					return;
+				MethodResult result = _wsm.BMgr.ImportBarriers(dlg.SourceFullName, dlg.SeriesName, dlg.SeriesStep, dlg.Category, dlg.Xoffset, dlg.Yoffset);
+				_wsm.BMgr.BroadcastChanged();
+				ShowFailure(result, "Cannot Import Barriers");
 			}
 		}
 
