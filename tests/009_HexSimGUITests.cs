@@ -238,6 +238,20 @@ namespace Tests
         }
 
         [Fact]
+        public void NewWorkspaceIsProposedBesideTheOpenOne()
+        {
+            string workspace = NewWorkspaceWithScenarios();
+            using (BaseForm form = OpenMainWindow(workspace))
+            using (ModalAnswerer answerer = new ModalAnswerer())
+            {
+                string proposed = null;
+                answerer.Answers[typeof(CreateWorkspaceDialog)] = dlg => { proposed = Field<TextBox>(dlg, "_txbDirectory").Text; Cancel(dlg); };
+                Call(form, "NewWorkspaceHandler", form, EventArgs.Empty);
+                Assert.Equal(Path.GetDirectoryName(workspace), proposed);
+            }
+        }
+
+        [Fact]
         public void OpeningAMissingWorkspaceIsReported()
         {
             using (BaseForm form = new BaseForm(new WorkspaceManager()))

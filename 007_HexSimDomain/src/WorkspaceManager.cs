@@ -178,7 +178,7 @@ namespace HexSimDomain
                 DirectoryInfo theParent;
                 if (CurrentWorkspaceIsValid)
                 {
-                    theParent = new DirectoryInfo(CurrentWorkspace.FullName);
+                    theParent = new DirectoryInfo(CurrentWorkspace.FullName).Parent;
                 } 
                 else 
                 {
