@@ -185,5 +185,32 @@ namespace Tests
                 }
             }
         }
+
+        // The generator window, as 004's Main opens it with one argument: Meters/Pixel typed into
+        // its toolbar, and the box left for the view as a click on it does, sets the raster's pixel
+        // size that the hexagon map's parameters are built from.
+        [Fact]
+        public void MetersPerPixelTypedInTheGeneratorsToolbarSetsThePixelSize()
+        {
+            WorkspaceManager wsm = TestUtil.NewWorkspace(new GridGeometry(10, 10, true, 1.0));
+            using (HexagonGeneratorDialog form = new HexagonGeneratorDialog(wsm))
+            using (ModalAnswerer answerer = new ModalAnswerer())
+            {
+                form.Show();
+                answerer.Next.Enqueue(FileName(NewBitmap(wsm.CurrentWorkspace.BitmapDataDir.FullName)));
+                Call(form, "_mnuOpen_Click", form, EventArgs.Empty);
+                ToolStripTextBox box = Field<ToolStripTextBox>(form, "_tlsTbxMetersPerPixel");
+                // The box is wide enough to show its value.
+                Assert.True(box.TextBox.Width > TextRenderer.MeasureText(box.Text, box.Font).Width, box.TextBox.Width.ToString());
+
+                box.TextBox.Focus();
+                box.Text = "10";
+                Field<Control>(form, "_bvc").Select();
+
+                WaitFor(() => box.Text == "10.0000", 5000, box.Text);
+                Assert.Equal(10, Field<RasterData>(form, "_raster").PixelSize);
+                Assert.Empty(answerer.Captions);
+            }
+        }
     }
 }

@@ -220,6 +220,8 @@ namespace HexSimGUI
       this._tlsTbxMetersPerPixel.Margin = new System.Windows.Forms.Padding(1, 2, 1, 2);
       this._tlsTbxMetersPerPixel.Name = "_tlsTbxMetersPerPixel";
       this._tlsTbxMetersPerPixel.Size = new System.Drawing.Size(75, 23);
+      // Mono lays a hosted text box out at the width of its text: the minimum keeps the designed width.
+      this._tlsTbxMetersPerPixel.TextBox.MinimumSize = new System.Drawing.Size(75, 0);
       this._tlsTbxMetersPerPixel.KeyDown += new System.Windows.Forms.KeyEventHandler(this._tlsTbxMetersPerPixel_KeyDown);
       this._tlsTbxMetersPerPixel.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.TlsTbx_KeyPress);
       this._tlsTbxMetersPerPixel.Validated += new System.EventHandler(this._tlsTbxMetersPerPixel_Validated);
@@ -250,6 +252,7 @@ namespace HexSimGUI
       this._tlsTbxGridPosX.Margin = new System.Windows.Forms.Padding(0, 2, 3, 2);
       this._tlsTbxGridPosX.Name = "_tlsTbxGridPosX";
       this._tlsTbxGridPosX.Size = new System.Drawing.Size(75, 23);
+      this._tlsTbxGridPosX.TextBox.MinimumSize = new System.Drawing.Size(75, 0);
       this._tlsTbxGridPosX.KeyDown += new System.Windows.Forms.KeyEventHandler(this._tlsTbxGridPosX_KeyDown);
       this._tlsTbxGridPosX.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.TlsTbx_KeyPress);
       this._tlsTbxGridPosX.Validated += new System.EventHandler(this._tlsTbxGridPosX_Validated);
@@ -267,6 +270,7 @@ namespace HexSimGUI
       this._tlsTbxGridPosY.Margin = new System.Windows.Forms.Padding(0, 2, 1, 2);
       this._tlsTbxGridPosY.Name = "_tlsTbxGridPosY";
       this._tlsTbxGridPosY.Size = new System.Drawing.Size(75, 23);
+      this._tlsTbxGridPosY.TextBox.MinimumSize = new System.Drawing.Size(75, 0);
       this._tlsTbxGridPosY.KeyDown += new System.Windows.Forms.KeyEventHandler(this._tlsTbxGridPosY_KeyDown);
       this._tlsTbxGridPosY.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.TlsTbx_KeyPress);
       this._tlsTbxGridPosY.Validated += new System.EventHandler(this._tlsTbxGridPosY_Validated);
@@ -284,6 +288,7 @@ namespace HexSimGUI
       this._tlsTbxGridShift.Margin = new System.Windows.Forms.Padding(1, 2, 1, 2);
       this._tlsTbxGridShift.Name = "_tlsTbxGridShift";
       this._tlsTbxGridShift.Size = new System.Drawing.Size(75, 23);
+      this._tlsTbxGridShift.TextBox.MinimumSize = new System.Drawing.Size(75, 0);
       this._tlsTbxGridShift.KeyDown += new System.Windows.Forms.KeyEventHandler(this._tlsTbxGridShift_KeyDown);
       this._tlsTbxGridShift.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.TlsTbx_KeyPress);
       this._tlsTbxGridShift.Validated += new System.EventHandler(this._tlsTbxGridShift_Validated);

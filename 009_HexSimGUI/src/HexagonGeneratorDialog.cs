@@ -1210,7 +1210,8 @@ namespace HexSimGUI
       }
 
       _genCtrl.UpdateSamplesPerPixelState();
-      _bvc.Select();
+      // After the focus change that validated the box: a Select within it starts that change over under Mono.
+      BeginInvoke(new MethodInvoker(_bvc.Select));
       // to return focus to the viewCtrl for the t-key and a-key and z-key.
     }
 
@@ -1243,7 +1244,7 @@ namespace HexSimGUI
       }
 
       TlsTbxWriteback(_tlsTbxGridPosX, _bvc.GridUlcX);
-      _bvc.Select();
+      BeginInvoke(new MethodInvoker(_bvc.Select));
       // to return focus to the viewCtrl for the t-key and a-key and z-key.
     }
 
@@ -1255,7 +1256,7 @@ namespace HexSimGUI
         bool isParse = TryParseGridOffsets(out xOfs, out yOfs);
         if (isParse)
         {
-          _bvc.SetGridOffset(xOfs, yOfs);
+          _bvc.SetGridOffset(xOfs, (_raster == null) ? 1.0 : (_raster.ImageSize.Height * _raster.PixelSize) - (yOfs + _wMgr.Grid.DistanceNS));
 
           // The view's Y is converted back to the toolbar's form. For example, with 1000 rows at
           // 30 m, GridUlcY 20000 and DistanceNS 5000, the box shows 30000 - 25000 = 5000.
@@ -1283,7 +1284,7 @@ namespace HexSimGUI
       adjYOfs = (_raster == null) ? 1.0 : (_raster.ImageSize.Height * _raster.PixelSize) - (_bvc.GridUlcY + _wMgr.Grid.DistanceNS);
 
       TlsTbxWriteback(_tlsTbxGridPosY, adjYOfs);
-      _bvc.Select();
+      BeginInvoke(new MethodInvoker(_bvc.Select));
       // to return focus to the viewCtrl for the t-key and a-key and z-key.
     }
 
@@ -1327,7 +1328,7 @@ namespace HexSimGUI
 
       // As with the other boxes, unparsable text reverts to the view's current shift.
       TlsTbxWriteback(tbx, _bvc.GridShift);
-      _bvc.Select();
+      BeginInvoke(new MethodInvoker(_bvc.Select));
       // to return focus to the viewCtrl for the t-key and a-key and z-key.
 
     }
