@@ -197,7 +197,9 @@ namespace Tests
             using (ModalAnswerer answerer = new ModalAnswerer())
             {
                 form.Show();
-                answerer.Next.Enqueue(FileName(NewBitmap(wsm.CurrentWorkspace.BitmapDataDir.FullName)));
+                // The bitmap is picked from another folder: under Mono the file dialog can hang closing on a
+                // folder of images while it still draws their thumbnails.
+                answerer.Next.Enqueue(FileName(NewBitmap(TestUtil.NewDir("gen"))));
                 Call(form, "_mnuOpen_Click", form, EventArgs.Empty);
                 ToolStripTextBox box = Field<ToolStripTextBox>(form, "_tlsTbxMetersPerPixel");
                 // The box is wide enough to show its value.
