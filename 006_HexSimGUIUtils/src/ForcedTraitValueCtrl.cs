@@ -112,11 +112,7 @@ namespace HexSimGUIUtils {
                         _colCbx.Items.Add(cbxSel);
                     }
                     // Each Add raises RowsAdded, which sets the row's locked state and error text.
-                    // The row gets its values before it is added; Mono raises RowsAdded before
-                    // it fills the values that Rows.Add(values) is given.
-                    DataGridViewRow row = new DataGridViewRow();
-                    row.CreateCells(_dgv, rowChkd, prbTrait, cbxSel);
-                    _dgv.Rows.Add(row);
+                    GridRows.Add(_dgv, rowChkd, prbTrait, cbxSel);
                 }
             }
         }

@@ -542,11 +542,8 @@ namespace HexSimGUIUtils
                 values.Add(rtc);
                 // The values must follow column order: one string per data column, then the
                 // annotation, then the row combination. Adding the row raises RowsAdded, which
-                // fills the header and error texts; the row gets its values before it is added,
-                // because Mono raises RowsAdded before it fills the values of Rows.Add(values).
-                DataGridViewRow row = new DataGridViewRow();
-                row.CreateCells(_dgv, values.ToArray());
-                _dgv.Rows.Add(row);
+                // fills the header and error texts.
+                GridRows.Add(_dgv, values.ToArray());
             }
             _dgv.CellValidated += this._dgv_CellValidated;
         }

@@ -432,12 +432,8 @@ namespace HexSimGUIUtils
         }
         // Ends up in the hidden _colRowCombo column, so each row holds NumberOfColumns + 1 values.
         row.Add(combo);
-        // Triggers _dgv_RowsAdded, which sets the row header text and error marks. The row gets
-        // its values before it is added, because Mono raises RowsAdded before it fills the values
-        // of Rows.Add(values).
-        DataGridViewRow dgvRow = new DataGridViewRow();
-        dgvRow.CreateCells(_dgv, row.ToArray());
-        _dgv.Rows.Add(dgvRow);
+        // Triggers _dgv_RowsAdded, which sets the row header text and error marks.
+        GridRows.Add(_dgv, row.ToArray());
       }
       _dgv.CellValidated += new DataGridViewCellEventHandler(_dgv_CellValidated);
     }

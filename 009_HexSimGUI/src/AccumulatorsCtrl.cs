@@ -76,13 +76,9 @@ namespace HexSimGUI
             if (_accumulators == null)
                 return;
 
-            // Each row gets its name before it is added, because Mono raises RowsAdded before it
-            // fills the values that Rows.Add(values) is given.
             foreach (string s in accumulators.AccumulatorNames)
             {
-                DataGridViewRow dgvRow = new DataGridViewRow();
-                dgvRow.CreateCells(_dgv, s);
-                _dgv.Rows.Add(dgvRow);
+                GridRows.Add(_dgv, s);
             }
 
 

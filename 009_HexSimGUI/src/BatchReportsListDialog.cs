@@ -321,11 +321,7 @@ namespace HexSimGUI
 				// file name of the log is shown, and the full path stays in _reports.
 				logFile = Path.GetFileName(data[1]);
 
-				// The row gets its values before it is added, because Mono raises RowsAdded before
-				// it fills the values that Rows.Add(values) is given.
-				DataGridViewRow dgvRow = new DataGridViewRow();
-				dgvRow.CreateCells(_dgv, reportArgs, logFile);
-				_dgv.Rows.Add(dgvRow);
+				HexSimGUIUtils.GridRows.Add(_dgv, reportArgs, logFile);
 				// The match is on the exact report args text, and the last matching row wins. An
 				// empty selection matches nothing.
 				if (_initialSelection != "" && _initialSelection == reportArgs)

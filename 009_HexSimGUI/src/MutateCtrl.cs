@@ -248,11 +248,7 @@ namespace HexSimGUI {
                 return;
             }
             foreach (string locusName in _curEv.LocusNames) {
-                // The row gets its name before it is added, because Mono raises RowsAdded before
-                // it fills the values that Rows.Add(values) is given.
-                DataGridViewRow dgvRow = new DataGridViewRow();
-                dgvRow.CreateCells(_dgvMutators, locusName);
-                _dgvMutators.Rows.Add(dgvRow);
+                GridRows.Add(_dgvMutators, locusName);
             }
             // Reattached only after the refill. The early return above leaves the handler
             // detached, so no grid reload runs until a later call reaches this line.

@@ -492,11 +492,7 @@ namespace HexSimGUI
                 foreach (int x in this._pfd.Xvalues)
                 {
                     var y = this._pfd.getY(x, 0);
-                    // The row gets its values before it is added, because Mono raises RowsAdded
-                    // before it fills the values that Rows.Add(values) is given.
-                    DataGridViewRow dgvRow = new DataGridViewRow();
-                    dgvRow.CreateCells(this._dgv, x, y);
-                    this._dgv.Rows.Add(dgvRow);
+                    HexSimGUIUtils.GridRows.Add(this._dgv, x, y);
                 }
             }
 

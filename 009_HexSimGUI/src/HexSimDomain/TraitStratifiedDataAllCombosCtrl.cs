@@ -231,11 +231,7 @@ namespace HexSimDomain
                 // The row's combination goes in the hidden last column. It is read back later to
                 // find which data row an edited cell belongs to.
                 items.Add(row);
-                // The row gets its values before it is added, because Mono raises RowsAdded
-                // before it fills the values that Rows.Add(values) is given.
-                DataGridViewRow dgvRow = new DataGridViewRow();
-                dgvRow.CreateCells(_dgvCombos, items.ToArray());
-                _dgvCombos.Rows.Add(dgvRow);
+                HexSimGUIUtils.GridRows.Add(_dgvCombos, items.ToArray());
             }
             ValidateTraitCombinations();
             _dgvCombos.CellValidated += _dgvCombos_CellValidated;
