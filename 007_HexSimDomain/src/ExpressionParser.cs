@@ -323,11 +323,14 @@ namespace HexSimDomain
 
             //Try to compile the code
             CompilerResults compilerResults = codeProvider.CompileAssemblyFromSource(compilerParams, new String[] { targetStream.ToString() });
-            if (compilerResults.Errors.Count > 0)
+            if (compilerResults.Errors.HasErrors)
             {
                 foreach (CompilerError err in compilerResults.Errors)
                 {
-                    Console.WriteLine("Compile Error:" + err.ErrorText);
+                    if (!err.IsWarning)
+                    {
+                        Console.WriteLine("Compile Error:" + err.ErrorText);
+                    }
                 }
                 return false;
             }
