@@ -121,6 +121,23 @@ namespace Tests
 
     // Populations of a scenario: added through PopParametersMgr into a workspace made and set by
     // WorkspaceManager, saved with Scenario.Save and read back.
+    public class GeneratorExpressionTests
+    {
+        [Fact]
+        public void ValidFormulaCompilesAndBrokenOneIsRefused()
+        {
+            SpatialDataGenerator generator = new SpatialDataGenerator();
+            generator.SetGenerator("h1 * 2 + h2", new[] { "Habitat", "HabMode" });
+            MethodResult r = generator.ValidGeneratorExpression();
+            Assert.True(r, r.Text);
+
+            generator.SetGenerator("h1 *", new[] { "Habitat", "HabMode" });
+            r = generator.ValidGeneratorExpression();
+            Assert.False(r);
+            Assert.Equal("Invalid generator expression.", r.Text);
+        }
+    }
+
     public class PopulationModelTests
     {
         [Fact]
@@ -493,6 +510,26 @@ namespace Tests
 
             Assert.Equal(1u, clock.TimeStep);
             Assert.Equal(new[] { 9u }, count.Hexagons);
+        }
+
+        [Fact]
+        public void ProductivityWithoutDeathsInTheRangeListsBirthsPerChildIndex()
+        {
+            string dir = TestUtil.NewDir("log");
+            string log = Path.Combine(dir, "elk.log");
+            File.WriteAllText(log,
+                "# Population(elk, 0)\n" +
+                "STP,1,1\n" +
+                "BTH,1,1,0,3,0,0,5,8,0,0\n" +
+                "BTH,1,1,0,3,0,0,5,9,1,0\n" +
+                "BTH,1,1,0,3,0,0,5,10,1,0\n" +
+                "STP,1,2\n" +
+                "DTH,1,2,0,9,1,0,0,5\n");
+
+            CsvFromLogFile.CreateProductivityReport(false, log, Path.Combine(dir, "out"), 1, 1, "elk", new List<string>());
+
+            Assert.Equal(new[] { "Trait Index, Births, Deaths, Births - Deaths", "0, 1, 0, 1", "1, 2, 0, 2" },
+                File.ReadAllLines(Path.Combine(dir, "out_REPORT_productivity_elk_1_1_.csv")));
         }
 
         [Fact]

@@ -427,6 +427,9 @@ namespace HexSimDomain
         {
             LogFileProductivity productivity = new LogFileProductivity();
             uint popId = _header.PopulationIds[population];
+            // The report reads both sides of the asked population, even when no one was born or died
+            productivity.Births.Add(popId, new SortedList<ulong, uint>());
+            productivity.Deaths.Add(popId, new SortedList<ulong, uint>());
             bool adjust = traits.Count != 0;
             string[] f;
             while ((f = this.ReadFields("STP", "BTH", "DTH")) != null)
