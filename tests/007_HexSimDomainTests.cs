@@ -533,6 +533,28 @@ namespace Tests
         }
 
         [Fact]
+        public void DisplacementListsIndividualsBornAndDeadAndSkipsAReplicateWithoutDeaths()
+        {
+            string dir = TestUtil.NewDir("log");
+            string log = Path.Combine(dir, "deer.log");
+            File.WriteAllText(log,
+                "# Population(deer, 0)\n" +
+                "# Hexagon Width: 2\n" +
+                "# POP,2,1,95,10,10,1\n" +
+                "STP,1,1\n" +
+                "BTH,1,1,0,3,0,0,5,8,0,0\n" +
+                "DTH,1,1,0,8,0,0,0,7\n" +
+                "STP,2,1\n" +
+                "BTH,2,1,0,3,0,0,5,9,0,0\n");
+
+            CsvFromLogFile.CreateDisplacementReport(false, log, Path.Combine(dir, "out"), 1, 1);
+
+            string[] lines = File.ReadAllLines(Path.Combine(dir, "out_REPORT_displacement_deer_1_1.csv"));
+            Assert.Equal(2, lines.Length);
+            Assert.Equal(new[] { "8", "1", "5", "7", "4" }, TestUtil.Cells(lines[1]));
+        }
+
+        [Fact]
         public void FileWithoutHeaderIsReportedNotCrashed()
         {
             string dir = TestUtil.NewDir("log");
