@@ -555,6 +555,28 @@ namespace Tests
         }
 
         [Fact]
+        public void TalliesWriteAPopulationWithoutBirthsOrCensus()
+        {
+            string dir = TestUtil.NewDir("log");
+            string log = Path.Combine(dir, "two.log");
+            File.WriteAllText(log,
+                "# Population(deer, 0)\n" +
+                "# Population(elk, 1)\n" +
+                "# POP,1,1,100,10,10,0\n" +
+                "STP,1,1\n" +
+                "BTH,1,1,0,3,0,0,5,8,0,0\n" +
+                "DTH,1,1,1,4,0,0,0,6\n" +
+                "DTH,1,1,0,3,0,0,0,9\n");
+
+            CsvFromLogFile.Create(false, log, Path.Combine(dir, "out"), 0, uint.MaxValue, true, true);
+
+            string[] lines = File.ReadAllLines(Path.Combine(dir, "out_TALLY_elk_groupsfloaters_0_4294967295.csv"));
+            Assert.Equal(2, lines.Length);
+            Assert.Equal(new[] { "6", "0", "1", "0", "0", "0", "0" }, TestUtil.Cells(lines[1]));
+            Assert.Equal(new[] { "Hexagon [trait combination, count]" }, File.ReadAllLines(Path.Combine(dir, "out_traits_elk.csv")));
+        }
+
+        [Fact]
         public void FileWithoutHeaderIsReportedNotCrashed()
         {
             string dir = TestUtil.NewDir("log");

@@ -87,7 +87,29 @@ namespace HexSimDomain
 
         public LogFileTallies GetLogFileTallies(bool outputRepStep, uint minStep, uint maxStep, bool useSingleHexagon)
         {
-            return new LogFileTallies(outputRepStep, _reader, minStep, maxStep, useSingleHexagon, _header.Replicates, _header.Steps);
+            LogFileTallies tallies = new LogFileTallies(outputRepStep, _reader, minStep, maxStep, useSingleHexagon, _header.Replicates, _header.Steps);
+            // The tally and trait files read the births, deaths, usage and trait combinations of
+            // every population with records, even when it has none of one kind
+            foreach (uint popId in tallies.popIds)
+            {
+                if (!tallies.births.ContainsKey(popId))
+                {
+                    tallies.births.Add(popId, new SortedList<uint, float>());
+                }
+                if (!tallies.deaths.ContainsKey(popId))
+                {
+                    tallies.deaths.Add(popId, new SortedList<uint, FloatPair>());
+                }
+                if (!tallies.usage.ContainsKey(popId))
+                {
+                    tallies.usage.Add(popId, new SortedList<uint, FloatPair>());
+                }
+                if (!tallies.combos.ContainsKey(popId))
+                {
+                    tallies.combos.Add(popId, new SortedList<uint, SortedList<long, float>>());
+                }
+            }
+            return tallies;
         }
 
         /// <summary>
