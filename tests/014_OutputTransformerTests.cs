@@ -92,6 +92,29 @@ namespace Tests
         }
 
         [Fact]
+        public void ProjectionMatrixWithOnlyTheStepRangeGivesProbabilities()
+        {
+            // The arguments the Reports dialog builds for a projection matrix with neither raw
+            // counts nor traits chosen.
+            string dir = TestUtil.NewDir("ot");
+            string log = Path.Combine(dir, "deer.log");
+            File.WriteAllText(log,
+                "# Population(deer, 0)\n" +
+                "# Trait(deer) : Sex, Female, Male\n" +
+                "# POP,1,2,12,3,4,0\n" +
+                "STP,1,1\n" +
+                "CIN,1,1,0,8,0,0,0,1,5\n" +
+                "CIN,1,1,0,9,1,0,0,1,6\n" +
+                "STP,1,2\n" +
+                "CIN,1,2,0,8,1,0,0,1,5\n" +
+                "CIN,1,2,0,9,1,0,0,1,6\n");
+
+            TestUtil.Run("OutputTransformer.exe", "-output -projectionMatrix:1:2 \"" + log + "\"", out _);
+
+            Assert.Equal(new[] { "0, 0", "1, 1" }, File.ReadAllLines(Path.Combine(dir, "deer_REPORT_projection_deer_1_2__True.csv")));
+        }
+
+        [Fact]
         public void MissingOrWrongLogAndUnknownOptionsAreReported()
         {
             string dir = TestUtil.NewDir("ot");

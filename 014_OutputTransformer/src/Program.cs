@@ -421,7 +421,7 @@ namespace OutputTransformer {
                 // delimiter to field 4 and the trait keys to field 5 onward. For example
                 // "-projectionMatrix:10:50:true:,:A:B" gives min 10, max 50, delimiter ",", keys A
                 // and B.
-                if (Args[3].ToLower() == "true") {
+                if (Args.Length > 3 && Args[3].ToLower() == "true") {
                     indexToStartReportingKeys = 4;
                     transitions = false;
                 }
