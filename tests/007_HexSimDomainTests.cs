@@ -577,6 +577,28 @@ namespace Tests
         }
 
         [Fact]
+        public void TraitCountTallyCountsEveryCensusHexagon()
+        {
+            // Individual censuses are the only records, the highest hexagon among them; the
+            // Tally dialog's Trait Counts for Sex = Male.
+            string dir = TestUtil.NewDir("log");
+            string log = Path.Combine(dir, "elk.log");
+            File.WriteAllText(log,
+                "# Population(elk, 0)\n" +
+                "# Trait(elk) : Sex, Female, Male\n" +
+                "# POP,1,1,12,3,4,0\n" +
+                "STP,1,1\n" +
+                "CIN,1,1,0,8,1,0,0,1,4\n" +
+                "CIN,1,1,0,9,1,0,0,1,6\n");
+
+            CsvFromLogFile.CreateTraitCsv(false, 0, log, Path.Combine(dir, "out"), 3, 4, false, 1, 1, 1, new List<string> { "Sex" }, true);
+
+            string[] lines = File.ReadAllLines(Path.Combine(dir, "out_TALLY_elk_1_1_1_[0]_floatersgroups.csv"));
+            Assert.Equal(new[] { "4", "1.000000" }, TestUtil.Cells(lines[4]));
+            Assert.Equal(new[] { "6", "1.000000" }, TestUtil.Cells(lines[6]));
+        }
+
+        [Fact]
         public void FileWithoutHeaderIsReportedNotCrashed()
         {
             string dir = TestUtil.NewDir("log");

@@ -1860,7 +1860,7 @@ namespace HexSimDomain
 
                 WriteHeader(writer);
 
-                for (uint hexId = 0; hexId < maxHexagon; hexId++)
+                for (uint hexId = 0; hexId <= maxHexagon; hexId++)
                 {
                     float b = births[popId].ContainsKey(hexId) ? births[popId][hexId] : 0f;
                     float d = 0f;
@@ -1939,9 +1939,9 @@ namespace HexSimDomain
 
             foreach (uint popId in popIds)
             {
-                // scores is shared across populations, and every slot below maxHexagon is
+                // scores is shared across populations, and every slot up to maxHexagon is
                 // overwritten for each population.
-                for (uint hexagon = 0; hexagon < maxHexagon; hexagon++)
+                for (uint hexagon = 0; hexagon <= maxHexagon; hexagon++)
                 {
                     scores[hexagon] = 0.0f;
 
@@ -1993,7 +1993,7 @@ namespace HexSimDomain
                 traitValues.Add(trait);
             }
 
-            for (uint hexagon = 0; hexagon < maxHexagon; hexagon++)
+            for (uint hexagon = 0; hexagon <= maxHexagon; hexagon++)
             {
                 scores[hexagon] = 0.0f;
 
@@ -2047,7 +2047,7 @@ namespace HexSimDomain
 
                 writer.WriteLine("Hexagon [trait combination, count]");
 
-                for (uint row = 0; row < maxHexagon; row++)
+                for (uint row = 0; row <= maxHexagon; row++)
                 {
                     // for trait files
                     if (combos[popId].ContainsKey(row))

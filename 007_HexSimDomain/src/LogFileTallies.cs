@@ -69,8 +69,8 @@ namespace HexSimDomain
         /// </summary>
         public uint curStep;
         /// <summary>
-        /// This is the largest hexagon id seen so far in dispersal, range, birth, death, barrier or
-        /// interaction records, and it stays 0 if there are none.
+        /// This is the largest hexagon id seen so far in dispersal, range, census, birth, death,
+        /// barrier or interaction records, and it stays 0 if there are none.
         /// </summary>
         public uint maxHexagon;
         /// <summary>
@@ -302,6 +302,14 @@ namespace HexSimDomain
                                 long combo = long.Parse(fields[5]);
                                 uint miss = uint.Parse(fields[6]);
                                 uint hexLen = uint.Parse(fields[8]);
+                                for (int x = 9; x < (9 + hexLen); x++)
+                                {
+                                    uint hex = uint.Parse(fields[x]);
+                                    if (hex > maxHexagon)
+                                    {
+                                        maxHexagon = hex;
+                                    }
+                                }
 
                                 // Records with no hexagons are dropped entirely and add nothing to
                                 // either usage or combos.
