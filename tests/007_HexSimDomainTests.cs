@@ -599,6 +599,32 @@ namespace Tests
         }
 
         [Fact]
+        public void TraitsPerReachCountsThePopulationsCensusInTheStepsAsked()
+        {
+            // A census of fish with an eel among it; step 2 lies outside the steps asked.
+            string dir = TestUtil.NewDir("log");
+            string log = Path.Combine(dir, "river.log");
+            File.WriteAllText(log,
+                "# Population(fish, 0)\n" +
+                "# Trait(fish) : Sex, Female, Male\n" +
+                "# Population(eel, 1)\n" +
+                "# Trait(eel) : Size, Small, Big, Huge\n" +
+                "# POP,1,2,12,3,4,0\n" +
+                "STP,1,1\n" +
+                "CIN,1,1,0,1,0,1,0,1,4\n" +
+                "CIN,1,1,1,7,2,1,0,1,4\n" +
+                "CIN,1,1,0,2,1,1,0,1,4\n" +
+                "STP,1,2\n" +
+                "CIN,1,2,0,1,0,1,0,1,5\n");
+
+            CsvFromLogFile.CreateStreamTraitsPerReachReport(false, "traitsperreach", log, Path.Combine(dir, "out"), 1, 1, "fish", new List<string> { "Sex" });
+
+            string[] lines = File.ReadAllLines(Path.Combine(dir, "out_REPORT_traitsperreach_fish_1_1_[Sex].txt"));
+            Assert.Equal(2, lines.Length);
+            Assert.Equal(new[] { "1", "4", "2", "(1", "1)" }, TestUtil.Cells(lines[1]));
+        }
+
+        [Fact]
         public void FileWithoutHeaderIsReportedNotCrashed()
         {
             string dir = TestUtil.NewDir("log");

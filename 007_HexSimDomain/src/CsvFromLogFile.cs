@@ -312,13 +312,19 @@ namespace HexSimDomain
                     writer.WriteLine(headerLine);
 
                     // Records are accumulated into rows until the step number changes. At that
-                    // point the previous step's reaches are written and rows is reset.
+                    // point, and at the end of the file, the previous step's reaches are written
+                    // and rows is reset; the record that opens a step counts in that step.
                     uint Step = 0;
-                    while ((logFileRecord = GetNextRecord(type, logFile)) != null)
+                    while ((logFileRecord = GetNextRecord(type, logFile)) != null || rows.Count > 0)
                     {
                         LogFileCensus lfc = (LogFileCensus)logFileRecord;
                         string line = "";
-                        if (logFileRecord.Step != Step)
+                        // Only this population's census records in steps start to stop count
+                        if (lfc != null && (lfc.PopId != popId || lfc.Step < start || lfc.Step > stop))
+                        {
+                            continue;
+                        }
+                        if (lfc == null || logFileRecord.Step != Step)
                         {
                             foreach (KeyValuePair<uint, StreamSiteData> Site in rows)
                             {
@@ -346,10 +352,12 @@ namespace HexSimDomain
                                 }
                             }
                             rows.Clear();
+                            if (lfc == null)
+                            {
+                                break;
+                            }
                             Step = logFileRecord.Step;
-                            continue;
                         }
-                        else
                         {
                             if (rows.ContainsKey(lfc.Site))
                             {
