@@ -201,6 +201,25 @@ namespace Tests
         }
 
         [Fact]
+        public void FractionalTemperatureLimitIsTaken()
+        {
+            string dir = TestUtil.NewDir("nd");
+            string network = Network(dir);
+            string written = Path.Combine(TestUtil.BinDir, "NetworkDistances1.csv");
+            try
+            {
+                // From the outlet, the first reach on each branch colder than 12.5.
+                string output = TestUtil.Run("NetworkDistances.exe", "\"" + network + "\" 1 12.5 length temp", out int code);
+                Assert.Contains("done", output);
+                Assert.Equal(new[] { "1,0", "4,350,10", "3,250,12" }, File.ReadAllLines(written));
+            }
+            finally
+            {
+                File.Delete(written);
+            }
+        }
+
+        [Fact]
         public void TooFewArgumentsPrintUsage()
         {
             string output = TestUtil.Run("NetworkDistances.exe", "net.snw 4", out int code);

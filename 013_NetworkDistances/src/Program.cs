@@ -75,9 +75,7 @@ namespace NetworkDistances
                     network.Read(args[0]);
 
                     uint rid = UInt32.Parse(args[1]);
-                    // Parsed as an integer, so a fractional limit such as 1.5 throws
-                    // FormatException.
-                    float maxDistance = Int32.Parse(args[2]);
+                    float maxDistance = Single.Parse(args[2]);
 
                     string lengthProp = "";
                     string tempProp = "";
