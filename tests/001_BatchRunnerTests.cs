@@ -37,6 +37,23 @@ namespace Tests
             Assert.Contains("Batch file contains no scenarios.", TestUtil.Run("BatchRunner.exe", "\"" + noWorkspace + "\"", out _));
         }
 
+        // The engine's lines are labelled with the scenario's name even when a folder above the
+        // workspace has "Scenarios" in its name.
+        [Fact]
+        public void OutputIsLabelledWithTheScenarioName()
+        {
+            string ws = Path.Combine(TestUtil.NewDir("br"), "MyScenarios", "ws");
+            Directory.CreateDirectory(Path.Combine(ws, "Scenarios"));
+            File.WriteAllText(Path.Combine(ws, "Scenarios", "fish.xml"), "<scenario><population><name>fish</name><initialSize>5</initialSize></population>"
+                + "<simulationParameters><timesteps>1</timesteps></simulationParameters></scenario>");
+            string batch = Path.Combine(ws, "batchFile_Scenarios.xml");
+            File.WriteAllText(batch, "<batchFile><workspace>" + ws + "</workspace><scenario>fish</scenario></batchFile>");
+
+            string output = TestUtil.Run("BatchRunner.exe", "1 \"" + batch + "\"", out _);
+
+            Assert.Contains("\nfish: Replicate 1, time step 1 of 1, population fish: 5", "\n" + output);
+        }
+
         // A batch of one scenario with 2 replicates runs the engine (the stand-in in bin/) once per
         // replicate, prints its output under the scenario's name and reports each completion. Each
         // replicate leaves its results log in its own run folder under the scenario's results

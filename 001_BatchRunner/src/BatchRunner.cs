@@ -192,7 +192,7 @@ namespace BatchRunner
             proc = (Process)sender;
             string args = proc.StartInfo.Arguments;
 
-            int start = args.IndexOf("Scenarios");
+            int start = args.LastIndexOf("Scenarios" + Path.DirectorySeparatorChar);
             int end = args.IndexOf(".xml", start);
             // Takes the text between "Scenarios" plus one separator and the next ".xml". For
             // example, "-x 1 -r 42 \"C:\ws\Scenarios\fish.xml\"" gives "fish". This relies on the
