@@ -1,5 +1,8 @@
+using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
+using System.Reflection;
 using System.Text.RegularExpressions;
 using HexSimDomain;
 using Xunit;
@@ -52,6 +55,26 @@ namespace Tests
             string output = TestUtil.Run("BatchRunner.exe", "1 \"" + batch + "\"", out _);
 
             Assert.Contains("\nfish: Replicate 1, time step 1 of 1, population fish: 5", "\n" + output);
+        }
+
+        // An engine's error line (or the end of its error stream) does not wipe the output lines
+        // of other engines that are waiting to be printed.
+        [Fact]
+        public void ErrorLineKeepsPendingOutput()
+        {
+            object runner = Activator.CreateInstance(Type.GetType("BatchRunner.BatchRunner, BatchRunner"), (uint)2);
+            Process fish = new Process();
+            fish.StartInfo.Arguments = "-x 1 -r 7 \"/ws/Scenarios/fish.xml\"";
+            Func<string, DataReceivedEventArgs> line = data => (DataReceivedEventArgs)Activator.CreateInstance(typeof(DataReceivedEventArgs),
+                BindingFlags.Instance | BindingFlags.NonPublic, null, new object[] { data }, null);
+
+            TestUtil.Call(runner, "proc_OutputDataReceived", fish, line("Replicate 1, time step 1 of 3, population fish: 5"));
+            TestUtil.Call(runner, "proc_ErrorDataReceived", fish, line("Error reading scenario"));
+            TestUtil.Call(runner, "proc_ErrorDataReceived", fish, line(null));
+
+            string pending = TestUtil.Field<string>(runner, "message");
+            Assert.Contains("fish: Replicate 1, time step 1 of 3, population fish: 5", pending);
+            Assert.Contains("Error reading scenario", pending);
         }
 
         // A batch of one scenario with 2 replicates runs the engine (the stand-in in bin/) once per

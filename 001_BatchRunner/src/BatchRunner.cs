@@ -211,8 +211,9 @@ namespace BatchRunner
         {
             lock(this)
             {
-                // This replaces any pending output rather than appending to it.
-                message = e.Data;
+                if (message != "")
+                    message += "\n";
+                message += e.Data;
             }
         }
 
