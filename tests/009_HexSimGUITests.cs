@@ -1628,6 +1628,29 @@ namespace Tests
         }
 
         [Fact]
+        public void ReportsGenerateProductivityOfAPopulationWithoutTraits()
+        {
+            string workspace = NewWorkspaceWithResults(out string results);
+            using (BaseForm form = new BaseForm(new WorkspaceManager()))
+            using (ModalAnswerer answerer = new ModalAnswerer())
+            {
+                ScenarioCtrl ctrl = OpenScenarioTab(form, workspace, "deer");
+                Assert.True(ctrl.PPMCtrl.AddPopulation("deer", PopParameters.PopulationType.terrestrial));
+                answerer.Answers[typeof(ReportSelectorDialog)] = dlg =>
+                {
+                    Field<HexSimGUIUtils.DropDownEnumSelectorCtrl>(dlg, "_cbxReportType").SetSelection(HexSimGUIUtils.ReportMode.productivity);
+                    Field<Button>(dlg, "_btnOk").PerformClick();
+                };
+
+                // The population chosen, deer, and no trait: births by child trait index
+                Call(ctrl, "ReportGenerateDialogHandler", ctrl, EventArgs.Empty);
+
+                Assert.Equal(new[] { "Trait Index, Births, Deaths, Births - Deaths", "0, 3, 0, 3" },
+                    WaitForLines(Path.Combine(results, "deer_REPORT_productivity_deer_0_2_.csv")));
+            }
+        }
+
+        [Fact]
         public void GenerateCombinedLogFileJoinsTheRunsLogs()
         {
             string workspace = NewWorkspaceWithResults(out string results);

@@ -145,7 +145,7 @@ namespace HexSimGUI
 
         public int StopStep { get { return _nbxStepStop.Number; } }
 
-        public String PopulationName { get { return _cbxPopulation.GetSelectionText(); } }
+        public String PopulationName { get { return AllowTraitSelection ? _cbxPopulation.GetSelectionText() : ""; } }
 
         public bool OutputRawCountData { get { return _chkOutputRawCount.Checked; } }
 

@@ -1580,7 +1580,7 @@ namespace HexSimGUI
                 // used (only :<start> when StartOnly is set), then :true for raw counts, then the
                 // quoted population and each quoted trait. For example, report R with steps 5 to
                 // 20, raw counts, population Elk and trait Age gives -R:5:20:true:"Elk":"Age". The
-                // population is written only when at least one trait is selected.
+                // population is written for the reports that take one.
                 sb.AppendFormat("-{0}", rp.SelectedReport);
                 if (rp.UseStepRange)
                 {
@@ -1591,7 +1591,7 @@ namespace HexSimGUI
                 if (rp.OutputRawCounts)
                     sb.Append(":true");
 
-                if (rp.SelectedTraits.Count > 0)
+                if (rp.PopulationName != "")
                     sb.AppendFormat(":\"{0}\"", rp.PopulationName);
 
                 foreach (string s in rp.SelectedTraits)
@@ -1651,7 +1651,7 @@ namespace HexSimGUI
                 if (dlg.OutputRawCountData)
                     otArgs.Append(":true");
 
-                if (dlg.SelectedTraits.Count > 0)
+                if (dlg.PopulationName != "")
                     otArgs.AppendFormat(":\"{0}\"", dlg.PopulationName);
 
                 foreach (string s in dlg.SelectedTraits)
