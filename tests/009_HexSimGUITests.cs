@@ -1181,6 +1181,51 @@ namespace Tests
             }
         }
 
+        // Edit Hexagons: a rectangle dragged from the last hexagon of the first row to past the
+        // grid's east edge sets that column; the inset row, one hexagon shorter, adds nothing, so
+        // the first hexagon of the row after it keeps its score.
+        [Fact]
+        public void RectangleEditPastTheEastEdgeLeavesTheNextRowAlone()
+        {
+            string workspace = NewWorkspaceWithHexmaps("Habitat");
+            using (BaseForm form = OpenMainWindow(workspace))
+            {
+                WSSpatialDataTreeView tree = Select(form, "Habitat", "1");
+                Call(tree, "DisplayHandler", tree, EventArgs.Empty);
+                SpatialDataViewer viewer = Application.OpenForms.OfType<SpatialDataViewer>().Single();
+                try
+                {
+                    Call(viewer, "_mnuEditHexagon_Click", viewer, EventArgs.Empty);
+                    Field<ToolStripTextBox>(viewer, "_ttbHexagonValue").Text = "7";
+                    SpatialGraphics.GridGraphics gg = Field<SpatialGraphics.GridGraphics>(viewer, "_gg");
+                    Control gvc = Field<Control>(viewer, "_gvc");
+                    GridGeometry grid = gg.Grid;
+                    Func<int, int, Point> pixel = (col, row) =>
+                    {
+                        for (int y = 0; y < gvc.Height; y++)
+                            for (int x = 0; x < gvc.Width; x++)
+                                if (gg.GetHexRowCol(x, y) == new Point(col, row)) return new Point(x + 2, y + 2);
+                        throw new InvalidOperationException();
+                    };
+                    Point start = pixel((int)grid.HexColumns - 1, 0);
+                    Point end = new Point(gvc.Width - gg.Offset.X - 1, pixel(0, 2).Y);
+                    uint nextRow = grid.GetIndex(2, 0);
+                    float before = gg.Data[nextRow];
+                    Call(viewer, "_gvc_MouseDown", gvc, new MouseEventArgs(MouseButtons.Left, 1, start.X, start.Y, 0));
+                    Call(viewer, "_gvc_MouseMove", gvc, new MouseEventArgs(MouseButtons.Left, 0, end.X, end.Y, 0));
+                    Call(viewer, "_gvc_MouseUp", gvc, new MouseEventArgs(MouseButtons.Left, 1, end.X, end.Y, 0));
+
+                    Assert.Equal(7f, gg.Data[grid.GetIndex(0, grid.HexColumns - 1)]);
+                    Assert.Equal(7f, gg.Data[grid.GetIndex(2, grid.HexColumns - 1)]);
+                    Assert.Equal(before, gg.Data[nextRow]);
+                }
+                finally
+                {
+                    viewer.Close();
+                }
+            }
+        }
+
         [Fact]
         public void RenameMovesTheSeriesOnDisk()
         {

@@ -1905,6 +1905,8 @@ namespace HexSimGUI
 							{
 								for ( int r = stRc.Y; r <= enRc.Y; ++r )
 								{
+									// Inset rows of a narrow grid end a column early.
+									if ( !this._gg.Grid.ValidColumnRow( new Point( c, r ) ) ) { continue; }
 									uint idx = this._gg.Grid.GetIndex( ( uint )r, ( uint )c );
 									this._gg.SetHabitatHexagon( idx, score );
 								}
