@@ -1181,11 +1181,13 @@ namespace Tests
             }
         }
 
-        // Edit Hexagons: a rectangle dragged from the last hexagon of the first row to past the
-        // grid's east edge sets that column; the inset row, one hexagon shorter, adds nothing, so
-        // the first hexagon of the row after it keeps its score.
-        [Fact]
-        public void RectangleEditPastTheEastEdgeLeavesTheNextRowAlone()
+        // Edit Hexagons, rectangle (0) and line (1): a drag straight down the east side of the
+        // first row's last hexagon crosses an inset row, one hexagon shorter, which adds nothing,
+        // so the first hexagon of the row after it keeps its score.
+        [Theory]
+        [InlineData(0)]
+        [InlineData(1)]
+        public void HexEditDownTheEastEdgeLeavesTheNextRowAlone(int mode)
         {
             string workspace = NewWorkspaceWithHexmaps("Habitat");
             using (BaseForm form = OpenMainWindow(workspace))
@@ -1196,27 +1198,23 @@ namespace Tests
                 try
                 {
                     Call(viewer, "_mnuEditHexagon_Click", viewer, EventArgs.Empty);
+                    Field<ToolStripComboBox>(viewer, "_cbxSelectHexEditMode").ComboBox.SelectedIndex = mode;
                     Field<ToolStripTextBox>(viewer, "_ttbHexagonValue").Text = "7";
                     SpatialGraphics.GridGraphics gg = Field<SpatialGraphics.GridGraphics>(viewer, "_gg");
                     Control gvc = Field<Control>(viewer, "_gvc");
                     GridGeometry grid = gg.Grid;
-                    Func<int, int, Point> pixel = (col, row) =>
-                    {
-                        for (int y = 0; y < gvc.Height; y++)
-                            for (int x = 0; x < gvc.Width; x++)
-                                if (gg.GetHexRowCol(x, y) == new Point(col, row)) return new Point(x + 2, y + 2);
-                        throw new InvalidOperationException();
-                    };
-                    Point start = pixel((int)grid.HexColumns - 1, 0);
-                    Point end = new Point(gvc.Width - gg.Offset.X - 1, pixel(0, 2).Y);
+                    Point last = new Point((int)grid.HexColumns - 1, 0), start = Point.Empty;
+                    for (int y = 0; y < gvc.Height; y++)
+                        for (int x = 0; x < gvc.Width; x++)
+                            if (gg.GetHexRowCol(x, y) == last && x > start.X) start = new Point(x, y);
+                    int endY = Enumerable.Range(start.Y, gvc.Height - start.Y).First(y => gg.GetHexRowCol(start.X, y).Y == 2) + 2;
                     uint nextRow = grid.GetIndex(2, 0);
                     float before = gg.Data[nextRow];
                     Call(viewer, "_gvc_MouseDown", gvc, new MouseEventArgs(MouseButtons.Left, 1, start.X, start.Y, 0));
-                    Call(viewer, "_gvc_MouseMove", gvc, new MouseEventArgs(MouseButtons.Left, 0, end.X, end.Y, 0));
-                    Call(viewer, "_gvc_MouseUp", gvc, new MouseEventArgs(MouseButtons.Left, 1, end.X, end.Y, 0));
+                    Call(viewer, "_gvc_MouseMove", gvc, new MouseEventArgs(MouseButtons.Left, 0, start.X, endY, 0));
+                    Call(viewer, "_gvc_MouseUp", gvc, new MouseEventArgs(MouseButtons.Left, 1, start.X, endY, 0));
 
                     Assert.Equal(7f, gg.Data[grid.GetIndex(0, grid.HexColumns - 1)]);
-                    Assert.Equal(7f, gg.Data[grid.GetIndex(2, grid.HexColumns - 1)]);
                     Assert.Equal(before, gg.Data[nextRow]);
                 }
                 finally

@@ -1974,7 +1974,7 @@ namespace HexSimGUI
 								double x = sx + i * step;
 								double y = sy + i * slp;
 								Point rc = this._gg.GetHexRowCol( ( int )Math.Round( x ), ( int )Math.Round( y ) );
-								if ( rc.X >= 0 && rc.X < this._gg.Cols )
+								if ( this._gg.Grid.ValidColumnRow( rc ) )
 								{
 									uint idxxx = this._gg.Grid.GetIndex( ( uint )rc.Y, ( uint )rc.X );
 									this._gg.SetHabitatHexagon( idxxx, score );
