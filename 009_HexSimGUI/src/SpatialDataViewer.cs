@@ -1905,6 +1905,8 @@ namespace HexSimGUI
 							{
 								for ( int r = stRc.Y; r <= enRc.Y; ++r )
 								{
+									// Inset rows of a narrow grid end a column early.
+									if ( !this._gg.Grid.ValidColumnRow( new Point( c, r ) ) ) { continue; }
 									uint idx = this._gg.Grid.GetIndex( ( uint )r, ( uint )c );
 									this._gg.SetHabitatHexagon( idx, score );
 								}
@@ -1972,7 +1974,7 @@ namespace HexSimGUI
 								double x = sx + i * step;
 								double y = sy + i * slp;
 								Point rc = this._gg.GetHexRowCol( ( int )Math.Round( x ), ( int )Math.Round( y ) );
-								if ( rc.X >= 0 && rc.X < this._gg.Cols )
+								if ( this._gg.Grid.ValidColumnRow( rc ) )
 								{
 									uint idxxx = this._gg.Grid.GetIndex( ( uint )rc.Y, ( uint )rc.X );
 									this._gg.SetHabitatHexagon( idxxx, score );
