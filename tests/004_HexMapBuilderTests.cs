@@ -186,6 +186,32 @@ namespace Tests
             }
         }
 
+        // Generate All reads each queued parameter file's series and step back from its name, as
+        // the generator's Save writes it into the workspace's bitmap folder: step 2 of a series
+        // whose step 1 the workspace holds raises no warning.
+        [Fact]
+        public void GenerateAllFindsTheInitialStepOfAQueuedSeriesInTheWorkspace()
+        {
+            WorkspaceManager wsm = TestUtil.NewWorkspace(new GridGeometry(10, 10, true, 1.0));
+            HexMap map = new HexMap();
+            map.TimeStepPath = wsm.CurrentWorkspace.GetStepFileInfo("Gen", 1, SeriesType.HexMap).FullName;
+            Directory.CreateDirectory(Path.GetDirectoryName(map.TimeStepPath));
+            Assert.True(new HexMapIO(wsm.Grid).SaveHexMap(map, new float[wsm.Grid.HexCount + 1]));
+            Assert.True(wsm.SetWorkspace(wsm.CurrentWorkspace.FullName));
+            using (HexagonGeneratorDialog form = new HexagonGeneratorDialog(wsm))
+            using (ModalAnswerer answerer = new ModalAnswerer())
+            {
+                form.Show();
+                Field<System.Collections.Generic.List<string>>(form, "_xmlParamsFullNamesList").Add(Path.Combine(wsm.CurrentWorkspace.BitmapDataDir.FullName, "Gen_2.HexMapParams.xml"));
+
+                Call(form, "_mnuGenerateAll_Click", form, EventArgs.Empty);
+
+                // The parameter file itself was never written, so its generation fails after the check.
+                WaitFor(() => answerer.Captions.Contains("HexMap Generation Error"));
+                Assert.DoesNotContain("Missing Step 1", answerer.Captions);
+            }
+        }
+
         // The generator window, as 004's Main opens it with one argument: Meters/Pixel typed into
         // its toolbar, and the box left for the view as a click on it does, sets the raster's pixel
         // size that the hexagon map's parameters are built from.

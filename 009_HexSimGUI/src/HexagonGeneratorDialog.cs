@@ -1067,9 +1067,9 @@ namespace HexSimGUI
         else
         {
           // plain old normal process
-          int idx = xmlParam.LastIndexOf('\\');
+          int idx = xmlParam.LastIndexOf(Path.DirectorySeparatorChar);
           // This parse relies on the "<series>_<step>.HexMapParams.xml" names written by
-          // SaveGenerateParameters. It uses the text after the last '\\', up to the first '.',
+          // SaveGenerateParameters. It uses the text after the last separator, up to the first '.',
           // split at the last '_'. For example, "...\\Forest_3.HexMapParams.xml" gives series
           // "Forest" and step 3.
           string name = xmlParam.Substring(idx + 1, xmlParam.Length - (idx + 1));
