@@ -1447,6 +1447,45 @@ namespace Tests
             }
         }
 
+        // A dBase table named in capitals, as GIS programs write them, with an id column (in
+        // reverse order) and one score column: read as a table, not as text.
+        [Fact]
+        public void ImportScoresOfAnUpperCaseDbfTable()
+        {
+            string workspace = NewWorkspaceWithHexmaps("Habitat");
+            using (BaseForm form = OpenMainWindow(workspace))
+            using (ModalAnswerer answerer = new ModalAnswerer())
+            {
+                int n = (int)form.WSMgr.Grid.HexCount;
+                string file = Path.Combine(TestUtil.NewDir("scores"), "SCORES.DBF");
+                IODbfFile dbf = new IODbfFile();
+                dbf.OpenDbfFile(file, true);
+                dbf.AddNFieldDesc("HEXID", 8, 0);
+                dbf.AddNFieldDesc("SCORE", 8, 1);
+                dbf.WriteHeader();
+                for (int id = n; id >= 1; id--)
+                {
+                    dbf.SetFieldData(0, id);
+                    dbf.SetFieldData(1, (double)(id % 4));
+                    dbf.WriteCurrentRecord();
+                }
+                dbf.WriteHeader();
+                dbf.CloseDbfFile();
+                answerer.Next.Enqueue(form2 =>
+                {
+                    Field<CheckBox>(form2, "_chkHasHexIdColumn").Checked = true;
+                    ImportTable(file, "Imported")(form2);
+                });
+                WSSpatialDataTreeView tree = Tree(form);
+
+                Call(tree, "ImportScoresHandler", tree, EventArgs.Empty);
+
+                Assert.Empty(answerer.Captions);
+                Assert.Equal(Enumerable.Range(1, n).Select(i => (float)(i % 4)), ReadScores(form, StepFile(workspace, "Imported", 1)).Skip(1));
+                Assert.False(File.Exists(StepFile(workspace, "Imported", 2)));
+            }
+        }
+
         // Issue 14: Import Barriers, the menu of the right-clicked node, typed network path.
 
         [Fact]

@@ -73,7 +73,7 @@ namespace HexSimDomain {
 		}
 		public MethodResult FillScores2(float[] scores, int column) {
 			try {
-				if (Path.GetExtension (_srcFile) == ".dbf") {
+				if (Path.GetExtension (_srcFile).ToLower () == ".dbf") {
 					IODbfFile f = new IODbfFile ();
 					f.OpenDbfFile (_srcFile, false);
 					f.ReadHeader ();
@@ -204,7 +204,7 @@ namespace HexSimDomain {
 			}
 		}
 		private int GetColumns2() {
-			if (Path.GetExtension (_srcFile) == ".dbf") {
+			if (Path.GetExtension (_srcFile).ToLower () == ".dbf") {
 				IODbfFile f = new IODbfFile ();
 				try {
 					f.OpenDbfFile (_srcFile, false);
