@@ -1486,6 +1486,34 @@ namespace Tests
             }
         }
 
+        // Renaming a series that a scenario uses: the scenario's Spatial Data tree lists it under
+        // its new name with its ignored step still marked.
+        [Fact]
+        public void RenameOfASeriesAScenarioUsesKeepsItsIgnoredStepInTheScenarioTree()
+        {
+            string workspace = NewWorkspaceWithHexmaps("Habitat");
+            WorkspaceManager wsm = new WorkspaceManager();
+            Assert.True(wsm.SetWorkspace(workspace));
+            Assert.True(new Scenario(wsm) { Name = "Alpha" }.Save(Scenario.GetXmlFullName(wsm, "Alpha")));
+            using (BaseForm form = OpenMainWindow(workspace))
+            using (ModalAnswerer answerer = new ModalAnswerer())
+            {
+                ScenarioCtrl ctrl = OpenScenarioTab(form, "Alpha");
+                Scenario scenario = ctrl.TheScenario;
+                Assert.True(ctrl.PPMCtrl.AddPopulation("Elk", PopParameters.PopulationType.terrestrial));
+                scenario.PopParams["Elk"].ExclusionSpatialData.SetSeriesName("Habitat", scenario);
+                scenario.AddIgnoredStep(2, "Habitat", SeriesType.HexMap);
+                answerer.Next.Enqueue(ChooseSeries("Woods"));
+                WSSpatialDataTreeView tree = Select(form, "Habitat");
+
+                Call(tree, "RenameHandler", tree, EventArgs.Empty);
+
+                Assert.Equal("Woods", scenario.PopParams["Elk"].ExclusionSpatialData.SeriesName);
+                TreeNode woods = Field<TreeView>(ctrl, "_sdCtrl").Nodes.Cast<TreeNode>().Single(n => n.Text == "Woods");
+                Assert.Equal(new[] { "RtArrowReg", "RtXArrowReg" }, woods.Nodes.Cast<TreeNode>().Select(n => n.ImageKey));
+            }
+        }
+
         // Issue 14: Import Barriers, the menu of the right-clicked node, typed network path.
 
         [Fact]

@@ -484,9 +484,11 @@ namespace HexSimDomain {
                 RemoveReference(seriesName, seriesType);
                 AddReference(newName, seriesType);
                 // This indexer throws if newName is empty, because AddReference skips empty names
-                // and so creates no entry.
+                // and so creates no entry. Changed is raised again once the settings are taken
+                // over, so the scenario's tree shows the ignored steps of the renamed series.
                 sdd[newName].cycle = cycle;
                 sdd[newName].ignoredSteps = ignores;
+                OnChanged(new System.EventArgs());
             }
         }
 
