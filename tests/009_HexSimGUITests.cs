@@ -1958,6 +1958,33 @@ namespace Tests
         }
 
         [Fact]
+        public void SetSpatialAffinityEditorListsTheCombinationsOfASavedEvent()
+        {
+            ScenarioCtrl ctrl;
+            using (BaseForm form = OpenScenarioWithElk(out ctrl))
+            {
+                HexSimEvent ev;
+                HexSimEventCtrl editor = OpenNewEvent(ctrl, typeof(SetSpatialAffinity), "Elk", out ev);
+                object tac = Field<object>(editor, "_tacCtrl");
+                Call(tac, "_dgvTraits_CellContentClick", Field<DataGridView>(tac, "_dgvTraits"), new DataGridViewCellEventArgs(0, 1));
+                Assert.Equal(new[] { "Sex" }, ((SetSpatialAffinity)ev).StratifiedData.RowTraits);
+                string workspace = form.WSMgr.CurrentWorkspace.FullName;
+                Assert.True(ctrl.TheScenario.Save(Scenario.GetXmlFullName(form.WSMgr, "Alpha")));
+
+                // The saved event opened in the editor after the program starts again.
+                using (BaseForm again = OpenMainWindow(workspace))
+                {
+                    ScenarioCtrl loaded = OpenScenarioTab(again, "Alpha");
+                    HexSimEvent saved = loaded.TheScenario.Events.Sequence.OfType<SetSpatialAffinity>().Single();
+                    Assert.True(loaded.EventDialogMgr.OpenEditorDialog(saved, again));
+                    HexSimEventDialog dlg = Application.OpenForms.OfType<HexSimEventDialog>().Single(d => d.CurEv == saved);
+                    DataGridView combos = Field<DataGridView>(Field<object>(Field<HexSimEventCtrl>(dlg, "_curEvCtrl"), "_tacCtrl"), "_dgvCombos");
+                    Assert.Equal(new[] { "Male", "Female" }, combos.Rows.Cast<DataGridViewRow>().Select(r => r.HeaderCell.Value));
+                }
+            }
+        }
+
+        [Fact]
         public void NetworkMoveEditorAddsAStoppingConditionSet()
         {
             ScenarioCtrl ctrl;

@@ -218,7 +218,8 @@ namespace HexSimDomain
             _dgvCombos.CellValidated -= _dgvCombos_CellValidated;
 
             _dgvCombos.Rows.Clear();
-            if (_tsData.NumberOfMatrices < 1) {
+            // Combinations without value columns are listed also with no matrix, as after loading.
+            if (_tsData.NumberOfMatrices < 1 && _tsData.NumberOfColumns > 0) {
                 return;
             }
 
