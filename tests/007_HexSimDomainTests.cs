@@ -336,6 +336,43 @@ namespace Tests
         }
 
         [Fact]
+        public void ShapefileNetworkKeepsOnlyTheChosenProperties()
+        {
+            // One reach from node 1 to node 2; its table also has a text column NAME, left blank.
+            string dir = TestUtil.NewDir("shpnet");
+            Action<string, string[], double[]> table = (name, cols, values) =>
+            {
+                IODbfFile t = new IODbfFile();
+                foreach (string c in cols) t.AddNFieldDesc(c, 10, 0);
+                if (cols[cols.Length - 1] == "NAME") t.SetDescriptor(cols.Length - 1, new DbfFieldDescriptor("NAME", (byte)'C', 10, 0));
+                Assert.True(t.OpenDbfFile(Path.Combine(dir, name), true));
+                t.WriteHeader();
+                for (int r = 0; r < values.Length; r += cols.Length)
+                {
+                    for (int c = 0; c < cols.Length && r + c < values.Length; c++) t.SetFieldData(c, values[r + c]);
+                    t.WriteCurrentRecord();
+                }
+                t.WriteHeader();
+                t.CloseDbfFile();
+            };
+            table("rels.dbf", new[] { "RID", "FROM", "TO" }, new double[] { 1, 1, 2 });
+            table("nodes.dbf", new[] { "NID", "X", "Y", "KIND" }, new double[] { 1, 0, 0, 0, 2, 10, 10, 0 });
+            table("streams.dbf", new[] { "RID", "LEN", "NAME" }, new double[] { 1, 5 });
+            string shp = Path.Combine(dir, "streams.shp");
+            EsriPolyLineShpFileWriter writer = new EsriPolyLineShpFileWriter(shp, new EsriBoundingBox(0, 0, 10, 10));
+            writer.WriteRecords(new List<EsriPolyLineRecord> { new EsriPolyLineRecord(new List<EsriPoint> { new EsriPoint(0, 0), new EsriPoint(10, 10) }) });
+            writer.Close();
+            ShapeFileToNetwork converter = new ShapeFileToNetwork(shp, Path.Combine(dir, "net.snx"), null);
+            Assert.True(converter.CreateStreamJunctions(Path.Combine(dir, "rels.dbf"), "RID", "FROM", "TO"));
+            Assert.True(converter.CreateStreamJunctionData(Path.Combine(dir, "nodes.dbf"), "NID", "X", "Y"));
+
+            MethodResult result = converter.Create2(0, 0, new List<string> { "LEN" }, "RID");
+
+            Assert.True(result, result.Text);
+            Assert.EndsWith(",LEN,5", File.ReadAllText(Path.Combine(dir, "net.snx")).Trim());
+        }
+
+        [Fact]
         public void BitmapIsWrittenLoadedAndCutToARegion()
         {
             string dir = TestUtil.NewDir("bmp");

@@ -273,9 +273,9 @@ public class ShapeFileToNetwork
 			dbfFile.ReadHeader();
 			for (int i = 0; i < dbfFile.GetDescriptorCount(); i++)
 			{
-				// All .dbf columns are kept here, whatever propertyNames holds, so every column
-				// must convert to float.
-				_properties.Add(dbfFile.GetDescriptor(i).GetName(), i);
+				// Only requested columns are kept, as in Create; each must convert to float.
+				if (propertyNames.Contains(dbfFile.GetDescriptor(i).GetName()))
+					_properties.Add(dbfFile.GetDescriptor(i).GetName(), i);
 			}
 			network = new StreamNetwork();
 			reader = new EsriPolyLineShpFileReader(_shapeFile);
