@@ -1583,6 +1583,38 @@ namespace Tests
                 Assert.Equal(read("Browsed", network), read("Typed", network));
             }
         }
+
+        [Fact]
+        public void NetworkFarFromTheOriginLandsOnTheGridAsNearOne()
+        {
+            // The same network twice, the second 5000 m east and north: both are centred on the
+            // grid, so their reaches get the same hexagons.
+            string dir = TestUtil.NewDir("netws");
+            File.WriteAllLines(Path.Combine(dir, "near.snx"), new[] { "1,100,200,600,800,0,1,2,0", "2,600,800,1600,1300,1,1,0,0" });
+            File.WriteAllLines(Path.Combine(dir, "far.snx"), new[] { "1,5100,5200,5600,5800,0,1,2,0", "2,5600,5800,6600,6300,1,1,0,0" });
+            using (BaseForm form = OpenMainWindow(NewWorkspaceWithHexmaps()))
+            using (ModalAnswerer answerer = new ModalAnswerer())
+            {
+                foreach (string name in new[] { "near", "far" })
+                {
+                    answerer.Next.Enqueue(form2 =>
+                    {
+                        Field<TextBox>(form2, "_txbDirectory").Text = dir;
+                        Call(form2, "_txbDirectory_Validated", form2, EventArgs.Empty);
+                        Field<TextBox>(form2, "_txbName").Text = name;
+                        Call(form2, "_txbName_Validated", form2, EventArgs.Empty);
+                        Field<TextBox>(form2, "_txbNetwork").Text = Path.Combine(dir, name + ".snx");
+                        Call(form2, "_txbNetwork_Validated", form2, EventArgs.Empty);
+                        Field<Button>(form2, "_btnOK").PerformClick();
+                    });
+                    Call(form, "NewNetworkWorkspaceHandler", form, EventArgs.Empty);
+                }
+
+                Assert.Empty(answerer.Captions);
+                Func<string, string> read = name => File.ReadAllText(Path.Combine(dir, name, "Spatial Data", "Stream Networks", name, name + ".1.snw"));
+                Assert.Equal(read("near"), read("far"));
+            }
+        }
     }
 
     // The scenario tab's Tally Data, Reports and Generate Combined LogFile commands on a results

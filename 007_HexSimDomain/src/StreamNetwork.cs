@@ -303,7 +303,7 @@ namespace HexSimDomain
         /// </summary>
         /// <param name="fileName">Name of file to read.</param>
         /// <returns>Method result instance indicating status.</returns>
-        public MethodResult ReadSNX(string fileName, uint offsetX, uint offsetY)
+        public MethodResult ReadSNX(string fileName, float offsetX, float offsetY)
         {
             MethodResult res = new MethodResult(true);
             GridGeometry g = _wsm.Grid;
@@ -430,7 +430,7 @@ namespace HexSimDomain
         /// <param name="snxFile">Name of file to read.</param>
         /// <param name="snwFile">Name of file to write.</param>
         /// <returns>Method result instance indicating status.</returns>
-        public MethodResult ConvertSNXtoSNW(string snxFile, string snwFile, uint offsetX, uint offsetY)
+        public MethodResult ConvertSNXtoSNW(string snxFile, string snwFile, float offsetX, float offsetY)
         {
             MethodResult res = new MethodResult(true);
             res = this.ReadSNX(snxFile, offsetX, offsetY);

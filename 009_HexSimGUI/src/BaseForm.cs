@@ -337,7 +337,7 @@ namespace HexSimGUI
             workspace.GetSeriesDirectoryInfo(seriesName, SeriesType.StreamNetwork).Create();
             string networkFullName = workspace.GetStepFileInfo(seriesName, 1, SeriesType.StreamNetwork).FullName;
             StreamNetwork network = new StreamNetwork(1, _wsMgr);
-            MethodResult result = network.ConvertSNXtoSNW(dlg.NetworkFileName, networkFullName, (uint)dlg.EastWestOffset, (uint)dlg.NorthSouthOffset);
+            MethodResult result = network.ConvertSNXtoSNW(dlg.NetworkFileName, networkFullName, (float)dlg.EastWestOffset, (float)dlg.NorthSouthOffset);
             if (!result)
             {
                 MessageBox.Show(result.Text, "Cannot Import Stream Network", MessageBoxButtons.OK, MessageBoxIcon.Error);

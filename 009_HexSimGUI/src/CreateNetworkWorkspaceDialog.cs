@@ -23,6 +23,8 @@ namespace HexSimGUI {
         GridDimensions _hdim;
         float _networkHeight;
         float _networkWidth;
+        float _networkWest;
+        float _networkSouth;
         uint _minRows;
         uint _minColumns;
         double _gridHeight;
@@ -38,10 +40,10 @@ namespace HexSimGUI {
         public double HexArea { get { return _hex.Area; } }
         /// <summary>
         /// The network is centred by splitting the leftover width evenly. For example, a grid of
-        /// 1050 around a network of 900 gives 75 on each side.
+        /// 1050 around a network of 900 from x = 5000 gives 75 on each side, an offset of -4925.
         /// </summary>
-        public double EastWestOffset { get { return ((_gridWidth - _networkWidth) / 2); } }
-        public double NorthSouthOffset { get { return ((_gridHeight - _networkHeight) / 2); } }
+        public double EastWestOffset { get { return ((_gridWidth - _networkWidth) / 2) - _networkWest; } }
+        public double NorthSouthOffset { get { return ((_gridHeight - _networkHeight) / 2) - _networkSouth; } }
 
         public CreateNetworkWorkspaceDialog(string currentDirectory) {
             InitializeComponent();
@@ -117,6 +119,8 @@ namespace HexSimGUI {
 
             _networkHeight = minY - maxY;
             _networkWidth = minX - maxX;
+            _networkWest = maxX;
+            _networkSouth = maxY;
             UpdateMinRowsColumns();
 
             return true;
