@@ -1067,6 +1067,34 @@ namespace Tests
                 Assert.Equal(new[] { "Den" }, Rows(affinities));
             }
         }
+
+        [Fact]
+        public void ChosenStreamNetworkOffersItsPropertiesForInitialization()
+        {
+            // A workspace with the stream network "net", whose reach has the property "len".
+            string workspace = NewWorkspaceWithScenarios("Alpha");
+            WorkspaceManager wsm = new WorkspaceManager();
+            Assert.True(wsm.SetWorkspace(workspace));
+            wsm.CurrentWorkspace.GetSeriesDirectoryInfo("net", SeriesType.StreamNetwork).Create();
+            StreamNetwork network = new StreamNetwork();
+            StreamNode reach = new StreamNode();
+            reach.RID = 1;
+            reach.AddProperty("len", 100);
+            network.AddNode(1, reach);
+            network.Write(wsm.CurrentWorkspace.GetStepFileInfo("net", 1, SeriesType.StreamNetwork).FullName);
+            using (BaseForm form = OpenMainWindow(workspace))
+            {
+                ScenarioCtrl ctrl = OpenScenarioTab(form, "Alpha");
+                Assert.True(ctrl.PPMCtrl.AddPopulation("Fish", PopParameters.PopulationType.aquatic));
+                Call(ctrl.PPMCtrl, "OpenPopulationHandler", ctrl.PPMCtrl, EventArgs.Empty);
+                PopParametersCtrl ppc = Field<PopParametersCtrl>(Field<List<PopParametersDialog>>(ctrl.PPMCtrl, "_dialogs").Single(), "_ppCtrl");
+
+                // The network is picked in the open window; its properties are offered at once.
+                Field<HexSimGUIUtils.DropDownStringSelectorCtrl>(Field<SpatialDataSourceCtrl>(ppc, "_sdsStreamNetwork"), "_cbxSeries").SetSelection("net", true);
+
+                Assert.Contains("len", Field<HexSimGUIUtils.DropDownStringSelectorCtrl>(ppc, "_cbxNetworkInitProperty").Items.Cast<object>().Select(i => i.ToString()));
+            }
+        }
     }
 
     // The workspace panel's spatial data tree: a hexmap series made by the test is listed and

@@ -293,6 +293,7 @@ namespace HexSimGUI {
             this._sdsStreamNetwork.Size = new System.Drawing.Size(184, 21);
             this._sdsStreamNetwork.TabIndex = 3;
             this._sdsStreamNetwork.TheScenario = null;
+            this._sdsStreamNetwork.SelectedIndexChanged += new HexSimGUI.SpatialDataSourceCtrl.SelectedIndexChangedHandler(this._sdsStreamNetwork_SelectedIndexChanged);
             // 
             // _lblNetworkInitProperty
             // 

@@ -136,7 +136,7 @@ namespace HexSimGUI {
             List<string> names = new List<string>();
             if ((null != _curPop) && (null != _curPop.TheScenario)) {
                 // Property names come from the currently selected stream network series. The list
-                // is rebuilt only when UpdateState runs.
+                // is rebuilt when UpdateState runs and when another series is chosen.
                 string seriesName = _curPop.StreamNetworkSpatialData.SeriesName;
                 names.AddRange(_curPop.TheScenario.WSMgr.SNMgr.GetPropertyNames(seriesName));
             }
@@ -332,6 +332,9 @@ namespace HexSimGUI {
         #region change events
         private void _sdsExclusion_SelectedIndexChanged(object sender, EventArgs e) {
             SetExclusionSelectorLocks(_curPop.ExclusionSpatialData.SeriesName != "");
+        }
+        private void _sdsStreamNetwork_SelectedIndexChanged(object sender, EventArgs e) {
+            UpdateStreamNetworkPropertySelector(_cbxNetworkInitProperty, _curPop.NetworkInitializationProperty);
         }
         #endregion change events
 
