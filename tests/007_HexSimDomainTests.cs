@@ -336,6 +336,29 @@ namespace Tests
         }
 
         [Fact]
+        public void AquaticPopulationOnItsNetworkIsValidForSimulation()
+        {
+            WorkspaceManager wsm = TestUtil.NewWorkspace(new GridGeometry(10, 12, true, 1.0));
+            string snx = Path.Combine(wsm.CurrentWorkspace.FullName, "net.snx");
+            File.WriteAllText(snx, "1,1,1,2,2,0,0,0,len,100\n");
+            wsm.CurrentWorkspace.GetSeriesDirectoryInfo("net", SeriesType.StreamNetwork).Create();
+            Assert.True(new StreamNetwork(1, wsm).ConvertSNXtoSNW(snx, wsm.CurrentWorkspace.GetStepFileInfo("net", 1, SeriesType.StreamNetwork).FullName, 0, 0));
+            Assert.True(wsm.SetWorkspace(wsm.CurrentWorkspace.FullName));
+            Scenario scenario = new Scenario(wsm);
+
+            Assert.True(scenario.PopParams.Add("Fish", PopParameters.PopulationType.aquatic));
+            PopParameters fish = scenario.PopParams["Fish"];
+            fish.StreamNetworkSpatialData.SetSeriesName("net", scenario);
+            fish.NetworkInitializationProperty = "len";
+            NetworkRangeExpansion expansion = new NetworkRangeExpansion("Spread", scenario, fish);
+            expansion.GroupQualityName = "len";
+            scenario.Events.Add(expansion);
+
+            MethodResult valid = scenario.ValidForSimulation();
+            Assert.True(valid, valid.Text);
+        }
+
+        [Fact]
         public void ShapefileNetworkKeepsOnlyTheChosenProperties()
         {
             // One reach from node 1 to node 2; its table also has a text column NAME, left blank.

@@ -221,8 +221,8 @@ namespace HexSimDomain
          }
 
       /// <summary>
-      /// Throws HexSimException when the population is unknown. Otherwise it inserts a permanent
-      /// initialization Move event, set to timestep 1, before the first non-permanent event.
+      /// Throws HexSimException when the population is unknown. Otherwise, for a terrestrial
+      /// population, it inserts a permanent initialization Move event, set to timestep 1, before the first non-permanent event.
       /// </summary>
       public void CreatePopulationRequiredEvents( string popName )
          {
@@ -233,6 +233,9 @@ namespace HexSimDomain
             }
 
          PopParameters popParms = _scenario.PopParams[popName];
+         // Aquatic populations start on their network's reaches; Move takes terrestrial ones only.
+         if (popParms.PopType == PopParameters.PopulationType.aquatic)
+            return;
 
          // Create the "Initialization of all Characteristics" event that must always precede event 0.
          string initName = string.Format("Initialization {0}", popParms.Name);
