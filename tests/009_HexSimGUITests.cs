@@ -1067,6 +1067,34 @@ namespace Tests
                 Assert.Equal(new[] { "Den" }, Rows(affinities));
             }
         }
+
+        [Fact]
+        public void ChosenStreamNetworkOffersItsPropertiesForInitialization()
+        {
+            // A workspace with the stream network "net", whose reach has the property "len".
+            string workspace = NewWorkspaceWithScenarios("Alpha");
+            WorkspaceManager wsm = new WorkspaceManager();
+            Assert.True(wsm.SetWorkspace(workspace));
+            wsm.CurrentWorkspace.GetSeriesDirectoryInfo("net", SeriesType.StreamNetwork).Create();
+            StreamNetwork network = new StreamNetwork();
+            StreamNode reach = new StreamNode();
+            reach.RID = 1;
+            reach.AddProperty("len", 100);
+            network.AddNode(1, reach);
+            network.Write(wsm.CurrentWorkspace.GetStepFileInfo("net", 1, SeriesType.StreamNetwork).FullName);
+            using (BaseForm form = OpenMainWindow(workspace))
+            {
+                ScenarioCtrl ctrl = OpenScenarioTab(form, "Alpha");
+                Assert.True(ctrl.PPMCtrl.AddPopulation("Fish", PopParameters.PopulationType.aquatic));
+                Call(ctrl.PPMCtrl, "OpenPopulationHandler", ctrl.PPMCtrl, EventArgs.Empty);
+                PopParametersCtrl ppc = Field<PopParametersCtrl>(Field<List<PopParametersDialog>>(ctrl.PPMCtrl, "_dialogs").Single(), "_ppCtrl");
+
+                // The network is picked in the open window; its properties are offered at once.
+                Field<HexSimGUIUtils.DropDownStringSelectorCtrl>(Field<SpatialDataSourceCtrl>(ppc, "_sdsStreamNetwork"), "_cbxSeries").SetSelection("net", true);
+
+                Assert.Contains("len", Field<HexSimGUIUtils.DropDownStringSelectorCtrl>(ppc, "_cbxNetworkInitProperty").Items.Cast<object>().Select(i => i.ToString()));
+            }
+        }
     }
 
     // The workspace panel's spatial data tree: a hexmap series made by the test is listed and
@@ -1648,6 +1676,38 @@ namespace Tests
                 Assert.Equal(read("Browsed", "*.grid"), read("Typed", "*.grid"));
                 string network = Path.Combine("Spatial Data", "Stream Networks", "net", "net.1.snw");
                 Assert.Equal(read("Browsed", network), read("Typed", network));
+            }
+        }
+
+        [Fact]
+        public void NetworkFarFromTheOriginLandsOnTheGridAsNearOne()
+        {
+            // The same network twice, the second 5000 m east and north: both are centred on the
+            // grid, so their reaches get the same hexagons.
+            string dir = TestUtil.NewDir("netws");
+            File.WriteAllLines(Path.Combine(dir, "near.snx"), new[] { "1,100,200,600,800,0,1,2,0", "2,600,800,1600,1300,1,1,0,0" });
+            File.WriteAllLines(Path.Combine(dir, "far.snx"), new[] { "1,5100,5200,5600,5800,0,1,2,0", "2,5600,5800,6600,6300,1,1,0,0" });
+            using (BaseForm form = OpenMainWindow(NewWorkspaceWithHexmaps()))
+            using (ModalAnswerer answerer = new ModalAnswerer())
+            {
+                foreach (string name in new[] { "near", "far" })
+                {
+                    answerer.Next.Enqueue(form2 =>
+                    {
+                        Field<TextBox>(form2, "_txbDirectory").Text = dir;
+                        Call(form2, "_txbDirectory_Validated", form2, EventArgs.Empty);
+                        Field<TextBox>(form2, "_txbName").Text = name;
+                        Call(form2, "_txbName_Validated", form2, EventArgs.Empty);
+                        Field<TextBox>(form2, "_txbNetwork").Text = Path.Combine(dir, name + ".snx");
+                        Call(form2, "_txbNetwork_Validated", form2, EventArgs.Empty);
+                        Field<Button>(form2, "_btnOK").PerformClick();
+                    });
+                    Call(form, "NewNetworkWorkspaceHandler", form, EventArgs.Empty);
+                }
+
+                Assert.Empty(answerer.Captions);
+                Func<string, string> read = name => File.ReadAllText(Path.Combine(dir, name, "Spatial Data", "Stream Networks", name, name + ".1.snw"));
+                Assert.Equal(read("near"), read("far"));
             }
         }
     }
