@@ -222,7 +222,8 @@ namespace HexSimDomain
 
       /// <summary>
       /// Throws HexSimException when the population is unknown. Otherwise, for a terrestrial
-      /// population, it inserts a permanent initialization Move event, set to timestep 1, before the first non-permanent event.
+      /// population, it inserts a permanent initialization Move event, set to timestep 1, before
+      /// the first non-permanent event.
       /// </summary>
       public void CreatePopulationRequiredEvents( string popName )
          {

@@ -501,16 +501,18 @@ namespace HexSimDomain
                 }
                 if (f[0] == "BTH")
                 {
-                    displacement.AddBirth(ToUInt(f, 3), ToUInt(f, 1), ToUInt(f, 8), ToUInt(f, 7));
+                    uint popId = ToUInt(f, 3);
+                    uint rep = ToUInt(f, 1);
+                    displacement.AddBirth(popId, rep, ToUInt(f, 8), ToUInt(f, 7));
                     // The report looks up the deaths of each population and replicate with births,
                     // even when no one of them died in the steps asked
-                    if (!displacement.Deaths.ContainsKey(ToUInt(f, 3)))
+                    if (!displacement.Deaths.ContainsKey(popId))
                     {
-                        displacement.Deaths.Add(ToUInt(f, 3), new SortedList<uint, SortedList<uint, uint>>());
+                        displacement.Deaths.Add(popId, new SortedList<uint, SortedList<uint, uint>>());
                     }
-                    if (!displacement.Deaths[ToUInt(f, 3)].ContainsKey(ToUInt(f, 1)))
+                    if (!displacement.Deaths[popId].ContainsKey(rep))
                     {
-                        displacement.Deaths[ToUInt(f, 3)].Add(ToUInt(f, 1), new SortedList<uint, uint>());
+                        displacement.Deaths[popId].Add(rep, new SortedList<uint, uint>());
                     }
                 }
                 else
