@@ -125,7 +125,10 @@ namespace BatchRunner
                 // maxProcesses of 0, nothing is ever started and the loop never ends.
                 if (scenarioCounter < scenarios.Count && runningCounter < maxProcesses)
                 {
-                    runningCounter += 1;
+                    lock(this)
+                    {
+                        runningCounter += 1;
+                    }
                     KeyValuePair<string, int> kvp = scenarios[(int)scenarioCounter];
                     string scenario = kvp.Key;
                     RunScenario(scenario, scenarios[(int)scenarioCounter].Value);
@@ -157,12 +160,12 @@ namespace BatchRunner
             // {0} is the scenario file, {1} a random seed and {2} the replicate number. Each
             // replicate gets its own seed from the shared Random.
             process.StartInfo.Arguments = string.Format("-x {2} -r {1} \"{0}\"", (object)scenarioFullName, (object)randomValue.ToString(), (object)replicate);
-            // Handlers are attached after Start, so a process that exits before the Exited
-            // subscription never raises it. Its slot would then never be released.
-            bool started = process.Start();
+            // Handlers are attached before Start, so a process that exits quickly still raises
+            // Exited and its slot is released.
             process.OutputDataReceived += new DataReceivedEventHandler(proc_OutputDataReceived);
             process.ErrorDataReceived += new DataReceivedEventHandler(proc_ErrorDataReceived);
             process.Exited += new EventHandler(proc_Exited);
+            bool started = process.Start();
             if (started == false)
             {
                 Console.WriteLine("Couldn't start server.\n");
