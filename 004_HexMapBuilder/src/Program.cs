@@ -58,14 +58,14 @@ namespace HexMapBuilder
         }
 
         /// <summary>
-        /// Always reports success: the bool from SetWorkspace is discarded here, unlike in Main, so
-        /// the builder form cannot tell whether the switch worked.
+        /// Reports the result of SetWorkspace, as Main checks it, so
+        /// the builder form can tell whether the switch worked and show why it failed.
         /// </summary>
         public MethodResult SetWorkspace(string workspaceFullName)
         {
-            _SDMgr.SetWorkspace(new WorkspaceInfo(workspaceFullName));
+            MethodResult result = _SDMgr.SetWorkspace(new WorkspaceInfo(workspaceFullName));
 
-            return new MethodResult(true);
+            return result;
         }
     }
 }
