@@ -99,7 +99,7 @@ namespace HexSimGUIUtils {
                 }
 
                 foreach (string prbTrait in prbTraits) {
-                    bool rowChkd = _curSrc.ContainsKey(prbTrait);
+                    bool rowChkd = _curSrc != null && _curSrc.ContainsKey(prbTrait);
                     var pvals = _curPop.TraitsData.GetTraitValueNames(prbTrait);
                     List<string> prbValues = new List<string>(pvals);
                     string cbxSel = ToComboText("");
