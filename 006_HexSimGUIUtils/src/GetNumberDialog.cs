@@ -83,7 +83,7 @@ namespace HexSimGUIUtils {
                 if (PostiveOnly && val < 0) {
                     val = _number;
                 }
-                if (!AllowZero && val < 1) {
+                if (!AllowZero && val == 0) {
                     val = _number;
                 }
                 _number = val;
