@@ -120,6 +120,7 @@ namespace HexSimGUIUtils
             // afterwards leaves a single subscription.
             _dgv.CellValidated -= _dgv_CellValidated;
             _dgv.Rows.Clear();
+            if (_curSrc != null)
             foreach(var rowPair in _curSrc)
             {
                 _dgv.Rows.Add(rowPair.Key, rowPair.Value);
