@@ -105,7 +105,7 @@ namespace HexSimGUIUtils
             this._nbxNorth.Number = 0D;
             this._nbxNorth.Size = new System.Drawing.Size(117, 20);
             this._nbxNorth.TabIndex = 4;
-            this._nbxNorth.Text = "1234567.0000";
+            this._nbxNorth.Text = "0.0000";
             this._nbxNorth.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
             // 
             // _nbxSouth
@@ -119,7 +119,7 @@ namespace HexSimGUIUtils
             this._nbxSouth.Number = 0D;
             this._nbxSouth.Size = new System.Drawing.Size(117, 20);
             this._nbxSouth.TabIndex = 5;
-            this._nbxSouth.Text = "1234567.0000";
+            this._nbxSouth.Text = "0.0000";
             this._nbxSouth.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
             // 
             // _nbxWest
@@ -133,7 +133,7 @@ namespace HexSimGUIUtils
             this._nbxWest.Number = 0D;
             this._nbxWest.Size = new System.Drawing.Size(97, 20);
             this._nbxWest.TabIndex = 6;
-            this._nbxWest.Text = "1234567.0000";
+            this._nbxWest.Text = "0.0000";
             this._nbxWest.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
             // 
             // _nbxEast
@@ -147,7 +147,7 @@ namespace HexSimGUIUtils
             this._nbxEast.Number = 0D;
             this._nbxEast.Size = new System.Drawing.Size(100, 20);
             this._nbxEast.TabIndex = 7;
-            this._nbxEast.Text = "1234567.0000";
+            this._nbxEast.Text = "0.0000";
             this._nbxEast.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
             // 
             // NumDoubleCompassBox
