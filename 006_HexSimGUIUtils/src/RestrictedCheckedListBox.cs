@@ -68,6 +68,20 @@ namespace HexSimGUIUtils
         }
 
         /// <summary>
+        /// The block is set when the button goes down, before the list box handles the press.
+        /// </summary>
+        protected override void WndProc( ref Message m )
+        {
+            const int WM_LBUTTONDOWN = 0x0201;
+            if ( m.Msg == WM_LBUTTONDOWN )
+            {
+                int x = (short)( m.LParam.ToInt64() & 0xFFFF );
+                _ignoreCheck = ( x > SystemInformation.MenuCheckSize.Width );
+            }
+            base.WndProc( ref m );
+        }
+
+        /// <summary>
         /// A click to the right of the check box width only highlights the item and does not toggle
         /// its check.
         /// </summary>
