@@ -426,6 +426,7 @@ namespace HexSimGUIUtils
 						"\nException Was:\n" + ex.Message +
 						"\nStack Trace Is:\n" + ex.StackTrace + "\n";
 
+					_hmScores = null;
 					MessageBox.Show( msg, title, buttons, icon );
 
 					return;
@@ -435,6 +436,7 @@ namespace HexSimGUIUtils
 				// checkboxes, which can raise the minimum column.
 				UpdateColumnNameDisplay();
 				UpdateFileOptions();
+				ToggleIdColumnDependentCtrls();
 			}
 		}
 
