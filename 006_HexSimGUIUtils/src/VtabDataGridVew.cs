@@ -49,6 +49,7 @@ namespace HexSimGUIUtils
 
         private DataGridViewCell GetNextVisibleCell()
         {
+            if (CurrentCell == null) return null;
             var curRowIndex = CurrentCell.RowIndex;
             var curColIndex = CurrentCell.ColumnIndex;
 
@@ -78,6 +79,7 @@ namespace HexSimGUIUtils
 
         private DataGridViewCell GetPrevVisibleCell()
         {
+            if (CurrentCell == null) return null;
             var curRowIndex = CurrentCell.RowIndex;
             var curColIndex = CurrentCell.ColumnIndex;
 
