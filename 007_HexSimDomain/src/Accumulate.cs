@@ -1162,12 +1162,16 @@ namespace HexSimDomain
         /// <summary>
         /// Helper method for XML I/O 
         /// </summary>
-        /// <returns>concatenation of all the ignored steps in order</returns>
+        /// <returns>all the ignored steps in order, separated by spaces</returns>
         public string IgnoredAsString()
         {
             System.Text.StringBuilder sb = new System.Text.StringBuilder();
             foreach (uint i in ignoredSteps)
             {
+                if (sb.Length > 0)
+                {
+                    sb.Append(" ");
+                }
                 sb.Append(i.ToString());
             }
             return sb.ToString();
