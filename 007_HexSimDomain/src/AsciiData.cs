@@ -120,11 +120,11 @@ namespace HexSimDomain
           for (int w = 0; w < _width; w++)
           { 
             float curData = Single.Parse(words[w]);
-            if (curData > _max)
+            if (curData != _noData && curData > _max)
             {
               _max = curData;
             }
-            if (curData < _min)
+            if (curData != _noData && curData < _min)
             {
               _min = curData;
             }
@@ -255,7 +255,7 @@ namespace HexSimDomain
 
     /// <summary>
     /// Maps a value onto palette entries 0 to 254, with 255 kept for nodata; when Max equals Min
-    /// the division is by zero and the float result does not give a meaningful index.
+    /// every value maps to entry 0.
     /// </summary>
     public Int32 GetColorIndex(Int32 index)
     {
@@ -266,7 +266,7 @@ namespace HexSimDomain
       }
       else
       {
-        return (int)((curVal - Min) / (Max - Min) * 254f);
+        return (Max == Min) ? 0 : (int)((curVal - Min) / (Max - Min) * 254f);
       }
     }
 
