@@ -74,7 +74,7 @@ namespace HexSimDomain
             XmlReader xmlr = null;
             try
             {
-                xmlr = new XmlTextReader(txtr);
+                xmlr = new XmlTextReader(txtr) { XmlResolver = null };
                 XmlDocument doc = new XmlDocument();
                 doc.Load(xmlr);
                 XmlElement root = doc.DocumentElement;
