@@ -148,6 +148,10 @@ namespace HexSimDomain
             List<string> values;
             foreach (string name in traits)
             {
+                if (!traitValues_[popId].ContainsKey(name))
+                {
+                    continue;
+                }
                 values = new List<string>();
                 foreach (string value in traitValues_[popId][name])
                 {
@@ -196,9 +200,8 @@ namespace HexSimDomain
                     // Open the file
                     // Replace file extension with the appropraite csv type
                     string csvName = String.Format( "{0}{1}{2}.{3}.{4}.csv", dir, Path.DirectorySeparatorChar, fileName, key, event_ );
-                    // OpenOrCreate does not truncate, so a shorter new file leaves the tail of an
-                    // older one after the new content.
-                    FileStream fs = new FileStream(csvName, FileMode.OpenOrCreate);
+                    // Create truncates any older file before the new content is written.
+                    FileStream fs = new FileStream(csvName, FileMode.Create);
                     TextWriter tw = new StreamWriter(fs);
 
                     // Write the header
@@ -251,7 +254,7 @@ namespace HexSimDomain
                 // Replace file extension with the appropraite csv type
                 string csvName = String.Format("{0}{1}{2}.{3}.{4}.csv", dir, Path.DirectorySeparatorChar, fileName, popId, event_);
 
-                FileStream fs = new FileStream(csvName, FileMode.OpenOrCreate);
+                FileStream fs = new FileStream(csvName, FileMode.Create);
                 TextWriter tw = new StreamWriter(fs);
 
                 // Write the subgroup key
@@ -261,11 +264,14 @@ namespace HexSimDomain
                 WriteHeader(tw, (uint)popData_[popId][event_][0].combos_.Count);
 
                 // Write the data
+                uint previousSize = 0;
+                float lambda;
                 foreach (var record in popData_[popId][event_])
                 {
-                    // These rows carry four columns before the counts, while WriteHeader names
-                    // six, so the names sit one slot off from the values.
-                    tw.Write(String.Format("{0, 10}, {1, 10}, {2, 16}, {3, 16}", record.rep_, record.step_, record.popSize_, record.floaters_));
+                    lambda = previousSize != 0 ? (float)record.popSize_ / (float)previousSize : 1.0f;
+                    previousSize = record.popSize_;
+                    // These rows carry the same six columns before the counts that WriteHeader names.
+                    tw.Write(String.Format("{0, 10}, {1, 10}, {2, 16}, {3, 16}, {4, 16}, {5, 16}", record.rep_, record.step_, record.popSize_, record.popSize_ - record.floaters_, record.floaters_, lambda));
 
                     foreach (uint value in record.combos_)
                     {
