@@ -14,7 +14,7 @@ namespace HexSimDomain
             _recordCount = 0;
             // Close runs while _bWtr is still null, so here it does nothing.
             Close();
-            FileStream fs = File.OpenWrite(fullName);
+            FileStream fs = File.Create(fullName);
             _bWtr = new BinaryWriter(fs);
             _header = new EsriMainHeader(EsriShapeType.PolyLine, xyBox);
             _header.Write(_bWtr);
