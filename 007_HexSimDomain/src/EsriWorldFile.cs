@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Text;
 using System.Collections.Generic;
+using System.Globalization;
 
 namespace HexSimDomain
 {
@@ -27,7 +28,7 @@ namespace HexSimDomain
         }
         else
         {
-          wfFileFullName.AppendFormat("w.{0}", oldExt);
+          wfFileFullName.AppendFormat("{0}w", oldExt);
         }
       }
 
@@ -140,7 +141,8 @@ namespace HexSimDomain
           double number = 0.0;
           // A line that fails to parse is still added as 0.0 so later values keep their positions,
           // and the overall result is marked failed.
-          MethodResult convert = new MethodResult(Double.TryParse(line, out number));
+          MethodResult convert = new MethodResult(Double.TryParse(line,
+            NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out number));
           if (!convert)
           {
             convert.Text += "Cannot convert \"" + line + "\" into a numeric value.";
