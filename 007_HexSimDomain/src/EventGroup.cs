@@ -135,9 +135,9 @@ namespace HexSimDomain
             base.XMLOutput(xmlw);
             xmlw.WriteElementString("iterations", this._iterations.ToString());
 
-            // Reads the field directly, so the list must exist before output. Iterations and child
+            // Goes through EventList so the list exists before output. Iterations and child
             // events are written before the end elements so they sit inside the open elements.
-            this._eventList.XMLOutput(xmlw);
+            this.EventList.XMLOutput(xmlw);
 
             xmlw.WriteEndElement();
             // End event node
