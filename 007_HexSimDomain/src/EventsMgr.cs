@@ -542,26 +542,29 @@ namespace HexSimDomain
          }
 
       /// <summary>
-      /// The rename is first passed on to every nested EventGroup list. It is then applied here
-      /// only if the name passes validation against this list. Changed is raised before Renamed,
-      /// and Renamed carries the old and new qualified names.
+      /// If the event is not in this list, the rename is first passed on to every nested EventGroup
+      /// list. It is then applied here only if the name passes validation against this list.
+      /// Changed is raised before Renamed, and Renamed carries the old and new qualified names.
       /// </summary>
       public MethodResult Rename( HexSimEvent pEvent, string newName )
          {
          MethodResult result = this.IsValidNewName(pEvent.GetType(), newName);
+         string oldName = pEvent.QualifiedName;
          // Are we in a group that might have this event?
-         foreach (HexSimEvent ev in this.Sequence)
+         if (!this.Sequence.Contains(pEvent))
             {
-            if (ev is EventGroup)
+            foreach (HexSimEvent ev in this.Sequence)
                {
-               ((EventGroup)ev).EventList.Rename(pEvent, newName);
+               if (ev is EventGroup)
+                  {
+                  ((EventGroup)ev).EventList.Rename(pEvent, newName);
+                  }
                }
             }
          try
             {
             if (result)
                {
-               string oldName = pEvent.QualifiedName;
                pEvent.Name = newName;
                this.OnChanged(new EventArgs());
                this.OnRenamed(new SpatialRenamedEventArgs(oldName, pEvent.QualifiedName));
@@ -919,7 +922,7 @@ namespace HexSimDomain
          // Moving down requires eventIdx < last-1. For example, with main region 2..4,
          // GetLastMainIndex returns 5, so an event at 4 cannot move down.
          result.Status = up ? ((eventIdx > 0) && (eventIdx > newIdx)) : ((eventIdx < (this.Sequence.Count - 1)) 
-            && (eventIdx < newIdx));
+            && (eventIdx < newIdx - 1));
          if (!result)
             {
             result.Text = "Cannot move \"" + pEvent.QualifiedName + "\" out of main region.";
