@@ -95,10 +95,14 @@ namespace HexSimDomain
 
         private int priority(string token)
         {
+            if (token == "=")
+                return 1;
             if (token == "+" || token == "-")
                 return 2;
-            if (token == "*" || token == "/")
+            if (token == "*" || token == "/" || token == "%")
                 return 3;
+            if (token == "^")
+                return 4;
 
             return 0;
         }
@@ -110,7 +114,9 @@ namespace HexSimDomain
             Stack<string> stack = new Stack<string>();
             while (tok.Key != TokenType.UNKNOWN)
             {
-                if (tok.Key == TokenType.VAR || tok.Key == TokenType.NUM || tok.Key == TokenType.FUNC)
+                if (tok.Key == TokenType.FUNC)
+                    stack.Push(tok.Value);
+                else if (tok.Key == TokenType.VAR || tok.Key == TokenType.NUM)
                 {
                     postfix.Append(tok.Value);
                     postfix.Append(' ');
@@ -127,6 +133,19 @@ namespace HexSimDomain
                             postfix.Append(' ');
                         }
                         stack.Pop();
+                        if (stack.Count > 0 && funcList_.Contains(stack.Peek()))
+                        {
+                            postfix.Append(stack.Pop());
+                            postfix.Append(' ');
+                        }
+                    }
+                    else if (tok.Key == TokenType.DEL && tok.Value[0] == ',')
+                    {
+                        while (stack.Peek() != "(")
+                        {
+                            postfix.Append(stack.Pop());
+                            postfix.Append(' ');
+                        }
                     }
                     else if ((tok.Key == TokenType.DEL) && isOp(tok.Value[0]))
                     {
@@ -182,6 +201,8 @@ namespace HexSimDomain
             expression = expression.Replace("BnlDev", "Calculator.bnldev");
             expression = expression.Replace("GasDev", "Calculator.noarg");
             expression = expression.Replace("Rand", "Calculator.noarg");
+            expression = expression.Replace("gasdev", "Calculator.noarg");
+            expression = expression.Replace("rand", "Calculator.noarg");
 
             expression = expression.Replace("**1**", "Math.Asin");
             expression = expression.Replace("**2**", "Math.Acos");
