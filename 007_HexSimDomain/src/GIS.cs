@@ -342,8 +342,8 @@ namespace HexSimDomain
             // Data is row-major, so a cell sits at y * Width + x.
             if (_ascData.Data[y * _ascData.Width + x] == _ascData.NoData)
                 return Color.FromArgb(0xff, 0xff, 0, 0);                                     // color for NoData
-            // Scales the value linearly into 0 to 255. If Max equals Min, the divisor is zero.
-            int rgbLevel = (int)((_ascData.Data[y * _ascData.Width + x] - _ascData.Min) / ((_ascData.Max - _ascData.Min) / 0xff));
+            // Scales the value linearly into 0 to 255. If Max equals Min, every value maps to 0.
+            int rgbLevel = (_ascData.Max == _ascData.Min) ? 0 : (int)((_ascData.Data[y * _ascData.Width + x] - _ascData.Min) / ((_ascData.Max - _ascData.Min) / 0xff));
             return Color.FromArgb(0xff, rgbLevel, rgbLevel, rgbLevel);
         }
 
