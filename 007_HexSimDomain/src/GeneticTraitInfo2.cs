@@ -385,7 +385,7 @@ namespace HexSimDomain
             // if there is no entry for this locus yet,
             // create a new WeightedAlleles instance,
             // import, then add it to the collection as a new key-value pair.
-            if (!HasLocusWeightedAlleles(locusName))
+            if (String.IsNullOrEmpty(locusName) || !_lociWeightedAlleles.ContainsKey(locusName))
             {
                 weightedAlleles = new WeightedAlleles();
                 weightedAlleles.LocusName = locusName;
