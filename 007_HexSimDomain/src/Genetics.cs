@@ -152,7 +152,7 @@ namespace HexSimDomain
 
         /// <summary>
         /// Replaces any locus of the same name, then inserts before the first locus with a greater
-        /// MapLocation. The second scan overrides the old position, so a replaced locus moves to
+        /// MapLocation, or at the end when none is greater, so a replaced locus moves to
         /// its sorted place. Equal map locations keep insertion order: with locations 1, 3, 3, 5, a
         /// new 3 goes before the 5.
         /// </summary>
@@ -165,7 +165,7 @@ namespace HexSimDomain
                 if (_loci[i].Name == aInfo.Name)
                 {
                     _loci.RemoveAt(i);
-                    newIndex = i;
+                    newIndex = _loci.Count;
                     break;
                 }
             }
@@ -198,7 +198,7 @@ namespace HexSimDomain
                 if (_loci[i].Name == targetName)
                 {
                     _loci.RemoveAt(i);
-                    newIndex = i;
+                    newIndex = _loci.Count;
 					OnRenamed(new RenamedEventArgs(targetName, aInfo.Name));
                     break;
                 }
