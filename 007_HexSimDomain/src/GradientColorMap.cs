@@ -45,7 +45,7 @@ namespace HexSimDomain
       }
       if (index < 512)
       {
-        return Color.FromArgb(index - 255, 255, 0);
+        return Color.FromArgb(index - 256, 255, 0);
       }
 
       Single blue = 0;
