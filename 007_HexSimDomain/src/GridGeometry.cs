@@ -1005,7 +1005,7 @@ namespace HexSimDomain
 			if (hexCr.Y < 0) hexCr.Y = 0;
 			if (hexCr.Y >= HexRows) hexCr.Y = (int) (HexRows - 1);
 			if (hexCr.X < 0) hexCr.X = 0;
-			if (hexCr.X >= HexColumns) {
+			if (hexCr.X >= (int)GetColumnCount((uint)hexCr.Y)) {
 				if (Narrow && (hexCr.Y % 2 == 1)) {
 					hexCr.X = (int) HexColumns - 2;
 				} else {
