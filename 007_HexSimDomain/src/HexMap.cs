@@ -414,10 +414,16 @@ namespace HexSimDomain
 				float[] scores = hmIO.LoadHexMap(this);
 				TruncateRawValues(scores);
 
-				// An old range of zero makes every rescaled value divide by zero; for floats that
-				// gives NaN or infinity, not an exception.
+				// An old range of zero would divide every rescaled value by zero and give NaN or
+				// infinity, so such a map is refused and left unchanged.
 				float oldRange = oldMax - oldMin;
 				float newRange = newMax - newMin;
+				if (oldRange == 0)
+				{
+					result.Status = false;
+					result.Text = "Spatial Data Value Scaling failed for series step " + TimeStep.ToString() + "\nThe current score range is zero.";
+					return result;
+				}
 				for (int i = 0; i < scores.Length; ++i)
 				{
 					float val = scores[i];
