@@ -127,6 +127,10 @@ namespace HexSimDomain
             result._hexMapSpatialData = (SpatialDataSource)_hexMapSpatialData.Clone();
 
             result._streamNetworkSpatialData = (SpatialDataSource)_streamNetworkSpatialData.Clone();
+            result._streamNetworkSpatialData.SeriesNameChanged
+                -= new SpatialDataSource.SeriesNameChangedHander(_streamNetworkSpatialData_SeriesNameChanged);
+            result._streamNetworkSpatialData.SeriesNameChanged
+                += new SpatialDataSource.SeriesNameChangedHander(result._streamNetworkSpatialData_SeriesNameChanged);
 
             return result;
         }
