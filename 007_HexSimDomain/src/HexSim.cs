@@ -693,12 +693,12 @@ namespace HexSimDomain
         {
             MethodResult result = new MethodResult(true);
 
-            float sum = 0.0f;
+            decimal sum = 0.0m;
             // A value with fewer allele pairs than col ends the check at once with a
             // missing-column error.
             foreach (GeneticTraitValue value in Values)
                 if (col < value.AllelePairs.Count)
-                    sum += value.AllelePairs[col].PercentLikelihood;
+                    sum += (decimal)value.AllelePairs[col].PercentLikelihood;
                 else
                 {
                     result.SetStatus(MethodResult.FailLevel.Error, string.Format("Column {0} does not exist.", col));
@@ -707,9 +707,9 @@ namespace HexSimDomain
 
 
 
-            // An empty trait passes. The sum is compared exactly with 100, so likelihoods of 33.3,
-            // 33.3 and 33.4 can fail from float rounding.
-            if ((Count > 0) && (sum != 100.0f))
+            // An empty trait passes. The sum is kept in decimal and compared with 100, so
+            // likelihoods of 33.3, 33.3 and 33.4 pass.
+            if ((Count > 0) && (sum != 100.0m))
             {
                 // The message names the column by its mapping text from the first value, not by
                 // its index.
@@ -751,7 +751,7 @@ namespace HexSimDomain
                     thresholdValues.Add(thisValue.Threshold, thisValue);
 
                 int nextIndex = i + 1;
-                if (nextIndex < Count)
+                if (nextIndex < Count && this[nextIndex] is AccumulatedTraitValue)
                 {
                     AccumulatedTraitValue nextValue = (AccumulatedTraitValue)this[nextIndex];
                     // The flag is set when a threshold exceeds the next one, e.g. 5 followed by 3;
