@@ -209,6 +209,9 @@ namespace HexSimDomain
 
             // the clone gets its own copy of the log parameter table
             clone._logParams = new Dictionary<LogParams, bool>(_logParams);
+            // the clone starts with no subscribers of its own
+            clone.DependencyChanged = null;
+            clone.Deleted = null;
 
             // An empty name fails ValidName, so the clone must be renamed before it can pass
             // validation.
@@ -355,12 +358,13 @@ namespace HexSimDomain
             if (node == null)
             {
                 // Grouped events are searched only in the scenario file, never in the temporary
-                // one. This Load throws if the scenario file is absent (the case where only the
-                // temporary file exists).
+                // one. If the scenario file is absent (the case where only the temporary file
+                // exists), nothing is loaded and no group is found.
                 string eventGroupPath = "event/" + EventGroup.XmlElementName;
                 // look in the event groups, as well
                 XmlDocument doc = new XmlDocument();
-                doc.Load(sfilepath);
+                if (System.IO.File.Exists(sfilepath))
+                    doc.Load(sfilepath);
 
                 string queryPath = string.Format("/scenario/{0}", eventGroupPath);
                 XmlNodeList groups = doc.SelectNodes(queryPath);
