@@ -165,7 +165,8 @@ namespace HexSimDomain
                         // separators are rewritten as ", " so the text can be found among the
                         // GetTraitCombinations strings. For example, "A B" becomes "A, B".
                         int index = listTraitCombinationStrings.IndexOf(combinationNode.InnerText.Replace(" ", ", "));
-                        _traitCombinations.Add(listTraitCombinations[index]);
+                        if (index >= 0)
+                            _traitCombinations.Add(listTraitCombinations[index]);
                     }
                 }
             }
