@@ -360,7 +360,7 @@ namespace HexSimDomain
             foreach (UInt64 key in this._rates.Keys)
             {
                 i = (uint)key;
-                writer.Write(",{0, 10}", this.Rates[i]);
+                writer.Write(",{0, 10}", this.Rates[key]);
             }
 
             writer.WriteLine();
@@ -906,7 +906,7 @@ namespace HexSimDomain
 
         static public void WriteHeader(TextWriter writer)
         {
-            writer.WriteLine("  Time Step, Pop ID, Child ID");
+            writer.WriteLine("  Replicate,  Time Step, Pop ID");
         }
         public void WriteRecord(TextWriter writer)
         {
