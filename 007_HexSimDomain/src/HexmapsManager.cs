@@ -342,9 +342,9 @@ namespace HexSimDomain
                 List<string> hmFileNames = GetStepFileNames(dir);
                 foreach (string hmFileName in hmFileNames)
                 {
-                    // The series name comes from each file name, so files in the directory that
-                    // belong to other series make or extend those other series as well.
-                    HexMapSeries hmsTmp = GetOrCreateSeries(HexSimFilename.ExtractSeriesName(hmFileName));
+                    // Each file's step is registered in the series named after the directory,
+                    // so no other series is made or extended.
+                    HexMapSeries hmsTmp = hmSeries;
                     uint tmpStep = HexSimFilename.ExtractTimeStep(hmFileName);
                     SpatialDataTimeStep sdts = hmsTmp.LocateTimeStep(tmpStep, true);
                     sdts.TimeStepPath = hmFileName;
@@ -380,8 +380,7 @@ namespace HexSimDomain
             }
             catch (System.Exception ex)
             {
-                // The catch removes only the entry named after the directory; series made from
-                // other file names are left in place.
+                // The catch removes the entry named after the directory, the only one made here.
                 this.Remove(seriesName);
                 string cause = string.Format("\nEncountered exception: {0}", ex.Message);
                 result.SetStatus(MethodResult.FailLevel.Error,
