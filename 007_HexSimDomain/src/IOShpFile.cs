@@ -41,8 +41,8 @@ namespace HexSimDomain
         }
 
         /// <summary>
-        /// The file is opened without truncating it, so an older longer file keeps its trailing
-        /// bytes past what is written.
+        /// The file is created, or truncated if it already exists, so no older bytes remain
+        /// past what is written.
         /// </summary>
         public bool OpenShpFile(string pathname)
         {
@@ -52,7 +52,7 @@ namespace HexSimDomain
             }
             try
             {
-                FileStream stream = new FileStream(pathname, FileMode.OpenOrCreate);
+                FileStream stream = new FileStream(pathname, FileMode.Create);
                 _writer = new BinaryWriter(stream);
             }
             catch
