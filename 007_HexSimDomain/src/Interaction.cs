@@ -170,9 +170,9 @@ namespace HexSimDomain
             clone._colocationSpatialData = (SpatialDataSource)_colocationSpatialData.Clone();
 
             // The base clone does not carry this subscription over; without it the clone would
-            // miss trait renames. It assumes the clone has a population, and throws when _pop is
-            // null.
-            clone._pop.TraitsData.Renamed += clone.TraitsData_Renamed;
+            // miss trait renames. A clone without a population has nothing to subscribe to.
+            if (clone._pop != null)
+                clone._pop.TraitsData.Renamed += clone.TraitsData_Renamed;
 
             return clone;
         }
