@@ -187,7 +187,9 @@ namespace HexSimDomain
 				{
 					// Only runs when the two populations differ; assigning an ID within the same
 					// population passes this check.
-					if (! string.IsNullOrEmpty(pop.MatePopulationName))
+					if (pop == null || otherPop == null)
+						result.AND(new MethodResult(false, "Assign ID must be validated against both populations.\nNo population is specified."));
+					else if (! string.IsNullOrEmpty(pop.MatePopulationName))
 					{
 						// If the mate population is defined, insure that other is the mate pop.
 						if (otherPop.Name != pop.MatePopulationName)
