@@ -439,9 +439,12 @@ namespace HexSimDomain
         /// <returns>Clone LocusInfo</returns>
         public object Clone()
         {
-            // MemberwiseClone shares _scenario and _regionSpatialData with the original, and does
-            // not add a second Renamed subscription. Only the frequency lists are copied.
+            // MemberwiseClone shares _scenario with the original, and does not add a second
+            // Renamed subscription. The region spatial data and frequency lists are copied.
             LocusInfo aLocus = (LocusInfo)MemberwiseClone();
+
+            aLocus._regionSpatialData = new SpatialDataSource();
+            aLocus._regionSpatialData.SetSeriesName(_regionSpatialData.SeriesName);
 
             aLocus._distributionValues = new List<List<float>>();
 
@@ -676,9 +679,9 @@ namespace HexSimDomain
             int pairOffset = -1;  // an invalid index
             if ( fromAllele >= 0 && fromAllele < numberOfAlleles )
             {
-                // Each from-allele is offset by n, not by n-1. Example: n = 3 and fromAllele 2
-                // give 6, while GenerateMutatorPairsList has only 6 entries (indexes 0 to 5).
-                pairOffset = fromAllele*numberOfAlleles;
+                // Each from-allele is offset by n-1, matching GenerateMutatorPairsList. Example:
+                // n = 3 and fromAllele 2 give 4, the first of indexes 4 and 5.
+                pairOffset = fromAllele*(numberOfAlleles - 1);
             }
             return pairOffset;
         }
@@ -715,12 +718,16 @@ namespace HexSimDomain
             _mapLocation = node["mapLocation"] != null ? XMLutil.GetFloat(node, "mapLocation") : 0.0F;
 
             XmlNode distributionNode = node["distribution"];
-            // With no <distribution> element, the method returns early and the <description>
-            // element is never read.
+            // With no <distribution> element, the method reads the <description> element and
+            // returns early.
             if (distributionNode == null)
             {
                 // use defaults
                 Distribution = DistributionType.random;
+                if (node["description"] != null)
+                {
+                    _description = node["description"].InnerText;
+                }
                 return;
             }
 
@@ -802,9 +809,9 @@ namespace HexSimDomain
 
                     }
 
-                    // Single.Parse uses the current culture. On a culture whose decimal separator
-                    // is a comma, the "." inserted above will not parse as a decimal point.
-                    alleleValues.Add(Single.Parse(expandedTxt));
+                    // Single.Parse uses the invariant culture, so the "." inserted above always
+                    // parses as a decimal point.
+                    alleleValues.Add(Single.Parse(expandedTxt, System.Globalization.CultureInfo.InvariantCulture));
                 }
                 
                 // SetAlleleVector pads or truncates each vector to _numberOfAlleles. Extra values
@@ -1115,7 +1122,7 @@ namespace HexSimDomain
 
             // check each allele value for validity
             bool invalidFreqValExists = false;
-            float alleleFrequencyTotal = 0.0F;
+            double alleleFrequencyTotal = 0.0;
             foreach (float alleleFrequencyVal in alleleValues)
             {
                 // The scan stops at the first negative value, so the total is incomplete. That is
