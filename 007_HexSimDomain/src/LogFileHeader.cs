@@ -334,7 +334,7 @@ namespace HexSimDomain
                         _traitComboCounts.Add(population, 1);
                     }
 
-                    int colon2 = line.IndexOf(':', i + 1);
+                    int colon2 = line.IndexOf(':', i);
                     // Text after the colon that follows the actor, skipping one character, is
                     // split into the trait name and then its values. If no colon is found, IndexOf
                     // returns -1 and the substring starts at index 1 of the line.
