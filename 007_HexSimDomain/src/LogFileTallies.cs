@@ -420,7 +420,7 @@ namespace HexSimDomain
                                             {
                                                 combos[popId][hexId].Add(combo, 0.0f);
                                             }
-                                            combos[popId][hexId][combo]++;
+                                            combos[popId][hexId][combo] += (float)(1.0f / (float)hexLen);
                                         }
                                     }
                                 }
@@ -458,7 +458,7 @@ namespace HexSimDomain
                                         births[popId][lhex]++;
                                     }
                                 }
-                                else if (ranges[popId].ContainsKey(range) && ranges[popId][range].Count > 0)
+                                else if (ranges.ContainsKey(popId) && ranges[popId].ContainsKey(range) && ranges[popId][range].Count > 0)
                                 {
                                     //
                                     //	If we have a range, split the result among the hexagons
@@ -527,7 +527,7 @@ namespace HexSimDomain
                                         deaths[popId][lhex]._second++;
                                     }
                                 }
-                                else if (ranges[popId].ContainsKey(rnon) && ranges[popId][rnon].Count > 0)
+                                else if (ranges.ContainsKey(popId) && ranges[popId].ContainsKey(rnon) && ranges[popId][rnon].Count > 0)
                                 {
                                     //
                                     //	If we have a range, split the results among the hexagons in
