@@ -521,6 +521,7 @@ namespace HexSimDomain {
 				_stoppingCriteria = StoppingCriteria.quality;
 			} else if (_resistanceThreshold > 0) {
 				_stoppingCriteria = StoppingCriteria.resistance;
+				_useStoppingCriteria = true;
 			} else {
 				_stoppingCriteria = StoppingCriteria.none;
 			}
@@ -669,7 +670,7 @@ namespace HexSimDomain {
 					xmlw.WriteElementString("dispersalHaltMemory", _dispersalHaltMemory.ToString());
 				}
 				if ((UseStoppingCriteria) && (StoppingCriteriaValue == StoppingCriteria.resistance)) {
-					xmlw.WriteElementString("resistanceThreshold", _resistanceThreshold.ToString());
+					xmlw.WriteElementString("resistanceThreshold", XMLutil.MakeString(_resistanceThreshold));
 				}
 				xmlw.WriteElementString("avoidExploredArea", XMLutil.MakeString(AvoidExploredArea));
 				StringBuilder sb = new StringBuilder();
@@ -1198,6 +1199,9 @@ namespace HexSimDomain {
 		private void AffinitiesData_Renamed(object sender, RenamedEventArgs e) {
 			if (_dispersalUseAffinityName == e.OldName) {
 				_dispersalUseAffinityName = e.NewName;
+			}
+			if (_explorationSetAffinityName == e.OldName) {
+				_explorationSetAffinityName = e.NewName;
 			}
 			OnDependencyChanged(new EventArgs());
 		}
