@@ -24,7 +24,7 @@ namespace HexSimDomain
             get { return this._scaleFactor; }
             set
             {
-                if (this._scaleFactor != 0.0)
+                if (value != 0.0)
                 {
                     this._scaleFactor = value;
                 }
@@ -72,11 +72,14 @@ namespace HexSimDomain
         {
             PiecewiseFunctionData retVal = new PiecewiseFunctionData();
             retVal._dataPoints = new SortedList<int, double>();
+            retVal._scaleFactor = this._scaleFactor;
+            retVal._minValidY = this._minValidY;
+            retVal._maxValidY = this._maxValidY;
             foreach (int key in this._dataPoints.Keys)
             {
-                // Copies go through getY, so each point is copied as its scaled value. With a
-                // stored 2.0 and ScaleFactor 3.0, the clone holds 6.0.
-                retVal._dataPoints.Add(key, this.getY(key, 0.0));
+                // Each point is copied as its stored unscaled value, together with the
+                // ScaleFactor and the valid-Y limits.
+                retVal._dataPoints.Add(key, this._dataPoints[key]);
             }
 
             return retVal;
