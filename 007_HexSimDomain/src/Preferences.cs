@@ -125,8 +125,9 @@ namespace HexSimDomain
             {
                 FileStream fsRdr = new FileStream(fullName, FileMode.Open);
 
-                // The stream is handed on and is not closed here.
-                return ReadPreferences(new StreamReader(fsRdr));
+                // The stream is handed on and is closed when the read returns.
+                using (StreamReader rdr = new StreamReader(fsRdr))
+                    return ReadPreferences(rdr);
             }
             else
             {
