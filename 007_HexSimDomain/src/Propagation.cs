@@ -431,6 +431,7 @@ public class Propagation : HexSimEvent
 		MethodResult retVal = new MethodResult(true);
 		retVal.AND(ValidSizeAccumulatorName());
 		retVal.AND(ValidScaleAccumulatorName());
+		retVal.AND(ValidMateAccumulatorName());
 		retVal.AND(ValidTraits());
 		retVal.AND(ValidTraitCombinations());
 		retVal.AND(ValidNatalAffinityName());
