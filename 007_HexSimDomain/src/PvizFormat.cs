@@ -563,7 +563,7 @@ namespace HexSimDomain
 			foreach( KeyValuePair<uint, float> keyVal in _births )
 			{
 				bWtr.Write( keyVal.Key );
-				bWtr.Write( ( float )keyVal.Value );
+				bWtr.Write( ( double )keyVal.Value );
 			}
 
 			retVal = true;
@@ -647,7 +647,7 @@ namespace HexSimDomain
 			foreach( KeyValuePair<uint, float> keyVal in _deaths )
 			{
 				bWtr.Write( keyVal.Key );
-				bWtr.Write( ( float )keyVal.Value );
+				bWtr.Write( ( double )keyVal.Value );
 			}
 
 			retVal = true;
@@ -735,7 +735,7 @@ namespace HexSimDomain
 			foreach( KeyValuePair<uint, float> keyVal in _death )
 			{
 				bWtr.Write( keyVal.Key );
-				bWtr.Write( ( float )keyVal.Value );
+				bWtr.Write( ( double )keyVal.Value );
 			}
 
 			retVal = true;
@@ -823,7 +823,7 @@ namespace HexSimDomain
 			foreach( KeyValuePair<uint, float> keyVal in _deflects )
 			{
 				bWtr.Write( keyVal.Key );
-				bWtr.Write( ( float )keyVal.Value );
+				bWtr.Write( ( double )keyVal.Value );
 			}
 
 			retVal = true;
@@ -911,7 +911,7 @@ namespace HexSimDomain
 			foreach( KeyValuePair<uint, float> keyVal in _transmits )
 			{
 				bWtr.Write( keyVal.Key );
-				bWtr.Write( ( float )keyVal.Value );
+				bWtr.Write( ( double )keyVal.Value );
 			}
 
 			retVal = true;
