@@ -508,10 +508,9 @@ namespace HexSimDomain
                 {
                     if (indexList.Count == 0)
                     {
-                        // popTraits.Values is sorted by trait name, while templTraits follows
-                        // TraitNames order, so positions line up only when TraitNames is in sorted
-                        // name order.
-                        for (uint j = 0; j < popTraits.Values[i].Count; j++)
+                        // Value counts are looked up by trait name, since templTraits follows
+                        // TraitNames order.
+                        for (uint j = 0; j < popTraits[allTraits[i]].Count; j++)
                         {
                             tmp.Add(j);
                         }
@@ -520,11 +519,11 @@ namespace HexSimDomain
                     {
                         foreach (uint tvalue in indexList)
                         {
-                            for (uint j = 0; j < popTraits.Values[i].Count; j++)
+                            for (uint j = 0; j < popTraits[allTraits[i]].Count; j++)
                             {
                                 // The earlier partial index is multiplied by this trait's value
                                 // count before the new digit is added, as in mixed-radix counting.
-                                tmp.Add((uint)(j + tvalue * ((i == 0) ? 1 : popTraits.Values[i].Count)));
+                                tmp.Add((uint)(j + tvalue * ((i == 0) ? 1 : popTraits[allTraits[i]].Count)));
                             }
                         }
                     }
@@ -540,7 +539,7 @@ namespace HexSimDomain
                         foreach (uint tvalue in indexList)
                         {                                       
                             //the value, plus all the other values prior...
-                            tmp.Add((uint)(templTraits[i] + tvalue * ((i == 0) ? 1 : popTraits.Values[i].Count)));
+                            tmp.Add((uint)(templTraits[i] + tvalue * ((i == 0) ? 1 : popTraits[allTraits[i]].Count)));
                         }
                     }
                 }
