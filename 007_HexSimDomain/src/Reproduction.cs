@@ -227,9 +227,12 @@ namespace HexSimDomain
             repro._mateData = (TraitStratifiedFloatData)this._mateData.Clone();
 
             // Do the wires...
-            repro._pop.TraitsData.Renamed += repro.TraitsData_Renamed;
-            repro._pop.AccumulatorData.Renamed += repro.AccumulatorData_Renamed;
-            repro._pop.AffinitiesData.Renamed += repro.AffinitiesData_Renamed;
+            if (repro._pop != null)
+            {
+                repro._pop.TraitsData.Renamed += repro.TraitsData_Renamed;
+                repro._pop.AccumulatorData.Renamed += repro.AccumulatorData_Renamed;
+                repro._pop.AffinitiesData.Renamed += repro.AffinitiesData_Renamed;
+            }
 
             // Copy the in-use settings of the mate selection combinations...
             for (int i = 0; i < this._mateData.NumberOfCombinations; ++i)
