@@ -127,9 +127,9 @@ namespace HexSimDomain
                 }
             }
 
-            // Combinations are built from every supplied name, including names the population does
-            // not contain and that were therefore left out of _traits above.
-            List<string> traitList = new List<string>(traitNames);
+            // Combinations are built only from the supplied names that the population contains,
+            // as kept in _traits above.
+            List<string> traitList = new List<string>(_traits);
             List<TraitCombination> cNs = HexSimDomain.Traits.GetCombinations(traitList, popSource.TraitsData);
             foreach (TraitCombination cN in cNs)
             {
