@@ -287,7 +287,7 @@ namespace HexSimDomain
                 // shrinks by whole pixels.
                 _yOfs = y * _raster.PixelSize;
                 base.North = _raster.UTM.North - _yOfs;
-            } else if (upper >= 0 && lower < 0) { // we are East
+            } else if (upper >= 0 && lower <= 0) { // we are East
                 // The east edge moves to the right side of the cursor column: column x ends at (x
                 // + 1) pixels from the raster's west edge.
                 base.East = West + ((x + 1) * _raster.PixelSize - _xOfs);
