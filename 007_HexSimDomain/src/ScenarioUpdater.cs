@@ -18,18 +18,20 @@ namespace HexSimDomain {
             // With no resolver, no external entities or DTDs are fetched while the scenario is
             // loading.
             scenario.XmlResolver = null;
-            // The whole file is read into memory before line 935 truncates that same path, so the
-            // two steps cannot swap order.
+            // The whole file is read into memory before the upgraded content is written back to
+            // that same path, so the two steps cannot swap order.
             scenario.Load(scenarioFullName);
-            FileStream r = new FileStream(scenarioFullName, System.IO.FileMode.Truncate);
+            MemoryStream r = new MemoryStream();
             StreamWriter w = new StreamWriter(r, System.Text.Encoding.UTF8);
 
             // The stylesheet is expected next to the executing assembly under a fixed file name.
             string transformFile = Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location) + Path.DirectorySeparatorChar + "ScenarioTransform.xslt";
-            FileStream transformStream = new FileStream(transformFile, FileMode.Open);
-            XmlTextReader transform = new XmlTextReader(transformStream);
-            transform.XmlResolver = null;
-            ScenarioUpdater.UpdateScenario(scenario, transform, w);
+            using (FileStream transformStream = new FileStream(transformFile, FileMode.Open, FileAccess.Read))
+            using (XmlTextReader transform = new XmlTextReader(transformStream)) {
+                transform.XmlResolver = null;
+                ScenarioUpdater.UpdateScenario(scenario, transform, w);
+            }
+            File.WriteAllBytes(scenarioFullName, r.ToArray());
         }
 
         /// <summary>
