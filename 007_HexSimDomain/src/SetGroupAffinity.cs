@@ -549,6 +549,10 @@ namespace HexSimDomain {
                 _dispersalAutoCorrelation = XMLutil.GetDouble(node, "dispersalAutoCorrelation");
             }
 
+            if(node["trendPeriod"] != null) {
+                _trendPeriod = XMLutil.GetUInt32(node, "trendPeriod");
+            }
+
             // A Fixed distribution from older files is turned into a Uniform range of one value.
             // With dispersalMaximum 20, both the minimum and the halt minimum become 20 and the
             // distribution becomes Uniform. Fixed is therefore never held after loading.
