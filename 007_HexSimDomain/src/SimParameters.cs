@@ -181,6 +181,13 @@ namespace HexSimDomain
                     _matrixStochasticity = MatrixStochasticityMode.random;
                 }
             }
+            // The seed is only written when it is in use, so its presence sets the flag.
+            _useSimulationSeed = false;
+            if (node["simulationSeed"] != null)
+            {
+                _simulationSeed = XMLutil.GetInt32(node, "simulationSeed");
+                _useSimulationSeed = true;
+            }
         }
 
         public void XMLOutput(XmlTextWriter xmlw)
