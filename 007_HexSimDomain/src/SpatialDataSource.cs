@@ -131,9 +131,9 @@ namespace HexSimDomain
             }
             // The add runs before the remove, so when source and target share a name the count
             // goes up and back down instead of touching zero in between.
-            if (currentSeriesType != SeriesType.Persisted || !theScenario.HasPersistantDataReference(sdSource.SeriesName))
+            if (currentSeriesType != SeriesType.Persisted || !theScenario.HasPersistantDataReference(sdTarget.SeriesName))
             {
-                if (currentSeriesType != SeriesType.StreamNetwork || !theScenario.HasPersistantStreamDataReference(sdSource.SeriesName))
+                if (currentSeriesType != SeriesType.StreamNetwork || !theScenario.HasPersistantStreamDataReference(sdTarget.SeriesName))
                 {
                     if (srcMgr.Contains(sdTarget.SeriesName))
                     {
@@ -281,12 +281,12 @@ namespace HexSimDomain
                 return mrtest;
             }
             ISpatialSeriesManager myMgr = theScenario.WSMgr.GetManager(_seriesType);
-            // A missing manager is recorded but the method keeps going, so a non-empty name then
-            // reaches myMgr.Contains on a null manager.
+            // A missing manager is recorded and the method returns at once.
             if (myMgr == null)
             {
                 mrtest.SetStatus(MethodResult.FailLevel.Error,
                           String.Format("Cannot validate {0} spatial data: missing series manager.", AttributeUtils.GetDescription(_seriesType)));
+                return mrtest;
             }
             if (_seriesName != "")
             {
