@@ -130,7 +130,7 @@ namespace HexSimDomain
             {
                 // FileMode.Open throws if the file is missing, and an empty or null path throws as
                 // well. Every such case becomes a false result, not an exception.
-                fRdr = new FileStream(_datafile, FileMode.Open);
+                fRdr = new FileStream(_datafile, FileMode.Open, FileAccess.Read);
                 rdr = new BinaryReader(fRdr);
                 if (!fRdr.CanRead)
                 {
