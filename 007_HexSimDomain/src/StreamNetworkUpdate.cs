@@ -374,9 +374,13 @@ namespace HexSimDomain
                     string colname = line.Substring(right, i - right);
                     colname = colname.Trim();
 
-                    // Only '-' is treated as a step separator here, so columns written with '_'
-                    // keep their step unchanged.
+                    // '-' is preferred as the step separator; '_' is used only when no '-' is
+                    // present, matching ProcessCSVUpdateFile.
                     int loc = colname.LastIndexOf('-');
+                    if (loc == -1)
+                    {
+                        loc = colname.LastIndexOf('_');
+                    }
                     if (loc == -1)
                     {
                         writer.Write(',');
@@ -409,8 +413,8 @@ namespace HexSimDomain
                         ssteps = Convert.ToString(steps);
 
                         // Quotes are not stripped before parsing here; the step must start right
-                        // after the '-'.
-                        colname = string.Format("{0}-{1}{2}", propname, ssteps, sfix);
+                        // after the separator.
+                        colname = string.Format("{0}{1}{2}{3}", propname, colname[loc], ssteps, sfix);
                         writer.Write(colname);
                     }
                 }
