@@ -331,7 +331,7 @@ namespace HexSimDomain
                         // keeping this position but taking that object's ID and settings. Removing
                         // and inserting at the same index keeps the count, so the loop index stays
                         // valid.
-                        RemoveAt(i);
+                        base.RemoveAt(i);
                         Insert(i, value.Name, value);
                         break;
                     }
