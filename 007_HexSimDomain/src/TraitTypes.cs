@@ -404,9 +404,8 @@ namespace HexSimDomain
             xmlw.WriteStartElement("value");
 
             xmlw.WriteAttributeString("name", _name);
-            // The threshold is written with the current culture's ToString, not XMLutil.MakeString
-            // as the other types use.
-            xmlw.WriteAttributeString("threshold", _threshold.ToString());
+            // The threshold is written with XMLutil.MakeString, as the other types use.
+            xmlw.WriteAttributeString("threshold", XMLutil.MakeString(_threshold));
 
             xmlw.WriteEndElement();
         }
