@@ -204,13 +204,16 @@ namespace HexSimDomain {
     public TraitInfo.TraitValueDifference ReplaceOrSetValue(string targetName, TraitInfo info, bool newTrait) {
       if (Contains(targetName)) {
         bool dorename = targetName != info.Name;
-        // The difference must be taken while the old object is still stored, because it is removed
-        // on the next line.
+        // The difference must be taken while the old object is still stored, because it is replaced
+        // below.
         TraitInfo.TraitValueDifference tcom = _traits[targetName].GetTraitValueDifference(info);
-        _traits.Remove(targetName);
         // Add throws if info.Name already belongs to a trait other than targetName. In that case
-        // the target has already been removed.
-        _traits.Add(info.Name, info);
+        // the target is still in place.
+        if (dorename) {
+          _traits.Add(info.Name, info);
+          _traits.Remove(targetName);
+        } else
+          _traits[targetName] = info;
         // Renamed fires before Changed, so listeners move their references to the new name before
         // they react to value changes under it.
         if (dorename)
@@ -580,11 +583,12 @@ namespace HexSimDomain {
       // grab the canonical combinational data
       List<string> existingCombinationsOrder = GetTraitCombinations(traits);
       // match up each canonical with the existing order
+      List<int> canonicalOrder = GetCanonicalCombinationOrder(traits.FindAll(name => _traits[name].Count > 0));
       List<float> newCombinations = new List<float>();
       foreach (string target in existingCombinationsOrder) {
-        // The lookup is by combination string, so both lists must format values the same way, with
-        // ", " between them.
-        int existingIndex = newCombinationsOrder.IndexOf(target);
+        // The lookup matches by combination string, so both lists must format values the same way,
+        // with ", " between them.
+        int existingIndex = canonicalOrder[newCombinations.Count];
         newCombinations.Add(combinations[existingIndex]);
       }
       return newCombinations;
@@ -1506,8 +1510,9 @@ namespace HexSimDomain {
     private static MethodResult ValidTraitCombinations(List<string> traitNames, List<TraitCombination> combos, Traits traitsData)
     {
       MethodResult result = new MethodResult(true);
-      // Null or non-empty traitNames go through full validation. Only an empty list takes the
-      // no-traits branch.
+      if (traitNames == null)
+        traitNames = new List<string>(traitsData.TraitNames);
+      // A null traitNames stands for all traits. Only an empty list takes the no-traits branch.
       if (traitNames == null || traitNames.Count > 0) {
         // ensure that the specified traits are available and they
         // actually have associated trait values available (i.e. not empty)
