@@ -170,7 +170,7 @@ namespace HexSimDomain
             a._tsMatrix = (TraitStratifiedFloatMatrix)this._tsMatrix.Clone();
             // The clone listens for trait renames of its population so its matrix follows name
             // changes as well.
-            a._pop.TraitsData.Renamed += a.TraitsData_Renamed;
+            if (a._pop != null) { a._pop.TraitsData.Renamed += a.TraitsData_Renamed; }
             return a;
         }
 
