@@ -647,15 +647,18 @@ namespace HexSimDomain
         }
 
         /// <summary>
-        /// Unlike the other name checks, this one does not test for a null population before using
-        /// it.
+        /// Like the other name checks, this one reports an error when no population is assigned.
         /// </summary>
         private MethodResult ValidSourcePopulation(string prefixText, string sourcePopulation)
         {
             MethodResult mr = new MethodResult(true);
             string base_message = string.IsNullOrEmpty(sourcePopulation) ? string.Format("{0} {{0}}", prefixText) : string.Format("{0} \"{1}\" {{0}}", prefixText, sourcePopulation);
             PopParameters pop = this.ParentObj.Population;
-            if (sourcePopulation == "")
+            if (pop == null)
+            {
+                mr.SetStatus(MethodResult.FailLevel.Error, string.Format(base_message, "must be validated against a population.\nNo population is specified."));
+            }
+            else if (sourcePopulation == "")
             {
                 mr.SetStatus(MethodResult.FailLevel.Error, string.Format(base_message, "cannot be left unspecified."));
             }
