@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Text;
 using System.Xml;
 using System.IO;
+using System.Globalization;
 
 namespace HexSimDomain
 {
@@ -249,10 +250,10 @@ namespace HexSimDomain
 				{
 					// Column order index, heterozygous, homozygous is the order
 					// CreateNewWeightedAllele parses.
-					sw.Write("{0}, {1}, {2}",
+					sw.Write(string.Format(CultureInfo.InvariantCulture, "{0}, {1}, {2}",
 						weightedAllele._index,
 						weightedAllele._heterozygousValue,
-						weightedAllele._homozygousValue);
+						weightedAllele._homozygousValue));
 					sw.WriteLine();
 				}
 				sw.Close();
