@@ -393,15 +393,14 @@ namespace HexSimDomain
 
         /// <summary>
         /// Any existing extension is dropped and replaced; for example, "dir/map.shp" with "dbf"
-        /// becomes "dir/map.dbf". A pathname with no directory part gives a leading separator.
+        /// becomes "dir/map.dbf". A pathname with no directory part gives a bare file name.
         /// </summary>
         private string SetPathnameExtension(string pathname, string ext)
         {
-            return string.Format("{0}{1}{2}.{3}",
-                                Path.GetDirectoryName(pathname),
-                                Path.DirectorySeparatorChar,
+            return Path.Combine(Path.GetDirectoryName(pathname),
+                                string.Format("{0}.{1}",
                                 Path.GetFileNameWithoutExtension(pathname),
-                                ext);
+                                ext));
         }
 
         /// <summary>
