@@ -140,10 +140,6 @@ namespace HexSim_Registration
                     workspacePath = textReader.ReadElementString();
 
                     string wkspName = Path.GetFileNameWithoutExtension(workspacePath);
-                    // The key is the last path segment, so two paths ending in the same folder
-                    // name collide; Add then throws and the catch returns false, keeping the
-                    // entries added so far.
-                    _workspaces.Add(wkspName, workspacePath);
 
                     // get the workspace scenarios
                     string dir = GetParametersDir(workspacePath);
@@ -155,6 +151,10 @@ namespace HexSim_Registration
                         scenarios.Add(scenarioFile);
                     }
 
+                    // The key is the last path segment, so two paths ending in the same folder
+                    // name collide; Add then throws and the catch returns false, keeping the
+                    // entries added so far.
+                    _workspaces.Add(wkspName, workspacePath);
                     _scenarios.Add(wkspName, scenarios);
                 }
 
@@ -344,9 +344,6 @@ namespace HexSim_Registration
             // register the workspace
             string wksName = Path.GetFileNameWithoutExtension(workspaceFullName);
 
-            // A workspace name already present throws here, before anything is written to disk.
-            _workspaces.Add(wksName, workspaceFullName);
-
             // register the workspace scenarios
             string scenarioDir = String.Format("{0}{1}Scenarios", workspaceFullName, Path.DirectorySeparatorChar);
             List<string> scenarios = new List<string>();
@@ -357,6 +354,9 @@ namespace HexSim_Registration
             {
                 scenarios.Add(scenarioFile); // the the scenario full name
             }
+
+            // A workspace name already present throws here, before anything is written to disk.
+            _workspaces.Add(wksName, workspaceFullName);
             _scenarios.Add(wksName, scenarios);
 
             // The result of Write is not checked, so a failed save leaves the change in memory
@@ -410,10 +410,9 @@ namespace HexSim_Registration
 
             scope.Connect();
 
-            // This searcher has no scope, so it queries the local machine, and the user name comes
-            // from this computer.
+            // This searcher uses the remote scope, so the user name comes from the remote machine.
             SelectQuery computerQuery = new SelectQuery("Win32_ComputerSystem");
-            ManagementObjectSearcher objSearcher = new ManagementObjectSearcher(computerQuery);
+            ManagementObjectSearcher objSearcher = new ManagementObjectSearcher(scope, computerQuery);
             ManagementObjectCollection computerObjects = objSearcher.Get();
 
             ManagementObjectCollection.ManagementObjectEnumerator enumerator = computerObjects.GetEnumerator();
