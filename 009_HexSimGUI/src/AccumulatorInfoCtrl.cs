@@ -141,7 +141,7 @@ namespace HexSimGUI
 		#region Name Handling
 		void _tbxName_Validating(object sender, System.ComponentModel.CancelEventArgs e)
 		{
-			string name = _tbxName.Text;
+			string name = _tbxName.Text.Trim();
 			if ( name == "" )
 			{
 				_tbxName.Text = _curInfo.Name;
@@ -166,7 +166,6 @@ namespace HexSimGUI
 
 		void _tbxName_Validated( object sender, System.EventArgs e )
 		{
-			// Trimming happens only after validation has passed.
 			string name = _tbxName.Text.Trim();
 			if ( name != _curInfo.Name )
 			{
