@@ -157,6 +157,7 @@ namespace HexSimGUI
             if (e.Button == MouseButtons.Right && e.ColumnIndex > -1 && e.RowIndex > -1)
             {
                 _dgv.ClearSelection();
+                _dgv.CurrentCell = _dgv[e.ColumnIndex, e.RowIndex];
                 _dgv[e.ColumnIndex, e.RowIndex].Selected = true;
             }
         }
