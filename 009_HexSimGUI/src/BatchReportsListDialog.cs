@@ -300,6 +300,7 @@ namespace HexSimGUI
 			_colLogFile.SortMode = DataGridViewColumnSortMode.NotSortable;
 			_colLogFile.AutoSizeMode = DataGridViewAutoSizeColumnMode.Fill;
 			_dgv.Columns.Add(_colLogFile);
+			_dgv.CellEndEdit += new DataGridViewCellEventHandler(_dgv_CellEndEdit);
 		}
 
 		private void UpdateDgv()
@@ -511,6 +512,20 @@ namespace HexSimGUI
 					cell.ErrorText = result.Text;
 				}
 			}
+		}
+
+		private void _dgv_CellEndEdit(object sender, DataGridViewCellEventArgs e)
+		{
+			// Copy an edited log file name back into _reports, keeping the original folder.
+			if (e.ColumnIndex != _colLogFile.Index || e.RowIndex < 0 || e.RowIndex >= _reports.Count)
+				return;
+			object value = _dgv[e.ColumnIndex, e.RowIndex].Value;
+			string name = value != null ? value.ToString() : "";
+			string oldPath = _reports[e.RowIndex][1];
+			if (name == Path.GetFileName(oldPath))
+				return;
+			string dir = Path.GetDirectoryName(oldPath);
+			_reports[e.RowIndex][1] = string.IsNullOrEmpty(dir) ? name : Path.Combine(dir, name);
 		}
 
 		private void _btnUp_Click(object sender, EventArgs e)
