@@ -788,6 +788,7 @@ namespace HexSimGUI
                     // Saved here and restored by RestoreButton once the solver exits.
                     saveCursor = this.Cursor;
                     this.Cursor = Cursors.WaitCursor;
+                    _btnRun.Enabled = false;
 
                     Process proc = new Process();
                     // Needed for the Exited event, which is what restores the cursor and logs the
@@ -815,16 +816,21 @@ namespace HexSimGUI
                     proc.StartInfo.CreateNoWindow = true;
                     proc.OutputDataReceived += new DataReceivedEventHandler(proc_OutputDataReceived);
                     proc.ErrorDataReceived += new DataReceivedEventHandler(proc_ErrorDataReceived);
+                    proc.Exited += new EventHandler(proc_Exited);
                     proc.Start();
                     // Asynchronous reads begin only after Start; both streams are drained so
                     // neither pipe fills and stalls the solver.
                     proc.BeginOutputReadLine();
                     proc.BeginErrorReadLine();
-                    proc.Exited += new EventHandler(proc_Exited);
                 }             
             }
             catch (Exception ex)
             {
+                if (!_btnRun.Enabled)
+                {
+                    this.Cursor = saveCursor;
+                    _btnRun.Enabled = true;
+                }
                 MessageBox.Show(string.Format("Run failed: {0}", ex.Message), "Run Failed", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
