@@ -151,9 +151,9 @@ namespace HexSimGUI {
     private void _mnuZeroScores_Click(object sender, EventArgs e) {
       int rowIdx = _dgv.CurrentCell.RowIndex;
       int colIdx = _dgv.CurrentCell.ColumnIndex;
-      // Moving the current cell commits and validates any pending edit before the weights are
+      // Clearing the current cell commits and validates any pending edit before the weights are
       // zeroed. The original cell is restored afterwards.
-      _dgv.CurrentCell = _dgv[1, 0];
+      _dgv.CurrentCell = null;
       _categories.ZeroActiveWeights();
       UpdateDgv();
       _dgv.CurrentCell = _dgv[colIdx, rowIdx];
