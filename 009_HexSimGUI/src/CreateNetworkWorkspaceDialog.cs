@@ -91,12 +91,12 @@ namespace HexSimGUI {
                         string ths = file.ReadLine();
                         // Each line needs at least five comma-separated fields. The first is
                         // skipped, and the next four are the two end points of a segment.
-                        // float.Parse uses the current culture.
+                        // float.Parse uses the invariant culture.
                         string[] tokens = ths.Split(new char[] { ',' });
-                        float v1x = float.Parse(tokens[1]);
-                        float v1y = float.Parse(tokens[2]);
-                        float v2x = float.Parse(tokens[3]);
-                        float v2y = float.Parse(tokens[4]);
+                        float v1x = float.Parse(tokens[1], System.Globalization.CultureInfo.InvariantCulture);
+                        float v1y = float.Parse(tokens[2], System.Globalization.CultureInfo.InvariantCulture);
+                        float v2x = float.Parse(tokens[3], System.Globalization.CultureInfo.InvariantCulture);
+                        float v2y = float.Parse(tokens[4], System.Globalization.CultureInfo.InvariantCulture);
 
                         maxX = Math.Min(maxX, Math.Min(v1x, v2x));
                         maxY = Math.Min(maxY, Math.Min(v1y, v2y));
