@@ -537,10 +537,15 @@ namespace HexSimGUI
 			if (rowIndex > -1)
 			{
 				DataGridViewRow dgvRow = _dgv.Rows[rowIndex];
-				dgvRow.Cells["Resource"].ReadOnly = true;
 				DataRow tblRow = _curEv.ComboData.Rows[rowIndex];
+				if (!_curEv.ValidResourceValue(rowIndex))
+				{
+					tblRow["Resource"] = (float)0.0f;
+				}
+				dgvRow.Cells["Resource"].ReadOnly = true;
 				tblRow["Never Float"] = (bool)false;
 				tblRow["Priority"] = (uint)0;
+				ValidateDgvTraitCombination(rowIndex);
 				_dgv.Focus();
 			}
 		}
