@@ -324,14 +324,15 @@ namespace HexSimGUI {
     }
 
     private void _dgvAlleles_CellMouseDown(object sender, DataGridViewCellMouseEventArgs e) {
-      // On a right-click outside edit mode, the clicked cell is highlighted before the context
-      // menu opens.
+      // On a right-click outside edit mode, the clicked cell is made current and highlighted
+      // before the context menu opens.
       if (e.Button == MouseButtons.Right && 
           _dgvAlleles.CurrentCell != null && 
           !_dgvAlleles.CurrentCell.IsInEditMode &&
           e.ColumnIndex > -1 && e.RowIndex > -1) {
 
         _dgvAlleles.ClearSelection();
+        _dgvAlleles.CurrentCell = _dgvAlleles[e.ColumnIndex, e.RowIndex];
         _dgvAlleles[e.ColumnIndex, e.RowIndex].Selected = true;
       }
     }
