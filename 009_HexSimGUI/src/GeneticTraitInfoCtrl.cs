@@ -5,6 +5,7 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using System.IO;
+using System.Globalization;
 
 using HexSimDomain;
 using HexSimGUIUtils;
@@ -652,7 +653,7 @@ namespace HexSimGUI
 
                 // The cell is rewritten from the stored pair, so rejected text does not stay in
                 // the grid.
-                cell.Value = tVal.AllelePairs[colalindex];
+                cell.Value = tVal.AllelePairs[colalindex].PercentLikelihood;
                 cell.ErrorText = tVal.AllelePairs[colalindex].ValidPercentLikelihood().Text;
 
                 MethodResult mres = _curInfo.ValidPercentLikelihoodColumn(colalindex);
@@ -874,7 +875,7 @@ namespace HexSimGUI
 
                         int a = int.Parse(stringValues[0]);     //0
                         int b = int.Parse(stringValues[1]);     //0
-                        float p = float.Parse(stringValues[2]); // .33
+                        float p = float.Parse(stringValues[2], CultureInfo.InvariantCulture); // .33
 
                         GeneticMappingPair gmp = new GeneticMappingPair(a, b, p);
                         tVal.AllelePairs.Add(gmp);
@@ -902,6 +903,11 @@ namespace HexSimGUI
                     numRecords++;
                 }
             }
+            catch (Exception ex)
+            {
+                MessageBox.Show(string.Format("Could not read trait values: {0}", ex.Message));
+                return;
+            }
             finally
             {
                 // This also runs on the early returns, so the file is closed and the handlers are
@@ -912,6 +918,7 @@ namespace HexSimGUI
                 _dgv.CellValidated += new DataGridViewCellEventHandler(_dgv_CellValidated);
                 _dgv.CellValidating += new DataGridViewCellValidatingEventHandler(_dgv_CellValidating);
                 _dgv.RowsAdded += new DataGridViewRowsAddedEventHandler(_dgv_RowsAdded);
+                UpdateDgvRows();
             }
 
             // This counts only records added in this import, since the values were cleared first.
@@ -957,8 +964,8 @@ namespace HexSimGUI
                 // write value pairs as: , (0 0 .33)
                 foreach (GeneticMappingPair pair in val.AllelePairs)
                 {
-                    sw.Write(",({0} {1} {2})",
-                        pair.AlleleA, pair.AlleleB, pair.PercentLikelihood);
+                    sw.Write(string.Format(CultureInfo.InvariantCulture, ",({0} {1} {2})",
+                        pair.AlleleA, pair.AlleleB, pair.PercentLikelihood));
                 }
 
                 // advance to the next Trait Value
