@@ -305,9 +305,9 @@ namespace HexSimGUI
 
     private void _bMgr_Renamed(object sender, HexSimDomain.SpatialRenamedEventArgs e)
     {
-      // Matches on the new name and step and clears the barrier data from those viewers, rather
+      // Matches on the old name and step and clears the barrier data from those viewers, rather
       // than relabelling them as hexmap renames do.
-      ClearCurrentViewerData(e.NewSeriesName, e.NewTimeStep, HexSimDomain.SeriesType.Barrier);
+      ClearCurrentViewerData(e.OldSeriesName, e.OldTimeStep, HexSimDomain.SeriesType.Barrier);
     }
 
     private void _snMgr_Renamed(object sender, HexSimDomain.SpatialRenamedEventArgs e)
