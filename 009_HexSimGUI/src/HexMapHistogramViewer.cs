@@ -150,10 +150,11 @@ namespace HexSimGUI
                 g.DrawLine(p, x, _yMax, x, y);
             }
 
-            float xIntervalLength = (_xMax - _xMin) / (float)Math.Ceiling(((float)_xMaxValue - (float)_xMinValue) / (float)_xInterval);
+            float xRange = _xMaxValue - _xMinValue;
+            float xIntervalLength = xRange > 0 ? (_xMax - _xMin) * _xInterval / xRange : 0;
 
-            // Inclusive bound, so the last gridline and label land on the right edge.
-            for (int i = 0; Math.Ceiling((_xMaxValue - _xMinValue) / _xInterval) >= i; i++)
+            // Inclusive bound, so a gridline that falls exactly on the right edge is still drawn.
+            for (int i = 0; Math.Floor((_xMaxValue - _xMinValue) / _xInterval) >= i; i++)
             {
                 float index = _xMinValue + (i * _xInterval);
                 g.DrawLine(histPen, _xMin + (i * xIntervalLength), _yMin, _xMin + (i * xIntervalLength), _yMax);
