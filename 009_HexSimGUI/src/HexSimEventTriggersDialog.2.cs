@@ -118,13 +118,13 @@ namespace HexSimGUI
 			// Covers an event with neither timestep set (-1), so the box starts at step 1.
 			if ( this._nbxStartStep.Number < 1 ) this._nbxStartStep.Number = 1;
 
-			ToggleMultiOccursVisibility( !occursOnce );
+			ToggleEventOffVisibility( !ev.EventOff );
+
+			ToggleMultiOccursVisibility( !occursOnce && !ev.EventOff );
 
 			ToggleValueVisibility( this._nbxStopStep, this._ckbStopStep.Checked );
 			ToggleValueVisibility( this._nbxPeriod, this._ckbPeriod.Checked );
-			TogglePeriodStepsEnabled( this._ckbPeriod.Checked );
-
-			ToggleEventOffVisibility( !ev.EventOff );
+			TogglePeriodStepsEnabled( this._ckbPeriod.Enabled && this._ckbPeriod.Checked );
 
 			UpdateValidationDisplay();
 		}
