@@ -1134,7 +1134,7 @@ namespace HexSimGUI
 			this._cbxAncillary.Name = "_cbxAncillary";
 			this._cbxAncillary.Size = new System.Drawing.Size(336, 21);
 			this._cbxAncillary.TabIndex = 1;
-			this._cbxAncillary.Click += new System.EventHandler(this._cbxAncillary_SelectionChangeCommitted);
+			this._cbxAncillary.SelectionChangeCommitted += new System.EventHandler(this._cbxAncillary_SelectionChangeCommitted);
 			// 
 			// _mnu
 			// 
@@ -1747,9 +1747,9 @@ namespace HexSimGUI
 						MessageBoxIcon.Error);
 					if (dResult == DialogResult.Yes) {
 						File.Copy(srcFileName, dstFileName, true);
-						// The source .ctrl must exist beside the bitmap. File.Copy throws if it
-						// does not.
-						File.Copy(srcControlFileName, dstControlFileName, true);
+						if (File.Exists (srcControlFileName)) {
+							File.Copy(srcControlFileName, dstControlFileName, true);
+						}
 					} else {
 						return;
 					}
@@ -1757,7 +1757,9 @@ namespace HexSimGUI
 				else {
 					//No existing files, don't question user on action.
 					File.Copy(srcFileName, dstFileName, true);
-					File.Copy(srcControlFileName, dstControlFileName, true);
+					if (File.Exists (srcControlFileName)) {
+						File.Copy(srcControlFileName, dstControlFileName, true);
+					}
 				}
 			}
 
