@@ -94,6 +94,7 @@ namespace HexSimGUI
             _centerHex = hexId;
             _hmScores = hmScores;
             _grid = grid;
+            _neighbors = null;
 
             // Scores hold HexCount + 1 entries because ids start at 1 and slot 0 is unused, so a
             // centre id of 0 is rejected.
@@ -150,6 +151,10 @@ namespace HexSimGUI
             if (_clickedButton != null && _clickedButton.Enabled)
             {
                 _clickedButton.BackColor = System.Drawing.Color.Aquamarine;
+            }
+            else
+            {
+                _clickedButton = null;
             }
 
             //  and there's one button for the current hex...
