@@ -6,6 +6,7 @@ using System.IO;
 using System.Text.RegularExpressions;
 using HexSimDomain;
 using System.Drawing;
+using System.Globalization;
 
 namespace HexSimGUI {
 	public partial class IntKeyedMatrixCtrl : UserControl {
@@ -66,6 +67,7 @@ namespace HexSimGUI {
 
 			List<int> rowKeys = _tsMatrix.RowKeys;
 			List<int> colKeys = _tsMatrix.ColumnKeys;
+			List<Tuple<int, int, float>> pending = new List<Tuple<int, int, float>>();
 
 			while ((line = sr.ReadLine()) != null) {
 				// Whitespace before each comma is dropped. An empty field leaves that cell's
@@ -78,20 +80,28 @@ namespace HexSimGUI {
 				}
 				for (int j = 0; j < values.Length; j++) {
 					if (values[j] != "") {
-						float flValue = float.Parse(values[j]);
-						_tsMatrix.SetValue(rowKeys[i], colKeys[j], flValue);
+						float flValue;
+						if (!float.TryParse(values[j], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out flValue)) {
+							MessageBox.Show("Import file contains a value that is not a number.");
+							sr.Close();
+							return;
+						}
+						pending.Add(Tuple.Create(rowKeys[i], colKeys[j], flValue));
 					}
 				}
 				i++;
 			}
 			// A file with too few rows is rejected only here, after the rows already read have
-			// been stored in the matrix.
+			// been parsed; nothing is stored in the matrix until all rows are accepted.
 			if (i != rowKeys.Count) {
 				MessageBox.Show("Import file size doesn't match matrix size.");
 				sr.Close();
 				return;
 			}
 			sr.Close();
+			foreach (Tuple<int, int, float> p in pending) {
+				_tsMatrix.SetValue(p.Item1, p.Item2, p.Item3);
+			}
 			// The grid is refreshed only when its column count matches the matrix, because
 			// UpdateDgvState maps grid columns to ColumnKeys by position.
 			if (_dgv.Columns.Count == colKeys.Count) { 
@@ -113,11 +123,11 @@ namespace HexSimGUI {
 			foreach (int index in _tsMatrix.RowKeys) {
 				bool doneAFirstTime = true;
 				foreach (int colIndex in _tsMatrix.ColumnKeys) {
-					// Cells with no stored value are written as 0. Values use current-culture
-					// formatting, as float.Parse does on import.
+					// Cells with no stored value are written as 0. Values use invariant-culture
+					// formatting, as the parsing does on import.
 					float flValue = (float)_tsMatrix.GetValue(index, colIndex, 0f);
 					string fmt = doneAFirstTime ? "{0}" : ",{0}";
-					sw.Write(fmt, flValue);
+					sw.Write(fmt, flValue.ToString(CultureInfo.InvariantCulture));
 					doneAFirstTime = false;
 				}
 				sw.WriteLine();
