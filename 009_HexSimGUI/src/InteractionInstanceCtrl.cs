@@ -401,6 +401,13 @@ namespace HexSimGUI {
 				traitsUsed.Add( o.ToString() );
 			}
 		}
+		private bool TraitsChanged( CheckedListBox ckb, IList<string> traitsUsed ) {
+			if ( ckb.CheckedItems.Count != traitsUsed.Count ) return true;
+			foreach ( object o in ckb.CheckedItems ) {
+				if ( !traitsUsed.Contains( o.ToString() ) ) return true;
+			}
+			return false;
+		}
 
 		private void RefreshInteractionTraitsText() {
 			const string template = "( Primary : Horizontal ) {0}";
@@ -454,6 +461,7 @@ namespace HexSimGUI {
 		}
 
 		private void _ckbP1Traits_SelectedIndexChanged( object sender, EventArgs e ) {
+			if ( !TraitsChanged( _ckbP1Traits, _curSrc.P1TraitsList ) ) return;
 			TraitsStateWriteback( _ckbP1Traits, _curSrc.P1TraitsList );
 			// The outcome matrix depends on which traits are ticked on each side, so any change to
 			// the ticks throws away all outcomes.
@@ -461,6 +469,7 @@ namespace HexSimGUI {
 			_mtxTraits.UpdateInteractionTraits();
 		}
 		private void _ckbP2Traits_SelectedIndexChanged( object sender, EventArgs e ) {
+			if ( !TraitsChanged( _ckbP2Traits, _curSrc.P2TraitsList ) ) return;
 			TraitsStateWriteback( _ckbP2Traits, _curSrc.P2TraitsList );
 			_curSrc.Outcomes.Clear();
 			_mtxTraits.UpdateInstanceTraits();
