@@ -181,7 +181,15 @@ namespace HexSimGUI {
 					return;
 				}
 				List<float>		tokens		= new List<float>();
-				for (int i = 0; i < inTokens.Length; ++i) { tokens.Add(float.Parse(inTokens[i])); }
+				for (int i = 0; i < inTokens.Length; ++i) {
+					float		tokenValue;
+					if (!float.TryParse(inTokens[i], out tokenValue)) {
+						MessageBox.Show("Invalid allele value");
+						inFile.Close();
+						return;
+					}
+					tokens.Add(tokenValue);
+				}
 				// Line n of the file sets interval n.
 				_curLocus.SetAlleleVector(lineNumber++, tokens);
 				UpdateDgv();
