@@ -50,15 +50,15 @@ namespace HexSimGUI
             // Assigning Checked raises CheckedChanged when the value differs, which writes the
             // same value back to the source and refreshes the enabled state.
             _ckbUseMovingWindow.Checked = haveSrc ? _curSrc.UseMovingWindow : false;
-            _ckbPreserveSum.Checked = _curSrc.MovingWindowPreserveSum;
+            _ckbPreserveSum.Checked = haveSrc ? _curSrc.MovingWindowPreserveSum : false;
             var curMethod = haveSrc ? _curSrc.SelectedMovingWindowMode : MovingWindowMethod.Mean;
             _cbxMethod.SetSelection(curMethod);
             _nbxIterations.Number = haveSrc ? _curSrc.MovingWindowIterations : 1;
-            _vtt.SetValidation(_nbxIterations, _curSrc.ValidMovingWindowIterations());
+            if (haveSrc) _vtt.SetValidation(_nbxIterations, _curSrc.ValidMovingWindowIterations());
             _nbxThreshold.Number = haveSrc ? _curSrc.MovingWindowThreshold : 0;
-            _vtt.SetValidation(_nbxThreshold, _curSrc.ValidMovingWindowThreshold());
+            if (haveSrc) _vtt.SetValidation(_nbxThreshold, _curSrc.ValidMovingWindowThreshold());
             _nbxRadius.Number = haveSrc ? _curSrc.MovingWindowRadius : 1;
-            _vtt.SetValidation(_nbxRadius, _curSrc.ValidMovingWindowRadius());
+            if (haveSrc) _vtt.SetValidation(_nbxRadius, _curSrc.ValidMovingWindowRadius());
             ToggleDataEnabledState();
         }
 
@@ -68,27 +68,30 @@ namespace HexSimGUI
         /// </summary>
         public void ToggleDataEnabledState()
         {
-            _ckbPreserveSum.Enabled = _curSrc.UseMovingWindow;
-            _cbxMethod.Enabled = _curSrc.UseMovingWindow;
-            _nbxIterations.Enabled = _curSrc.UseMovingWindow;
-            _nbxThreshold.Enabled = _curSrc.UseMovingWindow;
-            _nbxRadius.Enabled = _curSrc.UseMovingWindow;
+            var useWindow = _curSrc != null && _curSrc.UseMovingWindow;
+            _ckbPreserveSum.Enabled = useWindow;
+            _cbxMethod.Enabled = useWindow;
+            _nbxIterations.Enabled = useWindow;
+            _nbxThreshold.Enabled = useWindow;
+            _nbxRadius.Enabled = useWindow;
         }
 
         private void _ckbUseMovingWindow_CheckedChanged(object sender, EventArgs e)
         {
-            _curSrc.UseMovingWindow = _ckbUseMovingWindow.Checked;
+            if (_curSrc != null) _curSrc.UseMovingWindow = _ckbUseMovingWindow.Checked;
             ToggleDataEnabledState();
         }
 
         private void _ckbPreserveSum_CheckedChanged(object sender, EventArgs e)
         {
+            if (_curSrc == null) return;
             _curSrc.MovingWindowPreserveSum = _ckbPreserveSum.Checked;
             _vtt.SetValidation(_ckbPreserveSum, _curSrc.ValidMovingWindowPreserveSum());
         }
 
         private void _cbxMode_SelectedIndexChanged(object sender, EventArgs e)
         {
+            if (_curSrc == null) return;
             var val = _cbxMethod.GetSelectionValue();
             // A null selection falls back to Mean, matching the default UpdateState shows.
             _curSrc.SelectedMovingWindowMode = val == null ? MovingWindowMethod.Mean : (MovingWindowMethod) val;
