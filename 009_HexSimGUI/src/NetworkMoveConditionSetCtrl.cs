@@ -254,6 +254,9 @@ namespace HexSimGUI
           iSel--;
 
         _tabCtrl.SelectedIndex = iSel;
+
+        // Rebuild the remaining tabs so each one refers to its current set index.
+        UpdateState();
       }
     }
   }
