@@ -162,6 +162,11 @@ namespace HexSimGUI
 			_vtt.SetValidation(_nbxStdDevFraction, _curEv.ValidStandardDeviationFraction());
 		}
 
+		private void _tbxDescribe_TextChanged(object sender, EventArgs e)
+		{
+			_curEv.Description = _tbxDescribe.Text;
+		}
+
 		// mouse enters control
 		private void validation_MouseEnter(object sender, EventArgs e)
 		{
@@ -496,6 +501,7 @@ namespace HexSimGUI
 			this._tbxDescribe.ScrollBars = System.Windows.Forms.ScrollBars.Vertical;
 			this._tbxDescribe.Size = new System.Drawing.Size(486, 328);
 			this._tbxDescribe.TabIndex = 0;
+			this._tbxDescribe.TextChanged += new System.EventHandler(this._tbxDescribe_TextChanged);
 			// 
 			// NetworkReproductionCtrl
 			// 
