@@ -306,9 +306,8 @@ namespace HexSimGUI
             string strLine;
             string[] split;
             int num = 0;
-
-            //clear the data points first
-            this._pfd.clear();
+            System.Collections.Generic.List<int> newXs = new System.Collections.Generic.List<int>();
+            System.Collections.Generic.List<double> newVals = new System.Collections.Generic.List<double>();
 
             while ((strLine = sr.ReadLine()) != null)
             {
@@ -323,14 +322,30 @@ namespace HexSimGUI
 
                 // An empty field becomes 0. Parsing tolerates the space that export writes after
                 // the comma, so exported files read back unchanged.
-                int thisX = split[0] == "" ? 0 : int.Parse(split[0]);
-                double thisVal = split[1] == "" ? 0 : double.Parse(split[1]);
-                this._pfd.setDataPoint(thisX, thisVal);
-                num++;
+                int thisX = 0;
+                double thisVal = 0;
+                if ((split[0] != "" && !int.TryParse(split[0], out thisX))
+                    || (split[1] != "" && !double.TryParse(split[1], out thisVal)))
+                {
+                    MessageBox.Show("Inappropriate file format");
+                    sr.Close();
+                    return;
+                }
 
-                this.UpdateDgvState();
+                newXs.Add(thisX);
+                newVals.Add(thisVal);
+                num++;
             }
             sr.Close();
+
+            //clear the data points first
+            this._pfd.clear();
+            for (int i = 0; i < num; i++)
+            {
+                this._pfd.setDataPoint(newXs[i], newVals[i]);
+            }
+
+            this.UpdateDgvState();
 
             MessageBox.Show(String.Format("Read {0} intervals", num));
         }
