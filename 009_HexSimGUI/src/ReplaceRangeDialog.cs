@@ -171,11 +171,11 @@ namespace HexSimGUI
 
 			for (int curIdx = 0; curIdx < rTable.Rows.Count; ++curIdx)
             {
-				// Starting at curIdx reports each ordered pair at most once; the diagonal pair is
-				// skipped by RangesOverlap. Reported rule numbers are zero-based row positions.
+				// Starting at curIdx reports each pair at most once, testing it both ways; the diagonal
+				// pair is skipped by RangesOverlap. Reported rule numbers are zero-based row positions.
 				for (int tgtIdx = curIdx; tgtIdx < rTable.Rows.Count; ++tgtIdx)
                 {
-					if (RangesOverlap(curIdx, tgtIdx, rTable))
+					if (RangesOverlap(curIdx, tgtIdx, rTable) || RangesOverlap(tgtIdx, curIdx, rTable))
                     {
 						sb.AppendFormat("\nRange overlap: rule {0} ", curIdx);
 						sb.AppendFormat("and rule {0}", tgtIdx);
