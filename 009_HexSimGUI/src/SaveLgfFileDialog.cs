@@ -269,6 +269,7 @@ namespace HexSimGUI {
 			// The checks are folded into one result. The dialog closes with OK only if that result
 			// passes; otherwise it stays open and shows the result text.
 			MethodResult result = ValidHxnFullName();
+			result.AND(ValidCostFullName());
 			result.AND(ValidLgfFullName());
 			result.AND(ValidDecimals());
 			if (result) {
