@@ -29,6 +29,8 @@ namespace HexSimGUI
                 {
                     ok.AND(_pop.TraitsData.IsValidNewName(_traitName));
                     ok.AND(ValidNumberOfTraitValues());
+                    ok.AND(ValidInitialValue());
+                    ok.AND(ValidIncrementValue());
                     ok.AND(_pop.AccumulatorData.IsValidNewName(_accumulatorName));
                 }
 
