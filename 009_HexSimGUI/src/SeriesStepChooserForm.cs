@@ -604,6 +604,9 @@ namespace HexSimGUI
 				// Cleared first so that, when nothing matches, no default selection overwrites the
 				// constructor name and step.
 				_dgv.ClearSelection();
+				_curName = _ctorName;
+				_curStep = _ctorStep;
+				UpdateTextControls();
 
 				// Selecting a row raises SelectionChanged, which overwrites _curName and _curStep
 				// from that row, so a match with the constructor values keeps them in sync.
