@@ -81,7 +81,7 @@ namespace HexSimGUI
             // stage trait initial values
             TextUtils.GetUniqueText( "Stages", 
                                     2, 
-                                    delegate( string t ) { return !_pop.TraitsData.Contains( t ); }, 
+                                    delegate( string t ) { return !state || !_pop.TraitsData.Contains( t ); }, 
                                     out _traitName );
             _tbxTraitName.Text = _traitName;
 
@@ -98,13 +98,13 @@ namespace HexSimGUI
             // accumulate initial values
             TextUtils.GetUniqueText( "Age", 
                                     2, 
-                                    delegate( string t ) { return !_pop.AccumulatorData.Contains( t ); }, 
+                                    delegate( string t ) { return !state || !_pop.AccumulatorData.Contains( t ); }, 
                                     out _accumulatorName );
             _tbxAccumulatorName.Text = _accumulatorName;
 
             // age increment initial values
             _evName = "";
-            EventsMgr evm = _pop.TheScenario.Events;
+            EventsMgr evm = state ? _pop.TheScenario.Events : null;
             TextUtils.GetUniqueText( "Increment Age",
                                     2,
                                     delegate( string t ) { return evm == null || evm.IsValidNewName( _evType, t ); },
@@ -129,7 +129,8 @@ namespace HexSimGUI
             _lblHexSimEventName.Text = string.Format( EV_NAME_FORMAT, AttributeUtils.GetDescription( _evType ) );
 
             // retoggle the validation indicators on the event, since the event type has changed
-            MethodResult mr = _pop.TheScenario.Events.IsValidNewName( _evType, _evName );
+            EventsMgr evm = _pop != null && _pop.TheScenario != null ? _pop.TheScenario.Events : null;
+            MethodResult mr = evm == null ? new MethodResult( true ) : evm.IsValidNewName( _evType, _evName );
             _vtt.SetValidation( _tbxHexSimEventName, mr );
             _vtt.SetValidation( _lblHexSimEventName, mr );
         }
