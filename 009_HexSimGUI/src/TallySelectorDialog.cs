@@ -7,6 +7,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Reflection;
 using System.Text;
+using System.Threading;
 using System.Xml;
 
 using HexSimGUIUtils;
@@ -427,6 +428,7 @@ namespace HexSimGUI
                 string caption = String.Format ("Generating Tally {0}", tallyDescr);
                 _progressDialog = new ProgressDialog(caption, 0, 0);
                 _progressDialog.Show();
+                _uiContext = SynchronizationContext.Current;
                 bool started = proc.Start();
                 proc.OutputDataReceived += proc_OutputDataReceived;
                 proc.Exited += proc_Exited;
@@ -437,11 +439,13 @@ namespace HexSimGUI
                 // BeginOutputReadLine needs a started process with RedirectStandardOutput set.
                 // After it runs, each output line raises OutputDataReceived.
                 proc.BeginOutputReadLine();
+                proc.BeginErrorReadLine();
             }
             catch (Exception ex)
             {
                 MessageBox.Show(ex.Message, "Exception in hexmap generation", MessageBoxButtons.OK);
             }
+            DialogResult = DialogResult.OK;
             _requestedAction = ActionRequest.Generate;
         }
 
@@ -666,9 +670,10 @@ namespace HexSimGUI
                 return;
             }
             generate();
-            DialogResult = DialogResult.OK;
         }
  
+        private SynchronizationContext _uiContext;
+
         // private method editor parses text for progress values
         private void proc_OutputDataReceived(object sender, DataReceivedEventArgs e)
         {
@@ -690,14 +695,26 @@ namespace HexSimGUI
                 // Total work is replicates times steps, and the replicate counter is 1-based. For
                 // example, 2 replicates of 100 steps at replicate 2, step 30 gives SetValue(200,
                 // 130).
-                _progressDialog.SetValue(nr * ns, ((cr - 1) * ns) + cs);
+                uint total = nr * ns;
+                uint value = ((cr - 1) * ns) + cs;
+                _uiContext.Post(delegate
+                {
+                    if (_progressDialog != null) _progressDialog.SetValue(total, value);
+                }, null);
             }
         }
 
         private void proc_Exited(object sender, EventArgs e)
         {
-            _progressDialog.CloseDialog();
-            _progressDialog = null;
+            ((Process)sender).WaitForExit();
+            _uiContext.Post(delegate
+            {
+                if (_progressDialog != null)
+                {
+                    _progressDialog.CloseDialog();
+                    _progressDialog = null;
+                }
+            }, null);
         }
         #endregion
 
