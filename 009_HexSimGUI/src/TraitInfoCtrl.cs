@@ -680,6 +680,16 @@ namespace HexSimGUI {
                 MessageBox.Show("Import failed");
                 if (sr != null) { sr.Close(); }
             }
+            finally {
+                _dgv.CellValidated -= new DataGridViewCellEventHandler(_dgv_CellValidated);
+                _dgv.CellValidated += new DataGridViewCellEventHandler(_dgv_CellValidated);
+                _dgv.CellValidating -= new DataGridViewCellValidatingEventHandler(_dgv_CellValidating);
+                _dgv.CellValidating += new DataGridViewCellValidatingEventHandler(_dgv_CellValidating);
+                _dgv.RowsAdded -= new DataGridViewRowsAddedEventHandler(_dgv_RowsAdded);
+                _dgv.RowsAdded += new DataGridViewRowsAddedEventHandler(_dgv_RowsAdded);
+                _itvBinder.DataSource = _curInfo.Values;
+                _itvBinder.ResetBindings(false);
+            }
         }
 
         /// <summary>
