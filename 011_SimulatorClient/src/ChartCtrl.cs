@@ -224,7 +224,7 @@ namespace SimulatorClient
 
             if ((!_usersMaxValue) && (value > _yMaxValue))
             {
-                int power = (int)(Math.Log10(value));
+                int power = Math.Max(0, (int)(Math.Log10(value)));
                 if (power > 1)
                 {
                     power--; // interval must be d/10 * 10
@@ -234,7 +234,7 @@ namespace SimulatorClient
                 // Rounds the value up to a multiple of interval, e.g. 237 gives power 1, interval
                 // 50, max 250 and grid step 50; 7 gives interval 5, max 10. The axis only grows
                 // here, never shrinks, while the user has not zoomed.
-                _yMaxValue = (int)((value + (interval - 1)) / interval) * interval;
+                _yMaxValue = (float)Math.Ceiling(value / interval) * interval;
                 _yInterval = (int)_yMaxValue / 5f;
             }
         }
