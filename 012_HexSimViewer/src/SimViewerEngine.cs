@@ -1259,6 +1259,7 @@ namespace HexSimViewer
         //
         private void _gvc_MouseDoubleClick(object sender, MouseEventArgs e)
         {
+            if (HasGeometry == false) return;
             _gg.SuspendGraphicsUpdate();
             // GetHexRowCol returns the column in X and the row in Y.
             Point hex = _gg.GetHexRowCol(e.X, e.Y);
