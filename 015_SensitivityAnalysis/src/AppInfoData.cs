@@ -51,14 +51,14 @@ namespace SensitivityAnalysis
             {
                 // The schema must be a file named scenario.xsd beside the executing assembly.
                 String xsdPath = String.Format("{0}{1}{2}", Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), Path.DirectorySeparatorChar, "scenario.xsd");
-                xsdfs = new FileStream(xsdPath, System.IO.FileMode.Open);
+                xsdfs = new FileStream(xsdPath, System.IO.FileMode.Open, System.IO.FileAccess.Read);
                 XmlSchema schema = XmlSchema.Read(xsdfs, new ValidationEventHandler(ValidationCallBack));
 
                 XmlReaderSettings config = new XmlReaderSettings();
                 config.Schemas.Add(schema);
                 config.ValidationType = ValidationType.Schema;
 
-                fs = new FileStream(XmlFullName, System.IO.FileMode.Open);
+                fs = new FileStream(XmlFullName, System.IO.FileMode.Open, System.IO.FileAccess.Read);
                 xr = XmlReader.Create(fs, config); 
 
                 // Schema validation attaches schema information to each element, and
@@ -122,10 +122,11 @@ namespace SensitivityAnalysis
                         // Validation above guarantees at least two increments, so the divisor is
                         // at least one. Example: 1 to 2 in 3 steps gives 1, 1.5, 2.
                         Double increment = (data.MaxValue - data.MinValue) / (data.Increments - 1);
-                        if (Type.GetTypeCode(data.ValueType) > TypeCode.Char && Type.GetTypeCode(data.ValueType) < TypeCode.Single) { increment = (int)increment; }
                         for (int lc = 0; lc < (long)data.Increments; lc++)
                         {
-                            incrementList.Add(data.MinValue + (lc * increment));
+                            Double value = data.MinValue + (lc * increment);
+                            if (Type.GetTypeCode(data.ValueType) > TypeCode.Char && Type.GetTypeCode(data.ValueType) < TypeCode.Single) { value = Math.Round(value); }
+                            incrementList.Add(value);
                         }
                     }
                     incrementLists.Add(data, incrementList);
@@ -155,7 +156,7 @@ namespace SensitivityAnalysis
                 {
                     // The shared document is edited in place and written out whole. After the loop
                     // it still holds the last combination's values.
-                    pair.Key.Element.InnerText = pair.Value.ToString();
+                    pair.Key.Element.InnerText = pair.Value.ToString(System.Globalization.CultureInfo.InvariantCulture);
                 }
 
                 string XmlScenarioName = String.Format("{0}.{1}", Path.GetFileNameWithoutExtension(_path), _extension++);
@@ -318,13 +319,13 @@ namespace SensitivityAnalysis
                                     ContainerType container = ContainerType.Unknown;
                                     // A population is labelled by its name child. An element with
                                     // "Event" in its name is labelled by its qualifiedName child.
-                                    if (containerElement.Name == "population")
+                                    if (containerElement != null && containerElement.Name == "population")
                                     {
                                         container = ContainerType.Population;
                                         parent = containerElement.SelectSingleNode("name").InnerText;
                                     }
 
-                                    if (containerElement.Name.Contains("Event"))
+                                    if (containerElement != null && containerElement.Name.Contains("Event"))
                                     {
                                         container = ContainerType.Event;
                                         parent = containerElement.SelectSingleNode("qualifiedName").InnerText;
@@ -336,7 +337,7 @@ namespace SensitivityAnalysis
                                         name,
                                         container,
                                         parent,
-                                        Double.Parse(itemValue),
+                                        Double.Parse(itemValue, System.Globalization.CultureInfo.InvariantCulture),
                                         _useNormal);
                                     _data.Add(data);
                                 }
