@@ -224,7 +224,7 @@ namespace BatchRunner
         {
             List<KeyValuePair<string, int>> scenarios = new List<KeyValuePair<string, int>>();
             XmlDocument doc = new XmlDocument();
-            XmlTextReader reader = new XmlTextReader(new FileStream(batchFileFullName, FileMode.Open));
+            XmlTextReader reader = new XmlTextReader(new FileStream(batchFileFullName, FileMode.Open, FileAccess.Read));
             // With no resolver, external DTDs and entities are not fetched.
             reader.XmlResolver = null;
             try
