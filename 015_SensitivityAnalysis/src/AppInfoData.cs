@@ -168,7 +168,7 @@ namespace SensitivityAnalysis
                 writer.Write(XmlScenarioName);
                 foreach (KeyValuePair<AppInfoRecord, Double> pair in assignment)
                 {
-                    writer.Write(String.Format(", {0} [ {1} ], {2}", pair.Key.ParameterName, pair.Key.ContainerName, pair.Value));
+                    writer.Write(String.Format(System.Globalization.CultureInfo.InvariantCulture, ", {0} [ {1} ], {2}", pair.Key.ParameterName, pair.Key.ContainerName, pair.Value));
                 }
                 writer.WriteLine();
             }
