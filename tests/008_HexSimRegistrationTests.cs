@@ -16,8 +16,11 @@ namespace Tests
             string ws = Path.Combine(home, "Elk");
             Directory.CreateDirectory(Path.Combine(ws, "Scenarios"));
             File.WriteAllText(Path.Combine(ws, "Scenarios", "winter.xml"), "<scenario/>");
+            // A listed workspace whose Scenarios folder is missing is not registered.
+            string moose = Path.Combine(home, "Moose");
+            Directory.CreateDirectory(moose);
             File.WriteAllText(Path.Combine(home, "workspaceRegistry.xml"),
-                "<workspaces><workspace>" + ws + "</workspace></workspaces>");
+                "<workspaces><workspace>" + ws + "</workspace><workspace>" + moose + "</workspace></workspaces>");
             Environment.SetEnvironmentVariable("HEXSIM_HOME", home);
 
             var reg = new WorkspaceRegistration(null);
