@@ -92,6 +92,22 @@ namespace Tests
             Assert.Equal(6, batch.SelectNodes("/batchFile/scenario").Count);
         }
 
+        // A whole-number range that the count does not divide evenly still ends at its maximum.
+        [Fact]
+        public void RangeModeOfWholeNumbersReachesTheMaximum()
+        {
+            string scenario = WriteScenario("Elk");
+            using (ModalAnswerer answerer = new ModalAnswerer())
+            using (SensitivityAnalysisDialog dialog = OpenDialog(false, scenario, answerer))
+            {
+                UseRow(dialog, 0, "0", "10", "4");
+                Generate(dialog, answerer);
+            }
+
+            string scenarios = Path.Combine(Path.GetDirectoryName(Path.GetDirectoryName(scenario)), "Sensitivity Analysis", "Scenarios");
+            Assert.Equal(new[] { "10" }, InitialSizes(Path.Combine(scenarios, "herd.3.xml")));
+        }
+
         [Fact]
         public void NormalModeWritesOneScenarioPerDraw()
         {
