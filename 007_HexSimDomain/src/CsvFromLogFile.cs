@@ -1057,7 +1057,7 @@ namespace HexSimDomain
                     logFile.Rewind();
 
                     string pathName = string.Format("{0}_REPORT_births_{1}.csv", csvFileFullName, logFile.Header.PopulationNames[popId]);
-                    FileStream fileStream = new FileStream(pathName, FileMode.OpenOrCreate);
+                    FileStream fileStream = new FileStream(pathName, FileMode.Create);
                     TextWriter writer = new StreamWriter(fileStream);
 
                     LogFileBirth birth = null;
@@ -1093,7 +1093,7 @@ namespace HexSimDomain
                     logFile.Rewind();
 
                     string pathName = string.Format("{0}_REPORT_germinationss_{1}.csv", csvFileFullName, logFile.Header.PopulationNames[popId]);
-                    FileStream fileStream = new FileStream(pathName, FileMode.OpenOrCreate);
+                    FileStream fileStream = new FileStream(pathName, FileMode.Create);
                     TextWriter writer = new StreamWriter(fileStream);
 
                     LogFileBirth germination = null;
@@ -1128,7 +1128,7 @@ namespace HexSimDomain
                     logFile.Rewind();
 
                     string pathName = string.Format("{0}_REPORT_deaths_{1}.csv", csvFileFullName, logFile.Header.PopulationNames[popId]);
-                    FileStream fileStream = new FileStream(pathName, FileMode.OpenOrCreate);
+                    FileStream fileStream = new FileStream(pathName, FileMode.Create);
                     TextWriter writer = new StreamWriter(fileStream);
 
                     LogFileDeath death = null;
@@ -1163,7 +1163,7 @@ namespace HexSimDomain
                     logFile.Rewind();
 
                     string pathName = string.Format("{0}_genetics_{1}.csv", csvFileFullName, logFile.Header.PopulationNames[popId]);
-                    FileStream fileStream = new FileStream(pathName, FileMode.OpenOrCreate);
+                    FileStream fileStream = new FileStream(pathName, FileMode.Create);
                     TextWriter writer = new StreamWriter(fileStream);
 
                     LogFileGenetics genetics = null;
@@ -1212,7 +1212,7 @@ namespace HexSimDomain
                 string reportType = genePop ? "genepop" : "arlequin";
                 string reportExt = genePop ? "txt" : "arp";
                 string pathName = string.Format("{0}_REPORT_{1}_{2}_{3}_{4}.{5}", csvFileFullName, reportType, logFile.Header.PopulationNames[popId], start, fileNamePart.ToString(), reportExt);
-                FileStream fileStream = new FileStream(pathName, FileMode.OpenOrCreate);
+                FileStream fileStream = new FileStream(pathName, FileMode.Create);
                 fileStream.Seek(0, SeekOrigin.Begin);
                 TextWriter writer = new StreamWriter(fileStream);
 
@@ -1373,7 +1373,7 @@ namespace HexSimDomain
 
                 string reportExt = "txt";
                 string pathName = string.Format("{0}_REPORT_{1}_{2}_{3}_{4}.{5}", csvFileFullName, "structure", logFile.Header.PopulationNames[popId], start, fileNamePart.ToString(), reportExt);
-                FileStream fileStream = new FileStream(pathName, FileMode.OpenOrCreate);
+                FileStream fileStream = new FileStream(pathName, FileMode.Create);
                 fileStream.Seek(0, SeekOrigin.Begin);
                 TextWriter writer = new StreamWriter(fileStream);
 
@@ -1429,7 +1429,7 @@ namespace HexSimDomain
                     logFile.Rewind();
 
                     string pathName = string.Format("{0}_REPORT_ranges_{1}.csv", csvFileFullName, logFile.Header.PopulationNames[popId]);
-                    FileStream fileStream = new FileStream(pathName, FileMode.OpenOrCreate);
+                    FileStream fileStream = new FileStream(pathName, FileMode.Create);
                     TextWriter writer = new StreamWriter(fileStream);
 
                     LogFileRange range = null;
@@ -1466,7 +1466,7 @@ namespace HexSimDomain
                     logFile.Rewind();
 
                     string pathName = string.Format("{0}_move_{1}.csv", csvFileFullName, logFile.Header.PopulationNames[popId]);
-                    FileStream fileStream = new FileStream(pathName, FileMode.OpenOrCreate);
+                    FileStream fileStream = new FileStream(pathName, FileMode.Create);
                     TextWriter writer = new StreamWriter(fileStream);
 
                     LogFileMove move = null;
@@ -1502,7 +1502,7 @@ namespace HexSimDomain
                     logFile.Rewind();
 
                     string pathName = string.Format("{0}_REPORT_barriers_{1}.csv", csvFileFullName, logFile.Header.PopulationNames[popId]);
-                    FileStream fileStream = new FileStream(pathName, FileMode.OpenOrCreate);
+                    FileStream fileStream = new FileStream(pathName, FileMode.Create);
                     TextWriter writer = new StreamWriter(fileStream);
 
                     LogFileBarrierInteraction interaction = null;
@@ -1537,7 +1537,7 @@ namespace HexSimDomain
                     logFile.Rewind();
 
                     string pathName = string.Format("{0}_REPORT_interactions_{1}.csv", csvFileFullName, logFile.Header.PopulationNames[popId]);
-                    FileStream fileStream = new FileStream(pathName, FileMode.OpenOrCreate);
+                    FileStream fileStream = new FileStream(pathName, FileMode.Create);
                     TextWriter writer = new StreamWriter(fileStream);
 
                     LogFileInteraction interaction = null;
@@ -1573,7 +1573,7 @@ namespace HexSimDomain
                     logFile.Rewind();
 
                     string pathName = string.Format("{0}_REPORT_matrices_{1}.csv", csvFileFullName, logFile.Header.PopulationNames[popId]);
-                    FileStream fileStream = new FileStream(pathName, FileMode.OpenOrCreate);
+                    FileStream fileStream = new FileStream(pathName, FileMode.Create);
                     TextWriter writer = new StreamWriter(fileStream);
 
                     LogFileMatrixSelection selection = null;
@@ -1613,7 +1613,7 @@ namespace HexSimDomain
                     logFile.Rewind();
 
                     string pathName = string.Format("{0}_REPORT_vitals_{1}.csv", csvFileFullName, logFile.Header.PopulationNames[popId]);
-                    FileStream fileStream = new FileStream(pathName, FileMode.OpenOrCreate);
+                    FileStream fileStream = new FileStream(pathName, FileMode.Create);
                     TextWriter writer = new StreamWriter(fileStream);
 
                     LogFileVitals vitals = null;
@@ -1814,7 +1814,7 @@ namespace HexSimDomain
 
         private static void WriteHexmap(string fileFullName, uint rows, uint columns, bool narrow, float[] scores)
         {
-            FileStream fileStream = new FileStream(fileFullName, FileMode.OpenOrCreate);
+            FileStream fileStream = new FileStream(fileFullName, FileMode.Create);
             BinaryWriter binWriter = new BinaryWriter(fileStream);
             HexMap map = new HexMap();
             map.WriteHxnHeader(binWriter, rows, columns, narrow);
@@ -1828,7 +1828,7 @@ namespace HexSimDomain
         /// </summary>
         private static void WriteCsv(string fileFullName, float[] scores)
         {
-            FileStream fileStream = new FileStream(fileFullName, FileMode.OpenOrCreate);
+            FileStream fileStream = new FileStream(fileFullName, FileMode.Create);
             TextWriter writer = new StreamWriter(fileStream);
 
             writer.WriteLine("{0}, {1}", "Hexagon ID", "Value");
@@ -1863,7 +1863,7 @@ namespace HexSimDomain
                 string csvFile = string.Format("{0}_TALLY_{1}_{2}_{3}_{4}.csv", 
                     csvFileFullName, popNames[popId], fileType, minStep, maxStep);
 
-                FileStream fileStream = new FileStream(csvFile, FileMode.OpenOrCreate);
+                FileStream fileStream = new FileStream(csvFile, FileMode.Create);
                 TextWriter writer = new StreamWriter(fileStream);
 
                 WriteHeader(writer);
@@ -2050,7 +2050,7 @@ namespace HexSimDomain
                 // output csv file
                 string csvFile = string.Format("{0}_traits_{1}.csv", fileFullName, popNames[popId]);
 
-                FileStream fileStream = new FileStream(csvFile, FileMode.OpenOrCreate);
+                FileStream fileStream = new FileStream(csvFile, FileMode.Create);
                 TextWriter writer = new StreamWriter(fileStream);
 
                 writer.WriteLine("Hexagon [trait combination, count]");
