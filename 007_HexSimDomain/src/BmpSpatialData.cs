@@ -42,7 +42,7 @@ namespace HexSimDomain
 				// colors and 100 lines of 52-byte stride give 54 + 1024 + 5200 = 6278.
 				_fileSize = 54 + 4 * _mapLength + _imgLength;
 
-				bWtr = new BinaryWriter( File.OpenWrite( fullName ) );
+				bWtr = new BinaryWriter( File.Create( fullName ) );
 				result = WriteHeader( bWtr );
 				result.AND( WriteColorMap( bWtr ) );
 				result.AND( WriteImageDataByRow( bWtr, hexWidth, sdColor) );
