@@ -54,6 +54,8 @@ namespace Tests
             PersistHexmap persist = AddEvent<PersistHexmap>(scenario, "");
             persist.HexmapName = "Generated";
             persist.SaveFrequency = 3;
+            // A new group whose event list was never opened.
+            AddEvent<EventGroup>(scenario, "");
             r = scenario.PopParams.Add("Trout", PopParameters.PopulationType.aquatic);
             Assert.True(r, r.Text);
             NetworkMove netMove = AddEvent<NetworkMove>(scenario, "Trout");
@@ -437,6 +439,19 @@ namespace Tests
             File.WriteAllText(txt, "not a bitmap");
             Assert.False(new RasterData().Load(txt, true).Status);
         }
+
+        [Fact]
+        public void AscGridOfOneValueWithNodataIsShadedBlack()
+        {
+            string asc = Path.Combine(TestUtil.NewDir("asc"), "flat.asc");
+            File.WriteAllText(asc, "ncols 2\nnrows 2\nxllcorner 0\nyllcorner 0\ncellsize 1\nNODATA_value -9999\n5 5\n5 -9999\n");
+
+            AscRasterData raster = new AscRasterData();
+            MethodResult mr = raster.Load(asc, true);
+            Assert.True(mr.Status, mr.Text);
+            Assert.Equal(Color.FromArgb(255, 0, 0, 0), raster.GetPixelColor(0, 0));
+            Assert.Equal(Color.FromArgb(255, 255, 0, 0), raster.GetPixelColor(1, 1));
+        }
     }
 
     public class BarrierTests
@@ -553,6 +568,25 @@ namespace Tests
             Assert.Equal(3, lines.Length);
             Assert.Equal(new[] { "1", "1", "Breed", "0", "0", "3", "0", "8", "0", "0" },
                 Array.ConvertAll(lines[1].Split(','), s => s.Trim()));
+        }
+
+        [Fact]
+        public void CensusForChosenTraitsReplacesAnOlderFileAndFillsEveryColumn()
+        {
+            // The census export for chosen traits, one of them not a trait of the population.
+            string dir = TestUtil.NewDir("log");
+            string log = Path.Combine(dir, "deer.log");
+            File.WriteAllText(log, TestUtil.DeerLog);
+            string csv = Path.Combine(dir, "deer.0.Count deer.csv");
+            File.WriteAllText(csv, new string('\n', 1000));
+
+            CensusFromLogFile.Create(log, 0, new List<string> { "Sex", "Age" });
+
+            string[] lines = File.ReadAllLines(csv);
+            Assert.Equal(5, lines.Length);
+            Assert.Equal(new[] { "Run", "Time Step", "Pop Size", "Group Members", "Floaters", "Lambda", "Trait Index  0", "Trait Index  1" },
+                TestUtil.Cells(lines[2]));
+            Assert.Equal(new[] { "1", "2", "12", "9", "3", "1.2", "6", "6" }, TestUtil.Cells(lines[4]));
         }
 
         [Fact]
