@@ -104,6 +104,19 @@ namespace Tests
         }
 
         [Fact]
+        public void CopiedPlantDynamicsKeepsItsOvuleFertilizationValues()
+        {
+            PlantDynamics ev = new PlantDynamics();
+            ev.OvuleFertilizationData.setUnscaledDataPoint(3, 0.5);
+
+            PlantDynamics copy = (PlantDynamics)ev.Clone();
+
+            // Saved through getUnscaledY, so a copy holding 50 would be read back as 5000%.
+            Assert.Equal(0.5, copy.OvuleFertilizationData.getUnscaledY(3, 0.0));
+            Assert.Equal(50.0, copy.OvuleFertilizationData.getY(3, 0.0));
+        }
+
+        [Fact]
         public void MissingElementReportedBySchemaValidate()
         {
             WorkspaceManager wsm = TestUtil.NewWorkspace(new GridGeometry(10, 10, true, 1.0));
@@ -216,9 +229,14 @@ namespace Tests
             string shp = Path.Combine(dir, "scores.shp");
             float[] scores;
             GridGeometry grid = Grid(out scores);
+            // An older, longer file at the path is replaced, not overwritten in place.
+            File.WriteAllBytes(shp, new byte[100000]);
 
             MethodResult mr = new ShapeFile(grid).Write(shp, scores);
             Assert.True(mr.Status, mr.Text);
+            // The .shp header's file length (16-bit words, big-endian, at byte 24) is the file's.
+            byte[] shpBytes = File.ReadAllBytes(shp);
+            Assert.Equal(shpBytes.Length, 2 * ((shpBytes[24] << 24) | (shpBytes[25] << 16) | (shpBytes[26] << 8) | shpBytes[27]));
             // The index holds a 100-byte header and 8 bytes per hexagon.
             Assert.Equal(100 + 8 * grid.HexCount, new FileInfo(Path.ChangeExtension(shp, ".shx")).Length);
 
@@ -554,6 +572,29 @@ namespace Tests
             Assert.Equal(2.0f, tallies.births[0][5]);
             Assert.Equal(1.0f, tallies.deaths[0][5]._second);
             Assert.Equal(1.0f, tallies.usage[0][9]._second);
+        }
+
+        [Fact]
+        public void TalliesSplitACensusOverItsHexagonsAndSkipAnUndefinedRange()
+        {
+            // Multi-hexagon mode: a census over hexagons 4 and 6, then a birth in range 7, which
+            // no RGD record defines, then a birth at hexagon 5.
+            string dir = TestUtil.NewDir("log");
+            string log = Path.Combine(dir, "deer.log");
+            File.WriteAllText(log,
+                "# Population(deer, 0)\n" +
+                "STP,1,1\n" +
+                "CIN,1,1,0,8,0,0,0,2,4,6\n" +
+                "BTH,1,1,0,3,0,7,5,8,0,0\n" +
+                "BTH,1,1,0,3,0,0,5,9,0,0\n");
+
+            LogFile logFile = new LogFile(log);
+            LogFileTallies tallies = logFile.GetLogFileTallies(false, 0, uint.MaxValue, false);
+            logFile.Close();
+
+            Assert.Equal(0.5f, tallies.combos[0][4][0]);
+            Assert.Equal(0.5f, tallies.combos[0][6][0]);
+            Assert.Equal(1.0f, tallies.births[0][5]);
         }
 
         [Fact]
