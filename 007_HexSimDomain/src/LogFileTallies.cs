@@ -491,7 +491,7 @@ namespace HexSimDomain
                                     deaths[popId] = new SortedList<uint, FloatPair>();
                                 }
 
-                                if ((rnon == 0) || useSingleHexagon)
+                                if ((rnon == 0) || (useSingleHexagon && ranges.ContainsKey(popId) && ranges[popId].ContainsKey(rnon) && ranges[popId][rnon].Count > 0))
                                 {
                                     //
                                     //	If we're tracking a single hexagon, record it there
@@ -500,7 +500,6 @@ namespace HexSimDomain
                                     {
                                         // In single-hexagon mode a death that has a range goes
                                         // entirely to one randomly picked hexagon in that range.
-                                        // An unknown or empty range throws, which stops reading.
                                         int index = (int)(_rnum.Next() % ranges[popId][rnon].Count);
                                         lhex = ranges[popId][rnon][index];
                                     }
