@@ -577,8 +577,8 @@ namespace Tests
         [Fact]
         public void TalliesSplitACensusOverItsHexagonsAndSkipAnUndefinedRange()
         {
-            // Multi-hexagon mode: a census over hexagons 4 and 6, then a birth in range 7, which
-            // no RGD record defines, then a birth at hexagon 5.
+            // Multi-hexagon mode: a census over hexagons 4 and 6, then a birth and a death in
+            // range 7, which no RGD record defines, then a birth at hexagon 5.
             string dir = TestUtil.NewDir("log");
             string log = Path.Combine(dir, "deer.log");
             File.WriteAllText(log,
@@ -586,6 +586,7 @@ namespace Tests
                 "STP,1,1\n" +
                 "CIN,1,1,0,8,0,0,0,2,4,6\n" +
                 "BTH,1,1,0,3,0,7,5,8,0,0\n" +
+                "DTH,1,1,0,9,0,7,0,5\n" +
                 "BTH,1,1,0,3,0,0,5,9,0,0\n");
 
             LogFile logFile = new LogFile(log);
@@ -594,6 +595,12 @@ namespace Tests
 
             Assert.Equal(0.5f, tallies.combos[0][4][0]);
             Assert.Equal(0.5f, tallies.combos[0][6][0]);
+            Assert.Equal(1.0f, tallies.births[0][5]);
+
+            // The same in single-hexagon mode.
+            logFile = new LogFile(log);
+            tallies = logFile.GetLogFileTallies(false, 0, uint.MaxValue, true);
+            logFile.Close();
             Assert.Equal(1.0f, tallies.births[0][5]);
         }
 
