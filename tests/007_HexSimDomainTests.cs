@@ -50,6 +50,7 @@ namespace Tests
             floaters.ResourceThresholdPercentage = 40.0;
             SetSpatialAffinity affinity = AddEvent<SetSpatialAffinity>(scenario, "Fox");
             affinity.StrategyValue = SetSpatialAffinity.Strategy.lowestScore;
+            AddEvent<SetGroupAffinity>(scenario, "Fox").TrendPeriod = 9;
             AddEvent<Mutate>(scenario, "Fox");
             PersistHexmap persist = AddEvent<PersistHexmap>(scenario, "");
             persist.HexmapName = "Generated";
@@ -61,6 +62,8 @@ namespace Tests
             NetworkMove netMove = AddEvent<NetworkMove>(scenario, "Trout");
             netMove.Direction = NetworkMove.MoveDirection.upstream;
             netMove.AddConditionSet(NetworkMove.ConditionDataSelection.EndCondition);
+            scenario.SimParams.UseSimulationSeed = true;
+            scenario.SimParams.SimulationSeed = 1234;
 
             r = scenario.Save(Scenario.GetXmlFullName(wsm, scenario.Name));
             Assert.True(r, r.Text);
@@ -90,6 +93,9 @@ namespace Tests
             Assert.Equal(40.0, floaters.ResourceThresholdPercentage);
             Assert.Equal(SetSpatialAffinity.Strategy.lowestScore,
                          ((SetSpatialAffinity)loaded.Events.Sequence.Find(ev => ev is SetSpatialAffinity)).StrategyValue);
+            Assert.Equal(9u, ((SetGroupAffinity)loaded.Events.Sequence.Find(ev => ev is SetGroupAffinity)).TrendPeriod);
+            Assert.True(loaded.SimParams.UseSimulationSeed);
+            Assert.Equal(1234, loaded.SimParams.SimulationSeed);
             PersistHexmap persist = (PersistHexmap)loaded.Events.Sequence.Find(ev => ev is PersistHexmap);
             Assert.Equal("Generated", persist.HexmapName);
             Assert.Equal(3, persist.SaveFrequency);
@@ -448,6 +454,12 @@ namespace Tests
             for (int y = 0; y < area.Height; y++)
                 for (int x = 0; x < area.Width; x++)
                     Assert.Equal(raster.GetPixelColor(area.X + x, area.Y + y), cut.GetPixelColor(x, y));
+
+            // An 8 by 8 pixel region: the centre of pixel (5, 2) lies on its rising diagonal, east half.
+            double px = raster.PixelSize;
+            SampleRegion region = new SampleRegion(raster, raster.UTM.North, raster.UTM.North - 8 * px, raster.UTM.West + 8 * px, raster.UTM.West, 0, 0);
+            region.SetRegionEdge(5, 2);
+            Assert.Equal(raster.UTM.West + 6 * px, region.East);
         }
 
         [Fact]
