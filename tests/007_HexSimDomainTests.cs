@@ -110,16 +110,21 @@ namespace Tests
         }
 
         [Fact]
-        public void CopiedPlantDynamicsKeepsItsOvuleFertilizationValues()
+        public void CopiedPlantDynamicsKeepsItsValuesAndTakesItsOwnMapChange()
         {
             PlantDynamics ev = new PlantDynamics();
             ev.OvuleFertilizationData.setUnscaledDataPoint(3, 0.5);
+            ev.PollenMovementData.Reset(new List<int> { 1, 2 }, 0.5f);
 
             PlantDynamics copy = (PlantDynamics)ev.Clone();
 
             // Saved through getUnscaledY, so a copy holding 50 would be read back as 5000%.
             Assert.Equal(0.5, copy.OvuleFertilizationData.getUnscaledY(3, 0.0));
             Assert.Equal(50.0, copy.OvuleFertilizationData.getY(3, 0.0));
+
+            copy.PatchSpatialData.SetSeriesName("Patches");
+            Assert.Equal(new List<int> { 1, 2 }, ev.PollenMovementData.RowKeys);
+            Assert.Empty(copy.PollenMovementData.RowKeys);
         }
 
         [Fact]
