@@ -1038,6 +1038,35 @@ namespace Tests
         }
 
         [Fact]
+        public void ImportOfAGeneticTraitFileWithABadLikelihoodIsReported()
+        {
+            ScenarioCtrl ctrl;
+            using (BaseForm form = OpenMainWindow(out ctrl))
+            using (ModalAnswerer answerer = new ModalAnswerer())
+            using (GeneticTraitInfoCtrl gtc = new GeneticTraitInfoCtrl())
+            {
+                Assert.True(ctrl.PPMCtrl.AddPopulation("Fox", PopParameters.PopulationType.terrestrial));
+                PopParameters fox = ctrl.TheScenario.PopParams["Fox"];
+                fox.UseGeneticsData = true;
+                fox.GeneticsData.SetValue(new LocusInfo("L1", 2, LocusInfo.DistributionType.random));
+                GeneticTraitInfo info = new GeneticTraitInfo("Size") { LocusName = "L1" };
+                info.AddNewTraitValue("Tall");
+                info.SetNumberOfAllelePairs(2);
+                gtc.SetDataSource(info, fox);
+                // Three allele pairs for two alleles; the last likelihood is not a number.
+                string file = Path.Combine(NewDir("genetic"), "size.csv");
+                File.WriteAllText(file, "Short,(0 0 50),(0 1 50),(1 1 x)\n");
+                answerer.Next.Enqueue(FileName(file));
+
+                Call(gtc, "_ctxImport_Click", gtc, EventArgs.Empty);
+
+                Assert.Single(answerer.Captions);
+                // The grid shows the values the trait is left with.
+                Assert.Equal(info.Count, Field<DataGridView>(gtc, "_dgv").Rows.Count);
+            }
+        }
+
+        [Fact]
         public void NewAffinityIsAddedThroughTheAffinitiesList()
         {
             ScenarioCtrl ctrl;
