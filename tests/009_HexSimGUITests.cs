@@ -2265,6 +2265,27 @@ namespace Tests
                 }
             }
         }
+
+        [Fact]
+        public void AccumulatorNameOfOnlySpacesIsRefused()
+        {
+            ScenarioCtrl ctrl;
+            using (OpenScenarioWithElk(out ctrl))
+            using (ModalAnswerer answerer = new ModalAnswerer())
+            {
+                PopParameters elk = ctrl.TheScenario.PopParams["Elk"];
+                AccumulatorInfo age = new AccumulatorInfo(elk.AccumulatorData, "Age");
+                using (AccumulatorDialog dlg = new AccumulatorDialog())
+                {
+                    dlg.SetDataSource(age, elk);
+                    dlg.Show();
+                    Field<TextBox>(Field<AccumulatorInfoCtrl>(dlg, "_accumCtrl"), "_tbxName").Text = "   ";
+                    dlg.ValidateChildren();
+
+                    Assert.Equal("Age", age.Name);
+                }
+            }
+        }
     }
 
     // The Scenario menu's Display Spatial Data, Show Usage and Import Event, the workspace
