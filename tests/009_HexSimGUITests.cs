@@ -1002,6 +1002,31 @@ namespace Tests
         }
 
         [Fact]
+        public void DeleteFromTheMenuOfARightClickedAccumulatorRemovesThatOne()
+        {
+            ScenarioCtrl ctrl;
+            using (BaseForm form = OpenMainWindow(out ctrl))
+            using (ModalAnswerer answerer = new ModalAnswerer())
+            {
+                PopParametersCtrl ppc = OpenPopulationWindow(ctrl, "Fox");
+                Accumulators accumulators = ctrl.TheScenario.PopParams["Fox"].AccumulatorData;
+                accumulators.SetValue(new AccumulatorInfo(accumulators, "Age"), true);
+                accumulators.SetValue(new AccumulatorInfo(accumulators, "Weight"), true);
+                ppc.UpdateTraitsCtrls();
+                AccumulatorsCtrl list = Field<AccumulatorsCtrl>(ppc, "_accumulatorsCtrl");
+                DataGridView dgv = Field<DataGridView>(list, "_dgv");
+                dgv.CurrentCell = dgv[0, 0];
+
+                // A right-click on the Weight row, then Delete from its menu.
+                Call(list, "_dgv_CellMouseDown", dgv, new DataGridViewCellMouseEventArgs(0, 1, 5, 5, new MouseEventArgs(MouseButtons.Right, 1, 5, 5, 0)));
+                answerer.Confirm.Add("Confirm Accumulator Deletion");
+                Call(list, "_ctxDelete_Click", list, EventArgs.Empty);
+
+                Assert.Equal(new[] { "Age" }, accumulators.AccumulatorNames);
+            }
+        }
+
+        [Fact]
         public void NewLocusIsAddedWithItsAllelesAndDistribution()
         {
             ScenarioCtrl ctrl;
