@@ -2188,6 +2188,30 @@ namespace Tests
                 dgv.Rows.Add();
                 dgv.Rows[0].Cells[0].Value = "reach > 3";
                 Assert.Equal(new[] { "reach > 3" }, ev.GetConditionSet(0, NetworkMove.ConditionDataSelection.EndCondition));
+
+                // A second set added, then the first removed: the tab left edits the set left.
+                Call(stopping, "ctxDefaultAdd_Click", stopping, EventArgs.Empty);
+                sets.SelectedIndex = 1;
+                Call(stopping, "ctxConditionsDelete_Click", stopping, EventArgs.Empty);
+                Assert.Equal(1, ev.GetConditionSetsCount(NetworkMove.ConditionDataSelection.EndCondition));
+                dgv = Field<DataGridView>((NetworkMoveConditionDataListCtrl)sets.TabPages[1].Controls[0], "_dgv");
+                dgv.Rows.Add();
+                dgv.Rows[0].Cells[0].Value = "age > 2";
+                Assert.Equal(new[] { "age > 2" }, ev.GetConditionSet(0, NetworkMove.ConditionDataSelection.EndCondition));
+            }
+        }
+
+        [Fact]
+        public void NetworkReproductionEditorWritesTheTypedDescription()
+        {
+            ScenarioCtrl ctrl;
+            using (BaseForm form = OpenScenarioWithElk(out ctrl))
+            {
+                Assert.True(ctrl.PPMCtrl.AddPopulation("Fish", PopParameters.PopulationType.aquatic));
+                HexSimEvent ev;
+                HexSimEventCtrl editor = OpenNewEvent(ctrl, typeof(NetworkReproduction), "Fish", out ev);
+                Field<TextBox>(editor, "_tbxDescribe").Text = "Spring spawning";
+                Assert.Equal("Spring spawning", ev.Description);
             }
         }
     }
