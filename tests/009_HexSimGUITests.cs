@@ -676,6 +676,31 @@ namespace Tests
                 Assert.Equal(before.ToString(), combos[0, 0].Value);
             }
         }
+
+        [Fact]
+        public void OvuleFertilizationImportOfABadFileKeepsTheCurve()
+        {
+            ScenarioCtrl ctrl;
+            using (BaseForm form = OpenScenarioWithElk(out ctrl))
+            using (ModalAnswerer answerer = new ModalAnswerer())
+            {
+                HexSimEvent hev;
+                HexSimEventCtrl editor = OpenNewEvent(ctrl, typeof(PlantDynamics), "Elk", out hev);
+                PiecewiseFunctionData curve = ((PlantDynamics)hev).OvuleFertilizationData;
+                curve.setDataPoint(4, 0.5);
+                List<int> before = curve.Xvalues.ToList();
+                // The second line lacks its comma.
+                string file = Path.Combine(form.WSMgr.CurrentWorkspace.FullName, "curve.txt");
+                File.WriteAllText(file, "1, 0.25\n2 0.75\n");
+                answerer.Next.Enqueue(FileName(file));
+                PiecewiseFunctionDataCtrl pfd = Field<PiecewiseFunctionDataCtrl>(editor, "_pfdOvuleFertilization");
+
+                Call(pfd, "_ctxImport_Click", pfd, EventArgs.Empty);
+
+                Assert.Equal(before, curve.Xvalues);
+                Assert.Equal(0.5, curve.getY(4, 0));
+            }
+        }
     }
 
     // The event editors MoveCtrl, AgingCtrl, TransitionCtrl and AdjustRangeParametersCtrl, opened
