@@ -1456,6 +1456,40 @@ namespace Tests
                 Assert.Equal(Scores(form.WSMgr.Grid, 1), ReadScores(form, StepFile(workspace, "Habitat", 1)));
             }
         }
+
+        [Fact]
+        public void ReplaceScoreRangesWithARangeInsideAnEarlierOneIsRefused()
+        {
+            string workspace = NewWorkspaceWithHexmaps("Habitat");
+            using (BaseForm form = OpenMainWindow(workspace))
+            using (ModalAnswerer answerer = new ModalAnswerer())
+            {
+                // [0, 9] becomes 1, then [3, 5], inside it, becomes 2.
+                answerer.Next.Enqueue(f =>
+                {
+                    DataGridView dgv = Field<DataGridView>(Field<ScoreConversionsCtrl>(f, "_scc"), "_dgv");
+                    Field<RadioButton>(f, "_rbnOverwrite").Checked = true;
+                    foreach (float[] rule in new[] { new float[] { 0, 9, 1 }, new float[] { 3, 5, 2 } })
+                    {
+                        int row = dgv.NewRowIndex;
+                        TypeIntoCell(dgv, 1, row, rule[0].ToString());
+                        TypeIntoCell(dgv, 2, row, rule[1].ToString());
+                        TypeIntoCell(dgv, 4, row, rule[2].ToString(), 1, row);
+                        dgv[0, row].Value = true;
+                        dgv[3, row].Value = true;
+                    }
+                    Field<Button>(f, "_btnAccept").PerformClick();
+                    if (f.DialogResult != DialogResult.OK)
+                        f.DialogResult = DialogResult.Cancel;
+                });
+                WSSpatialDataTreeView tree = Select(form, "Habitat");
+
+                Call(tree, "ReplaceRangesHandler", tree, EventArgs.Empty);
+
+                Assert.Equal(new[] { "Conversion Rule Errors" }, answerer.Captions);
+                Assert.Equal(Scores(form.WSMgr.Grid, 1), ReadScores(form, StepFile(workspace, "Habitat", 1)));
+            }
+        }
         [Fact]
         public void CopyWritesANewSeries()
         {
