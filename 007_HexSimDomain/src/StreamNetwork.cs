@@ -326,10 +326,10 @@ namespace HexSimDomain
 
                         StreamNode node = new StreamNode();
                         node.RID = uint.Parse(toks[0]);
-                        node.InX = float.Parse(toks[1]);
-                        node.InY = float.Parse(toks[2]);
-                        node.OutX = float.Parse(toks[3]);
-                        node.OutY = float.Parse(toks[4]);
+                        node.InX = float.Parse(toks[1], System.Globalization.CultureInfo.InvariantCulture);
+                        node.InY = float.Parse(toks[2], System.Globalization.CultureInfo.InvariantCulture);
+                        node.OutX = float.Parse(toks[3], System.Globalization.CultureInfo.InvariantCulture);
+                        node.OutY = float.Parse(toks[4], System.Globalization.CultureInfo.InvariantCulture);
 
                         // The offsets are added, then Y is flipped against the grid's north-south
                         // extent before snapping to the nearest hexagon. For example, y=10, offset
@@ -358,7 +358,7 @@ namespace HexSimDomain
                         }
                         for (int n = 8 + numIn + numOut + numAccess; n < max; n += 2)
                         {
-                            node.AddProperty(toks[n], float.Parse(toks[n + 1]));
+                            node.AddProperty(toks[n], float.Parse(toks[n + 1], System.Globalization.CultureInfo.InvariantCulture));
                         }
                         _nodes[node.RID] = node;
                         this.AddPropertyNames(node);
