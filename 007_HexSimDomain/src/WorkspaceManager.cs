@@ -629,9 +629,7 @@ namespace HexSimDomain
                     XmlElement ele = (XmlElement)nodes[0];
                     ele.InnerText = Path.GetDirectoryName(todir);
 
-                    // OpenOrCreate does not truncate, so an existing longer file would keep
-                    // trailing bytes past the new content.
-                    using (FileStream fileStream = new System.IO.FileStream(tofile, System.IO.FileMode.OpenOrCreate))
+                    using (FileStream fileStream = new System.IO.FileStream(tofile, System.IO.FileMode.Create))
                     {
                         xmldoc.Save(fileStream);
                     }
