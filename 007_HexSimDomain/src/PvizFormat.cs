@@ -45,7 +45,7 @@ namespace HexSimDomain
 			}
 			string filePath = string.Format( "{0}{1}{2}.{3}.{4}.bin",
 				visualizationDir, Path.DirectorySeparatorChar, typeName, rep, step );
-			Stream stream = new FileStream( filePath, FileMode.OpenOrCreate );
+			Stream stream = new FileStream( filePath, FileMode.Create );
 			formatter.Serialize( stream, this );
 			stream.Close();
 		}
