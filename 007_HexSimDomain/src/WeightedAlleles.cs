@@ -156,8 +156,8 @@ namespace HexSimDomain
 			{
 				xmlw.WriteStartElement("weightedAllele");
 				xmlw.WriteAttributeString("index", weightedAllele._index.ToString());
-				xmlw.WriteAttributeString("homozygousValue", weightedAllele._homozygousValue.ToString());
-				xmlw.WriteAttributeString("heterozygousValue", weightedAllele._heterozygousValue.ToString());
+				xmlw.WriteAttributeString("homozygousValue", XMLutil.MakeString(weightedAllele._homozygousValue));
+				xmlw.WriteAttributeString("heterozygousValue", XMLutil.MakeString(weightedAllele._heterozygousValue));
 				xmlw.WriteEndElement();
 			}
 
