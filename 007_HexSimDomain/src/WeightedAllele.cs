@@ -40,8 +40,8 @@ namespace HexSimDomain
 				string[] csvfields = csvText.Split(new char[] { ',' });
 				// The constructor takes homozygous before heterozygous, hence fields 2 then 1.
 				newWeightedAllele = new WeightedAllele(Int32.Parse(csvfields[0].Trim()),
-					Double.Parse(csvfields[2].Trim()),
-					Double.Parse(csvfields[1].Trim()));
+					Double.Parse(csvfields[2].Trim(), System.Globalization.CultureInfo.InvariantCulture),
+					Double.Parse(csvfields[1].Trim(), System.Globalization.CultureInfo.InvariantCulture));
 			}
 			catch (Exception e)
 			{
