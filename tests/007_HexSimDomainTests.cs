@@ -110,7 +110,7 @@ namespace Tests
         }
 
         [Fact]
-        public void CopiedPlantDynamicsKeepsItsValuesAndTakesItsOwnMapChange()
+        public void CopiedEventsKeepTheirOwnState()
         {
             PlantDynamics ev = new PlantDynamics();
             ev.OvuleFertilizationData.setUnscaledDataPoint(3, 0.5);
@@ -125,6 +125,9 @@ namespace Tests
             copy.PatchSpatialData.SetSeriesName("Patches");
             Assert.Equal(new List<int> { 1, 2 }, ev.PollenMovementData.RowKeys);
             Assert.Empty(copy.PollenMovementData.RowKeys);
+
+            // A transition without a population, as a new one, is copied too.
+            Assert.Null(((Transition)new Transition().Clone()).Population);
         }
 
         [Fact]
@@ -196,6 +199,56 @@ namespace Tests
             Assert.Equal(new[] { "Sex" }, back.TraitsData.TraitNames);
             Assert.Equal(new[] { "Female", "Male" }, Sorted(back.TraitsData.GetTraitValueNames("Sex")));
             Assert.Contains(loaded.Events.Sequence, ev => ev.Permanent && ev.Population == back);
+        }
+
+        [Fact]
+        public void RecoveredIdsKeepTheOtherThresholds()
+        {
+            AccumulatedTraitInfo size = new AccumulatedTraitInfo("Size");
+            size.Add("Small", new AccumulatedTraitValue("Small", 0f));
+            size.Add("Large", new AccumulatedTraitValue("Large", 2.5f));
+            AccumulatedTraitInfo old = new AccumulatedTraitInfo("Size");
+            old.Add("Small", new AccumulatedTraitValue("Small", 0f));
+
+            size.RecoverIds(old);
+
+            Assert.Equal(2.5f, ((AccumulatedTraitValue)size["Large"]).Threshold);
+        }
+
+        [Fact]
+        public void AlleleAndThresholdValuesSurviveACommaDecimalCulture()
+        {
+            System.Globalization.CultureInfo culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+            try
+            {
+                WeightedAlleles alleles = new WeightedAlleles();
+                alleles.Add(new WeightedAllele(1, 0.5, 0.25));
+                string file = Path.Combine(TestUtil.NewDir("alleles"), "alleles.csv");
+                Assert.True(alleles.ExportAlleles(file));
+                WeightedAlleles imported = new WeightedAlleles();
+                Assert.True(imported.ImportAlleles(file));
+                Assert.Equal(0.5, imported.Alleles[0]._homozygousValue);
+                Assert.Equal(0.25, imported.Alleles[0]._heterozygousValue);
+
+                GeneticTraitValue2 value = new GeneticTraitValue2("Tall");
+                value.Threshold = 1.5;
+                StringWriter text = new StringWriter();
+                XmlTextWriter xmlw = new XmlTextWriter(text);
+                xmlw.WriteStartElement("trait");
+                value.XMLOutput(xmlw);
+                alleles.XMLOutput(xmlw);
+                xmlw.WriteEndElement();
+                xmlw.Close();
+                XmlDocument doc = new XmlDocument();
+                doc.LoadXml(text.ToString());
+                Assert.Equal(1.5, new GeneticTraitValue2(doc.SelectSingleNode("//value")).Threshold);
+                Assert.Equal(0.5, XMLutil.GetAttributeAsDouble(doc.SelectSingleNode("//weightedAllele"), "homozygousValue"));
+            }
+            finally
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+            }
         }
 
         [Fact]
