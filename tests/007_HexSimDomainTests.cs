@@ -50,15 +50,20 @@ namespace Tests
             floaters.ResourceThresholdPercentage = 40.0;
             SetSpatialAffinity affinity = AddEvent<SetSpatialAffinity>(scenario, "Fox");
             affinity.StrategyValue = SetSpatialAffinity.Strategy.lowestScore;
+            AddEvent<SetGroupAffinity>(scenario, "Fox").TrendPeriod = 9;
             AddEvent<Mutate>(scenario, "Fox");
             PersistHexmap persist = AddEvent<PersistHexmap>(scenario, "");
             persist.HexmapName = "Generated";
             persist.SaveFrequency = 3;
+            // A new group whose event list was never opened.
+            AddEvent<EventGroup>(scenario, "");
             r = scenario.PopParams.Add("Trout", PopParameters.PopulationType.aquatic);
             Assert.True(r, r.Text);
             NetworkMove netMove = AddEvent<NetworkMove>(scenario, "Trout");
             netMove.Direction = NetworkMove.MoveDirection.upstream;
             netMove.AddConditionSet(NetworkMove.ConditionDataSelection.EndCondition);
+            scenario.SimParams.UseSimulationSeed = true;
+            scenario.SimParams.SimulationSeed = 1234;
 
             r = scenario.Save(Scenario.GetXmlFullName(wsm, scenario.Name));
             Assert.True(r, r.Text);
@@ -88,6 +93,9 @@ namespace Tests
             Assert.Equal(40.0, floaters.ResourceThresholdPercentage);
             Assert.Equal(SetSpatialAffinity.Strategy.lowestScore,
                          ((SetSpatialAffinity)loaded.Events.Sequence.Find(ev => ev is SetSpatialAffinity)).StrategyValue);
+            Assert.Equal(9u, ((SetGroupAffinity)loaded.Events.Sequence.Find(ev => ev is SetGroupAffinity)).TrendPeriod);
+            Assert.True(loaded.SimParams.UseSimulationSeed);
+            Assert.Equal(1234, loaded.SimParams.SimulationSeed);
             PersistHexmap persist = (PersistHexmap)loaded.Events.Sequence.Find(ev => ev is PersistHexmap);
             Assert.Equal("Generated", persist.HexmapName);
             Assert.Equal(3, persist.SaveFrequency);
@@ -99,6 +107,27 @@ namespace Tests
 
             string errors = loaded.SchemaValidate();
             Assert.DoesNotContain("Validation error", errors);
+        }
+
+        [Fact]
+        public void CopiedEventsKeepTheirOwnState()
+        {
+            PlantDynamics ev = new PlantDynamics();
+            ev.OvuleFertilizationData.setUnscaledDataPoint(3, 0.5);
+            ev.PollenMovementData.Reset(new List<int> { 1, 2 }, 0.5f);
+
+            PlantDynamics copy = (PlantDynamics)ev.Clone();
+
+            // Saved through getUnscaledY, so a copy holding 50 would be read back as 5000%.
+            Assert.Equal(0.5, copy.OvuleFertilizationData.getUnscaledY(3, 0.0));
+            Assert.Equal(50.0, copy.OvuleFertilizationData.getY(3, 0.0));
+
+            copy.PatchSpatialData.SetSeriesName("Patches");
+            Assert.Equal(new List<int> { 1, 2 }, ev.PollenMovementData.RowKeys);
+            Assert.Empty(copy.PollenMovementData.RowKeys);
+
+            // A transition without a population, as a new one, is copied too.
+            Assert.Null(((Transition)new Transition().Clone()).Population);
         }
 
         [Fact]
@@ -173,6 +202,56 @@ namespace Tests
         }
 
         [Fact]
+        public void RecoveredIdsKeepTheOtherThresholds()
+        {
+            AccumulatedTraitInfo size = new AccumulatedTraitInfo("Size");
+            size.Add("Small", new AccumulatedTraitValue("Small", 0f));
+            size.Add("Large", new AccumulatedTraitValue("Large", 2.5f));
+            AccumulatedTraitInfo old = new AccumulatedTraitInfo("Size");
+            old.Add("Small", new AccumulatedTraitValue("Small", 0f));
+
+            size.RecoverIds(old);
+
+            Assert.Equal(2.5f, ((AccumulatedTraitValue)size["Large"]).Threshold);
+        }
+
+        [Fact]
+        public void AlleleAndThresholdValuesSurviveACommaDecimalCulture()
+        {
+            System.Globalization.CultureInfo culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+            try
+            {
+                WeightedAlleles alleles = new WeightedAlleles();
+                alleles.Add(new WeightedAllele(1, 0.5, 0.25));
+                string file = Path.Combine(TestUtil.NewDir("alleles"), "alleles.csv");
+                Assert.True(alleles.ExportAlleles(file));
+                WeightedAlleles imported = new WeightedAlleles();
+                Assert.True(imported.ImportAlleles(file));
+                Assert.Equal(0.5, imported.Alleles[0]._homozygousValue);
+                Assert.Equal(0.25, imported.Alleles[0]._heterozygousValue);
+
+                GeneticTraitValue2 value = new GeneticTraitValue2("Tall");
+                value.Threshold = 1.5;
+                StringWriter text = new StringWriter();
+                XmlTextWriter xmlw = new XmlTextWriter(text);
+                xmlw.WriteStartElement("trait");
+                value.XMLOutput(xmlw);
+                alleles.XMLOutput(xmlw);
+                xmlw.WriteEndElement();
+                xmlw.Close();
+                XmlDocument doc = new XmlDocument();
+                doc.LoadXml(text.ToString());
+                Assert.Equal(1.5, new GeneticTraitValue2(doc.SelectSingleNode("//value")).Threshold);
+                Assert.Equal(0.5, XMLutil.GetAttributeAsDouble(doc.SelectSingleNode("//weightedAllele"), "homozygousValue"));
+            }
+            finally
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+            }
+        }
+
+        [Fact]
         public void DuplicatePopulationNameRefused()
         {
             Scenario scenario = new Scenario(TestUtil.NewWorkspace(new GridGeometry(10, 10, true, 1.0)));
@@ -214,9 +293,14 @@ namespace Tests
             string shp = Path.Combine(dir, "scores.shp");
             float[] scores;
             GridGeometry grid = Grid(out scores);
+            // An older, longer file at the path is replaced, not overwritten in place.
+            File.WriteAllBytes(shp, new byte[100000]);
 
             MethodResult mr = new ShapeFile(grid).Write(shp, scores);
             Assert.True(mr.Status, mr.Text);
+            // The .shp header's file length (16-bit words, big-endian, at byte 24) is the file's.
+            byte[] shpBytes = File.ReadAllBytes(shp);
+            Assert.Equal(shpBytes.Length, 2 * ((shpBytes[24] << 24) | (shpBytes[25] << 16) | (shpBytes[26] << 8) | shpBytes[27]));
             // The index holds a 100-byte header and 8 bytes per hexagon.
             Assert.Equal(100 + 8 * grid.HexCount, new FileInfo(Path.ChangeExtension(shp, ".shx")).Length);
 
@@ -428,6 +512,12 @@ namespace Tests
             for (int y = 0; y < area.Height; y++)
                 for (int x = 0; x < area.Width; x++)
                     Assert.Equal(raster.GetPixelColor(area.X + x, area.Y + y), cut.GetPixelColor(x, y));
+
+            // An 8 by 8 pixel region: the centre of pixel (5, 2) lies on its rising diagonal, east half.
+            double px = raster.PixelSize;
+            SampleRegion region = new SampleRegion(raster, raster.UTM.North, raster.UTM.North - 8 * px, raster.UTM.West + 8 * px, raster.UTM.West, 0, 0);
+            region.SetRegionEdge(5, 2);
+            Assert.Equal(raster.UTM.West + 6 * px, region.East);
         }
 
         [Fact]
@@ -436,6 +526,19 @@ namespace Tests
             string txt = Path.Combine(TestUtil.NewDir("bmp"), "grid.bmp");
             File.WriteAllText(txt, "not a bitmap");
             Assert.False(new RasterData().Load(txt, true).Status);
+        }
+
+        [Fact]
+        public void AscGridOfOneValueWithNodataIsShadedBlack()
+        {
+            string asc = Path.Combine(TestUtil.NewDir("asc"), "flat.asc");
+            File.WriteAllText(asc, "ncols 2\nnrows 2\nxllcorner 0\nyllcorner 0\ncellsize 1\nNODATA_value -9999\n5 5\n5 -9999\n");
+
+            AscRasterData raster = new AscRasterData();
+            MethodResult mr = raster.Load(asc, true);
+            Assert.True(mr.Status, mr.Text);
+            Assert.Equal(Color.FromArgb(255, 0, 0, 0), raster.GetPixelColor(0, 0));
+            Assert.Equal(Color.FromArgb(255, 255, 0, 0), raster.GetPixelColor(1, 1));
         }
     }
 
@@ -542,6 +645,36 @@ namespace Tests
         }
 
         [Fact]
+        public void TalliesSplitACensusOverItsHexagonsAndSkipAnUndefinedRange()
+        {
+            // Multi-hexagon mode: a census over hexagons 4 and 6, then a birth and a death in
+            // range 7, which no RGD record defines, then a birth at hexagon 5.
+            string dir = TestUtil.NewDir("log");
+            string log = Path.Combine(dir, "deer.log");
+            File.WriteAllText(log,
+                "# Population(deer, 0)\n" +
+                "STP,1,1\n" +
+                "CIN,1,1,0,8,0,0,0,2,4,6\n" +
+                "BTH,1,1,0,3,0,7,5,8,0,0\n" +
+                "DTH,1,1,0,9,0,7,0,5\n" +
+                "BTH,1,1,0,3,0,0,5,9,0,0\n");
+
+            LogFile logFile = new LogFile(log);
+            LogFileTallies tallies = logFile.GetLogFileTallies(false, 0, uint.MaxValue, false);
+            logFile.Close();
+
+            Assert.Equal(0.5f, tallies.combos[0][4][0]);
+            Assert.Equal(0.5f, tallies.combos[0][6][0]);
+            Assert.Equal(1.0f, tallies.births[0][5]);
+
+            // The same in single-hexagon mode.
+            logFile = new LogFile(log);
+            tallies = logFile.GetLogFileTallies(false, 0, uint.MaxValue, true);
+            logFile.Close();
+            Assert.Equal(1.0f, tallies.births[0][5]);
+        }
+
+        [Fact]
         public void BirthsReportListsEachBirthWithItsEvent()
         {
             string dir = TestUtil.NewDir("log");
@@ -553,6 +686,25 @@ namespace Tests
             Assert.Equal(3, lines.Length);
             Assert.Equal(new[] { "1", "1", "Breed", "0", "0", "3", "0", "8", "0", "0" },
                 Array.ConvertAll(lines[1].Split(','), s => s.Trim()));
+        }
+
+        [Fact]
+        public void CensusForChosenTraitsReplacesAnOlderFileAndFillsEveryColumn()
+        {
+            // The census export for chosen traits, one of them not a trait of the population.
+            string dir = TestUtil.NewDir("log");
+            string log = Path.Combine(dir, "deer.log");
+            File.WriteAllText(log, TestUtil.DeerLog);
+            string csv = Path.Combine(dir, "deer.0.Count deer.csv");
+            File.WriteAllText(csv, new string('\n', 1000));
+
+            CensusFromLogFile.Create(log, 0, new List<string> { "Sex", "Age" });
+
+            string[] lines = File.ReadAllLines(csv);
+            Assert.Equal(5, lines.Length);
+            Assert.Equal(new[] { "Run", "Time Step", "Pop Size", "Group Members", "Floaters", "Lambda", "Trait Index  0", "Trait Index  1" },
+                TestUtil.Cells(lines[2]));
+            Assert.Equal(new[] { "1", "2", "12", "9", "3", "1.2", "6", "6" }, TestUtil.Cells(lines[4]));
         }
 
         [Fact]

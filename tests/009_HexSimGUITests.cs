@@ -676,6 +676,31 @@ namespace Tests
                 Assert.Equal(before.ToString(), combos[0, 0].Value);
             }
         }
+
+        [Fact]
+        public void OvuleFertilizationImportOfABadFileKeepsTheCurve()
+        {
+            ScenarioCtrl ctrl;
+            using (BaseForm form = OpenScenarioWithElk(out ctrl))
+            using (ModalAnswerer answerer = new ModalAnswerer())
+            {
+                HexSimEvent hev;
+                HexSimEventCtrl editor = OpenNewEvent(ctrl, typeof(PlantDynamics), "Elk", out hev);
+                PiecewiseFunctionData curve = ((PlantDynamics)hev).OvuleFertilizationData;
+                curve.setDataPoint(4, 0.5);
+                List<int> before = curve.Xvalues.ToList();
+                // The second line lacks its comma.
+                string file = Path.Combine(form.WSMgr.CurrentWorkspace.FullName, "curve.txt");
+                File.WriteAllText(file, "1, 0.25\n2 0.75\n");
+                answerer.Next.Enqueue(FileName(file));
+                PiecewiseFunctionDataCtrl pfd = Field<PiecewiseFunctionDataCtrl>(editor, "_pfdOvuleFertilization");
+
+                Call(pfd, "_ctxImport_Click", pfd, EventArgs.Empty);
+
+                Assert.Equal(before, curve.Xvalues);
+                Assert.Equal(0.5, curve.getY(4, 0));
+            }
+        }
     }
 
     // The event editors MoveCtrl, AgingCtrl, TransitionCtrl and AdjustRangeParametersCtrl, opened
@@ -1002,6 +1027,31 @@ namespace Tests
         }
 
         [Fact]
+        public void DeleteFromTheMenuOfARightClickedAccumulatorRemovesThatOne()
+        {
+            ScenarioCtrl ctrl;
+            using (BaseForm form = OpenMainWindow(out ctrl))
+            using (ModalAnswerer answerer = new ModalAnswerer())
+            {
+                PopParametersCtrl ppc = OpenPopulationWindow(ctrl, "Fox");
+                Accumulators accumulators = ctrl.TheScenario.PopParams["Fox"].AccumulatorData;
+                accumulators.SetValue(new AccumulatorInfo(accumulators, "Age"), true);
+                accumulators.SetValue(new AccumulatorInfo(accumulators, "Weight"), true);
+                ppc.UpdateTraitsCtrls();
+                AccumulatorsCtrl list = Field<AccumulatorsCtrl>(ppc, "_accumulatorsCtrl");
+                DataGridView dgv = Field<DataGridView>(list, "_dgv");
+                dgv.CurrentCell = dgv[0, 0];
+
+                // A right-click on the Weight row, then Delete from its menu.
+                Call(list, "_dgv_CellMouseDown", dgv, new DataGridViewCellMouseEventArgs(0, 1, 5, 5, new MouseEventArgs(MouseButtons.Right, 1, 5, 5, 0)));
+                answerer.Confirm.Add("Confirm Accumulator Deletion");
+                Call(list, "_ctxDelete_Click", list, EventArgs.Empty);
+
+                Assert.Equal(new[] { "Age" }, accumulators.AccumulatorNames);
+            }
+        }
+
+        [Fact]
         public void NewLocusIsAddedWithItsAllelesAndDistribution()
         {
             ScenarioCtrl ctrl;
@@ -1034,6 +1084,35 @@ namespace Tests
                 Assert.True(locus.ValidAllelesVector(0));
                 Assert.Same(ctrl.TheScenario, locus.TheScenario);
                 Assert.Equal(new[] { "NewLocus_1" }, Rows(genetics));
+            }
+        }
+
+        [Fact]
+        public void ImportOfAGeneticTraitFileWithABadLikelihoodIsReported()
+        {
+            ScenarioCtrl ctrl;
+            using (BaseForm form = OpenMainWindow(out ctrl))
+            using (ModalAnswerer answerer = new ModalAnswerer())
+            using (GeneticTraitInfoCtrl gtc = new GeneticTraitInfoCtrl())
+            {
+                Assert.True(ctrl.PPMCtrl.AddPopulation("Fox", PopParameters.PopulationType.terrestrial));
+                PopParameters fox = ctrl.TheScenario.PopParams["Fox"];
+                fox.UseGeneticsData = true;
+                fox.GeneticsData.SetValue(new LocusInfo("L1", 2, LocusInfo.DistributionType.random));
+                GeneticTraitInfo info = new GeneticTraitInfo("Size") { LocusName = "L1" };
+                info.AddNewTraitValue("Tall");
+                info.SetNumberOfAllelePairs(2);
+                gtc.SetDataSource(info, fox);
+                // Three allele pairs for two alleles; the last likelihood is not a number.
+                string file = Path.Combine(NewDir("genetic"), "size.csv");
+                File.WriteAllText(file, "Short,(0 0 50),(0 1 50),(1 1 x)\n");
+                answerer.Next.Enqueue(FileName(file));
+
+                Call(gtc, "_ctxImport_Click", gtc, EventArgs.Empty);
+
+                Assert.Single(answerer.Captions);
+                // The grid shows the values the trait is left with.
+                Assert.Equal(info.Count, Field<DataGridView>(gtc, "_dgv").Rows.Count);
             }
         }
 
@@ -1369,6 +1448,40 @@ namespace Tests
             using (ModalAnswerer answerer = new ModalAnswerer())
             {
                 answerer.Next.Enqueue(ConvertRange(true, 7, 3, false, 0, true));
+                WSSpatialDataTreeView tree = Select(form, "Habitat");
+
+                Call(tree, "ReplaceRangesHandler", tree, EventArgs.Empty);
+
+                Assert.Equal(new[] { "Conversion Rule Errors" }, answerer.Captions);
+                Assert.Equal(Scores(form.WSMgr.Grid, 1), ReadScores(form, StepFile(workspace, "Habitat", 1)));
+            }
+        }
+
+        [Fact]
+        public void ReplaceScoreRangesWithARangeInsideAnEarlierOneIsRefused()
+        {
+            string workspace = NewWorkspaceWithHexmaps("Habitat");
+            using (BaseForm form = OpenMainWindow(workspace))
+            using (ModalAnswerer answerer = new ModalAnswerer())
+            {
+                // [0, 9] becomes 1, then [3, 5], inside it, becomes 2.
+                answerer.Next.Enqueue(f =>
+                {
+                    DataGridView dgv = Field<DataGridView>(Field<ScoreConversionsCtrl>(f, "_scc"), "_dgv");
+                    Field<RadioButton>(f, "_rbnOverwrite").Checked = true;
+                    foreach (float[] rule in new[] { new float[] { 0, 9, 1 }, new float[] { 3, 5, 2 } })
+                    {
+                        int row = dgv.NewRowIndex;
+                        TypeIntoCell(dgv, 1, row, rule[0].ToString());
+                        TypeIntoCell(dgv, 2, row, rule[1].ToString());
+                        TypeIntoCell(dgv, 4, row, rule[2].ToString(), 1, row);
+                        dgv[0, row].Value = true;
+                        dgv[3, row].Value = true;
+                    }
+                    Field<Button>(f, "_btnAccept").PerformClick();
+                    if (f.DialogResult != DialogResult.OK)
+                        f.DialogResult = DialogResult.Cancel;
+                });
                 WSSpatialDataTreeView tree = Select(form, "Habitat");
 
                 Call(tree, "ReplaceRangesHandler", tree, EventArgs.Empty);
@@ -2134,6 +2247,30 @@ namespace Tests
                 dgv.Rows.Add();
                 dgv.Rows[0].Cells[0].Value = "reach > 3";
                 Assert.Equal(new[] { "reach > 3" }, ev.GetConditionSet(0, NetworkMove.ConditionDataSelection.EndCondition));
+
+                // A second set added, then the first removed: the tab left edits the set left.
+                Call(stopping, "ctxDefaultAdd_Click", stopping, EventArgs.Empty);
+                sets.SelectedIndex = 1;
+                Call(stopping, "ctxConditionsDelete_Click", stopping, EventArgs.Empty);
+                Assert.Equal(1, ev.GetConditionSetsCount(NetworkMove.ConditionDataSelection.EndCondition));
+                dgv = Field<DataGridView>((NetworkMoveConditionDataListCtrl)sets.TabPages[1].Controls[0], "_dgv");
+                dgv.Rows.Add();
+                dgv.Rows[0].Cells[0].Value = "age > 2";
+                Assert.Equal(new[] { "age > 2" }, ev.GetConditionSet(0, NetworkMove.ConditionDataSelection.EndCondition));
+            }
+        }
+
+        [Fact]
+        public void NetworkReproductionEditorWritesTheTypedDescription()
+        {
+            ScenarioCtrl ctrl;
+            using (BaseForm form = OpenScenarioWithElk(out ctrl))
+            {
+                Assert.True(ctrl.PPMCtrl.AddPopulation("Fish", PopParameters.PopulationType.aquatic));
+                HexSimEvent ev;
+                HexSimEventCtrl editor = OpenNewEvent(ctrl, typeof(NetworkReproduction), "Fish", out ev);
+                Field<TextBox>(editor, "_tbxDescribe").Text = "Spring spawning";
+                Assert.Equal("Spring spawning", ev.Description);
             }
         }
     }
@@ -2233,6 +2370,27 @@ namespace Tests
                     Assert.Equal(2f, age.Bounds[0].Lower);
                     Assert.Equal(12.5f, age.Bounds[0].Upper);
                     Assert.Equal("", dgv.Rows[0].ErrorText);
+                }
+            }
+        }
+
+        [Fact]
+        public void AccumulatorNameOfOnlySpacesIsRefused()
+        {
+            ScenarioCtrl ctrl;
+            using (OpenScenarioWithElk(out ctrl))
+            using (ModalAnswerer answerer = new ModalAnswerer())
+            {
+                PopParameters elk = ctrl.TheScenario.PopParams["Elk"];
+                AccumulatorInfo age = new AccumulatorInfo(elk.AccumulatorData, "Age");
+                using (AccumulatorDialog dlg = new AccumulatorDialog())
+                {
+                    dlg.SetDataSource(age, elk);
+                    dlg.Show();
+                    Field<TextBox>(Field<AccumulatorInfoCtrl>(dlg, "_accumCtrl"), "_tbxName").Text = "   ";
+                    dlg.ValidateChildren();
+
+                    Assert.Equal("Age", age.Name);
                 }
             }
         }

@@ -420,7 +420,7 @@ namespace HexSimDomain
                                             {
                                                 combos[popId][hexId].Add(combo, 0.0f);
                                             }
-                                            combos[popId][hexId][combo]++;
+                                            combos[popId][hexId][combo] += (float)(1.0f / (float)hexLen);
                                         }
                                     }
                                 }
@@ -458,7 +458,7 @@ namespace HexSimDomain
                                         births[popId][lhex]++;
                                     }
                                 }
-                                else if (ranges[popId].ContainsKey(range) && ranges[popId][range].Count > 0)
+                                else if (ranges.ContainsKey(popId) && ranges[popId].ContainsKey(range) && ranges[popId][range].Count > 0)
                                 {
                                     //
                                     //	If we have a range, split the result among the hexagons
@@ -491,7 +491,7 @@ namespace HexSimDomain
                                     deaths[popId] = new SortedList<uint, FloatPair>();
                                 }
 
-                                if ((rnon == 0) || useSingleHexagon)
+                                if ((rnon == 0) || (useSingleHexagon && ranges.ContainsKey(popId) && ranges[popId].ContainsKey(rnon) && ranges[popId][rnon].Count > 0))
                                 {
                                     //
                                     //	If we're tracking a single hexagon, record it there
@@ -500,7 +500,6 @@ namespace HexSimDomain
                                     {
                                         // In single-hexagon mode a death that has a range goes
                                         // entirely to one randomly picked hexagon in that range.
-                                        // An unknown or empty range throws, which stops reading.
                                         int index = (int)(_rnum.Next() % ranges[popId][rnon].Count);
                                         lhex = ranges[popId][rnon][index];
                                     }
@@ -527,7 +526,7 @@ namespace HexSimDomain
                                         deaths[popId][lhex]._second++;
                                     }
                                 }
-                                else if (ranges[popId].ContainsKey(rnon) && ranges[popId][rnon].Count > 0)
+                                else if (ranges.ContainsKey(popId) && ranges[popId].ContainsKey(rnon) && ranges[popId][rnon].Count > 0)
                                 {
                                     //
                                     //	If we have a range, split the results among the hexagons in
