@@ -2,11 +2,7 @@ using System;
 using System.Xml;
 
 
-using DT = System.ComponentModel.CategoryAttribute;
-using DD = System.ComponentModel.DescriptionAttribute;
-using DC = System.ComponentModel.DefaultValueAttribute;
-using DP = System.ComponentModel.ReadOnlyAttribute;
-using DS = System.ComponentModel.IBindingList;
+using System.ComponentModel;
 
 namespace HexSimDomain
 {
@@ -15,7 +11,7 @@ namespace HexSimDomain
     /// <summary>
     /// Aging event
     /// </summary>
-    [DD("Aging"), ControlType("HexSimGUI.AgingCtrl")]
+    [Description("Aging"), ControlType("HexSimGUI.AgingCtrl")]
     public class Aging : HexSimEvent, ICloneable
     {
         /// <summary>
@@ -45,7 +41,7 @@ namespace HexSimDomain
         /// <summary>
         /// Gets or sets the event's accumulator name.
         /// </summary>
-        [DD("Accumulator"), GlobalData(GlobalDataType.Accumulator)]
+        [Description("Accumulator"), GlobalData(GlobalDataType.Accumulator)]
         public string AccumulatorName { get { return _accumulatorName; } set { _accumulatorName = value; } }
 
         /// <summary>

@@ -4,9 +4,7 @@ using System.Xml;
 using System.Text;
 
 
-using DD = System.ComponentModel.DescriptionAttribute;    // default to blank string
-using DF = System.ComponentModel.DefaultValueAttribute;
-using DP = System.ComponentModel.ReadOnlyAttribute;       // default to read-only
+using System.ComponentModel;
 
 namespace HexSimDomain
 {
@@ -15,7 +13,7 @@ namespace HexSimDomain
     /// type carrying data necessary to simulate reproduction processes.  The purpose of this event/class 
     /// is to support generating a number of offspring in each of a parent population's individuals patches.
     /// </summary>
-    [DD("Reproduction"), ControlType("HexSimGUI.ReproductionCtrl")]
+    [Description("Reproduction"), ControlType("HexSimGUI.ReproductionCtrl")]
     public class Reproduction : HexSimEvent, IHaveMatrices
     {
         /// <summary>
@@ -51,13 +49,13 @@ namespace HexSimDomain
         /// <summary>
         /// Gets or sets the natal affinity name.
         /// </summary>
-        [DD("Natal Affinity"), GlobalData(GlobalDataType.Affinity)]
+        [Description("Natal Affinity"), GlobalData(GlobalDataType.Affinity)]
         public string NatalAffinityName { get { return _natalAffinityName; } set { _natalAffinityName = value; } }
 
         /// <summary>
         /// Gets or sets the breeding affinity name.
         /// </summary>
-        [DD("Breeding Affinity"), GlobalData(GlobalDataType.Affinity)]
+        [Description("Breeding Affinity"), GlobalData(GlobalDataType.Affinity)]
         public string BreedingAffinityName { get { return _breedingAffinityName; } set { _breedingAffinityName = value; } }
 
         public string MateAccumulatorName { get { return _mateAccumulatorName; } set { _mateAccumulatorName = value; } }
@@ -141,7 +139,7 @@ namespace HexSimDomain
         /// <summary>
         /// Gets the collection of matrices.
         /// </summary>
-        [DD("Matrix Data"), GlobalData(GlobalDataType.Trait)]
+        [Description("Matrix Data"), GlobalData(GlobalDataType.Trait)]
         public TraitStratifiedFloatData StratifiedData { get { return _tsData; } }
 
         /// <summary>
@@ -151,7 +149,7 @@ namespace HexSimDomain
         /// <summary>
         /// Gets the mate selection data.
         /// </summary>
-        [DD("Mate Data"), GlobalData(GlobalDataType.Trait)]
+        [Description("Mate Data"), GlobalData(GlobalDataType.Trait)]
         public TraitStratifiedFloatData MateData { get { return _mateData; } }
 
         /// <summary>

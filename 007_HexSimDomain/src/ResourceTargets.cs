@@ -5,11 +5,7 @@ using System.Data;
 using System.Text;
 
 
-using DT = System.ComponentModel.CategoryAttribute;
-using DD = System.ComponentModel.DescriptionAttribute;
-using DC = System.ComponentModel.DefaultValueAttribute;
-using DP = System.ComponentModel.ReadOnlyAttribute;
-using DS = System.ComponentModel.IBindingList;
+using System.ComponentModel;
 
 namespace HexSimDomain
 {
@@ -41,7 +37,7 @@ namespace HexSimDomain
         /// <summary>
         /// Gets the list of trait names.
         /// </summary>
-        [DD("Resource Target Trait"), GlobalData(GlobalDataType.Trait)]
+        [Description("Resource Target Trait"), GlobalData(GlobalDataType.Trait)]
         public List<string> Traits
         {
             get { return _traits; }
