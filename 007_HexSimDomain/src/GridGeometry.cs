@@ -327,10 +327,9 @@ namespace HexSimDomain
 			// row, where 0 marks the last id of the pair.
 			uint WET				= (Narrow) ? 2*HexColumns - 1: 2*HexColumns;
 			uint modID				= Convert.ToUInt32(id % WET);
-			// Despite its name, insetRow is true for the even (first) row of a pair. It is false
-			// only when modID is past HexColumns, or when it is 0 in a wide grid, because a wide
-			// pair ends exactly on a multiple of WET.
-			bool insetRow			= !((!Narrow && modID == 0) || modID > HexColumns);
+			// firstRowOfPair is false only when modID is past HexColumns, or when it is 0 in a wide
+			// grid, because a wide pair ends exactly on a multiple of WET.
+			bool firstRowOfPair		= !((!Narrow && modID == 0) || modID > HexColumns);
 			// In wide grids, id % HexColumns is 1 for the first column and 0 for the last. Narrow
 			// grids cannot use this, because their row lengths alternate.
 			uint columnsMinusMod	= (!Narrow) ? (id % HexColumns) : 0;
@@ -345,14 +344,14 @@ namespace HexSimDomain
 			if (id <= HexColumns) {
 				vect[5] = 0;
 				vect[0] = 0;
-			} else if (insetRow && modID == 1) {
+			} else if (firstRowOfPair && modID == 1) {
 				vect[5] = 0;
 				vect[0] = id - HexColumns;
 				if (Narrow) {vect[0]++;}
 			} else {
 				vect[5] = id - HexColumns;
-				if (!Narrow) { if (insetRow) vect[5]--; }
-				if ((Narrow && modID == HexColumns) || (!Narrow && !insetRow && columnsMinusMod == 0)) {
+				if (!Narrow) { if (firstRowOfPair) vect[5]--; }
+				if ((Narrow && modID == HexColumns) || (!Narrow && !firstRowOfPair && columnsMinusMod == 0)) {
 					vect[0] = 0;
 				} else {
 					vect[0] = vect[5] + 1;
@@ -371,18 +370,18 @@ namespace HexSimDomain
 			// The id + HexColumns test alone would wrongly drop southern neighbours for the tail
 			// of the second-to-last row in a narrow grid. The exception keeps those neighbours,
 			// except for the final hexagon.
-			if (id + HexColumns > HexCount && !(Narrow && insetRow && (modID >= HexColumns) && id != HexCount)) {
+			if (id + HexColumns > HexCount && !(Narrow && firstRowOfPair && (modID >= HexColumns) && id != HexCount)) {
 				vect[3] = 0;
 				vect[2] = 0;
-			} else if (insetRow && modID == 1) {
+			} else if (firstRowOfPair && modID == 1) {
 				vect[3] = 0;
 				vect[2] = id + HexColumns;
 			} else {
 				vect[3] = id + HexColumns - 1;
 				// In a wide grid, an odd row is shifted half a hexagon east. Its south-west
 				// neighbour is therefore directly below it, one id further on.
-				if (!Narrow && !insetRow) {vect[3]++;}
-				if ((Narrow && modID == HexColumns) || (!Narrow && !insetRow && columnsMinusMod == 0)) {
+				if (!Narrow && !firstRowOfPair) {vect[3]++;}
+				if ((Narrow && modID == HexColumns) || (!Narrow && !firstRowOfPair && columnsMinusMod == 0)) {
 					vect[2] = 0;
 				} else {
 					vect[2] = vect[3] + 1;
