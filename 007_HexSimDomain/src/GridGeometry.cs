@@ -333,7 +333,7 @@ namespace HexSimDomain
 			// In wide grids, id % HexColumns is 1 for the first column and 0 for the last. Narrow
 			// grids cannot use this, because their row lengths alternate.
 			uint columnsMinusMod	= (!Narrow) ? (id % HexColumns) : 0;
-			uint[] vect				= new uint[6];
+			uint[] vect				= new uint[EDGES];
 
 			// Because ids are unsigned, this only catches id 0. In that case every neighbour stays
 			// 0.
