@@ -626,9 +626,9 @@ namespace HexSimDomain
                     }
                 }
             }
-            catch (Exception hoped)
+            catch (Exception ex)
             {
-                Console.WriteLine(hoped.Message);
+                Console.WriteLine(ex.Message);
             }
         }
     }
