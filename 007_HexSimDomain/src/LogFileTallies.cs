@@ -377,7 +377,7 @@ namespace HexSimDomain
                                                 // example, with 4 hexagons each gets 0.25. Entries
                                                 // with miss equal to zero are not recorded in this
                                                 // mode.
-                                                usage[popId][hexId]._first += (float)(1.0f / (float)hexLen);
+                                                usage[popId][hexId]._first += 1.0f / hexLen;
                                             }
                                         }
                                     }
@@ -420,7 +420,7 @@ namespace HexSimDomain
                                             {
                                                 combos[popId][hexId].Add(combo, 0.0f);
                                             }
-                                            combos[popId][hexId][combo] += (float)(1.0f / (float)hexLen);
+                                            combos[popId][hexId][combo] += 1.0f / hexLen;
                                         }
                                     }
                                 }
