@@ -67,8 +67,8 @@ namespace HexSimDomain
 
         public object Clone()
         {
-            MethodResult mep = (MethodResult)this.MemberwiseClone();
-            return mep;
+            MethodResult clone = (MethodResult)this.MemberwiseClone();
+            return clone;
         }
 
         #endregion ---------------------------------------
