@@ -344,9 +344,8 @@ namespace HexSimDomain
                 {
                     // Each file's step is registered in the series named after the directory,
                     // so no other series is made or extended.
-                    HexMapSeries hmsTmp = hmSeries;
                     uint tmpStep = HexSimFilename.ExtractTimeStep(hmFileName);
-                    SpatialDataTimeStep sdts = hmsTmp.LocateTimeStep(tmpStep, true);
+                    SpatialDataTimeStep sdts = hmSeries.LocateTimeStep(tmpStep, true);
                     sdts.TimeStepPath = hmFileName;
                 }
 
