@@ -2238,14 +2238,14 @@ namespace HexSimDomain
                 string trait = traits[traits.Count - 1];
                 List<string> myTs = allTraitValues[popId][trait];
                 traits.RemoveAt(traits.Count - 1);
-                List<List<string>> future = GenerateCombinations(popId, traits, allTraitValues);
+                List<List<string>> prefixCombinations = GenerateCombinations(popId, traits, allTraitValues);
                 List<List<string>> ret = new List<List<string>>();
-                foreach (List<string> fut in future)
+                foreach (List<string> prefix in prefixCombinations)
                 {
-                    foreach (string fut2 in myTs)
+                    foreach (string lastTraitValue in myTs)
                     {
-                        List<string> temp = new List<string>(fut);
-                        temp.Add(fut2);
+                        List<string> temp = new List<string>(prefix);
+                        temp.Add(lastTraitValue);
                         ret.Add(temp);
                     }
                 }
