@@ -191,11 +191,11 @@ namespace HexSimGUI
                                  "Click OK to replace the current file with the imported file,\n" +
                                  "or click Cancel to cancel the import operation.";
 
-                    DialogResult reeses = MessageBox.Show(msg, "Duplicate File", MessageBoxButtons.OKCancel, MessageBoxIcon.Exclamation);
+                    DialogResult answer = MessageBox.Show(msg, "Duplicate File", MessageBoxButtons.OKCancel, MessageBoxIcon.Exclamation);
                     // Cancel ends the import before anything is written. Reaching the else branch
                     // means the user chose to replace the existing file.
-                    if (reeses != DialogResult.OK) { return; }
-                    else { overWriteExistingFile = (reeses == DialogResult.OK); }
+                    if (answer != DialogResult.OK) { return; }
+                    else { overWriteExistingFile = (answer == DialogResult.OK); }
                 }
 
                 MethodResult result = wsi.ImportAssociationsTable(openFileDialog.FileName, overWriteExistingFile);
