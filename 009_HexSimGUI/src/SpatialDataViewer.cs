@@ -1976,8 +1976,8 @@ namespace HexSimGUI
 								Point rc = this._gg.GetHexRowCol( ( int )Math.Round( x ), ( int )Math.Round( y ) );
 								if ( this._gg.Grid.ValidColumnRow( rc ) )
 								{
-									uint idxxx = this._gg.Grid.GetIndex( ( uint )rc.Y, ( uint )rc.X );
-									this._gg.SetHabitatHexagon( idxxx, score );
+									uint idx = this._gg.Grid.GetIndex( ( uint )rc.Y, ( uint )rc.X );
+									this._gg.SetHabitatHexagon( idx, score );
 								}
 							}
 							RefreshStatusLine();
