@@ -195,10 +195,10 @@ namespace HexSimGUI {
                     }
                 }
                 else {
-                    string deper = "Cannot validate New Workspace Name without a valid New Workspace Directory.";
+                    string reason = "Cannot validate New Workspace Name without a valid New Workspace Directory.";
                     // The reason is appended to the directory failure text, so the name field
                     // explains why it cannot be checked.
-                    result.Text = string.Format("{0}\n{1}", result.Text, deper);
+                    result.Text = string.Format("{0}\n{1}", result.Text, reason);
                 }
             }
             return result;
