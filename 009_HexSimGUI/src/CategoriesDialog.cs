@@ -183,8 +183,8 @@ namespace HexSimGUI {
         catPixelFore = (Color)lastRow.Cells["PcatText"].Style.ForeColor;
         rampDlg.SetLastCategory(catName, catPixelBack, catPixelFore);
         // The ramp starts from the top row's current weight.
-        int sweetSpot = Convert.ToInt32(firstRow.Cells["PcatScore"].Value);
-        rampDlg.SetIntialValue(sweetSpot);
+        int initialWeight = Convert.ToInt32(firstRow.Cells["PcatScore"].Value);
+        rampDlg.SetIntialValue(initialWeight);
       }
       DialogResult result = rampDlg.ShowDialog();
       if (result != DialogResult.OK) {
