@@ -351,7 +351,7 @@ namespace HexSimGUI
 			if (e.ColumnIndex == this._dgv.Columns["Priority"].Index)
 			{
 				DataRow row = this._curEv.ComboData.Rows[e.RowIndex];
-				row["Never Float"] = (bool)false;
+				row["Never Float"] = false;
 			}
 			e.Cancel = true;
 		}
@@ -374,21 +374,21 @@ namespace HexSimGUI
 				uint priority = (uint)tblRow["Priority"];
 				if (priority == 0)
 				{
-					tblRow["Never Float"] = (bool)false;
+					tblRow["Never Float"] = false;
 					if (!_curEv.ValidResourceValue(e.RowIndex))
 					{
-						tblRow["Resource"] = (float)0.0f;
+						tblRow["Resource"] = 0.0f;
 					}
 					dgvRow.Cells["Resource"].ReadOnly = true;
 				}
 				else if (priority == uint.MaxValue)
 				{
-					tblRow["Never Float"] = (bool)true;
+					tblRow["Never Float"] = true;
 					dgvRow.Cells["Resource"].ReadOnly = false;
 				}
 				else
 				{
-					tblRow["Never Float"] = (bool)false;
+					tblRow["Never Float"] = false;
 					dgvRow.Cells["Resource"].ReadOnly = false;
 				}
 			}
@@ -540,10 +540,10 @@ namespace HexSimGUI
 				DataRow tblRow = _curEv.ComboData.Rows[rowIndex];
 				if (!_curEv.ValidResourceValue(rowIndex))
 				{
-					tblRow["Resource"] = (float)0.0f;
+					tblRow["Resource"] = 0.0f;
 				}
 				dgvRow.Cells["Resource"].ReadOnly = true;
-				tblRow["Never Float"] = (bool)false;
+				tblRow["Never Float"] = false;
 				tblRow["Priority"] = (uint)0;
 				ValidateDgvTraitCombination(rowIndex);
 				_dgv.Focus();
@@ -565,7 +565,7 @@ namespace HexSimGUI
 				DataGridViewRow dgvRow = _dgv.Rows[rowIndex];
 				dgvRow.Cells["Resource"].ReadOnly = false;
 				DataRow tblRow = _curEv.ComboData.Rows[rowIndex];
-				tblRow["Never Float"] = (bool)true;
+				tblRow["Never Float"] = true;
 				tblRow["Priority"] = uint.MaxValue;
 				_dgv.Focus();
 			}
