@@ -153,8 +153,7 @@ namespace HexSimGUI
                 // total is possible. Example: mortality 0.25 and deflection 0.5 give 0.25, while
                 // 0.6 and 0.7 give -0.3, which is flagged and refused on Accept.
                 float temp = Mortality + Reflection;
-                float debug = 1f - temp;
-                return debug;
+                return 1f - temp;
             }
         }
 
@@ -166,8 +165,7 @@ namespace HexSimGUI
             get
             {
                 float temp = Mortality2 + Reflection2;
-                float debug = 1f - temp;
-                return debug;
+                return 1f - temp;
             }
         }
 
