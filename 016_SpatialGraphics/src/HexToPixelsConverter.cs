@@ -98,10 +98,9 @@ namespace SpatialGraphics
 
         public Point TransPt(Point ulcPt, uint hexagon, uint columns, bool narrow)
         {
-            // Despite its name, hexUlcPt holds the hexagon centre, so the result is the centre
-            // offset from ulcPt.
-            Point hexUlcPt = GetCtrPixelCoords((GridGeometry.GetColumnRow(hexagon, columns, narrow)));
-            return new Point(hexUlcPt.X - ulcPt.X,hexUlcPt.Y - ulcPt.Y);
+            // The result is the hexagon centre offset from ulcPt.
+            Point hexCtrPt = GetCtrPixelCoords((GridGeometry.GetColumnRow(hexagon, columns, narrow)));
+            return new Point(hexCtrPt.X - ulcPt.X,hexCtrPt.Y - ulcPt.Y);
         }
 
         public bool ExceedsHexSlope(int x, int y)
