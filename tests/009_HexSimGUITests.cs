@@ -1655,7 +1655,7 @@ namespace Tests
             }
         }
 
-        // Issue 14: Import Barriers, the menu of the right-clicked node, typed network path.
+        // Import Barriers: the menu of the right-clicked node, typed network path.
 
         [Fact]
         public void ImportBarriersOfAPolylineShapefileSetsEdgesAlongItsSegments()
