@@ -447,7 +447,7 @@ namespace Tests
     // the user does. Updater functions are added through the updater list's context menu; the
     // small editing dialog it opens is answered by a timer.
     [Collection("GUI")]
-    public class EventEditorsEVBTests
+    public class AccumulateAndPlantDynamicsEditorTests
     {
         // The shared scenario tab with Elk, which also has the accumulator Energy.
         private static BaseForm OpenScenarioWithElk(out ScenarioCtrl ctrl)
@@ -707,7 +707,7 @@ namespace Tests
     // on their events as the event list's double-click does, through the scenario's
     // HexSimEventDialogMgr. Values are changed through the editors' own handlers.
     [Collection("GUI")]
-    public class EventEditorsEVCTests
+    public class MoveAgingTransitionAndRangeEditorTests
     {
         // Selects the event in the scenario's event list and opens it as a double-click does;
         // returns the editor of the dialog that opened.
@@ -2004,7 +2004,7 @@ namespace Tests
     // event list as the user does, with their dialogs (fill columns, trait order, outcome and
     // its likelihood) answered by a timer.
     [Collection("GUI")]
-    public class EventEditorsEVDTests
+    public class ReproductionSurvivalAndInteractionEditorTests
     {
         // The shared scenario tab with Elk, which also has the trait Age, and a second
         // terrestrial population "Wolf".
