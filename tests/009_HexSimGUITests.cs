@@ -1706,7 +1706,7 @@ namespace Tests
                         if (step.Category(hex, edge) == 0)
                             continue;
                         // Each barrier edge of the pair lies within a hexagon's height of a segment.
-                        PointF a = corners[edge], b = corners[(edge + 1) % 6];
+                        PointF a = corners[edge], b = corners[(edge + 1) % GridGeometry.EDGES];
                         PointF mid = new PointF((a.X + b.X) / 2, (a.Y + b.Y) / 2);
                         Assert.True(Enumerable.Range(0, 2).Min(i => DistanceToSegment(mid, line[i], line[i + 1])) < grid.AbsHexHeight, string.Format("edge {0} of hexagon {1}", edge, hex));
                         if (step.Category(hex, edge) == 1)
