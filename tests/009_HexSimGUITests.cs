@@ -845,7 +845,7 @@ namespace Tests
                 maxGroup.Number = 7;
                 Call(rc, "_nbxMaxGroup_Validated", maxGroup, EventArgs.Empty);
 
-                Assert.Equal(7, (int)arp.RangeData.MaxIndivInGroup);
+                Assert.Equal(7, arp.RangeData.MaxIndivInGroup);
             }
         }
     }
