@@ -616,15 +616,15 @@ namespace OutputTransformer {
             }
             if (census) {
                 String[] Args = argFor.Split(':');
-                // With a time field the census is taken at that step for the given trait keys;
+                // With a population id field the census covers that population for the given trait keys;
                 // without it the whole log is summarised using the output flag.
                 if (Args.Length > 1) {
-                    UInt32 time = UInt32.Parse(Args[1]);
+                    UInt32 popId = UInt32.Parse(Args[1]);
                     List<string> fullTraitKeys = new List<string>();
                     for (int i = 2; i < Args.Length; i++) {
                         fullTraitKeys.Add(Args[i]);
                     }
-                    CensusFromLogFile.Create(logfilePath,time, fullTraitKeys);
+                    CensusFromLogFile.Create(logfilePath,popId, fullTraitKeys);
                 }
                 else {
                     CensusFromLogFile.Create(logfilePath, outputFlag);
