@@ -825,11 +825,11 @@ namespace HexSimDomain
 
         protected override HexMap NewTimeStep(uint step, WorkspaceManager mgr)
         {
-            HexMap figment = new HexMap(step, mgr);
+            HexMap hexMap = new HexMap(step, mgr);
             // A new map is given a path built from the series name and step, so it depends on Name
             // having been set first.
-            figment.AssignTimeStepPath(Name, step);
-            return figment;
+            hexMap.AssignTimeStepPath(Name, step);
+            return hexMap;
         }
     }
 
