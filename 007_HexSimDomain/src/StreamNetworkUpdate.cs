@@ -108,15 +108,15 @@ namespace HexSimDomain
         {
             // Assumes the series exists and is a stream-network series; a missing series makes the
             // cast result null and the next call throws.
-            StreamNetworkSeries sweries = (StreamNetworkSeries)_sdMgr.GetSeries(series, SeriesType.StreamNetwork);
+            StreamNetworkSeries networkSeries = (StreamNetworkSeries)_sdMgr.GetSeries(series, SeriesType.StreamNetwork);
 
             string strSteps = string.Format("{0}-{1}", lowStep, highStep);
-            sweries.AddStepsToMap(strSteps);
+            networkSeries.AddStepsToMap(strSteps);
             // Keyed by the low step, so adding a second range that starts at the same step throws.
             _timesteps.Add((uint)lowStep, (uint)highStep);
 
-            uint steplookup = sweries.GetStepFromMap(strSteps);
-            SpatialDataTimeStep step = sweries.LocateTimeStep(steplookup, true);
+            uint steplookup = networkSeries.GetStepFromMap(strSteps);
+            SpatialDataTimeStep step = networkSeries.LocateTimeStep(steplookup, true);
             step.TimeStepPath = _filename;
         }
 
@@ -147,10 +147,10 @@ namespace HexSimDomain
             List<string> files = new List<string>(System.IO.Directory.GetFiles(path, "*.*.*"));
             foreach (string filename in files)
             {
-                string aafilename = System.IO.Path.GetFileName(filename);
+                string name = System.IO.Path.GetFileName(filename);
                 // Only names of the form series.steps.ext are used, e.g. "flow.3-7.csv" gives the
                 // range 3 to 7 and "flow.4.dbf" gives 4 to 4.
-                string[] parts = aafilename.Split(new char[] { '.' });
+                string[] parts = name.Split(new char[] { '.' });
                 if (parts.Length == 3)
                 {
                     if (parts[0] == series)
