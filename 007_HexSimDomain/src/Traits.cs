@@ -1067,23 +1067,23 @@ namespace HexSimDomain {
       try {
         AccumulatorInfo ai = new AccumulatorInfo(pop.AccumulatorData, mateAccumulatorName,
                                         0, 0, 0, 0, false, -1, false, -1);
-        ProbabilisticTraitInfo tigender = new ProbabilisticTraitInfo(genderTraitName);
+        ProbabilisticTraitInfo genderTrait = new ProbabilisticTraitInfo(genderTraitName);
         // Equal 50/50 shares for both sexes, both in the initial shares and in the other shares.
-        tigender.Add("Male", new ProbabilisticTraitValue("Male", 50, 50));
-        tigender.Add("Female", new ProbabilisticTraitValue("Female", 50, 50));
+        genderTrait.Add("Male", new ProbabilisticTraitValue("Male", 50, 50));
+        genderTrait.Add("Female", new ProbabilisticTraitValue("Female", 50, 50));
 
-        AccumulatedTraitInfo itmatings = new AccumulatedTraitInfo(mateTraitName);
-        itmatings.AccumulatorName = ai.Name;
-        itmatings.Add("False", new AccumulatedTraitValue("False", 0));
-        itmatings.Add("True", new AccumulatedTraitValue("True", 1));
+        AccumulatedTraitInfo matedTrait = new AccumulatedTraitInfo(mateTraitName);
+        matedTrait.AccumulatorName = ai.Name;
+        matedTrait.Add("False", new AccumulatedTraitValue("False", 0));
+        matedTrait.Add("True", new AccumulatedTraitValue("True", 1));
 
         // The gender trait is stored before the accumulator, so a failure when storing the
         // accumulator leaves the gender trait in place.
-        pop.TraitsData.SetValue(tigender, true);
+        pop.TraitsData.SetValue(genderTrait, true);
 
         pop.AccumulatorData.SetValue(ai, true);
 
-        pop.TraitsData.SetValue(itmatings, true);
+        pop.TraitsData.SetValue(matedTrait, true);
       } catch (Exception ex) {
         result.SetStatus(MethodResult.FailLevel.Error, string.Format("An exception occurred:\n{0}", ex.Message));
       }
