@@ -63,9 +63,7 @@ namespace HexMapBuilder
         /// </summary>
         public MethodResult SetWorkspace(string workspaceFullName)
         {
-            MethodResult result = _SDMgr.SetWorkspace(new WorkspaceInfo(workspaceFullName));
-
-            return result;
+            return _SDMgr.SetWorkspace(new WorkspaceInfo(workspaceFullName));
         }
     }
 }
