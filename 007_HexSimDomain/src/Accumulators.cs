@@ -121,8 +121,13 @@ public class Accumulators
     {
 		if ( Contains(targetName) ) 
         {
-			_accumulators.Remove( targetName );
-			_accumulators.Add(info.Name, info);
+            // Add throws if info.Name belongs to another accumulator; the target is then still
+            // in place.
+            if (targetName != info.Name) {
+                _accumulators.Add(info.Name, info);
+                _accumulators.Remove( targetName );
+            } else
+                _accumulators[targetName] = info;
             // accumulator replace
             OnRenamed(new RenamedEventArgs(targetName, info.Name));
             OnChanged(new DependencyChangedEventArgs(ChangeType.AccumulatorRename, targetName,info.Name));
