@@ -586,8 +586,7 @@ namespace HexSimDomain {
       List<int> canonicalOrder = GetCanonicalCombinationOrder(traits.FindAll(name => _traits[name].Count > 0));
       List<float> newCombinations = new List<float>();
       foreach (string target in existingCombinationsOrder) {
-        // The lookup matches by combination string, so both lists must format values the same way,
-        // with ", " between them.
+        // Each combination in the new order takes the value at its canonical index.
         int existingIndex = canonicalOrder[newCombinations.Count];
         newCombinations.Add(combinations[existingIndex]);
       }
