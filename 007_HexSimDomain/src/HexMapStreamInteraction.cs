@@ -128,8 +128,6 @@ namespace HexSimDomain
 
             result._streamNetworkSpatialData = (SpatialDataSource)_streamNetworkSpatialData.Clone();
             result._streamNetworkSpatialData.SeriesNameChanged
-                -= new SpatialDataSource.SeriesNameChangedHander(_streamNetworkSpatialData_SeriesNameChanged);
-            result._streamNetworkSpatialData.SeriesNameChanged
                 += new SpatialDataSource.SeriesNameChangedHander(result._streamNetworkSpatialData_SeriesNameChanged);
 
             return result;

@@ -174,8 +174,6 @@ namespace HexSimDomain
             clone._initializationSpatialData = (SpatialDataSource)_initializationSpatialData.Clone();
             clone._streamNetworkSpatialData = (SpatialDataSource)_streamNetworkSpatialData.Clone();
             clone._streamNetworkSpatialData.SeriesNameChanged
-                -= new SpatialDataSource.SeriesNameChangedHander(_streamNetworkSpatialData_SeriesNameChanged);
-            clone._streamNetworkSpatialData.SeriesNameChanged
                 += new SpatialDataSource.SeriesNameChangedHander(clone._streamNetworkSpatialData_SeriesNameChanged);
             // The clone gets its own dictionary and spatial sources, and it subscribes its own
             // handler so trait renames update the clone's keys as well as the original's.

@@ -214,9 +214,8 @@ namespace HexSimDomain
 
             clone._patchSpatialData = (SpatialDataSource)PatchSpatialData.Clone();
             // The clone's spatial source is a new object, so it needs its own SeriesNameChanged
-            // subscription. The copied subscription bound to this instance is removed, and the
-            // handler bound to the clone is added, so it updates the clone's patch ids.
-            clone._patchSpatialData.SeriesNameChanged -= _patchSpatialData_SeriesNameChanged;
+            // subscription. The handler is the one bound to the clone, so it updates the
+            // clone's patch ids.
             clone._patchSpatialData.SeriesNameChanged += clone._patchSpatialData_SeriesNameChanged;
 
             clone._patchIds = new Dictionary<int, int>(_patchIds);

@@ -75,12 +75,14 @@ namespace HexSimDomain
         {
         }
         /// <summary>
-        /// MemberwiseClone copies the SeriesNameChanged delegate field as well, so the clone raises
-        /// events to the same subscribers as the original.
+        /// The clone starts without SeriesNameChanged subscribers: MemberwiseClone copies the
+        /// delegate field, and the original's subscribers are its owner's handlers, so each owner
+        /// subscribes its clone's handler itself.
         /// </summary>
         public virtual Object Clone()
         {
             SpatialDataSource newObject = (SpatialDataSource)this.MemberwiseClone();
+            newObject.SeriesNameChanged = null;
 
             return newObject;
         }
