@@ -491,7 +491,8 @@ namespace HexSimDomain
                                     deaths[popId] = new SortedList<uint, FloatPair>();
                                 }
 
-                                if ((rnon == 0) || (useSingleHexagon && ranges.ContainsKey(popId) && ranges[popId].ContainsKey(rnon) && ranges[popId][rnon].Count > 0))
+                                bool knownRange = ranges.ContainsKey(popId) && ranges[popId].ContainsKey(rnon) && ranges[popId][rnon].Count > 0;
+                                if ((rnon == 0) || (useSingleHexagon && knownRange))
                                 {
                                     //
                                     //	If we're tracking a single hexagon, record it there
@@ -526,7 +527,7 @@ namespace HexSimDomain
                                         deaths[popId][lhex]._second++;
                                     }
                                 }
-                                else if (ranges.ContainsKey(popId) && ranges[popId].ContainsKey(rnon) && ranges[popId][rnon].Count > 0)
+                                else if (knownRange)
                                 {
                                     //
                                     //	If we have a range, split the results among the hexagons in
