@@ -1,6 +1,7 @@
 namespace HexSimGUI
 {
     using System;
+    using System.Collections.Generic;
     using System.Windows.Forms;
 
     using HexSimGUI.Properties;
@@ -306,8 +307,7 @@ namespace HexSimGUI
             string strLine;
             string[] split;
             int num = 0;
-            System.Collections.Generic.List<int> newXs = new System.Collections.Generic.List<int>();
-            System.Collections.Generic.List<double> newVals = new System.Collections.Generic.List<double>();
+            List<KeyValuePair<int, double>> newPoints = new List<KeyValuePair<int, double>>();
 
             while ((strLine = sr.ReadLine()) != null)
             {
@@ -332,17 +332,16 @@ namespace HexSimGUI
                     return;
                 }
 
-                newXs.Add(thisX);
-                newVals.Add(thisVal);
+                newPoints.Add(new KeyValuePair<int, double>(thisX, thisVal));
                 num++;
             }
             sr.Close();
 
             //clear the data points first
             this._pfd.clear();
-            for (int i = 0; i < num; i++)
+            foreach (KeyValuePair<int, double> point in newPoints)
             {
-                this._pfd.setDataPoint(newXs[i], newVals[i]);
+                this._pfd.setDataPoint(point.Key, point.Value);
             }
 
             this.UpdateDgvState();
