@@ -450,13 +450,18 @@ namespace HexSimDomain
                 IODbfFile dbfFile = new IODbfFile();
                 dbfFile.OpenDbfFile(_filename, false);
                 dbfFile.ReadHeader();
-                // Starts at descriptor 1, matching ProcessDBFUpdateFile; only names with '-' are
-                // changed, and the full tail after it must be an integer.
+                // Starts at descriptor 1, matching ProcessDBFUpdateFile; '-' is preferred as the
+                // step separator and '_' is used only when no '-' is present, and the full tail
+                // after it must be an integer.
                 for (int i = 1; i < dbfFile.GetDescriptorCount(); i++)
                 {
                     DbfFieldDescriptor desc = dbfFile.GetDescriptor(i);
                     string colname = desc.GetName();
                     int loc = colname.LastIndexOf('-');
+                    if (loc == -1)
+                    {
+                        loc = colname.LastIndexOf('_');
+                    }
                     if (loc != -1)
                     {
                         string propname = colname.Substring(0, loc);
@@ -465,7 +470,7 @@ namespace HexSimDomain
                         steps += delta;
                         ssteps = Convert.ToString(steps);
 
-                        colname = string.Format("{0}-{1}", propname, ssteps);
+                        colname = string.Format("{0}{1}{2}", propname, colname[loc], ssteps);
 
                         desc.SetName(colname);
                         dbfFile.SetDescriptor(i, desc);
