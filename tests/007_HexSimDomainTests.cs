@@ -244,6 +244,15 @@ namespace Tests
                 doc.LoadXml(text.ToString());
                 Assert.Equal(1.5, new GeneticTraitValue2(doc.SelectSingleNode("//value")).Threshold);
                 Assert.Equal(0.5, XMLutil.GetAttributeAsDouble(doc.SelectSingleNode("//weightedAllele"), "homozygousValue"));
+
+                string asc = Path.Combine(TestUtil.NewDir("asc"), "half.asc");
+                File.WriteAllText(asc, "ncols 1\nnrows 1\nxllcorner 0\nyllcorner 0\ncellsize 0.5\n2.5\n");
+                AsciiData grid = new AsciiData();
+                Assert.True(grid.Load(asc).Status);
+                Assert.Equal(0.5f, grid.PixelWidth);
+                Assert.Equal(2.5f, grid.Max);
+                Assert.True(grid.Write(asc).Status);
+                Assert.Contains("cellsize 0.5", File.ReadAllText(asc));
             }
             finally
             {

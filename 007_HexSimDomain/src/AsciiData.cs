@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Drawing;
+using System.Globalization;
 
 namespace HexSimDomain
 {
@@ -87,13 +88,13 @@ namespace HexSimDomain
         _height = UInt32.Parse(words[1]);
         textLine = sr.ReadLine();
         words = textLine.Split(delims, StringSplitOptions.RemoveEmptyEntries);
-        _xOffset = Single.Parse(words[1]);
+        _xOffset = Single.Parse(words[1], CultureInfo.InvariantCulture);
         textLine = sr.ReadLine();
         words = textLine.Split(delims, StringSplitOptions.RemoveEmptyEntries);
-        _yOffset = Single.Parse(words[1]);
+        _yOffset = Single.Parse(words[1], CultureInfo.InvariantCulture);
         textLine = sr.ReadLine();
         words = textLine.Split(delims, StringSplitOptions.RemoveEmptyEntries);
-        _pixelWidth = Single.Parse(words[1]); 
+        _pixelWidth = Single.Parse(words[1], CultureInfo.InvariantCulture); 
         
         textLine = sr.ReadLine();
         words = textLine.Split(delims, StringSplitOptions.RemoveEmptyEntries);
@@ -102,7 +103,7 @@ namespace HexSimDomain
         {
           if (words[0].Contains("NODATA") || words[0].Contains("nodata"))
           {
-            _noData = Single.Parse(words[1]);
+            _noData = Single.Parse(words[1], CultureInfo.InvariantCulture);
             textLine = sr.ReadLine();
             words = textLine.Split(delims, StringSplitOptions.RemoveEmptyEntries);
           }
@@ -119,7 +120,7 @@ namespace HexSimDomain
           }
           for (int w = 0; w < _width; w++)
           { 
-            float curData = Single.Parse(words[w]);
+            float curData = Single.Parse(words[w], CultureInfo.InvariantCulture);
             if (curData != _noData && curData > _max)
             {
               _max = curData;
@@ -169,13 +170,13 @@ namespace HexSimDomain
         sw.Write("nrows ");
         sw.WriteLine(_height);
         sw.Write("xllcorner ");
-        sw.WriteLine(_xOffset);
+        sw.WriteLine(_xOffset.ToString(CultureInfo.InvariantCulture));
         sw.Write("yllcorner ");
-        sw.WriteLine(_yOffset);
+        sw.WriteLine(_yOffset.ToString(CultureInfo.InvariantCulture));
         sw.Write("cellsize ");
-        sw.WriteLine(_pixelWidth);
+        sw.WriteLine(_pixelWidth.ToString(CultureInfo.InvariantCulture));
         sw.Write("nodata_value ");
-        sw.WriteLine(_noData);
+        sw.WriteLine(_noData.ToString(CultureInfo.InvariantCulture));
         
         for (uint h = 0; h < _height; h++)
         {
@@ -183,7 +184,7 @@ namespace HexSimDomain
           {
             uint index = (uint)((h * _width) + w);
             // Each value is followed by a space, including the last in a row.
-            sw.Write(String.Format("{0} ", _data[index]));
+            sw.Write(String.Format(CultureInfo.InvariantCulture, "{0} ", _data[index]));
           }
           sw.WriteLine();
         }
