@@ -253,6 +253,14 @@ namespace Tests
                 Assert.Equal(2.5f, grid.Max);
                 Assert.True(grid.Write(asc).Status);
                 Assert.Contains("cellsize 0.5", File.ReadAllText(asc));
+
+                string csv = Path.Combine(TestUtil.NewDir("traitValues"), "values.csv");
+                File.WriteAllText(csv, "Short, -Infinity\nTall, 1.5\n");
+                GeneticTraitInfo2 height = new GeneticTraitInfo2("Height");
+                Assert.True(height.ImportTraitValues(csv).Status);
+                Assert.Equal(1.5f, ((AccumulatedTraitValue)height["Tall"]).Threshold);
+                Assert.True(height.ExportTraitValues(csv).Status);
+                Assert.Contains("Tall, 1.5", File.ReadAllText(csv));
             }
             finally
             {

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
 using System.ComponentModel;
+using System.Globalization;
 using System.IO;
 using System.Text;
 using System.Xml;
@@ -709,7 +710,7 @@ namespace HexSimDomain
                             // status to Warn, because lineNumber no longer equals Count.
                             string[] parms = traitValueLine.Split(new char[] { ',' });
                             string name = parms[0].Trim(); // no leading/trailing whitespace
-                            float threshold = Single.Parse(parms[1].Trim());
+                            float threshold = Single.Parse(parms[1].Trim(), CultureInfo.InvariantCulture);
                             valueNames.Add(name);
                             valueThresholds.Add(threshold);
                         }
@@ -858,8 +859,8 @@ namespace HexSimDomain
                         AccumulatedTraitValue atv = (AccumulatedTraitValue)tb;
 
                         // The R format writes a float that reads back to the same value.
-                        // NegativeInfinity is written as the culture's infinity symbol.
-                        writer.Write("{0}, {1:R}", atv.Name, atv.Threshold);
+                        // NegativeInfinity is written as the invariant culture's infinity symbol.
+                        writer.Write(String.Format(CultureInfo.InvariantCulture, "{0}, {1:R}", atv.Name, atv.Threshold));
                         writer.WriteLine();
                     }
                     writer.Close();
