@@ -699,6 +699,24 @@ namespace Tests
 
                 Assert.Equal(before, curve.Xvalues);
                 Assert.Equal(0.5, curve.getY(4, 0));
+
+                // An exported curve reads back on a comma-decimal machine.
+                System.Globalization.CultureInfo culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+                System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+                try
+                {
+                    string exported = Path.Combine(form.WSMgr.CurrentWorkspace.FullName, "exported.txt");
+                    answerer.Next.Enqueue(FileName(exported));
+                    Call(pfd, "_ctxExport_Click", pfd, EventArgs.Empty);
+                    curve.setDataPoint(4, 0.75);
+                    answerer.Next.Enqueue(FileName(exported));
+                    Call(pfd, "_ctxImport_Click", pfd, EventArgs.Empty);
+                    Assert.Equal(0.5, curve.getY(4, 0));
+                }
+                finally
+                {
+                    System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+                }
             }
         }
     }

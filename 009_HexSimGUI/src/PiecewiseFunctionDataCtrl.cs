@@ -281,7 +281,7 @@ namespace HexSimGUI
                 thisVal = this._pfd.getY(thisX, 0);
                 // Writes one "key, value" line per point, e.g. "5, 0.25", which is the format the
                 // import expects.
-                sw.WriteLine("{0}, {1}", thisX, thisVal);
+                sw.WriteLine(String.Format(System.Globalization.CultureInfo.InvariantCulture, "{0}, {1}", thisX, thisVal));
             }
             sw.Close();
 
@@ -325,7 +325,7 @@ namespace HexSimGUI
                 int thisX = 0;
                 double thisVal = 0;
                 if ((split[0] != "" && !int.TryParse(split[0], out thisX))
-                    || (split[1] != "" && !double.TryParse(split[1], out thisVal)))
+                    || (split[1] != "" && !double.TryParse(split[1], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out thisVal)))
                 {
                     MessageBox.Show("Inappropriate file format");
                     sr.Close();
