@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Text;
 using System.Windows.Forms;
@@ -183,7 +184,7 @@ namespace HexSimGUI {
 				List<float>		tokens		= new List<float>();
 				for (int i = 0; i < inTokens.Length; ++i) {
 					float		tokenValue;
-					if (!float.TryParse(inTokens[i], out tokenValue)) {
+					if (!float.TryParse(inTokens[i], NumberStyles.Float, CultureInfo.InvariantCulture, out tokenValue)) {
 						MessageBox.Show("Invalid allele value");
 						inFile.Close();
 						return;
@@ -214,9 +215,9 @@ namespace HexSimGUI {
 					// The first value has no leading comma. For example, 0.25 and 0.75 are written
 					// as "0.25,0.75".
 					if (outLine.ToString() == "") {
-						outLine.Append(string.Format("{0}", intervalAllele));
+						outLine.Append(string.Format(CultureInfo.InvariantCulture, "{0}", intervalAllele));
 					} else {
-						outLine.Append(string.Format(",{0}", intervalAllele));
+						outLine.Append(string.Format(CultureInfo.InvariantCulture, ",{0}", intervalAllele));
 					}
 				}
 				outFile.WriteLine(outLine.ToString());
