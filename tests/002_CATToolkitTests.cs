@@ -89,7 +89,7 @@ namespace Tests
                 string[] lines = File.ReadAllLines(text);
                 Assert.Equal(17, lines.Length);
                 Assert.Equal("Hex_ID, Score", lines[0]);
-                Assert.Equal("3, " + 3.0f.ToString("f6"), lines[3]);
+                Assert.Equal("3, 3.000000", lines[3]);
                 Assert.Contains("Wrote file " + text, OutputLog(dialog));
             }
         }

@@ -191,7 +191,7 @@ namespace HexSimGUI
                 writer.WriteLine("Hex_ID, Score");
                 for (int i = 1; i < values.Length; ++i)
                 {
-                    writer.WriteLine("{0}, {1:f6}", i, values[i]);
+                    writer.WriteLine("{0}, {1}", i, XMLutil.MakeString("F6", values[i]));
                 }
             }
             finally

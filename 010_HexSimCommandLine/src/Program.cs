@@ -258,7 +258,7 @@ namespace HexSimCommandLine
                         for (int j = 0; j < valueList.Count; j++)
                         {
                             streamWriter.Write(", ");
-                            streamWriter.Write(valueList[j][hexID]);
+                            streamWriter.Write(XMLutil.MakeString(valueList[j][hexID]));
                         }
                         streamWriter.WriteLine();
                     }
@@ -287,7 +287,7 @@ namespace HexSimCommandLine
                         for (int hexID = 1; hexID <= WksManager.Grid.HexCount; hexID++)
                         {
                             // The single-file form writes one "HexID, Score" line for each hex.
-                            streamWriter.WriteLine("{0}, {1}", hexID, values[hexID]);
+                            streamWriter.WriteLine("{0}, {1}", hexID, XMLutil.MakeString(values[hexID]));
                         }
 
                         streamWriter.Close();
