@@ -261,6 +261,15 @@ namespace Tests
                 Assert.Equal(1.5f, ((AccumulatedTraitValue)height["Tall"]).Threshold);
                 Assert.True(height.ExportTraitValues(csv).Status);
                 Assert.Contains("Tall, 1.5", File.ReadAllText(csv));
+
+                WorkspaceManager wsm = TestUtil.NewWorkspace(new GridGeometry(10, 12, true, 1.0));
+                string snx = Path.Combine(wsm.CurrentWorkspace.FullName, "net.snx");
+                File.WriteAllText(snx, "1,1.5,1,2,2,0,0,0,len,282.8\n");
+                string snw = Path.Combine(wsm.CurrentWorkspace.FullName, "net.snw");
+                Assert.True(new StreamNetwork(1, wsm).ConvertSNXtoSNW(snx, snw, 0, 0));
+                StreamNetwork network = new StreamNetwork(1, wsm);
+                Assert.True(network.Read(snw));
+                Assert.Equal(282.8f, network.GetNode(1).GetProperty("len"));
             }
             finally
             {

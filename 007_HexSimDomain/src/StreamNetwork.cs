@@ -256,7 +256,7 @@ namespace HexSimDomain
                     // that is index 8.
                     for (int n = 6 + numIn + numOut + numAccess; n < max; n += 2)
                     {
-                        node.AddProperty(toks[n], float.Parse(toks[n + 1]));
+                        node.AddProperty(toks[n], float.Parse(toks[n + 1], System.Globalization.CultureInfo.InvariantCulture));
                     }
                     // Indexer assignment lets a later line with the same reach id replace the
                     // earlier node.
@@ -405,7 +405,7 @@ namespace HexSimDomain
                         // Each line is the reach id followed by name,value pairs.
                         for (int n = 1; n < max; n += 2)
                         {
-                            node.AddProperty(toks[n], float.Parse(toks[n + 1]));
+                            node.AddProperty(toks[n], float.Parse(toks[n + 1], System.Globalization.CultureInfo.InvariantCulture));
                         }
                         this.AddPropertyNames(node);
                     }
@@ -484,7 +484,7 @@ namespace HexSimDomain
                 foreach (String prop in node.PropertyNames)
                 {
                     wtr.Write(','); wtr.Write(prop);
-                    wtr.Write(','); wtr.Write(node.GetProperty(prop));
+                    wtr.Write(','); wtr.Write(XMLutil.MakeString(node.GetProperty(prop)));
                 }
                 wtr.Write('\n');
             }
@@ -500,10 +500,10 @@ namespace HexSimDomain
             foreach (StreamNode node in _nodes.Values)
             {
                 wtr.Write(node.RID); wtr.Write(',');
-                wtr.Write(node.InX); wtr.Write(',');
-                wtr.Write(node.InY); wtr.Write(',');
-                wtr.Write(node.OutX); wtr.Write(',');
-                wtr.Write(node.OutY); wtr.Write(',');
+                wtr.Write(XMLutil.MakeString(node.InX)); wtr.Write(',');
+                wtr.Write(XMLutil.MakeString(node.InY)); wtr.Write(',');
+                wtr.Write(XMLutil.MakeString(node.OutX)); wtr.Write(',');
+                wtr.Write(XMLutil.MakeString(node.OutY)); wtr.Write(',');
                 wtr.Write(node.InNodes.Count);
                 foreach (uint inNode in node.InNodes)
                 {
@@ -530,7 +530,7 @@ namespace HexSimDomain
                 foreach (String prop in node.PropertyNames)
                 {
                     wtr.Write(','); wtr.Write(prop);
-                    wtr.Write(','); wtr.Write(node.GetProperty(prop));
+                    wtr.Write(','); wtr.Write(XMLutil.MakeString(node.GetProperty(prop)));
                 }
                 wtr.Write('\n');
             }
@@ -549,7 +549,7 @@ namespace HexSimDomain
                 foreach (String prop in node.PropertyNames)
                 {
                     wtr.Write(','); wtr.Write(prop);
-                    wtr.Write(','); wtr.Write(node.GetProperty(prop));
+                    wtr.Write(','); wtr.Write(XMLutil.MakeString(node.GetProperty(prop)));
                 }
                 wtr.Write('\n');
             }
