@@ -651,9 +651,9 @@ namespace HexSimGUI {
                     string[] dataPoints = line.Split(',');
                     ITraitValue itv = null;
                     if (_curInfo is AccumulatedTraitInfo) {
-                        // Export writes ", " between fields, and Single.Parse and Int32.Parse
-                        // accept the leading space, so exported files read back in.
-                        itv = new AccumulatedTraitValue(dataPoints[0], Single.Parse(dataPoints[1]));
+                        // Export writes ", " between fields and invariant numbers, and Single.Parse and
+                        // Int32.Parse accept the leading space, so exported files read back in.
+                        itv = new AccumulatedTraitValue(dataPoints[0], Single.Parse(dataPoints[1], System.Globalization.CultureInfo.InvariantCulture));
                     }
                     else if (_curInfo is ProbabilisticTraitInfo) {
                         itv = new ProbabilisticTraitValue(dataPoints[0], Int32.Parse(dataPoints[1]), Int32.Parse(dataPoints[2]));
@@ -706,7 +706,7 @@ namespace HexSimGUI {
             foreach (string name in _curInfo.Keys) {
                 if (_curInfo is AccumulatedTraitInfo) {
                     AccumulatedTraitValue atv = (AccumulatedTraitValue)_curInfo[name];
-                    sw.WriteLine("{0}, {1}", atv.Name, atv.Threshold);
+                    sw.WriteLine("{0}, {1}", atv.Name, XMLutil.MakeString(atv.Threshold));
                 }
                 else if (_curInfo is ProbabilisticTraitInfo) {
                     ProbabilisticTraitValue ptv = (ProbabilisticTraitValue)_curInfo[name];
