@@ -476,7 +476,7 @@ namespace HexSimGUI
 			// This writes one line per hex id, starting at 1, with six decimals.
 			for ( int i = 1; i < this._gg.Data.Length; ++i )
 			{
-				ascii.WriteLine( "{0}, {1:f6}", i, this._gg.Data[i] );
+				ascii.WriteLine( "{0}, {1}", i, XMLutil.MakeString( "F6", this._gg.Data[i] ) );
 			}
 			ascii.Close();
 		}
