@@ -333,7 +333,7 @@ public class ShapeFileToNetwork
 				}
 				foreach (string propertyName in _properties.Keys)
 				{
-					propertyValue = Convert.ToSingle(dbfFile.GetString(propertyName));
+					propertyValue = Convert.ToSingle(dbfFile.GetString(propertyName), System.Globalization.CultureInfo.InvariantCulture);
 					node.AddProperty(propertyName, propertyValue);
 				}
 				network.AddPropertyNames(node);

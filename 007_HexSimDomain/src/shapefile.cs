@@ -887,8 +887,8 @@ namespace HexSimDomain
                     }
 
                     uint id = (uint)nodes.GetInt(idColumn);
-                    float x = float.Parse(nodes.GetString(xColumn));
-                    float y = float.Parse(nodes.GetString(yColumn));
+                    float x = float.Parse(nodes.GetString(xColumn), System.Globalization.CultureInfo.InvariantCulture);
+                    float y = float.Parse(nodes.GetString(yColumn), System.Globalization.CultureInfo.InvariantCulture);
                     // The junction type is always read from column 3, whatever columns were named;
                     // any value other than "source" counts as a confluence.
                     string ntype = nodes.GetColumn(3);

@@ -100,12 +100,12 @@ namespace NetworkDistances
             {
                 int from = Int32.Parse(dbfFile.GetData(fromColumn, row));
                 int to = Int32.Parse(dbfFile.GetData(toColumn, row));
-                double length = Double.Parse(dbfFile.GetData(lengthColumn, row));
+                double length = Double.Parse(dbfFile.GetData(lengthColumn, row), System.Globalization.CultureInfo.InvariantCulture);
 
                 if (idColumn != null && idColumn != "")
                 {
                     // Parsed as Single and then truncated, so a cell such as "12.0" gives 12.
-                    int id = (int) Single.Parse(dbfFile.GetData(idColumn, row));
+                    int id = (int) Single.Parse(dbfFile.GetData(idColumn, row), System.Globalization.CultureInfo.InvariantCulture);
                     if (id != 0)
                         ids.Add(row, id);
                 }
@@ -140,7 +140,7 @@ namespace NetworkDistances
             for (int row = 0; row < dbfFile2.RowCount; row++)
             {
                 int key = Int32.Parse(dbfFile2.GetData(keyColumn, row));
-                double drainage = Double.Parse(dbfFile2.GetData(drainageColumn, row));
+                double drainage = Double.Parse(dbfFile2.GetData(drainageColumn, row), System.Globalization.CultureInfo.InvariantCulture);
                 // A repeated key in the second table throws.
                 drainageLookup.Add(key, drainage);
             }
@@ -151,11 +151,11 @@ namespace NetworkDistances
             {
                 int from = Int32.Parse(dbfFile.GetData(fromColumn, row));
                 int to = Int32.Parse(dbfFile.GetData(toColumn, row));
-                double length = Double.Parse(dbfFile.GetData(lengthColumn, row));
+                double length = Double.Parse(dbfFile.GetData(lengthColumn, row), System.Globalization.CultureInfo.InvariantCulture);
                 int key = Int32.Parse(dbfFile.GetData(keyColumn, row));
                 double drainage = 0;
                 if(dbfFile.GetColumnIndex(drainageColumn) != -1)
-                    drainage = Double.Parse(dbfFile.GetData(drainageColumn, row));
+                    drainage = Double.Parse(dbfFile.GetData(drainageColumn, row), System.Globalization.CultureInfo.InvariantCulture);
                 else 
                     drainage = drainageLookup[key];
 
