@@ -389,9 +389,8 @@ namespace HexSimDomain
                 {
                     int c = line.IndexOf(':');
                     string data = line.Substring(c + 1).Trim();
-                    // float.Parse uses the current culture, so a decimal comma or point must match
-                    // the machine's locale.
-                    _hexWidth = float.Parse(data);
+                    // The width is read in the invariant culture, as the log's other numbers are.
+                    _hexWidth = float.Parse(data, System.Globalization.CultureInfo.InvariantCulture);
                 }
                 else if (line.StartsWith("# POP,"))
                 {

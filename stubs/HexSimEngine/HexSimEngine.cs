@@ -91,7 +91,7 @@ namespace HexSimEngine
                 XmlNode grid = root.SelectSingleNode("hexagonGrid");
                 if (grid != null)
                 {
-                    header.AppendFormat("# Hexagon Width: {0}\n", XmlConvert.ToSingle(grid["hexagonWidth"].InnerText));
+                    header.AppendFormat("# Hexagon Width: {0}\n", XmlConvert.ToString(XmlConvert.ToSingle(grid["hexagonWidth"].InnerText)));
                 }
                 header.AppendFormat("# POP,1,{0},{1},{2},{3},{4}\n", timeSteps,
                     grid == null ? "0" : grid["hexCount"].InnerText, grid == null ? "0" : grid["rows"].InnerText,
