@@ -85,7 +85,7 @@ namespace HexSimDomain {
 						// and reading stops when ReadRecord returns false.
 						int i = HasHexIdColumn ? int.Parse (f.GetColumn (0)) : idx + 1;
 						string sval = f.GetColumn (column);
-						float v = float.Parse (sval);
+						float v = float.Parse (sval, System.Globalization.CultureInfo.InvariantCulture);
 						scores [i] = v;
 						++idx;
 					}
@@ -102,7 +102,7 @@ namespace HexSimDomain {
 						// holds a comma will shift the columns.
 						string[] parts = line.Split(new char[] {','});
 						int i = HasHexIdColumn ? int.Parse (parts [0]) : idx+1;
-						scores [i] = float.Parse (parts [column]);
+						scores [i] = float.Parse (parts [column], System.Globalization.CultureInfo.InvariantCulture);
 						++idx;
 					}
 					rdr.Close ();
