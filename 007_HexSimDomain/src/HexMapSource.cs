@@ -209,9 +209,9 @@ namespace HexSimDomain
         // The control file name always comes from the raster name without its extension, for
         // either raster kind.
         paramFile.WriteElementString("controlFile", fnameNoExt);
-        paramFile.WriteElementString("pixelSize", _raster.PixelSize.ToString());
-        paramFile.WriteElementString("gridOffsetX", _region.West.ToString());
-        paramFile.WriteElementString("gridOffsetY", _region.North.ToString());
+        paramFile.WriteElementString("pixelSize", XMLutil.MakeString(_raster.PixelSize));
+        paramFile.WriteElementString("gridOffsetX", XMLutil.MakeString(_region.West));
+        paramFile.WriteElementString("gridOffsetY", XMLutil.MakeString(_region.North));
 
         paramFile.WriteStartElement("weights");
 
@@ -228,7 +228,7 @@ namespace HexSimDomain
             // Colour is stored as a signed ARGB integer, so fully opaque colours appear as
             // negative numbers.
             paramFile.WriteAttributeString("color", (cat.Color.ToArgb()).ToString());
-            paramFile.WriteString(cat.Weight.ToString());
+            paramFile.WriteString(XMLutil.MakeString(cat.Weight));
             paramFile.WriteEndElement();
           }
         }

@@ -53,7 +53,7 @@ namespace HexSimBuilder
                 string workspace = root["workspace"].InnerText;
                 string series = root["seriesName"].InnerText;
                 HexMapSource.Method method = (HexMapSource.Method)XMLutil.GetEnum(root, "method", typeof(HexMapSource.Method));
-                double pixelSize = double.Parse(root["pixelSize"].InnerText);
+                double pixelSize = XMLutil.GetDouble(root, "pixelSize");
                 double area = XMLutil.GetDouble(root, "area");
                 // The sample region in pixels: west and north offsets, extent east and south.
                 double[] region = new double[4];
