@@ -390,10 +390,10 @@ namespace HexSimDomain
                             {
                                 // The supply is negated so that this bottom node absorbs what the
                                 // first layer node supplies.
-                                n.AddMapValue("supply", Convert.ToString(Math.Ceiling(-nodeScore * Math.Pow(10, conversionPrecision))));
+                                n.AddMapValue("supply", XMLutil.MakeString(Math.Ceiling(-nodeScore * Math.Pow(10, conversionPrecision))));
                             }
                             else {
-                                n.AddMapValue("supply", (-nodeScore).ToString());
+                                n.AddMapValue("supply", XMLutil.MakeString(-nodeScore));
                             }
                         }
 
@@ -416,7 +416,7 @@ namespace HexSimDomain
                         {
                             capacity = Convert.ToSingle(Math.Ceiling(capacity * Math.Pow(10, conversionPrecision)));
                         }
-                        a.AddMapValue("capacity", capacity.ToString());
+                        a.AddMapValue("capacity", XMLutil.MakeString(capacity));
 
                         if (costs != null)
                         {
@@ -425,7 +425,7 @@ namespace HexSimDomain
                             {
                                 cost = Convert.ToSingle(Math.Ceiling(cost * Math.Pow(10, conversionPrecision)));
                             }
-                            a.AddMapValue("cost", cost.ToString());
+                            a.AddMapValue("cost", XMLutil.MakeString(cost));
                         }
 
                         lgf.AddArc(node + HexCount, node, a);
@@ -487,11 +487,11 @@ namespace HexSimDomain
                         {
                             if (useConversionPrecision)
                             {
-                                n.AddMapValue("supply", Convert.ToString(Math.Ceiling(hexScor * Math.Pow(10, conversionPrecision))));
+                                n.AddMapValue("supply", XMLutil.MakeString(Math.Ceiling(hexScor * Math.Pow(10, conversionPrecision))));
                             }
                             else
                             {
-                                n.AddMapValue("supply", hexScor.ToString());
+                                n.AddMapValue("supply", XMLutil.MakeString(hexScor));
                             }
                         }
                         else
@@ -538,7 +538,7 @@ namespace HexSimDomain
                 {
                     capacity = Convert.ToSingle(Math.Ceiling(capacity * Math.Pow(10, conversionPrecision)));
                 }
-                a.AddMapValue("capacity", capacity.ToString());
+                a.AddMapValue("capacity", XMLutil.MakeString(capacity));
                 if (costs != null)
                 {
                     // This reads hexCost, which is set only when costs had two or more arrays at
@@ -548,7 +548,7 @@ namespace HexSimDomain
                     {
                         cost = Convert.ToSingle(Math.Ceiling(cost * Math.Pow(10, conversionPrecision)));
                     }
-                    a.AddMapValue("cost", (cost).ToString());
+                    a.AddMapValue("cost", XMLutil.MakeString(cost));
                 }
 
                 lgf.AddArc(node + hexLayer1ID, node + hexLayerNID, a);
@@ -565,7 +565,7 @@ namespace HexSimDomain
                 {
                     capacityB = Convert.ToSingle(Math.Ceiling(capacityB * Math.Pow(10, conversionPrecision)));
                 }
-                b.AddMapValue("capacity", capacityB.ToString());
+                b.AddMapValue("capacity", XMLutil.MakeString(capacityB));
                 if (costs != null)
                 {
                     float cost = ArcValue(hexCost[node], neighborCost[node], type);
@@ -573,7 +573,7 @@ namespace HexSimDomain
                     {
                         cost = Convert.ToSingle(Math.Ceiling(cost * Math.Pow(10, conversionPrecision)));
                     }
-                    b.AddMapValue("cost", cost.ToString());
+                    b.AddMapValue("cost", XMLutil.MakeString(cost));
                 }
 
                 lgf.AddArc(node + hexLayerNID, node + hexLayer2ID, b);                
@@ -638,7 +638,7 @@ namespace HexSimDomain
                         {
                             capacity = Convert.ToSingle(Math.Ceiling(capacity * Math.Pow(10, conversionPrecision)));
                         }
-                        a.AddMapValue("capacity", capacity.ToString());
+                        a.AddMapValue("capacity", XMLutil.MakeString(capacity));
 
                         if (costs != null)
                         {
@@ -649,7 +649,7 @@ namespace HexSimDomain
                             {
                                 cost = Convert.ToSingle(Math.Ceiling(cost * Math.Pow(10, conversionPrecision)));
                             }
-                            a.AddMapValue("cost", cost.ToString());
+                            a.AddMapValue("cost", XMLutil.MakeString(cost));
                         }
 
                         lgf.AddArc(node + hexLayerNID, (int)(neighbor + hexLayer2ID), a);
@@ -711,7 +711,7 @@ namespace HexSimDomain
                                 // example, 0.347 at precision 2 becomes 34.
                                 capacity = Convert.ToSingle(Math.Floor(capacity * Math.Pow(10, conversionPrecision)));
                             }
-                            a.AddMapValue("capacity", capacity.ToString());
+                            a.AddMapValue("capacity", XMLutil.MakeString(capacity));
 
                             if (useCosts)
                             {
@@ -720,7 +720,7 @@ namespace HexSimDomain
                                 {
                                     cost = Convert.ToSingle(Math.Floor(cost * Math.Pow(10, conversionPrecision)));
                                 }
-                                a.AddMapValue("cost", cost.ToString());
+                                a.AddMapValue("cost", XMLutil.MakeString(cost));
                             }
 
                             file.AddArc((int)hex, (int)neighbor, a);
