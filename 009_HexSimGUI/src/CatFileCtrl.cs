@@ -282,13 +282,13 @@ namespace HexSimGUI
                 }
                 if (_inputSelection == InputFileType.Coordinates)
                 {
-                    sb.AppendFormat(" -d {0} ", _maxDistance);
+                    sb.AppendFormat(System.Globalization.CultureInfo.InvariantCulture, " -d {0} ", _maxDistance);
                 }
                 // Threads and supply fraction are appended for every network-flow function,
                 // whatever their controls' enabled state, so this reads whatever the fields last
                 // held.
                 sb.AppendFormat(" -t {0} ", _numberOfThreads);
-                sb.AppendFormat(" -f {0} ", _supplyFraction);
+                sb.AppendFormat(System.Globalization.CultureInfo.InvariantCulture, " -f {0} ", _supplyFraction);
                 if (!string.IsNullOrEmpty(_inputFile))
                 {
                     sb.AppendFormat(" -i \"{0}\" ", _inputFile);
@@ -310,7 +310,7 @@ namespace HexSimGUI
                 // probability even though the field keeps a value.
                 if (_function == functions.PageRank || _function == functions.BetweennessCentrality || _function == functions.CFBetweennessCentrality)
                 {
-                    sb.AppendFormat(" -a {0}", _randomMoveProbability);
+                    sb.AppendFormat(System.Globalization.CultureInfo.InvariantCulture, " -a {0}", _randomMoveProbability);
                 }
             }
             
