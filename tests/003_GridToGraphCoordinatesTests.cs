@@ -20,7 +20,7 @@ namespace Tests
 
         private static double D(string s)
         {
-            return double.Parse(s, CultureInfo.CurrentCulture);
+            return double.Parse(s, CultureInfo.InvariantCulture);
         }
 
         [Fact]

@@ -180,8 +180,8 @@ namespace Tests
                 {
                     System.Drawing.PointF centre = grid.CentralCoordinates(hex);
                     string[] p = lines[hex - 1].Split(' ');
-                    Assert.Equal(centre.X * grid.HexWidth, double.Parse(p[1]), 3);
-                    Assert.Equal(10 + grid.DistanceNS - centre.Y * grid.HexWidth, double.Parse(p[2]), 3);
+                    Assert.Equal(centre.X * grid.HexWidth, double.Parse(p[1], System.Globalization.CultureInfo.InvariantCulture), 3);
+                    Assert.Equal(10 + grid.DistanceNS - centre.Y * grid.HexWidth, double.Parse(p[2], System.Globalization.CultureInfo.InvariantCulture), 3);
                 }
             }
         }

@@ -76,7 +76,7 @@ namespace GridToGraphCoordinates
                     // so row 0 gets the largest y.
                     double y = north + (grid.HexRows - location.Y - 1) * rht + top;
 
-                    writer.WriteLine ("{0} {1} {2}", aid, x, y);
+                    writer.WriteLine ("{0} {1} {2}", aid, XMLutil.MakeString (x), XMLutil.MakeString (y));
                 }
 
                 writer.Close ();
