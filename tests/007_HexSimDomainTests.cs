@@ -834,6 +834,18 @@ namespace Tests
             string[] lines = File.ReadAllLines(Path.Combine(dir, "out_TALLY_elk_1_1_1_[0]_floatersgroups.csv"));
             Assert.Equal(new[] { "4", "1.000000" }, TestUtil.Cells(lines[4]));
             Assert.Equal(new[] { "6", "1.000000" }, TestUtil.Cells(lines[6]));
+
+            System.Globalization.CultureInfo culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+            try
+            {
+                CsvFromLogFile.CreateTraitCsv(false, 0, log, Path.Combine(dir, "de"), 3, 4, false, 1, 1, 1, new List<string> { "Sex" }, true);
+                Assert.Equal(lines, File.ReadAllLines(Path.Combine(dir, "de_TALLY_elk_1_1_1_[0]_floatersgroups.csv")));
+            }
+            finally
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+            }
         }
 
         [Fact]

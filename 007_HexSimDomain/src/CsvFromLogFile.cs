@@ -1834,7 +1834,7 @@ namespace HexSimDomain
             writer.WriteLine("{0}, {1}", "Hexagon ID", "Value");
             for (uint i = 1; i < scores.Length; i++)
             {
-                writer.WriteLine("{0}, {1:f6}", i, scores[i]);
+                writer.WriteLine(string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0}, {1:f6}", i, scores[i]));
             }
             writer.Close();
             fileStream.Close();
