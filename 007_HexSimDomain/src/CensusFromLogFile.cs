@@ -221,7 +221,7 @@ namespace HexSimDomain
 
                         // Group Members is size minus floaters, computed in uint, so it wraps to a
                         // huge value if a CEN line reports more floaters than its total.
-                        tw.Write(String.Format("{0, 10}, {1, 10}, {2, 16}, {3, 16}, {4, 16}, {5, 16}", record.rep_, record.step_, record.popSize_, record.popSize_ - record.floaters_, record.floaters_, lambda ));
+                        tw.Write(String.Format(System.Globalization.CultureInfo.InvariantCulture, "{0, 10}, {1, 10}, {2, 16}, {3, 16}, {4, 16}, {5, 16}", record.rep_, record.step_, record.popSize_, record.popSize_ - record.floaters_, record.floaters_, lambda ));
                         
                         foreach (uint value in record.combos_)
                         {
@@ -271,7 +271,7 @@ namespace HexSimDomain
                     lambda = previousSize != 0 ? (float)record.popSize_ / (float)previousSize : 1.0f;
                     previousSize = record.popSize_;
                     // These rows carry the same six columns before the counts that WriteHeader names.
-                    tw.Write(String.Format("{0, 10}, {1, 10}, {2, 16}, {3, 16}, {4, 16}, {5, 16}", record.rep_, record.step_, record.popSize_, record.popSize_ - record.floaters_, record.floaters_, lambda));
+                    tw.Write(String.Format(System.Globalization.CultureInfo.InvariantCulture, "{0, 10}, {1, 10}, {2, 16}, {3, 16}, {4, 16}, {5, 16}", record.rep_, record.step_, record.popSize_, record.popSize_ - record.floaters_, record.floaters_, lambda));
 
                     foreach (uint value in record.combos_)
                     {
