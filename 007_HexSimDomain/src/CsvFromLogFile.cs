@@ -694,8 +694,8 @@ namespace HexSimDomain
 
                                     // No trailing comma after the last column.
                                     if (column == maxPossibleTraitCombo - 1)
-                                        writer.Write("{0}", value);
-                                    else writer.Write("{0}, ", value);
+                                        writer.Write(string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0}", value));
+                                    else writer.Write(string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0}, ", value));
                                 }
                                 writer.WriteLine();
                             }
@@ -830,7 +830,7 @@ namespace HexSimDomain
                                     // The distance between hexagon centres is in grid units.
                                     // Multiplying by the hex width gives the meters column.
                                     double disp = Math.Sqrt(Math.Pow(birthPoint.X - deathPoint.X, 2) + Math.Pow(birthPoint.Y - deathPoint.Y, 2));
-                                    writer.WriteLine("{0}, {1}, {2}, {3}, {4}", indivId, replicate, birthHexagon, deathHexagon, disp * width);
+                                    writer.WriteLine(string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0}, {1}, {2}, {3}, {4}", indivId, replicate, birthHexagon, deathHexagon, disp * width));
                                 }
                             }
                         }
@@ -894,8 +894,8 @@ namespace HexSimDomain
 
                             // Y is measured down from North, so row coordinates growing downward
                             // become northings growing upward.
-                            writer.WriteLine("{0}, {1}, {2}, {3}, {4}, {5}, {6}",
-                                geneLand.Id, geneLand.Step, trait_index, geneLand.Hexagon, center.X * gridGeom.HexWidth, gridGeom.North - center.Y * gridGeom.HexWidth, geneLand.Genome);
+                            writer.WriteLine(string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0}, {1}, {2}, {3}, {4}, {5}, {6}",
+                                geneLand.Id, geneLand.Step, trait_index, geneLand.Hexagon, center.X * gridGeom.HexWidth, gridGeom.North - center.Y * gridGeom.HexWidth, geneLand.Genome));
                         }
                     }
                     writer.Close();
