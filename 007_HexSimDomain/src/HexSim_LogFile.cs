@@ -353,14 +353,14 @@ namespace HexSimDomain
 
             // Each field is right-aligned in a width of 10. The per-trait rates follow on the same
             // line in ascending trait index order.
-            writer.Write("{0,10}, {1,10}, {2,10}, {3,10}, {4, 10}, {5, 10}",
-                this._rep, this._step, this._type, this._eventName, this._popId, UsedDist);
+            writer.Write(string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0,10}, {1,10}, {2,10}, {3,10}, {4, 10}, {5, 10}",
+                this._rep, this._step, this._type, this._eventName, this._popId, UsedDist));
         
             // then, the rates by trait index
             foreach (UInt64 key in this._rates.Keys)
             {
                 i = (uint)key;
-                writer.Write(",{0, 10}", this.Rates[key]);
+                writer.Write(string.Format(System.Globalization.CultureInfo.InvariantCulture, ",{0, 10}", this.Rates[key]));
             }
 
             writer.WriteLine();
@@ -422,10 +422,10 @@ namespace HexSimDomain
         public void WriteRecord(TextWriter writer)
         {
             // Write the replicate number, time step, event name, event type, population id, group id, group size, resources, number of hexagons
-            writer.Write(
+            writer.Write(string.Format(System.Globalization.CultureInfo.InvariantCulture,
                 "{0,10}, {1,10}, {2,10}, {3,10}, {4,10}, {5,10}, {6, 10}, {7, 10}, {8, 10}",
                 this._rep, this._step, this._eventName, this._eventType, this._popId, this._groupId, this._groupSize, this._resource, this._hexagons.Count
-                );
+                ));
 
             // Hexagons are written in the order they were stored, not sorted.
             foreach (uint h in this._hexagons)
@@ -646,11 +646,11 @@ namespace HexSimDomain
         {
             // Meters are written with four decimal places. All other fields use their default
             // format, right-aligned in a width of 10.
-            writer.WriteLine(
+            writer.WriteLine(string.Format(System.Globalization.CultureInfo.InvariantCulture,
                 "{0,10}, {1,10}, {2,10}, {3,10}, {4,10}, {5,10}, {6,10}, {7,10}, {8,10:F4}, {9,10}, {10,10}, {11,10}",
                 this._rep, this._step, this._eventName, this._popId, this._id, this._traitIndex, this._numberOfDispersals, this._hexagonsDispersed,
                 this._metersdispersed, this._numberOfExplorations, this._hexagonsExplored, this._outcome
-                );
+                ));
         }
     }
 
@@ -868,7 +868,7 @@ namespace HexSimDomain
             // dictionary is sorted.
             foreach(int patch in this._pollenMap.Keys)
             {
-                writer.Write(", {0}, {1}, {2}", patch, this._pollenMap[patch], this._pollenDensities[patch]);
+                writer.Write(string.Format(System.Globalization.CultureInfo.InvariantCulture, ", {0}, {1}, {2}", patch, this._pollenMap[patch], this._pollenDensities[patch]));
             }
 
             writer.WriteLine();
