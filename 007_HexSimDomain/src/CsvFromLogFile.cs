@@ -2069,7 +2069,7 @@ namespace HexSimDomain
                             {
                                 sb.Append(", ");
                             }
-                            sb.Append(kvp.ToString());
+                            sb.Append(string.Format(System.Globalization.CultureInfo.InvariantCulture, "[{0}, {1}]", kvp.Key, kvp.Value));
                             j++;
                         }
                         writer.WriteLine(string.Format("{0}, {1,6}", row, sb.ToString()));
