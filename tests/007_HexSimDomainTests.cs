@@ -107,6 +107,19 @@ namespace Tests
 
             string errors = loaded.SchemaValidate();
             Assert.DoesNotContain("Validation error", errors);
+
+            // Saved and loaded back in a comma-decimal culture, the survival rate is not split on its comma.
+            System.Globalization.CultureInfo culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+            try
+            {
+                Survival deSurvival = (Survival)new Scenario(SavedScenario(wsm).XmlFullName, wsm).Events.Find(typeof(Survival), survival.Name);
+                Assert.Equal(0.25f, deSurvival.StratifiedData.GetValue(0, deSurvival.StratifiedData.RowCombinations[1], 0));
+            }
+            finally
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+            }
         }
 
         [Fact]

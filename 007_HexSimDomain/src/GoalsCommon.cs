@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Globalization;
 using System.IO;
 using System.Text;
 using System.Xml;
@@ -179,8 +180,8 @@ namespace HexSimDomain
         }
 
         /// <summary>
-        /// Same reflection parse as GetValueOfString, but reports failure through the return value;
-        /// tVal is then new T().
+        /// Parses file and XML data in the invariant culture and reports failure through the
+        /// return value; tVal is then new T().
         /// </summary>
         public static bool TryGetValueOfString(string sVal, out T tVal)
         {
@@ -190,8 +191,7 @@ namespace HexSimDomain
 
             try
             {
-                var mi = typeof(T).GetMethod("Parse", new Type[] { typeof(string) });
-                tVal = (T)mi.Invoke(null, new object[] { sVal });
+                tVal = (T)Convert.ChangeType(sVal, typeof(T), CultureInfo.InvariantCulture);
             }
             catch
             {
@@ -679,7 +679,7 @@ namespace HexSimDomain
             {
                 foreach (var c in cols)
                 {
-                    sb.AppendFormat("{0} ", matrix[r][c].ToString());
+                    sb.AppendFormat(CultureInfo.InvariantCulture, "{0} ", matrix[r][c]);
                 }
                 // Drops the trailing space after the last value in the row.
                 if (sb.Length > 0)
@@ -717,8 +717,8 @@ namespace HexSimDomain
         }
 
         /// <summary>
-        /// Uses the same reflection Parse as the loader and returns the parse error message to the
-        /// caller.
+        /// Uses the same reflection Parse, in the current culture, as SetValueFromString and
+        /// returns the parse error message to the caller.
         /// </summary>
         public MethodResult IsStringValidAsValue(string sVal)
         {

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Reflection;
 using System.Text;
 
@@ -372,7 +373,7 @@ namespace HexSimDomain
                 for (int i = 0; i < _numberOfColumns; ++i)
                 {
                     bool asIs = matrix.ContainsKey(tc);
-                    matBuilder.AppendFormat("{0} ", matrix[tc][i].ToString());
+                    matBuilder.AppendFormat(CultureInfo.InvariantCulture, "{0} ", matrix[tc][i]);
                 }
                 if (matBuilder.Length > 0) matBuilder.Remove(matBuilder.Length - 1, 1);
                 matBuilder.Append(Environment.NewLine);
