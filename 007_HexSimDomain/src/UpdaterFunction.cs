@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Data;
+using System.Globalization;
 using System.Reflection;
 using System.Text;
 using System.Xml;
@@ -274,7 +275,7 @@ namespace HexSimDomain
         {
             string str = GetParameterAsString(rowIndex);
             float val = 0.0f;
-            float.TryParse(str, out val);
+            float.TryParse(str, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out val);
             return val;
         }
 
@@ -731,7 +732,7 @@ namespace HexSimDomain
                 }
 
                 float result = 0.0F;
-                bool parsed = float.TryParse(valueText, out result);
+                bool parsed = float.TryParse(valueText, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out result);
                 if (!parsed)
                 {
                     mr.SetStatus(MethodResult.FailLevel.Error, string.Format("{0} Invalid value.", base_message));
