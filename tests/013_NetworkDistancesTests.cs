@@ -152,7 +152,7 @@ namespace Tests
             Assert.Equal(6, dims.Length);
             string[] first = Row(dims[0]);
             // Wetted width 0.516 * drainage^0.6, reach length, and their product.
-            Assert.Equal(0.516 * Math.Pow(100, 0.6), double.Parse(first[0]), 6);
+            Assert.Equal(0.516 * Math.Pow(100, 0.6), double.Parse(first[0], System.Globalization.CultureInfo.InvariantCulture), 6);
             Assert.Equal("10", first[1]);
         }
 

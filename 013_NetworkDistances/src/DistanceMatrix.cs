@@ -427,7 +427,7 @@ namespace NetworkDistances
                     for (int x = 0; x < distances[0].Length; x++)
                     {
                         if (ids == null || ids.Count == 0 || ids.ContainsKey(x))
-                            writer.Write("{0} ", distances[y][x]);
+                            writer.Write(String.Format(System.Globalization.CultureInfo.InvariantCulture, "{0} ", distances[y][x]));
                     }
                     writer.WriteLine();
                 }
@@ -452,7 +452,7 @@ namespace NetworkDistances
                 double wetwidth = 0.516 * Math.Pow(rd._drainage, 0.6);
                 double wetarea = stwidth * wetwidth;
 
-                writer.WriteLine("{0} {1} {2}", wetwidth, stwidth, wetarea);
+                writer.WriteLine(String.Format(System.Globalization.CultureInfo.InvariantCulture, "{0} {1} {2}", wetwidth, stwidth, wetarea));
             }
             writer.Close();
         }

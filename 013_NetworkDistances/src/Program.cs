@@ -196,7 +196,7 @@ namespace NetworkDistances
                     foreach (string name in accumulateNames.Keys)
                         writer.Write(", {0}", 0);
                     foreach (string name in staticNames.Keys)
-                        writer.Write(", {0}", startNode.GetProperty(name));
+                        writer.Write(", {0}", XMLutil.MakeString(startNode.GetProperty(name)));
                     writer.WriteLine();
                     GetNodes(writer, startRid, sgraph, startNode, null,
                         control, controlType, 0, (float)maxValue, accumulateNames, staticNames,
@@ -298,7 +298,7 @@ namespace NetworkDistances
                     (op == "==" && temp == maxValue) ||
                     ((op != "<=" && op != ">=" && op != "==") && temp < maxValue))
                 {
-                    writer.WriteLine("{0},{1},{2}", node.RID, distance, temp);
+                    writer.WriteLine("{0},{1},{2}", node.RID, XMLutil.MakeString(distance), XMLutil.MakeString(temp));
                     done = true;
                     return;
                 }
@@ -328,7 +328,7 @@ namespace NetworkDistances
                         newDistance = distance - length;
 
                     if(tempProp == null || tempProp == "")
-                        writer.WriteLine("{0},{1}", next.RID, newDistance);
+                        writer.WriteLine("{0},{1}", next.RID, XMLutil.MakeString(newDistance));
                     GetNodes(writer, network, next, node, newDistance, maxValue, 
                         lengthProp, tempProp, true, op);
                 }
@@ -345,7 +345,7 @@ namespace NetworkDistances
                     if(upstream && distance > length)
                         newDistance = distance - length;
                     if(tempProp == null || tempProp == "")
-                        writer.WriteLine("{0},{1}", next.RID, newDistance);
+                        writer.WriteLine("{0},{1}", next.RID, XMLutil.MakeString(newDistance));
                     GetNodes(writer, network, next, node, newDistance, maxValue, lengthProp, 
                       tempProp,  false, op);
                 }
@@ -410,7 +410,7 @@ namespace NetworkDistances
                         propDown[key] = accumulateProps[key] + n2;
                         if(fromNode == null || !upstream)
                             propDown[key] = propDown[key] - n2;
-                        writer.Write(", {0}", propDown[key]);
+                        writer.Write(", {0}", XMLutil.MakeString(propDown[key]));
                     }
 
                     // The keys are copied because assigning values while enumerating the
@@ -421,7 +421,7 @@ namespace NetworkDistances
                     {
                         double n1 = next.GetProperty(key);
                         staticProps[key] = n1;
-                        writer.Write(", {0}", staticProps[key]);
+                        writer.Write(", {0}", XMLutil.MakeString(staticProps[key]));
 
                     }
 
@@ -449,7 +449,7 @@ namespace NetworkDistances
                         // and when moving downstream after an upstream step.
                         if(fromNode == null || upstream)
                             propUp[key] = propUp[key] - n2;
-                        writer.Write(", {0}", propUp[key]);
+                        writer.Write(", {0}", XMLutil.MakeString(propUp[key]));
                     }
 
                     List<string> staticKeys = new List<string>(staticProps.Keys);
@@ -457,7 +457,7 @@ namespace NetworkDistances
                     {
                         double n1 = next.GetProperty(key);
                         staticProps[key] = n1;
-                        writer.Write(", {0}", staticProps[key]);
+                        writer.Write(", {0}", XMLutil.MakeString(staticProps[key]));
                     }
 
 
