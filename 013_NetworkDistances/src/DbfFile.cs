@@ -67,7 +67,7 @@ namespace NetworkDistances
                     {
                         // Each value is stored as its string form, so a DBNull cell becomes an
                         // empty string.
-                        row.Add(reader[i].ToString());
+                        row.Add(Convert.ToString(reader[i], System.Globalization.CultureInfo.InvariantCulture));
                     }
                     _data.Add(row);
                 }
