@@ -183,6 +183,24 @@ namespace Tests
                     Assert.Equal(centre.X * grid.HexWidth, double.Parse(p[1], System.Globalization.CultureInfo.InvariantCulture), 3);
                     Assert.Equal(10 + grid.DistanceNS - centre.Y * grid.HexWidth, double.Parse(p[2], System.Globalization.CultureInfo.InvariantCulture), 3);
                 }
+
+                // The control file the outside builder is named keeps its numbers in the invariant
+                // culture, also under a comma-decimal one.
+                System.Globalization.CultureInfo culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+                System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+                try
+                {
+                    ControlFile ctrl = new ControlFile(Path.Combine(dir, "other.bmp"));
+                    Assert.True(ctrl.Write(new UTMcoordinates(), new PixelCategories(), 12.5));
+                    Assert.Contains("Size  : 12.500000000000", System.IO.File.ReadAllText(ctrl.FullName));
+                    RasterData raster = new RasterData();
+                    ctrl.ReadRaster(raster, false);
+                    Assert.Equal(12.5, raster.PixelSize);
+                }
+                finally
+                {
+                    System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+                }
             }
         }
 

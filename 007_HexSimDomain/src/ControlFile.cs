@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Text.RegularExpressions;
 using System.Drawing;
@@ -310,8 +311,8 @@ namespace HexSimDomain
       // ends the whole read.
       string[] sArr = line.Trim().Split(FIELD_SEP);
       string attr = sArr[0].ToLower().Trim();
-      // double.Parse uses the current culture's number format.
-      double val = double.Parse(sArr[1]);
+      // double.Parse reads the invariant culture's number format, as WriteUTMData writes it.
+      double val = double.Parse(sArr[1], CultureInfo.InvariantCulture);
       SetRasterDataAttribute(raster, attr, val);
     }
 
@@ -389,11 +390,11 @@ namespace HexSimDomain
     {
       tw.WriteLine();
       // F12 writes twelve decimals; the 10 is only a minimum width.
-      tw.WriteLine("North : {0,10:F12}", utm.North);
-      tw.WriteLine("South : {0,10:F12}", utm.South);
-      tw.WriteLine("East  : {0,10:F12}", utm.East);
-      tw.WriteLine("West  : {0,10:F12}", utm.West);
-      tw.WriteLine("Size  : {0,10:F12}", pixelSize);
+      tw.WriteLine(String.Format(CultureInfo.InvariantCulture, "North : {0,10:F12}", utm.North));
+      tw.WriteLine(String.Format(CultureInfo.InvariantCulture, "South : {0,10:F12}", utm.South));
+      tw.WriteLine(String.Format(CultureInfo.InvariantCulture, "East  : {0,10:F12}", utm.East));
+      tw.WriteLine(String.Format(CultureInfo.InvariantCulture, "West  : {0,10:F12}", utm.West));
+      tw.WriteLine(String.Format(CultureInfo.InvariantCulture, "Size  : {0,10:F12}", pixelSize));
     }
     private void WriteCategories(TextWriter tw, PixelCategories categories)
     {

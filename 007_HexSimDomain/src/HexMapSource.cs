@@ -235,8 +235,7 @@ namespace HexSimDomain
 
         paramFile.WriteEndElement();
 
-        // Area, offsets and extents go through XMLutil.MakeString, while pixel size and grid
-        // offsets use plain ToString.
+        // Area, offsets and extents go through XMLutil.MakeString, like pixel size and grid offsets.
         paramFile.WriteElementString("area", XMLutil.MakeString(HexagonArea));
         paramFile.WriteElementString("xOffset", XMLutil.MakeString(_region.Xoffset));
         paramFile.WriteElementString("yOffset", XMLutil.MakeString(_region.Yoffset));
