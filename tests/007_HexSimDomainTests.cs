@@ -107,6 +107,19 @@ namespace Tests
 
             string errors = loaded.SchemaValidate();
             Assert.DoesNotContain("Validation error", errors);
+
+            // Saved and loaded back in a comma-decimal culture, the survival rate is not split on its comma.
+            System.Globalization.CultureInfo culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+            try
+            {
+                Survival deSurvival = (Survival)new Scenario(SavedScenario(wsm).XmlFullName, wsm).Events.Find(typeof(Survival), survival.Name);
+                Assert.Equal(0.25f, deSurvival.StratifiedData.GetValue(0, deSurvival.StratifiedData.RowCombinations[1], 0));
+            }
+            finally
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+            }
         }
 
         [Fact]
@@ -244,6 +257,32 @@ namespace Tests
                 doc.LoadXml(text.ToString());
                 Assert.Equal(1.5, new GeneticTraitValue2(doc.SelectSingleNode("//value")).Threshold);
                 Assert.Equal(0.5, XMLutil.GetAttributeAsDouble(doc.SelectSingleNode("//weightedAllele"), "homozygousValue"));
+
+                string asc = Path.Combine(TestUtil.NewDir("asc"), "half.asc");
+                File.WriteAllText(asc, "ncols 1\nnrows 1\nxllcorner 0\nyllcorner 0\ncellsize 0.5\n2.5\n");
+                AsciiData grid = new AsciiData();
+                Assert.True(grid.Load(asc).Status);
+                Assert.Equal(0.5f, grid.PixelWidth);
+                Assert.Equal(2.5f, grid.Max);
+                Assert.True(grid.Write(asc).Status);
+                Assert.Contains("cellsize 0.5", File.ReadAllText(asc));
+
+                string csv = Path.Combine(TestUtil.NewDir("traitValues"), "values.csv");
+                File.WriteAllText(csv, "Short, -Infinity\nTall, 1.5\n");
+                GeneticTraitInfo2 height = new GeneticTraitInfo2("Height");
+                Assert.True(height.ImportTraitValues(csv).Status);
+                Assert.Equal(1.5f, ((AccumulatedTraitValue)height["Tall"]).Threshold);
+                Assert.True(height.ExportTraitValues(csv).Status);
+                Assert.Contains("Tall, 1.5", File.ReadAllText(csv));
+
+                WorkspaceManager wsm = TestUtil.NewWorkspace(new GridGeometry(10, 12, true, 1.0));
+                string snx = Path.Combine(wsm.CurrentWorkspace.FullName, "net.snx");
+                File.WriteAllText(snx, "1,1.5,1,2,2,0,0,0,len,282.8\n");
+                string snw = Path.Combine(wsm.CurrentWorkspace.FullName, "net.snw");
+                Assert.True(new StreamNetwork(1, wsm).ConvertSNXtoSNW(snx, snw, 0, 0));
+                StreamNetwork network = new StreamNetwork(1, wsm);
+                Assert.True(network.Read(snw));
+                Assert.Equal(282.8f, network.GetNode(1).GetProperty("len"));
             }
             finally
             {
@@ -808,6 +847,18 @@ namespace Tests
             string[] lines = File.ReadAllLines(Path.Combine(dir, "out_TALLY_elk_1_1_1_[0]_floatersgroups.csv"));
             Assert.Equal(new[] { "4", "1.000000" }, TestUtil.Cells(lines[4]));
             Assert.Equal(new[] { "6", "1.000000" }, TestUtil.Cells(lines[6]));
+
+            System.Globalization.CultureInfo culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+            try
+            {
+                CsvFromLogFile.CreateTraitCsv(false, 0, log, Path.Combine(dir, "de"), 3, 4, false, 1, 1, 1, new List<string> { "Sex" }, true);
+                Assert.Equal(lines, File.ReadAllLines(Path.Combine(dir, "de_TALLY_elk_1_1_1_[0]_floatersgroups.csv")));
+            }
+            finally
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+            }
         }
 
         [Fact]

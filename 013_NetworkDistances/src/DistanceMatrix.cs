@@ -100,12 +100,12 @@ namespace NetworkDistances
             {
                 int from = Int32.Parse(dbfFile.GetData(fromColumn, row));
                 int to = Int32.Parse(dbfFile.GetData(toColumn, row));
-                double length = Double.Parse(dbfFile.GetData(lengthColumn, row));
+                double length = Double.Parse(dbfFile.GetData(lengthColumn, row), System.Globalization.CultureInfo.InvariantCulture);
 
                 if (idColumn != null && idColumn != "")
                 {
                     // Parsed as Single and then truncated, so a cell such as "12.0" gives 12.
-                    int id = (int) Single.Parse(dbfFile.GetData(idColumn, row));
+                    int id = (int) Single.Parse(dbfFile.GetData(idColumn, row), System.Globalization.CultureInfo.InvariantCulture);
                     if (id != 0)
                         ids.Add(row, id);
                 }
@@ -140,7 +140,7 @@ namespace NetworkDistances
             for (int row = 0; row < dbfFile2.RowCount; row++)
             {
                 int key = Int32.Parse(dbfFile2.GetData(keyColumn, row));
-                double drainage = Double.Parse(dbfFile2.GetData(drainageColumn, row));
+                double drainage = Double.Parse(dbfFile2.GetData(drainageColumn, row), System.Globalization.CultureInfo.InvariantCulture);
                 // A repeated key in the second table throws.
                 drainageLookup.Add(key, drainage);
             }
@@ -151,11 +151,11 @@ namespace NetworkDistances
             {
                 int from = Int32.Parse(dbfFile.GetData(fromColumn, row));
                 int to = Int32.Parse(dbfFile.GetData(toColumn, row));
-                double length = Double.Parse(dbfFile.GetData(lengthColumn, row));
+                double length = Double.Parse(dbfFile.GetData(lengthColumn, row), System.Globalization.CultureInfo.InvariantCulture);
                 int key = Int32.Parse(dbfFile.GetData(keyColumn, row));
                 double drainage = 0;
                 if(dbfFile.GetColumnIndex(drainageColumn) != -1)
-                    drainage = Double.Parse(dbfFile.GetData(drainageColumn, row));
+                    drainage = Double.Parse(dbfFile.GetData(drainageColumn, row), System.Globalization.CultureInfo.InvariantCulture);
                 else 
                     drainage = drainageLookup[key];
 
@@ -427,7 +427,7 @@ namespace NetworkDistances
                     for (int x = 0; x < distances[0].Length; x++)
                     {
                         if (ids == null || ids.Count == 0 || ids.ContainsKey(x))
-                            writer.Write("{0} ", distances[y][x]);
+                            writer.Write(String.Format(System.Globalization.CultureInfo.InvariantCulture, "{0} ", distances[y][x]));
                     }
                     writer.WriteLine();
                 }
@@ -452,7 +452,7 @@ namespace NetworkDistances
                 double wetwidth = 0.516 * Math.Pow(rd._drainage, 0.6);
                 double wetarea = stwidth * wetwidth;
 
-                writer.WriteLine("{0} {1} {2}", wetwidth, stwidth, wetarea);
+                writer.WriteLine(String.Format(System.Globalization.CultureInfo.InvariantCulture, "{0} {1} {2}", wetwidth, stwidth, wetarea));
             }
             writer.Close();
         }
