@@ -91,7 +91,7 @@ namespace HexSimDomain
         protected HexVertex NextVertex(HexVertex hv)
         {
             // Vertices run 0 to 5, so 5 wraps to 0.
-            return new HexVertex(hv.Hex, (hv.Vertex + 1) % 6);
+            return new HexVertex(hv.Hex, (hv.Vertex + 1) % GridGeometry.EDGES);
         }
         protected HexVertex AddBarrierThenTranslateVertex(HexVertex hv, bool clockwise)
         {
@@ -99,7 +99,7 @@ namespace HexSimDomain
             // hex.
             _barriers.Push(hv);
             // Cross to the neighboring hex.
-            HexVertex next = new HexVertex(hv.Hex, (hv.Vertex + 1) % 6);
+            HexVertex next = new HexVertex(hv.Hex, (hv.Vertex + 1) % GridGeometry.EDGES);
             
             return _grid.EquivalentVertex(next, clockwise);
         }
@@ -162,7 +162,7 @@ namespace HexSimDomain
 
             // hv is a complete NWBarrier at this point.  Since _barriers is empty, hv occupies the top of the stack
             // which is the directional opposite of _nextVertex.
-            HexVertex nextBarrier = new HexVertex(firstHex, (vertex + 5) % 6);
+            HexVertex nextBarrier = new HexVertex(firstHex, (vertex + 5) % GridGeometry.EDGES);
             _barriers.Push(nextBarrier);
 
             return _grid.EquivalentVertex(nextBarrier, false);  // Return the vertex that points into the grid.
