@@ -9,7 +9,7 @@ namespace HexSimDomain
             uint[] n;
             n = _grid.GetNeighbors((uint)id);
             int nid; 
-            for (int i = 0; i < 6; ++i)
+            for (int i = 0; i < GridGeometry.EDGES; ++i)
             {
                 nid = (int)n[i];
                 // A neighbour whose data value is zero counts as impassable; neighbour id 0 never
