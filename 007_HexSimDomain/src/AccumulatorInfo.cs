@@ -52,22 +52,22 @@ namespace HexSimDomain
             {
                 // Index 0 always holds the initialization bounds, created by the main constructor;
                 // these properties assume that slot exists.
-                _bounds[0].Lower = value;
+                _bounds[INIT_BOUNDS_INDEX].Lower = value;
             }
             get
             {
-                return _bounds[0].Lower;
+                return _bounds[INIT_BOUNDS_INDEX].Lower;
             }
         }
         public                              float UpperBound
         {
             set
             {
-                _bounds[0].Upper = value;
+                _bounds[INIT_BOUNDS_INDEX].Upper = value;
             }
             get
             {
-                return _bounds[0].Upper;
+                return _bounds[INIT_BOUNDS_INDEX].Upper;
             }
         }
         public                              float BirthLower
@@ -76,22 +76,22 @@ namespace HexSimDomain
             {
                 // Index 1 always holds the birth bounds; trait combination bounds start at index
                 // 2.
-                _bounds[1].Lower = value;
+                _bounds[BIRTH_BOUNDS_INDEX].Lower = value;
             }
             get
             {
-                return _bounds[1].Lower;
+                return _bounds[BIRTH_BOUNDS_INDEX].Lower;
             }
         }
         public                              float BirthUpper
         {
             set
             {
-                _bounds[1].Upper = value;
+                _bounds[BIRTH_BOUNDS_INDEX].Upper = value;
             }
             get
             {
-                return _bounds[1].Upper;
+                return _bounds[BIRTH_BOUNDS_INDEX].Upper;
             }
         }
         public                              float Maximum
