@@ -5,7 +5,7 @@ namespace HexSimDomain
 	public class BarrierAttributes
 	{
 		// Properties and Instance Variables
-		private EdgeAction _constant;
+		private EdgeAction _outcome;
 		public float Mortality
 		{
 			get { return _mortality; }
@@ -25,8 +25,8 @@ namespace HexSimDomain
 		private float _reflection;
 		public EdgeAction Outcome
 		{
-			get { return _constant; }
-			set { _constant = value; }
+			get { return _outcome; }
+			set { _outcome = value; }
 		}
 		public string Label
 		{
