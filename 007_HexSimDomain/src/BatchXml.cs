@@ -41,21 +41,21 @@ namespace HexSimDomain
         {
             // The reader is closed only on the failure path. On success the TextReader overload
             // closes it through the XmlTextReader that wraps it.
-            StreamReader sWtr = null;
+            StreamReader txtr = null;
             List<string[]> scenarioDataList = new List<string[]>();
             try
             {
-                sWtr = new StreamReader(batchFileFullName);
-                scenarioDataList = ReadBatchXml(sWtr);
+                txtr = new StreamReader(batchFileFullName);
+                scenarioDataList = ReadBatchXml(txtr);
             }
             catch (System.Exception)
             {
                 // Any failure, including a file that cannot be opened, gives an empty list instead
                 // of an exception.
                 scenarioDataList.Clear();
-                if (sWtr != null)
+                if (txtr != null)
                 {
-                    sWtr.Close();
+                    txtr.Close();
                 }
             }
             return scenarioDataList;
