@@ -158,7 +158,7 @@ namespace HexSimDomain
             foreach (string name in scenarioNames)
             {
                 string[] scenarioValues = new string[TOTAL_INDICES];
-                scenarioValues[0] = name;
+                scenarioValues[NAME_INDEX] = name;
                 // When writePaths is set, every scenario gets the same workspace path. Otherwise
                 // the empty path leaves out the path attribute on write.
                 scenarioValues[PATH_INDEX] = writePaths ? workspaceFullPath : "";
