@@ -630,11 +630,10 @@ namespace HexSimDomain
 
                         foreach (int index in combinationIndices[key])
                         {
-                            uint subgroupMembers = (uint)index;
                             // Full combination j is assumed to be column j of the logged counts,
                             // which holds only if the log used the same ordering as
                             // GenerateCombinations.
-                            totalSubgroupMembers += original[(int)subgroupMembers];
+                            totalSubgroupMembers += original[index];
 
                         }
                         consolidated.Add(totalSubgroupMembers);
