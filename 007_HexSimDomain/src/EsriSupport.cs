@@ -585,7 +585,7 @@ namespace HexSimDomain
         /// </summary>
         public List<LineF> ToSegmentsList()
         {
-            List<LineF> candidate = new List<LineF>();
+            List<LineF> segments = new List<LineF>();
             foreach (List<EsriPoint> part in _parts)
             {
                 // Each part must have at least one point, and AddLinePart and Read both require
@@ -596,12 +596,12 @@ namespace HexSimDomain
                 {
                     double xnext = part[i].X;
                     double ynext = part[i].Y;
-                    candidate.Add(new LineF(x0, y0, xnext, ynext));
+                    segments.Add(new LineF(x0, y0, xnext, ynext));
                     x0 = xnext;
                     y0 = ynext;
                 }
             }
-            return candidate;
+            return segments;
         }
 
         /// <summary>
