@@ -539,7 +539,7 @@ namespace HexSimDomain
         public void Write(BinaryWriter bWtr)
         {
             // Write the record type...
-            bWtr.Write((Int32)1);
+            bWtr.Write((Int32)EsriShapeType.Point);
             // ...then record content.
             _pt.Write(bWtr);
         }
