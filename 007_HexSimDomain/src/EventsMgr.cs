@@ -154,7 +154,7 @@ namespace HexSimDomain
             if (ev is IRangeCopiable)
                {
                IRangeCopiable iRange = (IRangeCopiable)ev;
-               RangeParameters rp = (RangeParameters) iRange.RangeData;
+               RangeParameters rp = iRange.RangeData;
                if (rp != null)
                   {
                   if (rp.MaxRangeHectares < hex_a)
