@@ -544,9 +544,9 @@ namespace HexSimDomain
 			}
 			for( uint i = 0; i < numB; i++ )
 			{
-				uint beHex = bRdr.ReadUInt32();
-				float movAn = ( float )bRdr.ReadDouble();
-				_births.Add( beHex, movAn );
+				uint hex = bRdr.ReadUInt32();
+				float val = ( float )bRdr.ReadDouble();
+				_births.Add( hex, val );
 			}
 
 			retVal = true;
