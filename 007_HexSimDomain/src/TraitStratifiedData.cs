@@ -115,17 +115,17 @@ namespace HexSimDomain
         }
         public void ChangeTraitName(String oldName, String newName)
         {
-            bool iW = false;
+            bool rowChanged = false;
             for (int i = 0; i < _rowTraits.Count; i++)
             {
                 if (_rowTraits[i] == oldName)
                 {
                     _rowTraits[i] = newName;
-                    iW = true;
+                    rowChanged = true;
                 }
             }
 
-            if (iW)
+            if (rowChanged)
             {
                 foreach (TraitCombination tc in _rowCombinations)
                     tc.RenameTrait(oldName, newName);
