@@ -334,11 +334,11 @@ namespace HexSimDomain
                         // The offsets are added, then Y is flipped against the grid's north-south
                         // extent before snapping to the nearest hexagon. For example, y=10, offset
                         // 5 and DistanceNS 100 give 85.
-                        PointF pIn = g.AbstractCoordinates((float)node.InX + (float)offsetX,
-                            (float)g.DistanceNS - ((float)node.InY + (float)offsetY));
+                        PointF pIn = g.AbstractCoordinates(node.InX + offsetX,
+                            (float)g.DistanceNS - (node.InY + offsetY));
                         node.InHexId = g.GetClosestHexagon(pIn);
-                        PointF pOut = g.AbstractCoordinates((float)node.OutX + (float)offsetX,
-                            (float)g.DistanceNS - ((float)node.OutY + (float)offsetY));
+                        PointF pOut = g.AbstractCoordinates(node.OutX + offsetX,
+                            (float)g.DistanceNS - (node.OutY + offsetY));
                         node.OutHexId = g.GetClosestHexagon(pOut);
 
                         int numIn = int.Parse(toks[5]);
