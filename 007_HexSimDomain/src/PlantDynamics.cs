@@ -974,7 +974,7 @@ namespace HexSimDomain
                     float sum = 0;
                     foreach (float value in columnValues)
                     {
-                        float currentMatrixValue = (float)value;
+                        float currentMatrixValue = value;
                         // Each column must sum to between 0 and 1. Example: a column of 0.5, 0.3
                         // and 0.3 sums to 1.1 and is rejected.
                         sum = sum += currentMatrixValue;
