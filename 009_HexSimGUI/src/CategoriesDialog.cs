@@ -175,12 +175,12 @@ namespace HexSimGUI {
       CategoriesRampDialog rampDlg = new CategoriesRampDialog();
       {
         string catName = Convert.ToString(firstRow.Cells["PcatText"].Value);
-        Color catPixelBack = (Color)firstRow.Cells["PcatText"].Style.BackColor;
-        Color catPixelFore = (Color)firstRow.Cells["PcatText"].Style.ForeColor;
+        Color catPixelBack = firstRow.Cells["PcatText"].Style.BackColor;
+        Color catPixelFore = firstRow.Cells["PcatText"].Style.ForeColor;
         rampDlg.SetFirstCategory(catName, catPixelBack, catPixelFore);
         catName = Convert.ToString(lastRow.Cells["PcatText"].Value);
-        catPixelBack = (Color)lastRow.Cells["PcatText"].Style.BackColor;
-        catPixelFore = (Color)lastRow.Cells["PcatText"].Style.ForeColor;
+        catPixelBack = lastRow.Cells["PcatText"].Style.BackColor;
+        catPixelFore = lastRow.Cells["PcatText"].Style.ForeColor;
         rampDlg.SetLastCategory(catName, catPixelBack, catPixelFore);
         // The ramp starts from the top row's current weight.
         int initialWeight = Convert.ToInt32(firstRow.Cells["PcatScore"].Value);
