@@ -88,11 +88,11 @@ namespace HexSimGUI {
                     // Open a Stream and read it back.
                     file = new System.IO.StreamReader(_networkFilePath);
                     while (!file.EndOfStream) {
-                        string ths = file.ReadLine();
+                        string line = file.ReadLine();
                         // Each line needs at least five comma-separated fields. The first is
                         // skipped, and the next four are the two end points of a segment.
                         // float.Parse uses the invariant culture.
-                        string[] tokens = ths.Split(new char[] { ',' });
+                        string[] tokens = line.Split(new char[] { ',' });
                         float v1x = float.Parse(tokens[1], System.Globalization.CultureInfo.InvariantCulture);
                         float v1y = float.Parse(tokens[2], System.Globalization.CultureInfo.InvariantCulture);
                         float v2x = float.Parse(tokens[3], System.Globalization.CultureInfo.InvariantCulture);
