@@ -78,11 +78,11 @@ namespace HexSimGUI {
 
         private bool ProcessStreamNetworkData() {
             System.IO.StreamReader file  = null;
-            // maxX and maxY collect the smallest coordinates seen, and minX and minY the largest,
-            // so the extents below come out as minX - maxX and minY - maxY. If no line is read,
+            // minX and minY collect the smallest coordinates seen, and maxX and maxY the largest,
+            // so the extents below come out as maxX - minX and maxY - minY. If no line is read,
             // the seeds stay in place, the extents come out negative, and the min row and column
             // counts are left as they were.
-            float maxX = float.MaxValue, maxY = float.MaxValue, minX = float.MinValue, minY = float.MinValue;
+            float minX = float.MaxValue, minY = float.MaxValue, maxX = float.MinValue, maxY = float.MinValue;
             try {
                 if (Path.GetExtension(_networkFilePath).ToLower() == ".snx") {
                     // Open a Stream and read it back.
@@ -98,10 +98,10 @@ namespace HexSimGUI {
                         float v2x = float.Parse(tokens[3], System.Globalization.CultureInfo.InvariantCulture);
                         float v2y = float.Parse(tokens[4], System.Globalization.CultureInfo.InvariantCulture);
 
-                        maxX = Math.Min(maxX, Math.Min(v1x, v2x));
-                        maxY = Math.Min(maxY, Math.Min(v1y, v2y));
-                        minX = Math.Max(minX, Math.Max(v1x, v2x));
-                        minY = Math.Max(minY, Math.Max(v1y, v2y));
+                        minX = Math.Min(minX, Math.Min(v1x, v2x));
+                        minY = Math.Min(minY, Math.Min(v1y, v2y));
+                        maxX = Math.Max(maxX, Math.Max(v1x, v2x));
+                        maxY = Math.Max(maxY, Math.Max(v1y, v2y));
                     }
                 }
             }
@@ -117,10 +117,10 @@ namespace HexSimGUI {
                 }
             }
 
-            _networkHeight = minY - maxY;
-            _networkWidth = minX - maxX;
-            _networkWest = maxX;
-            _networkSouth = maxY;
+            _networkHeight = maxY - minY;
+            _networkWidth = maxX - minX;
+            _networkWest = minX;
+            _networkSouth = minY;
             UpdateMinRowsColumns();
 
             return true;
