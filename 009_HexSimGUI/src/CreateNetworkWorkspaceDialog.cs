@@ -127,12 +127,11 @@ namespace HexSimGUI {
         }
 
         private void UpdateMinRowsColumns() {
-            // itemp is the hexagon side for a given flat-to-flat width, and oheight is the
-            // vertical step between rows. With width 100 the side is 57.735, the half side 28.868
-            // and the step 86.603.
-            double itemp = _hex.Width / HexDimensions.SqRt3;
-            double half = itemp / 2;
-            double oheight = half + itemp;
+            // oheight is the vertical step between rows. With width 100 the side is 57.735, the
+            // half side 28.868 and the step 86.603.
+            double side = _hex.Width / HexDimensions.SqRt3;
+            double half = side / 2;
+            double oheight = half + side;
             if (_networkHeight >= 0) {
                 // Truncate and add one so the rows always cover the network. For example, a height
                 // of 1000 gives 1000 / 86.603 + 1 = 12.5, so 12 rows.
@@ -153,9 +152,9 @@ namespace HexSimGUI {
         private void UpdateHexDimensions() {
             _hdim = new GridDimensions(_rows, _columns, _narrow);
             _nbxHexCount.Number = _hdim.HexCount;
-            double itemp = _hex.Width / HexDimensions.SqRt3;
-            double half = itemp / 2;
-            double oheight = half + itemp;
+            double side = _hex.Width / HexDimensions.SqRt3;
+            double half = side / 2;
+            double oheight = half + side;
             _gridHeight = _rows * oheight;
             // The top and bottom half sides only appear once there is a row, so an empty grid
             // reports 0. For example, 10 rows of width 100 give 10 * 86.603 + 28.868 = 894.9.
@@ -266,27 +265,27 @@ namespace HexSimGUI {
         /// </summary>
         private MethodResult ValidateAll() {
             MethodResult result = new MethodResult(true);
-            MethodResult itemp = ValidWorkspaceDirectory();
-            _vtt.SetValidation(_txbDirectory, itemp);
-            _vtt.SetValidation(_lblDirectory, itemp);
-            result.AND(itemp);
-            itemp = ValidWorkspaceName();
-            _vtt.SetValidation(_txbName, itemp);
-            _vtt.SetValidation(_lblName, itemp);
-            result.AND(itemp);
-            itemp = ValidNetworkName();
-            _vtt.SetValidation(_txbNetwork, itemp);
-            _vtt.SetValidation(_lblStreamNetwork, itemp);
-            result.AND(itemp);
-            itemp = ValidHectares();
-            _vtt.SetValidation(_nbxHectares, itemp);
-            result.AND(itemp);
-            itemp = ValidRows();
-            _vtt.SetValidation(_nbxRows, itemp);
-            result.AND(itemp);
-            itemp = ValidColumns();
-            _vtt.SetValidation(_nbxCols, itemp);
-            result.AND(itemp);
+            MethodResult childResult = ValidWorkspaceDirectory();
+            _vtt.SetValidation(_txbDirectory, childResult);
+            _vtt.SetValidation(_lblDirectory, childResult);
+            result.AND(childResult);
+            childResult = ValidWorkspaceName();
+            _vtt.SetValidation(_txbName, childResult);
+            _vtt.SetValidation(_lblName, childResult);
+            result.AND(childResult);
+            childResult = ValidNetworkName();
+            _vtt.SetValidation(_txbNetwork, childResult);
+            _vtt.SetValidation(_lblStreamNetwork, childResult);
+            result.AND(childResult);
+            childResult = ValidHectares();
+            _vtt.SetValidation(_nbxHectares, childResult);
+            result.AND(childResult);
+            childResult = ValidRows();
+            _vtt.SetValidation(_nbxRows, childResult);
+            result.AND(childResult);
+            childResult = ValidColumns();
+            _vtt.SetValidation(_nbxCols, childResult);
+            result.AND(childResult);
             return result;
         }
 
@@ -359,9 +358,9 @@ namespace HexSimGUI {
             _vtt.SetValidation(_nbxCols, ValidColumns());
         }
         private void _nbxGridHeight_Validated(object sender, EventArgs e) {
-            double itemp = _hex.Width / HexDimensions.SqRt3;
-            double half = itemp / 2;
-            double oheight = half + itemp;
+            double side = _hex.Width / HexDimensions.SqRt3;
+            double half = side / 2;
+            double oheight = half + side;
             if (_nbxGridHeight.Number >= 0.0) {
                 // Meters are turned into whole rows by truncation, with at least one row. For
                 // example, 1000 / 86.603 = 11.5, so 11 rows.
