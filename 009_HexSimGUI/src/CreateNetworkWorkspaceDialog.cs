@@ -292,18 +292,18 @@ namespace HexSimGUI {
         private void _txbDirectory_Validated(object sender, EventArgs e) {
             _directory = _txbDirectory.Text;
             // Changing the directory can make or break the name check, so both are refreshed.
-            MethodResult dir = ValidWorkspaceDirectory();
-            _vtt.SetValidation(_txbDirectory, dir);
-            _vtt.SetValidation(_lblDirectory, dir);
-            dir = ValidWorkspaceName();
-            _vtt.SetValidation(_txbName, dir);
-            _vtt.SetValidation(_lblName, dir);
+            MethodResult childResult = ValidWorkspaceDirectory();
+            _vtt.SetValidation(_txbDirectory, childResult);
+            _vtt.SetValidation(_lblDirectory, childResult);
+            childResult = ValidWorkspaceName();
+            _vtt.SetValidation(_txbName, childResult);
+            _vtt.SetValidation(_lblName, childResult);
         }
         private void _txbName_Validated(object sender, EventArgs e) {
             _name = _txbName.Text;
-            MethodResult dir = ValidWorkspaceName();
-            _vtt.SetValidation(_txbName, dir);
-            _vtt.SetValidation(_lblName, dir);
+            MethodResult childResult = ValidWorkspaceName();
+            _vtt.SetValidation(_txbName, childResult);
+            _vtt.SetValidation(_lblName, childResult);
         }
         private void _txbNetwork_Validated(object sender, EventArgs e) {
             // A typed network file is read as a browsed one is; the file already read is not
@@ -420,12 +420,12 @@ namespace HexSimGUI {
                 _txbDirectory.Text = dialog.SelectedPath;
                 _directory = dialog.SelectedPath;
             }
-            MethodResult dir = ValidWorkspaceDirectory();
-            _vtt.SetValidation(_txbDirectory, dir);
-            _vtt.SetValidation(_lblDirectory, dir);
-            dir = ValidWorkspaceName();
-            _vtt.SetValidation(_txbName, dir);
-            _vtt.SetValidation(_lblName, dir);
+            MethodResult childResult = ValidWorkspaceDirectory();
+            _vtt.SetValidation(_txbDirectory, childResult);
+            _vtt.SetValidation(_lblDirectory, childResult);
+            childResult = ValidWorkspaceName();
+            _vtt.SetValidation(_txbName, childResult);
+            _vtt.SetValidation(_lblName, childResult);
         }
 
         private void _btnBrowseNetwork_Click(object sender, EventArgs e) {
@@ -442,9 +442,9 @@ namespace HexSimGUI {
 
         private void SetNetworkFile(string fileName) {
             _networkFilePath = fileName;
-            MethodResult dir = ValidNetworkName();
-            _vtt.SetValidation(_txbNetwork, dir);
-            _vtt.SetValidation(_lblStreamNetwork, dir);
+            MethodResult childResult = ValidNetworkName();
+            _vtt.SetValidation(_txbNetwork, childResult);
+            _vtt.SetValidation(_lblStreamNetwork, childResult);
             // Picking a network switches the grid entry to meters, so the size can be seeded
             // from the network extents.
             _nbxGridHeight.Enabled = true;
