@@ -125,7 +125,7 @@ namespace HexSimGUI {
 				foreach (int colIndex in _tsMatrix.ColumnKeys) {
 					// Cells with no stored value are written as 0. Values use invariant-culture
 					// formatting, as the parsing does on import.
-					float flValue = (float)_tsMatrix.GetValue(index, colIndex, 0f);
+					float flValue = _tsMatrix.GetValue(index, colIndex, 0f);
 					string fmt = doneAFirstTime ? "{0}" : ",{0}";
 					sw.Write(fmt, flValue.ToString(CultureInfo.InvariantCulture));
 					doneAFirstTime = false;
