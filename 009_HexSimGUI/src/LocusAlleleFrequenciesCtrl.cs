@@ -99,7 +99,7 @@ namespace HexSimGUI {
 				List<object>		values	= new List<object>();
 				// The "R" format round-trips, so parsing the text again in CellValidated gives
 				// back the same float.
-				foreach (float intervalAllele in _curLocus.GetAlleleVector(interval)) { values.Add(((float)intervalAllele).ToString("R")); }
+				foreach (float intervalAllele in _curLocus.GetAlleleVector(interval)) { values.Add(intervalAllele.ToString("R")); }
 				_dgv.Rows.Add(values.ToArray());
 			}
 			return;
