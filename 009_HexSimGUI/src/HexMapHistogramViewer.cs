@@ -162,9 +162,9 @@ namespace HexSimGUI
                 g.DrawString(String.Format("{0}", index), this.Font, Brushes.Black, _xMin + (i * xIntervalLength) - tempSize.Width / 2, _yMax + 4);
             }
 
-            float yIntervalLength = (_yMax - _yMin) / ((float)_yMaxValue / (float)_yInterval);
+            float yIntervalLength = (_yMax - _yMin) / (_yMaxValue / _yInterval);
 
-			for (float f = 0; f <= Math.Ceiling((float)_yMaxValue / (float)_yInterval); f++)
+			for (float f = 0; f <= Math.Ceiling(_yMaxValue / _yInterval); f++)
 			{
                 float index = f * _yInterval;
                 g.DrawLine(histPen, _xMin, (_yMax - f * yIntervalLength), _xMax, (_yMax - f * yIntervalLength));
