@@ -129,7 +129,7 @@ namespace HexSimGUI
             {
                 bool haveNeighbor = _neighbors != null && i < _neighbors.Length;
 
-                UInt32 hId = (UInt32)(haveNeighbor ? _neighbors[i] : 0);
+                UInt32 hId = haveNeighbor ? _neighbors[i] : 0;
 
                 // A neighbour id of 0 means no cell in that direction and hides the button.
                 bool isUsableNeighbor = (hId != 0);
