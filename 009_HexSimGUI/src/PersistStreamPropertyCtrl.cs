@@ -39,10 +39,10 @@ namespace HexSimGUI
             _tbxStreamPropertyName.Text = _curEv.StreamPropertyName;
 
 
-            StreamNetworksManager newMan = _curEv.TheScenario.WSMgr.SNMgr;
+            StreamNetworksManager mgr = _curEv.TheScenario.WSMgr.SNMgr;
             List<string> names = new List<string>();
 
-            foreach (string nameOfNetwork in newMan.SeriesNames) 
+            foreach (string nameOfNetwork in mgr.SeriesNames) 
             {
                 // A null network name is filled with the first listed series, so a new event gets
                 // a default selection; an existing name is left as is even if no longer listed.
