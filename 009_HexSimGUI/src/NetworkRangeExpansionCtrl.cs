@@ -78,8 +78,8 @@ namespace HexSimGUI {
         private void _cbxPopulation_SelectedIndexChanged(object sender, EventArgs e) {
             if (sender is DropDownStringSelectorCtrl cbx) {
                 string                         popName    = cbx.GetSelectionText();
-                PopParameters importer   = _curEv.TheScenario.PopParams[popName];
-                _curEv.Population = importer;
+                PopParameters pop   = _curEv.TheScenario.PopParams[popName];
+                _curEv.Population = pop;
                 // The group-quality choices depend on the population's stream network, so they
                 // must be rebuilt whenever the population changes.
                 UpdatePopulationRelatedState();
