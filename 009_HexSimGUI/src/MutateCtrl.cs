@@ -177,8 +177,8 @@ namespace HexSimGUI {
         private void _cbxPopulation_SelectedIndexChanged(object sender, EventArgs e) {
             DropDownStringSelectorCtrl dmCtrl = sender as DropDownStringSelectorCtrl;
             if (dmCtrl != null) {
-                string cbxPopulation = dmCtrl.GetSelectionText();
-                _curEv.Population = _curEv.TheScenario.PopParams[cbxPopulation];
+                string popName = dmCtrl.GetSelectionText();
+                _curEv.Population = _curEv.TheScenario.PopParams[popName];
                 UpdatePopulationRelatedState();
             }
         } // end _cbxPopulation_SelectedIndexChanged()
