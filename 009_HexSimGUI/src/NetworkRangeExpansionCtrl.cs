@@ -55,7 +55,6 @@ namespace HexSimGUI {
             _vtt.SetValidation(_cbxPopulation, validPopulationName);
             List<string> names = new List<string>();
             if (_curEv.Population != null && _curEv.TheScenario != null) {
-                StreamNetworksManager spm = _curEv.TheScenario.WSMgr.SNMgr;
                 string        seriesName = (_curEv.Population != null) ? _curEv.Population.StreamNetworkSpatialData.SeriesName : "";
                 names.AddRange(_curEv.TheScenario.WSMgr.SNMgr.GetPropertyNames(seriesName));
                 names.AddRange(_curEv.TheScenario.GetPersistantStreamDataNames());
