@@ -86,8 +86,7 @@ namespace HexSimGUI
 
         private MethodResult ValidNetwork()
         {
-            MethodResult result = _curEv.ValidNetwork(_curEv.NetworkName);
-            return result;
+            return _curEv.ValidNetwork(_curEv.NetworkName);
         }
 
 
