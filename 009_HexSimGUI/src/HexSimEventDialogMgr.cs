@@ -95,9 +95,7 @@ namespace HexSimGUI
         public bool HasEditorDialog(HexSimDomain.HexSimEvent ev)
         {
             // False for a null event.
-            bool result = ev != null && GetEditorDialog(ev.GetType(), ev.Population, ev.Name) != null;
-
-            return result;
+            return ev != null && GetEditorDialog(ev.GetType(), ev.Population, ev.Name) != null;
         }
 
 
