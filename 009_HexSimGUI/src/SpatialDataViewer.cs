@@ -1219,11 +1219,11 @@ namespace HexSimGUI
 		/// </summary>
 		private void WriteSeriesData()
 		{
-			var savRdlg = new HexMapIO( this._gg.Grid );
+			var hmIO = new HexMapIO( this._gg.Grid );
 			// The score range is recomputed from the edited values before saving, so the stored
 			// range matches them.
 			_curHexMap.FindScoreRange( this._gg.Data );
-			savRdlg.SaveHexMap( this._curHexMap, this._gg.Data );
+			hmIO.SaveHexMap( this._curHexMap, this._gg.Data );
 		}
 
 		/// <summary>
