@@ -313,8 +313,7 @@ namespace HexSimGUI {
 		}
 
 		private string GetInputName(DataGridViewRow row) {
-			string inputName = (string)row.Cells[_colInputName.Name].Value;
-			return inputName;
+			return (string)row.Cells[_colInputName.Name].Value;
 		}
 
 		/// <summary>
