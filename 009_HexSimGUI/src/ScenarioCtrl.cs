@@ -412,7 +412,6 @@ namespace HexSimGUI
             // Pending edits are validated first, so values still in text boxes reach the scenario
             // before it is checked and saved.
             this.ForceCompleteValidation();
-			SimParameters simPar = _scenario.SimParams;
 			StartSimulation();
 		}
 
