@@ -654,10 +654,10 @@ namespace HexSimGUI
                 }
 
             }
-            catch (Exception eSearch)
+            catch (Exception ex)
             {
                 // errMsg is a format template, and its {0} slot is filled only here.
-                errMsg = string.Format(errMsg, eSearch.Message);
+                errMsg = string.Format(errMsg, ex.Message);
                 result.SetStatus(MethodResult.FailLevel.Error, errMsg);
             }
 
@@ -679,9 +679,9 @@ namespace HexSimGUI
 	        {	        
 		        this.TheScenario.Reload();
             }
-	        catch (Exception eSearch)
+	        catch (Exception ex)
 	        {
-                result.SetStatus(MethodResult.FailLevel.Error, eSearch.Message);		        
+                result.SetStatus(MethodResult.FailLevel.Error, ex.Message);		        
 	        }
 
             if (result == false)
