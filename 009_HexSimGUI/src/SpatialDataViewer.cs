@@ -1630,7 +1630,6 @@ namespace HexSimGUI
 
 		private void _gvc_KeyDown( object sender, KeyEventArgs e )
 		{
-			Keys modifiers = e.Modifiers;
 			bool isControl = ( e.Modifiers & Keys.Control ) == Keys.Control;
 			int shiftDist = 1;
 			switch ( e.KeyCode )
