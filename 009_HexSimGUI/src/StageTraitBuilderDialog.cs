@@ -32,8 +32,8 @@ namespace HexSimGUI
             { 
                 // The name checks below need all three references, so they run only when these are
                 // present.
-                bool isValidOperand = _pop != null && _pop.TheScenario != null && _pop.TheScenario.Events != null; 
-                MethodResult result = new MethodResult(isValidOperand, "", "Bad Population Reference.");
+                bool populationOK = _pop != null && _pop.TheScenario != null && _pop.TheScenario.Events != null; 
+                MethodResult result = new MethodResult(populationOK, "", "Bad Population Reference.");
 
                 if ( result )
                 {
