@@ -585,8 +585,8 @@ namespace HexSimGUI {
         private void _ctxMenu_Opening(object sender, System.ComponentModel.CancelEventArgs e) {
             // True when there is no current cell; Delete is hidden then. The menu does not open
             // while a cell is being edited.
-            bool selected = (_dgv.CurrentCell == null);
-            _ctxDelete.Visible = !selected;
+            bool curNull = (_dgv.CurrentCell == null);
+            _ctxDelete.Visible = !curNull;
             e.Cancel = (_dgv.CurrentCell != null) && (_dgv.CurrentCell.IsInEditMode);
         }
 
