@@ -76,12 +76,12 @@ namespace HexSimGUI
 
         private void SetInitialState()
         {
-            bool state = _pop != null && _pop.TheScenario != null;
+            bool populationOK = _pop != null && _pop.TheScenario != null;
 
             // stage trait initial values
             TextUtils.GetUniqueText( "Stages", 
                                     2, 
-                                    delegate( string t ) { return !state || !_pop.TraitsData.Contains( t ); }, 
+                                    delegate( string t ) { return !populationOK || !_pop.TraitsData.Contains( t ); }, 
                                     out _traitName );
             _tbxTraitName.Text = _traitName;
 
@@ -98,13 +98,13 @@ namespace HexSimGUI
             // accumulate initial values
             TextUtils.GetUniqueText( "Age", 
                                     2, 
-                                    delegate( string t ) { return !state || !_pop.AccumulatorData.Contains( t ); }, 
+                                    delegate( string t ) { return !populationOK || !_pop.AccumulatorData.Contains( t ); }, 
                                     out _accumulatorName );
             _tbxAccumulatorName.Text = _accumulatorName;
 
             // age increment initial values
             _evName = "";
-            EventsMgr evm = state ? _pop.TheScenario.Events : null;
+            EventsMgr evm = populationOK ? _pop.TheScenario.Events : null;
             TextUtils.GetUniqueText( "Increment Age",
                                     2,
                                     delegate( string t ) { return evm == null || evm.IsValidNewName( _evType, t ); },
@@ -114,11 +114,11 @@ namespace HexSimGUI
             UpdateTraitTypeDependentCtrls();
 
             // ui enabled/visible based on operands being valid
-            _tlp.Enabled = state;
+            _tlp.Enabled = populationOK;
             // With no population or scenario, the fatal error label replaces the whole table.
-            _tlp.Visible = state;
-            _lblFatalError.Enabled = !state;
-            _lblFatalError.Visible = !state;
+            _tlp.Visible = populationOK;
+            _lblFatalError.Enabled = !populationOK;
+            _lblFatalError.Visible = !populationOK;
         }
 
         private void UpdateTraitTypeDependentCtrls()
