@@ -39,8 +39,8 @@ namespace SpatialGraphics
             Point columnRow = GridGeometry.GetColumnRow(hexagon, columns,narrow);
             // Rows overlap vertically by the triangle cap, so each row steps down three quarters
             // of a hexagon height rather than the full height.
-            int yOffset = (((int)(columnRow.Y))-ulcRow) * HexHeight3Qtr + offset.Y;
-            int xOffset = (((int)(columnRow.X))-ulcCol) * HexWidth + offset.X;
+            int yOffset = (columnRow.Y-ulcRow) * HexHeight3Qtr + offset.Y;
+            int xOffset = (columnRow.X-ulcCol) * HexWidth + offset.X;
             // Inset rows are shifted right by half a hexagon so their cells nest between the cells
             // of the rows above and below.
             if (GridGeometry.IsInsetRow(columnRow.Y))
