@@ -49,8 +49,7 @@ namespace SpatialGraphics
             }
             // The triangle height is added so the top point of the hexagon sits at yOffset instead
             // of above it.
-            Point[] vtx = _hex.GetHexagonPoints(xOffset, yOffset + TriangleHgt);
-            return vtx;
+            return _hex.GetHexagonPoints(xOffset, yOffset + TriangleHgt);
         }
 
         public Size SizeBitmap(Size hexagons, bool narrow)
