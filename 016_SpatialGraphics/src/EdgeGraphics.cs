@@ -109,8 +109,8 @@ namespace SpatialGraphics
                 {
                     // Edge n is drawn between points n+1 and n+2, wrapping modulo 6, which fixes
                     // the order GetHexagonPoints must follow.
-                    uint pt0Ndx = (edgeNdx + 1) % 6;
-                    uint pt1Ndx = (edgeNdx + 2) % 6;
+                    uint pt0Ndx = (edgeNdx + 1) % GridGeometry.EDGES;
+                    uint pt1Ndx = (edgeNdx + 2) % GridGeometry.EDGES;
                     Color barColor;
                     // The selected category and the next one get the primary and secondary
                     // colours. Negative categories are conflicts, split by odd and even. Any other
