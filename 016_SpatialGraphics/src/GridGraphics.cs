@@ -336,7 +336,7 @@ namespace SpatialGraphics
             Point cr = GetHexRowCol(x, y);
             if (!_grid.ValidColumnRow(cr)) return;
             Point[] pts = GetControlHexagonPoints(cr);
-            Point pt = pts[(NearestVertex(pts, x, y) + 1) % 6];
+            Point pt = pts[(NearestVertex(pts, x, y) + 1) % GridGeometry.EDGES];
             ControlGDIGraphics g = new ControlGDIGraphics(_ctrl);
             g.DrawPoint(pt.X, pt.Y);
             g.GraphicsObj.Dispose();
@@ -434,7 +434,7 @@ namespace SpatialGraphics
                     best = i;
                 }
             }
-            return (uint)((best + 5) % 6);
+            return (uint)((best + 5) % GridGeometry.EDGES);
         }
 
         // Edge n runs between points n+1 and n+2, as EdgeGraphics draws it.
@@ -442,10 +442,10 @@ namespace SpatialGraphics
         {
             uint best = 0;
             double bestDist = double.MaxValue;
-            for (uint edge = 0; edge < 6; edge++)
+            for (uint edge = 0; edge < GridGeometry.EDGES; edge++)
             {
-                Point p0 = pts[(edge + 1) % 6];
-                Point p1 = pts[(edge + 2) % 6];
+                Point p0 = pts[(edge + 1) % GridGeometry.EDGES];
+                Point p1 = pts[(edge + 2) % GridGeometry.EDGES];
                 double dist = Math.Pow((p0.X + p1.X) / 2.0 - x, 2) + Math.Pow((p0.Y + p1.Y) / 2.0 - y, 2);
                 if (dist < bestDist)
                 {
@@ -585,7 +585,7 @@ namespace SpatialGraphics
                 foreach (BarrierAnchor anchor in _barAnchors)
                 {
                     if (anchor.HexId == 0 || anchor.HexId > _grid.HexCount) continue;
-                    Point pt = GetControlHexagonPoints(_grid.GetColumnRow(anchor.HexId))[(anchor.Vertex + 1) % 6];
+                    Point pt = GetControlHexagonPoints(_grid.GetColumnRow(anchor.HexId))[(anchor.Vertex + 1) % GridGeometry.EDGES];
                     e.Graphics.FillRectangle(Brushes.Black, pt.X - 2, pt.Y - 2, 5, 5);
                 }
             }
