@@ -183,12 +183,12 @@ namespace SpatialGraphics {
             int row1 = Math.Min((int)_grid.HexRows - 1, (int)Math.Ceiling((ClientSize.Height - ulc.Y) / rowStep));
             int col0 = Math.Max(0, (int)Math.Floor(-ulc.X / hexPixels) - 1);
             int col1 = Math.Min((int)_grid.HexColumns - 1, (int)Math.Ceiling((ClientSize.Width - ulc.X) / hexPixels));
-            PointF[] pts = new PointF[6];
+            PointF[] pts = new PointF[GridGeometry.EDGES];
             for (int row = row0; row <= row1; row++) {
                 for (int col = col0; col <= col1; col++) {
                     if (!_grid.ValidColumnRow(new Point(col, row))) continue;
                     PointF[] abs = _grid.GetAbstractPoints(_grid.GetIndex((uint)row, (uint)col));
-                    for (int i = 0; i < 6; i++) {
+                    for (int i = 0; i < GridGeometry.EDGES; i++) {
                         pts[i] = new PointF(ulc.X + abs[i].X * hexPixels, ulc.Y + abs[i].Y * hexPixels);
                     }
                     g.DrawPolygon(Pens.Red, pts);
