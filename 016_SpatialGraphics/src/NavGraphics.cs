@@ -758,7 +758,7 @@ namespace SpatialGraphics
         private void DrawBarrierSqr(Graphics g, int x, int y, uint hexId, EdgeBarriers barriers)
         {
             Pen pen = Pens.Blue;
-            for (int edgeId = 0; edgeId < 6; edgeId++)
+            for (int edgeId = 0; edgeId < GridGeometry.EDGES; edgeId++)
             {
                 if (barriers.IsBarrier(hexId, (uint)edgeId))
                     DrawSqrEdge(g, pen, x, y, edgeId);
