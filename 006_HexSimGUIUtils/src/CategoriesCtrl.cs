@@ -415,8 +415,8 @@ namespace HexSimGUIUtils
             int     coIdx           = mapSpecText.LastIndexOf(':');
             string  seriesName      = mapSpecText.Substring(0,coIdx-1);
             string  tsStepText      = mapSpecText.Substring(coIdx+1);
-            uint    eraStep         = uint.Parse(tsStepText);
-            PixelCategories cats    = hmMgr.GetTimeSeriesDerivation(seriesName, eraStep);
+            uint    tsStep          = uint.Parse(tsStepText);
+            PixelCategories cats    = hmMgr.GetTimeSeriesDerivation(seriesName, tsStep);
             MethodResult mr         = _categories.SetWeightsByIndex(cats);
             UpdateDgv();
             if (!mr)
@@ -434,8 +434,8 @@ namespace HexSimGUIUtils
             int     coIdx           = mapSpecText.LastIndexOf(':');
             string  seriesName      = mapSpecText.Substring(0,coIdx-1);
             string  tsStepText      = mapSpecText.Substring(coIdx+1);
-            uint    eraStep         = uint.Parse(tsStepText);
-            PixelCategories cats    = hmMgr.GetTimeSeriesDerivation(seriesName, eraStep);
+            uint    tsStep          = uint.Parse(tsStepText);
+            PixelCategories cats    = hmMgr.GetTimeSeriesDerivation(seriesName, tsStep);
             MethodResult mr         = _categories.SetTextByIndex(cats);
             UpdateDgv();
             if (!mr)
