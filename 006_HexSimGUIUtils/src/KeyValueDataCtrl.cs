@@ -143,20 +143,20 @@ namespace HexSimGUIUtils
                 // An emptied cell becomes "", which fails parsing and so brings back the stored
                 // value. The edited text is read, since Mono raises this event before the edit is
                 // committed.
-                string sNewHelpCost = cell.EditedFormattedValue == null ? "" : cell.EditedFormattedValue.ToString();
-                Boolean bValid = IsStringValidAsValue(sNewHelpCost);
+                string sNewValue = cell.EditedFormattedValue == null ? "" : cell.EditedFormattedValue.ToString();
+                Boolean bValid = IsStringValidAsValue(sNewValue);
                 
-                // get the State id for the current row
-                int stateid = GetRowKey(cell.OwningRow);
+                // get the key for the current row
+                int key = GetRowKey(cell.OwningRow);
 
                 if (bValid)
                 {
-                    SetValueFromString(stateid, sNewHelpCost);
+                    SetValueFromString(key, sNewValue);
                 }
                 else
                 {
                     // set the table's value to the old value
-                    cell.Value = GetValueAsString(stateid);
+                    cell.Value = GetValueAsString(key);
                 }
             }
         }
