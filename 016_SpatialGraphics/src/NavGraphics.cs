@@ -496,9 +496,7 @@ namespace SpatialGraphics
             if (col < 0) col = 0;
             if (col > maxCol) col = maxCol;
 
-            uint index = _grid.GetIndex((uint)row, (uint)col);
-
-            return index;
+            return _grid.GetIndex((uint)row, (uint)col);
         }
 
         public Point GetUlcPixelCoords(uint index)
