@@ -492,7 +492,7 @@ namespace OutputTransformer {
 
                 }
                 else {
-                    // The detailed form needs at least type letter, time step, center hex and edge
+                    // The detailed form needs at least type letter, rows, columns and narrow
                     // flag, for example "-hexmap:b:10:0:true".
                     if (Args.GetLength(0) < 5) {
                         System.Console.WriteLine("Insufficent arguments for writing tally hexmap");
@@ -546,9 +546,9 @@ namespace OutputTransformer {
 
                     // Convert.ToBoolean accepts only "true" or "false" in any case; other text
                     // throws and ends this run through the catch.
-                    UInt32 timeStep = Convert.ToUInt32(Args[2]);
-                    UInt32 centerHex = Convert.ToUInt32(Args[3]);
-                    Boolean excludeEdges = Convert.ToBoolean(Args[4]);
+                    UInt32 rows = Convert.ToUInt32(Args[2]);
+                    UInt32 columns = Convert.ToUInt32(Args[3]);
+                    Boolean narrow = Convert.ToBoolean(Args[4]);
                     int left = 5;
                     UInt32 timeStepMin = 0;
                     UInt32 timeStepMax = UInt32.MaxValue;
@@ -586,27 +586,27 @@ namespace OutputTransformer {
 
                             if (hexmap) {
                                 CsvFromLogFile.CreateTraitHexmap(outputFlag, UInt32.Parse(Args[left]), logfilePath, fileName,
-                                                         timeStep, centerHex, excludeEdges, timeStepMin, timeStepMax, UInt32.Parse(Args[left + 1]), traitKeys, charAppendNames);
+                                                         rows, columns, narrow, timeStepMin, timeStepMax, UInt32.Parse(Args[left + 1]), traitKeys, charAppendNames);
 
                             }
                             else {
                                 CsvFromLogFile.CreateTraitCsv(outputFlag, UInt32.Parse(Args[left]), logfilePath, fileName,
-                                                         timeStep, centerHex, excludeEdges, timeStepMin, timeStepMax, UInt32.Parse(Args[left + 1]), traitKeys, charAppendNames);
+                                                         rows, columns, narrow, timeStepMin, timeStepMax, UInt32.Parse(Args[left + 1]), traitKeys, charAppendNames);
                             }
                         }
                         else if (hexmap) {
                             CsvFromLogFile.CreateTraitHexmap(outputFlag, logfilePath, fileName,
-                                                     timeStep, centerHex, excludeEdges, timeStepMin, timeStepMax, UInt32.Parse(Args[left]), charAppendNames);
+                                                     rows, columns, narrow, timeStepMin, timeStepMax, UInt32.Parse(Args[left]), charAppendNames);
                         }
                     }
                     else {
                         if (hexmap) {
                             CsvFromLogFile.CreateHexmap(outputFlag, logfilePath, fileName, fct,
-                                                     timeStep, centerHex, excludeEdges, timeStepMin, timeStepMax, fullOutput, charAppendNames);
+                                                     rows, columns, narrow, timeStepMin, timeStepMax, fullOutput, charAppendNames);
                         }
                         else {
                             CsvFromLogFile.CreateCsv(outputFlag, logfilePath, fileName, fct,
-                                                     timeStep, centerHex, excludeEdges, timeStepMin, timeStepMax, fullOutput, charAppendNames);
+                                                     rows, columns, narrow, timeStepMin, timeStepMax, fullOutput, charAppendNames);
                         }
                     }
                 }
