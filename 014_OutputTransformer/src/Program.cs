@@ -279,17 +279,17 @@ namespace OutputTransformer {
                 // Any ":"-separated fields after "-tallies" are ignored; both branches write the
                 // same full output.
                 string[] a = argFor.Split(':');
-                bool fullOutput = true;
-                bool charAppendNames = true;
+                bool groups = true;
+                bool floaters = true;
                 if (a.GetLength(0) == 1) {
                     // Output names are the log's folder plus its base name without extension; each
                     // report adds its own suffix.
                     String fileName = string.Format("{0}{1}{2}", logfileDir, Path.DirectorySeparatorChar, Path.GetFileNameWithoutExtension(logfilePath));
-                    CsvFromLogFile.Create(outputFlag, logfilePath, fileName, 0, UInt32.MaxValue, fullOutput, charAppendNames);
+                    CsvFromLogFile.Create(outputFlag, logfilePath, fileName, 0, UInt32.MaxValue, groups, floaters);
                 }
                 else {
                     string fileName = String.Format("{0}{1}{2}", logfileDir, Path.DirectorySeparatorChar, Path.GetFileNameWithoutExtension(logfilePath));
-                    CsvFromLogFile.Create(outputFlag, logfilePath, fileName, 0, UInt32.MaxValue, fullOutput, charAppendNames);
+                    CsvFromLogFile.Create(outputFlag, logfilePath, fileName, 0, UInt32.MaxValue, groups, floaters);
                 }
             }
             if (birthsCsv) {
@@ -483,12 +483,12 @@ namespace OutputTransformer {
                 // Hexmap and csv share one argument string, so when both are given they use the
                 // same fields.
                 string[] Args = argFor.Split(':');
-                bool fullOutput = true;
-                bool charAppendNames = true;
+                bool groups = true;
+                bool floaters = true;
                 
                 if (Args.GetLength(0) == 1) {
                     String fileName = String.Format("{0}{1}{2}", logfileDir, Path.DirectorySeparatorChar, Path.GetFileNameWithoutExtension(logfilePath));
-                    CsvFromLogFile.Create(outputFlag, logfilePath, fileName, 0, UInt32.MaxValue, fullOutput, charAppendNames);
+                    CsvFromLogFile.Create(outputFlag, logfilePath, fileName, 0, UInt32.MaxValue, groups, floaters);
 
                 }
                 else {
@@ -562,12 +562,12 @@ namespace OutputTransformer {
                         timeStepMax = UInt32.Parse(timeStepMinMax[1]);
                     }
 
-                    // An optional pair such as "false,true" sets full output and name appending;
+                    // An optional pair such as "false,true" sets groups and floaters;
                     // it is recognised by a comma and also moves later fields right by one.
                     if ((Args.Length > left) && (Args[left].Contains(","))) {
                         string[] CharComp = Args[left].Split(',');
-                        fullOutput = Boolean.Parse(CharComp[0]);
-                        charAppendNames = Boolean.Parse(CharComp[1]);
+                        groups = Boolean.Parse(CharComp[0]);
+                        floaters = Boolean.Parse(CharComp[1]);
                         left++;
                     }
 
@@ -586,27 +586,27 @@ namespace OutputTransformer {
 
                             if (hexmap) {
                                 CsvFromLogFile.CreateTraitHexmap(outputFlag, UInt32.Parse(Args[left]), logfilePath, fileName,
-                                                         rows, columns, narrow, timeStepMin, timeStepMax, UInt32.Parse(Args[left + 1]), traitKeys, charAppendNames);
+                                                         rows, columns, narrow, timeStepMin, timeStepMax, UInt32.Parse(Args[left + 1]), traitKeys, floaters);
 
                             }
                             else {
                                 CsvFromLogFile.CreateTraitCsv(outputFlag, UInt32.Parse(Args[left]), logfilePath, fileName,
-                                                         rows, columns, narrow, timeStepMin, timeStepMax, UInt32.Parse(Args[left + 1]), traitKeys, charAppendNames);
+                                                         rows, columns, narrow, timeStepMin, timeStepMax, UInt32.Parse(Args[left + 1]), traitKeys, floaters);
                             }
                         }
                         else if (hexmap) {
                             CsvFromLogFile.CreateTraitHexmap(outputFlag, logfilePath, fileName,
-                                                     rows, columns, narrow, timeStepMin, timeStepMax, UInt32.Parse(Args[left]), charAppendNames);
+                                                     rows, columns, narrow, timeStepMin, timeStepMax, UInt32.Parse(Args[left]), floaters);
                         }
                     }
                     else {
                         if (hexmap) {
                             CsvFromLogFile.CreateHexmap(outputFlag, logfilePath, fileName, fct,
-                                                     rows, columns, narrow, timeStepMin, timeStepMax, fullOutput, charAppendNames);
+                                                     rows, columns, narrow, timeStepMin, timeStepMax, groups, floaters);
                         }
                         else {
                             CsvFromLogFile.CreateCsv(outputFlag, logfilePath, fileName, fct,
-                                                     rows, columns, narrow, timeStepMin, timeStepMax, fullOutput, charAppendNames);
+                                                     rows, columns, narrow, timeStepMin, timeStepMax, groups, floaters);
                         }
                     }
                 }
