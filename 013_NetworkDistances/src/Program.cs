@@ -244,9 +244,9 @@ namespace NetworkDistances
 
 
                 if(lengthProp != null && lengthProp != "")
-                    length = (float) sn.GetProperty(lengthProp);
+                    length = sn.GetProperty(lengthProp);
                 if(tempProp != null && tempProp != "")
-                    temp = (float) sn.GetProperty(tempProp);
+                    temp = sn.GetProperty(tempProp);
 
                 distance += length;
 
@@ -282,9 +282,9 @@ namespace NetworkDistances
             float length = 200;
             float temp = 0;
             if (lengthProp != null && lengthProp != "")
-                length = (float) node.GetProperty(lengthProp);
+                length = node.GetProperty(lengthProp);
             if (tempProp != null && tempProp != "")
-                temp = (float)node.GetProperty(tempProp);
+                temp = node.GetProperty(tempProp);
 
             // The distance includes this reach's whole length.
             distance += length;
@@ -366,7 +366,7 @@ namespace NetworkDistances
         {
             float length = 200;
             if (control != null && control != "")
-                length = (float)node.GetProperty(control);
+                length = node.GetProperty(control);
 
             // In accumulate mode the control values are summed along the path, and the branch is
             // pruned once the sum passes maxValue. In static mode each reach's own value is
