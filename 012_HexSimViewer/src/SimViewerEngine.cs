@@ -706,8 +706,8 @@ namespace HexSimViewer
                     // low byte once the total passes 255.
                     byte traitValue = (byte)Math.Ceiling(_currentTraitCounts[acell]);
                     if (traitValue > _maxTraitColor) _maxTraitColor = traitValue;
-                    _gg.SpecializeHexagonColor(acell, (byte)traitValue);
-                    _ng.SpecializeHexagonColor(acell, (byte)traitValue);
+                    _gg.SpecializeHexagonColor(acell, traitValue);
+                    _ng.SpecializeHexagonColor(acell, traitValue);
                 }
                 // Keeps the gradient at 5 or more steps, so small counts are not stretched across
                 // the full color range.
@@ -735,8 +735,8 @@ namespace HexSimViewer
                 byte traitValue = _gg.GetHexagonColor(hexagon);
                 traitValue = (byte)(traitValue + 1);
                 if (traitValue > _maxColor) _maxColor = traitValue;
-                _gg.SpecializeHexagonColor(hexagon, (byte)traitValue);
-                _ng.SpecializeHexagonColor(hexagon, (byte)traitValue);
+                _gg.SpecializeHexagonColor(hexagon, traitValue);
+                _ng.SpecializeHexagonColor(hexagon, traitValue);
                 // Same lower bound of 5 gradient steps as the trait display.
                 uint colorMax = _maxColor < 5 ? 5 : _maxColor;
                 _gg.ColorMap = GetGradientColors(colorMax);
