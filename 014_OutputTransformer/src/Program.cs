@@ -322,7 +322,7 @@ namespace OutputTransformer {
                 // Minimum and delimiter are read only when there are at least three fields;
                 // "-genepop:5" alone leaves min at 0 and the delimiter empty. Fields from index 3
                 // on are simulation names.
-                uint min = (uint)(Args.Length > 2 ? UInt32.Parse(Args[1]) : 0);
+                uint min = Args.Length > 2 ? UInt32.Parse(Args[1]) : 0;
                 string delimiter = Args.Length > 2 ? Args[2] : "";
                 List<string> simNames = new List<string>();
                 for(int i = 3; i < Args.Length; i++) {
@@ -333,7 +333,7 @@ namespace OutputTransformer {
             if (arlequinReport) {
                 string fileName = String.Format("{0}{1}{2}", logfileDir, Path.DirectorySeparatorChar, Path.GetFileNameWithoutExtension(logfilePath));
                 string[] Args = argFor.Split(':');
-                uint min = (uint)(Args.Length > 2 ? UInt32.Parse(Args[1]) : 0);
+                uint min = Args.Length > 2 ? UInt32.Parse(Args[1]) : 0;
                 string delimiter = Args.Length > 2 ? Args[2] : "";
                 List<string> simNames = new List<string>();
                 for (int i = 3; i < Args.Length; i++) {
@@ -344,8 +344,8 @@ namespace OutputTransformer {
             if (genelandReport) {
                 string fileName = String.Format("{0}{1}{2}", logfileDir, Path.DirectorySeparatorChar, Path.GetFileNameWithoutExtension(logfilePath));
                 string[] Args = argFor.Split(':');
-                uint min = (uint)(Args.Length > 2 ? UInt32.Parse(Args[1]) : 0);
-                uint max = (uint)(Args.Length > 2 ? UInt32.Parse(Args[2]) : 0);
+                uint min = Args.Length > 2 ? UInt32.Parse(Args[1]) : 0;
+                uint max = Args.Length > 2 ? UInt32.Parse(Args[2]) : 0;
                 List<string> simNames = new List<string>();
                 for (int i = 3; i < Args.Length; i++) {
                     simNames.Add(Args[i]);
@@ -357,7 +357,7 @@ namespace OutputTransformer {
                 string[] Args = argFor.Split(':');
                 // The second field is passed as a year here rather than a minimum, but the parsing
                 // rule is the same as for the other genetics reports.
-                uint year = (uint)(Args.Length > 2 ? UInt32.Parse(Args[1]) : 0);
+                uint year = Args.Length > 2 ? UInt32.Parse(Args[1]) : 0;
                 string delimiter = Args.Length > 2 ? Args[2] : "";
                 List<string> simNames = new List<string>();
                 for (int i = 3; i < Args.Length; i++) {
@@ -399,22 +399,22 @@ namespace OutputTransformer {
             if (dispersalCsv) {
                 string[] Args = argFor.Split(':');
                 string fileName = String.Format("{0}{1}{2}", logfileDir, Path.DirectorySeparatorChar, Path.GetFileNameWithoutExtension(logfilePath));
-                uint min = (uint)(Args.Length > 2 ? UInt32.Parse(Args[1]) : 0);
-                uint max = (uint)(Args.Length > 2 ? UInt32.Parse(Args[2]) : 0);
+                uint min = Args.Length > 2 ? UInt32.Parse(Args[1]) : 0;
+                uint max = Args.Length > 2 ? UInt32.Parse(Args[2]) : 0;
                 CsvFromLogFile.CreateDispersalReport(outputFlag, logfilePath, fileName, min, max);
             }
             if(dispersalFrequencyCsv) {
                 string[] Args = argFor.Split(':');
                 string fileName = String.Format("{0}{1}{2}", logfileDir, Path.DirectorySeparatorChar, Path.GetFileNameWithoutExtension(logfilePath));
-                uint min = (uint)(Args.Length > 2 ? UInt32.Parse(Args[1]) : 0);
-                uint max = (uint)(Args.Length > 2 ? UInt32.Parse(Args[2]) : 0);
+                uint min = Args.Length > 2 ? UInt32.Parse(Args[1]) : 0;
+                uint max = Args.Length > 2 ? UInt32.Parse(Args[2]) : 0;
                 CsvFromLogFile.CreateMoveFrequencyReport(outputFlag, logfilePath, fileName, min, max);
             }
             if (transitionsCsv) {
                 string[] Args = argFor.Split(':');
                 string fileName = String.Format("{0}{1}{2}", logfileDir, Path.DirectorySeparatorChar, Path.GetFileNameWithoutExtension(logfilePath));
-                uint min = (uint)(Args.Length > 2 ? UInt32.Parse(Args[1]) : 0);
-                uint max = (uint)(Args.Length > 2 ? UInt32.Parse(Args[2]) : 0);
+                uint min = Args.Length > 2 ? UInt32.Parse(Args[1]) : 0;
+                uint max = Args.Length > 2 ? UInt32.Parse(Args[2]) : 0;
                 uint indexToStartReportingKeys = 3;
                 bool transitions = true;
                 // A fourth field of "true" turns on the non-transition mode and shifts the
@@ -436,8 +436,8 @@ namespace OutputTransformer {
             if (productivityCsv) {
                 string[] Args = argFor.Split(':');
                 String fileName = string.Format("{0}{1}{2}", logfileDir, Path.DirectorySeparatorChar, Path.GetFileNameWithoutExtension(logfilePath));
-                uint min = (uint)(Args.Length > 2 ? UInt32.Parse(Args[1]) : 0);
-                uint max = (uint)(Args.Length > 2 ? UInt32.Parse(Args[2]) : 0);
+                uint min = Args.Length > 2 ? UInt32.Parse(Args[1]) : 0;
+                uint max = Args.Length > 2 ? UInt32.Parse(Args[2]) : 0;
                 // A third field alone is enough for the min and max, but the separator needs a
                 // fourth; trait names start at field 4.
                 string separator = Args.Length > 3 ? Args[3] : "";
@@ -450,8 +450,8 @@ namespace OutputTransformer {
             if (displacementCsv) {
                 string[] Args = argFor.Split(':');
                 string fileName = String.Format("{0}{1}{2}", logfileDir, Path.DirectorySeparatorChar, Path.GetFileNameWithoutExtension(logfilePath));
-                uint min = (uint)(Args.Length > 2 ? UInt32.Parse(Args[1]) : 0);
-                uint max = (uint)(Args.Length > 2 ? UInt32.Parse(Args[2]) : 0);
+                uint min = Args.Length > 2 ? UInt32.Parse(Args[1]) : 0;
+                uint max = Args.Length > 2 ? UInt32.Parse(Args[2]) : 0;
                 CsvFromLogFile.CreateDisplacementReport(outputFlag, logfilePath, fileName, min, max);
             }
             if (fullcensusCsv) {
@@ -461,8 +461,8 @@ namespace OutputTransformer {
             if (traitsPerReachCsv) {
                 string[] Args = argFor.Split(':');
                 string fileName = String.Format("{0}{1}{2}", logfileDir, Path.DirectorySeparatorChar, Path.GetFileNameWithoutExtension(logfilePath));
-                uint min = (uint)(Args.Length > 2 ? UInt32.Parse(Args[1]) : 0);
-                uint max = (uint)(Args.Length > 2 ? UInt32.Parse(Args[2]) : 0);
+                uint min = Args.Length > 2 ? UInt32.Parse(Args[1]) : 0;
+                uint max = Args.Length > 2 ? UInt32.Parse(Args[2]) : 0;
                 // Same layout as productivity: min, max, delimiter, then trait keys from field 4.
                 string delimiter = Args.Length > 3 ? Args[3] : "";
                 List<string> traitKeys = new List<string>();
