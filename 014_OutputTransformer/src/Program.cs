@@ -319,27 +319,27 @@ namespace OutputTransformer {
             if (genepopReport) {
                 string fileName = String.Format("{0}{1}{2}", logfileDir, Path.DirectorySeparatorChar, Path.GetFileNameWithoutExtension(logfilePath));
                 string[] Args = argFor.Split(':');
-                // Minimum and delimiter are read only when there are at least three fields;
-                // "-genepop:5" alone leaves min at 0 and the delimiter empty. Fields from index 3
+                // Minimum and population are read only when there are at least three fields;
+                // "-genepop:5" alone leaves min at 0 and the population empty. Fields from index 3
                 // on are simulation names.
                 uint min = Args.Length > 2 ? UInt32.Parse(Args[1]) : 0;
-                string delimiter = Args.Length > 2 ? Args[2] : "";
+                string population = Args.Length > 2 ? Args[2] : "";
                 List<string> simNames = new List<string>();
                 for(int i = 3; i < Args.Length; i++) {
                     simNames.Add(Args[i]);
                 }
-                CsvFromLogFile.CreateGenePopReport(outputFlag, logfilePath, fileName, min, delimiter, simNames, true);
+                CsvFromLogFile.CreateGenePopReport(outputFlag, logfilePath, fileName, min, population, simNames, true);
             }
             if (arlequinReport) {
                 string fileName = String.Format("{0}{1}{2}", logfileDir, Path.DirectorySeparatorChar, Path.GetFileNameWithoutExtension(logfilePath));
                 string[] Args = argFor.Split(':');
                 uint min = Args.Length > 2 ? UInt32.Parse(Args[1]) : 0;
-                string delimiter = Args.Length > 2 ? Args[2] : "";
+                string population = Args.Length > 2 ? Args[2] : "";
                 List<string> simNames = new List<string>();
                 for (int i = 3; i < Args.Length; i++) {
                     simNames.Add(Args[i]);
                 }
-                CsvFromLogFile.CreateGenePopReport(outputFlag, logfilePath, fileName, min, delimiter, simNames, false);
+                CsvFromLogFile.CreateGenePopReport(outputFlag, logfilePath, fileName, min, population, simNames, false);
             }
             if (genelandReport) {
                 string fileName = String.Format("{0}{1}{2}", logfileDir, Path.DirectorySeparatorChar, Path.GetFileNameWithoutExtension(logfilePath));
@@ -358,12 +358,12 @@ namespace OutputTransformer {
                 // The second field is passed as a year here rather than a minimum, but the parsing
                 // rule is the same as for the other genetics reports.
                 uint year = Args.Length > 2 ? UInt32.Parse(Args[1]) : 0;
-                string delimiter = Args.Length > 2 ? Args[2] : "";
+                string population = Args.Length > 2 ? Args[2] : "";
                 List<string> simNames = new List<string>();
                 for (int i = 3; i < Args.Length; i++) {
                     simNames.Add(Args[i]);
                 }
-                CsvFromLogFile.CreateStructureReport(outputFlag, logfilePath, fileName, year, delimiter, simNames);
+                CsvFromLogFile.CreateStructureReport(outputFlag, logfilePath, fileName, year, population, simNames);
             }
             if (vitalsCsv) {
                 string fileName = String.Format("{0}{1}{2}", logfileDir, Path.DirectorySeparatorChar, Path.GetFileNameWithoutExtension(logfilePath));
@@ -418,34 +418,34 @@ namespace OutputTransformer {
                 uint indexToStartReportingKeys = 3;
                 bool transitions = true;
                 // A fourth field of "true" turns on the non-transition mode and shifts the
-                // delimiter to field 4 and the trait keys to field 5 onward. For example
-                // "-projectionMatrix:10:50:true:,:A:B" gives min 10, max 50, delimiter ",", keys A
+                // population to field 4 and the trait keys to field 5 onward. For example
+                // "-projectionMatrix:10:50:true:Elk:A:B" gives min 10, max 50, population Elk, keys A
                 // and B.
                 if (Args.Length > 3 && Args[3].ToLower() == "true") {
                     indexToStartReportingKeys = 4;
                     transitions = false;
                 }
-                // With no field at the delimiter position the delimiter is left empty.
-                string delimiter = (Args.Length > indexToStartReportingKeys) ? Args[indexToStartReportingKeys] : "";
+                // With no field at the population position the population is left empty.
+                string population = (Args.Length > indexToStartReportingKeys) ? Args[indexToStartReportingKeys] : "";
                 List<string> traitKeys = new List<string>();
                 for (int i = (int)indexToStartReportingKeys + 1; i < Args.Length; i++) {
                     traitKeys.Add(Args[i]);
                 }
-                CsvFromLogFile.CreateTransitionsReport(outputFlag, logfilePath, fileName, min, max, delimiter, traitKeys, transitions);
+                CsvFromLogFile.CreateTransitionsReport(outputFlag, logfilePath, fileName, min, max, population, traitKeys, transitions);
             }
             if (productivityCsv) {
                 string[] Args = argFor.Split(':');
                 String fileName = string.Format("{0}{1}{2}", logfileDir, Path.DirectorySeparatorChar, Path.GetFileNameWithoutExtension(logfilePath));
                 uint min = Args.Length > 2 ? UInt32.Parse(Args[1]) : 0;
                 uint max = Args.Length > 2 ? UInt32.Parse(Args[2]) : 0;
-                // A third field alone is enough for the min and max, but the separator needs a
+                // A third field alone is enough for the min and max, but the population needs a
                 // fourth; trait names start at field 4.
-                string separator = Args.Length > 3 ? Args[3] : "";
+                string population = Args.Length > 3 ? Args[3] : "";
                 List<string> traitsToInclude = new List<String>();
                 for(int i = 4; i < Args.Length; i++) {
                     traitsToInclude.Add(Args[i]);
                 }
-                CsvFromLogFile.CreateProductivityReport(outputFlag, logfilePath, fileName, min, max, separator, traitsToInclude); 
+                CsvFromLogFile.CreateProductivityReport(outputFlag, logfilePath, fileName, min, max, population, traitsToInclude); 
             }
             if (displacementCsv) {
                 string[] Args = argFor.Split(':');
@@ -463,13 +463,13 @@ namespace OutputTransformer {
                 string fileName = String.Format("{0}{1}{2}", logfileDir, Path.DirectorySeparatorChar, Path.GetFileNameWithoutExtension(logfilePath));
                 uint min = Args.Length > 2 ? UInt32.Parse(Args[1]) : 0;
                 uint max = Args.Length > 2 ? UInt32.Parse(Args[2]) : 0;
-                // Same layout as productivity: min, max, delimiter, then trait keys from field 4.
-                string delimiter = Args.Length > 3 ? Args[3] : "";
+                // Same layout as productivity: min, max, population, then trait keys from field 4.
+                string population = Args.Length > 3 ? Args[3] : "";
                 List<string> traitKeys = new List<string>();
                 for (int i = 4; i < Args.Length; i++) {
                     traitKeys.Add(Args[i]);
                 }
-                CsvFromLogFile.CreateStreamTraitsPerReachReport(outputFlag, "traitsperreach", logfilePath, fileName, min, max, delimiter, traitKeys);
+                CsvFromLogFile.CreateStreamTraitsPerReachReport(outputFlag, "traitsperreach", logfilePath, fileName, min, max, population, traitKeys);
             }
             if (fishPerReachCsv) {
                 string fileName = String.Format("{0}{1}{2}", logfileDir, Path.DirectorySeparatorChar, Path.GetFileNameWithoutExtension(logfilePath));
