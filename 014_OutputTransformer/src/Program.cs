@@ -321,36 +321,36 @@ namespace OutputTransformer {
                 string[] Args = argFor.Split(':');
                 // Minimum and population are read only when there are at least three fields;
                 // "-genepop:5" alone leaves min at 0 and the population empty. Fields from index 3
-                // on are simulation names.
+                // on are trait names.
                 uint min = Args.Length > 2 ? UInt32.Parse(Args[1]) : 0;
                 string population = Args.Length > 2 ? Args[2] : "";
-                List<string> simNames = new List<string>();
+                List<string> traitKeys = new List<string>();
                 for(int i = 3; i < Args.Length; i++) {
-                    simNames.Add(Args[i]);
+                    traitKeys.Add(Args[i]);
                 }
-                CsvFromLogFile.CreateGenePopReport(outputFlag, logfilePath, fileName, min, population, simNames, true);
+                CsvFromLogFile.CreateGenePopReport(outputFlag, logfilePath, fileName, min, population, traitKeys, true);
             }
             if (arlequinReport) {
                 string fileName = String.Format("{0}{1}{2}", logfileDir, Path.DirectorySeparatorChar, Path.GetFileNameWithoutExtension(logfilePath));
                 string[] Args = argFor.Split(':');
                 uint min = Args.Length > 2 ? UInt32.Parse(Args[1]) : 0;
                 string population = Args.Length > 2 ? Args[2] : "";
-                List<string> simNames = new List<string>();
+                List<string> traitKeys = new List<string>();
                 for (int i = 3; i < Args.Length; i++) {
-                    simNames.Add(Args[i]);
+                    traitKeys.Add(Args[i]);
                 }
-                CsvFromLogFile.CreateGenePopReport(outputFlag, logfilePath, fileName, min, population, simNames, false);
+                CsvFromLogFile.CreateGenePopReport(outputFlag, logfilePath, fileName, min, population, traitKeys, false);
             }
             if (genelandReport) {
                 string fileName = String.Format("{0}{1}{2}", logfileDir, Path.DirectorySeparatorChar, Path.GetFileNameWithoutExtension(logfilePath));
                 string[] Args = argFor.Split(':');
                 uint min = Args.Length > 2 ? UInt32.Parse(Args[1]) : 0;
                 uint max = Args.Length > 2 ? UInt32.Parse(Args[2]) : 0;
-                List<string> simNames = new List<string>();
+                List<string> traitKeys = new List<string>();
                 for (int i = 3; i < Args.Length; i++) {
-                    simNames.Add(Args[i]);
+                    traitKeys.Add(Args[i]);
                 }
-                CsvFromLogFile.CreateGenelandReport(outputFlag, logfilePath, fileName, min, max, simNames);
+                CsvFromLogFile.CreateGenelandReport(outputFlag, logfilePath, fileName, min, max, traitKeys);
             }
             if (structureReport) {
                 string fileName = String.Format("{0}{1}{2}", logfileDir, Path.DirectorySeparatorChar, Path.GetFileNameWithoutExtension(logfilePath));
@@ -359,11 +359,11 @@ namespace OutputTransformer {
                 // rule is the same as for the other genetics reports.
                 uint year = Args.Length > 2 ? UInt32.Parse(Args[1]) : 0;
                 string population = Args.Length > 2 ? Args[2] : "";
-                List<string> simNames = new List<string>();
+                List<string> traitKeys = new List<string>();
                 for (int i = 3; i < Args.Length; i++) {
-                    simNames.Add(Args[i]);
+                    traitKeys.Add(Args[i]);
                 }
-                CsvFromLogFile.CreateStructureReport(outputFlag, logfilePath, fileName, year, population, simNames);
+                CsvFromLogFile.CreateStructureReport(outputFlag, logfilePath, fileName, year, population, traitKeys);
             }
             if (vitalsCsv) {
                 string fileName = String.Format("{0}{1}{2}", logfileDir, Path.DirectorySeparatorChar, Path.GetFileNameWithoutExtension(logfilePath));
