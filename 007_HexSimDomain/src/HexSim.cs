@@ -728,8 +728,8 @@ namespace HexSimDomain
 
             Dictionary<float, ITraitValue> thresholdValues = new Dictionary<float, ITraitValue>();
             //check to see if threshold values are valid
-            bool validThresholdValues = false;
-            bool orderCorrect = false;
+            bool invalidThresholdValues = false;
+            bool orderIncorrect = false;
             bool nonUniqueValue = false;
 
             // Values are scanned from the start only until the first genetic value; each earlier
@@ -743,7 +743,7 @@ namespace HexSimDomain
                 AccumulatedTraitValue thisValue = (AccumulatedTraitValue)this[i];
                 MethodResult thresholdResult = thisValue.ValidThreshold();
                 if (!thresholdResult)
-                    validThresholdValues = true;
+                    invalidThresholdValues = true;
 
                 // The first value seen for a threshold is kept; later duplicates only set the
                 // flag.
@@ -760,25 +760,25 @@ namespace HexSimDomain
                     // it is then reported as an ordering error.
                     if (thisValue.Threshold > nextValue.Threshold)
                     {
-                        orderCorrect = true;
+                        orderIncorrect = true;
                     }
                 }
             }
 
             // The status passes only when none of the three flags is set, and each message is
             // added on its own line.
-            result.Status = !validThresholdValues && !nonUniqueValue && !orderCorrect;
-            if (validThresholdValues == true)
+            result.Status = !invalidThresholdValues && !nonUniqueValue && !orderIncorrect;
+            if (invalidThresholdValues == true)
                 result.Text = "Some Threshold values are invalid.";
             if (nonUniqueValue)
             {
-                if (validThresholdValues)
+                if (invalidThresholdValues)
                     result.Text += "\n";
                 result.Text += "Threshold values must be unique.";
             }
-            if (orderCorrect)
+            if (orderIncorrect)
             {
-                if (validThresholdValues || nonUniqueValue)
+                if (invalidThresholdValues || nonUniqueValue)
                     result.Text += "\n";
                 result.Text += "Threshold values must be in ascending order.";
             }
