@@ -479,7 +479,7 @@ namespace HexSimDomain
                             }
                             else if (tok0 == "DTH")
                             {
-                                uint rnon = uint.Parse(fields[6]);
+                                uint range = uint.Parse(fields[6]);
                                 uint lhex = uint.Parse(fields[8]);
                                 if (lhex > maxHexagon)
                                 {
@@ -491,25 +491,25 @@ namespace HexSimDomain
                                     deaths[popId] = new SortedList<uint, FloatPair>();
                                 }
 
-                                bool knownRange = ranges.ContainsKey(popId) && ranges[popId].ContainsKey(rnon) && ranges[popId][rnon].Count > 0;
-                                if ((rnon == 0) || (useSingleHexagon && knownRange))
+                                bool knownRange = ranges.ContainsKey(popId) && ranges[popId].ContainsKey(range) && ranges[popId][range].Count > 0;
+                                if ((range == 0) || (useSingleHexagon && knownRange))
                                 {
                                     //
                                     //	If we're tracking a single hexagon, record it there
                                     //
-                                    if (rnon != 0)
+                                    if (range != 0)
                                     {
                                         // In single-hexagon mode a death that has a range goes
                                         // entirely to one randomly picked hexagon in that range.
-                                        int index = (int)(_rnum.Next() % ranges[popId][rnon].Count);
-                                        lhex = ranges[popId][rnon][index];
+                                        int index = (int)(_rnum.Next() % ranges[popId][range].Count);
+                                        lhex = ranges[popId][range][index];
                                     }
                                     if (!deaths[popId].ContainsKey(lhex))
                                     {
                                         deaths[popId][lhex] = new FloatPair();
                                         // A new FloatPair starts with both parts at zero, so only
                                         // the matching part is set here.
-                                        if (rnon != 0)
+                                        if (range != 0)
                                         {
                                             deaths[popId][lhex]._first = 1.0f;
                                         }
@@ -518,7 +518,7 @@ namespace HexSimDomain
                                             deaths[popId][lhex]._second = 1.0f;
                                         }
                                     }
-                                    else if (rnon != 0)
+                                    else if (range != 0)
                                     {
                                         deaths[popId][lhex]._first++;
                                     }
@@ -533,8 +533,8 @@ namespace HexSimDomain
                                     //	If we have a range, split the results among the hexagons in
                                     //	the individuals range
                                     //
-                                    float div = (float)(1.0 / (ranges[popId][rnon].Count));
-                                    foreach (uint x in ranges[popId][rnon])
+                                    float div = (float)(1.0 / (ranges[popId][range].Count));
+                                    foreach (uint x in ranges[popId][range])
                                     {
                                         if (!deaths[popId].ContainsKey(x))
                                         {
