@@ -501,7 +501,7 @@ namespace HexSimDomain
                                     {
                                         // In single-hexagon mode a death that has a range goes
                                         // entirely to one randomly picked hexagon in that range.
-                                        int index = (int)(_rnum.Next() % ranges[popId][range].Count);
+                                        int index = _rnum.Next() % ranges[popId][range].Count;
                                         lhex = ranges[popId][range][index];
                                     }
                                     if (!deaths[popId].ContainsKey(lhex))
