@@ -531,7 +531,7 @@ namespace HexSimDomain
 			float value;
 			foreach (float y in scores)
 			{
-				value = (float)y;
+				value = y;
 				bWtr.Write(GetTruncatedValue(value));
 			}
 		}
@@ -717,10 +717,10 @@ namespace HexSimDomain
 			float maxMode = -1;
 			foreach (float mode_score in freqs.Keys)
 			{
-				float score = (float)mode_score;
+				float score = mode_score;
 				if (freqs[score] > maxFreq)
 				{
-					maxFreq = (int)freqs[score];
+					maxFreq = freqs[score];
 					maxMode = score;
 				}
 			}
