@@ -242,7 +242,7 @@ namespace HexSimDomain
             writer.WriteLine("# Number of Layers = {0}", hxnFileNames.Count);
             for (int i = 0; i < hxnFileNames.Count; i++)
             {
-                string currentFullName = (string)hxnFileNames[i];
+                string currentFullName = hxnFileNames[i];
                 writer.WriteLine("# File {0} = step {1}", currentFullName, i);
             }
             writer.WriteLine("# layer size = {0}", hexCount);
@@ -251,7 +251,7 @@ namespace HexSimDomain
             
             for (int i = 0; i < hxnFileNames.Count; i++)
             {
-                string currentFullName = (string)hxnFileNames[i];
+                string currentFullName = hxnFileNames[i];
                 HexMap map = new HexMap();
                 FileStream stream = new FileStream(currentFullName, FileMode.Open);
                 BinaryReader reader = new BinaryReader(stream);
