@@ -455,7 +455,7 @@ namespace HexSimDomain
                 aLocus._distributionValues.Add(new List<float>(alleleValues));
             }
 
-            return (object)aLocus;
+            return aLocus;
         }
         #endregion
 
@@ -862,7 +862,7 @@ namespace HexSimDomain
                     xmlw.WriteStartElement("frequencies");
 
                     System.Text.StringBuilder alleleValsBuilder = new System.Text.StringBuilder();
-                    foreach (float alleleValue in (List<float>)_distributionValues[intervalIndex])
+                    foreach (float alleleValue in _distributionValues[intervalIndex])
                     {
                         // Values are held in memory as percents and written back as fractions, the
                         // inverse of the read step. Example: 25.0 is written as 0.25, so reading
