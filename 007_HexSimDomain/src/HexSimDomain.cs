@@ -1718,14 +1718,14 @@ namespace HexSimDomain
                 }
             }
 
-            var evaluatedString = new StringBuilder();
-            foreach (var trait in _tsData.RowCombinations)
+            var sb = new StringBuilder();
+            foreach (var tc in _tsData.RowCombinations)
             {
                 // One flag per combination in RowCombinations order, "1" or "0", separated by
                 // spaces; XMLInitialization expects the same count back.
-                evaluatedString.AppendFormat("{0} ", trait.InUse ? "1" : "0");
+                sb.AppendFormat("{0} ", tc.InUse ? "1" : "0");
             }
-            xmlw.WriteElementString("traitCombinations", evaluatedString.ToString().Trim());
+            xmlw.WriteElementString("traitCombinations", sb.ToString().Trim());
 
             // NewPopulation must be non-null when saving, since its Name is read unconditionally.
             xmlw.WriteElementString("newPopulation", _newPopulation.Name);
