@@ -439,8 +439,8 @@ namespace HexSimDomain
                     // For "# Event" lines the split starts at the colon, so field 1 is the event
                     // type. For "EVT" lines the whole line is split and field 1 is again the type.
                     // A line without a second field throws.
-                    int comma = (line.StartsWith("#")) ? line.IndexOf(':') : 0;
-                    string[] flds = line.Substring(comma).Split(_commaSep);
+                    int colon = (line.StartsWith("#")) ? line.IndexOf(':') : 0;
+                    string[] flds = line.Substring(colon).Split(_commaSep);
                     if (flds[1] == "Dispersal") _hasDispersal = true;
                     // Exploration events also produce range data, so they set the range flag as
                     // well.
