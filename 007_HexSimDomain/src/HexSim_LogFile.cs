@@ -336,25 +336,25 @@ namespace HexSimDomain
         {
             uint i;
 
-            float UsedDist = 0.0f;
+            float rate = 0.0f;
 
             // With nothing counted before the event, the overall rate is reported as 1 rather than
             // dividing by zero.
             if(this._before == 0)
             {
-                UsedDist = 1.0f;
+                rate = 1.0f;
             }
             else
             {
                 // Divides in float so the result can be fractional. For example, 8 after and 10
                 // before gives 0.8.
-                UsedDist = (float)this._after / (float)this._before;
+                rate = (float)this._after / (float)this._before;
             }
 
             // Each field is right-aligned in a width of 10. The per-trait rates follow on the same
             // line in ascending trait index order.
             writer.Write(string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0,10}, {1,10}, {2,10}, {3,10}, {4, 10}, {5, 10}",
-                this._rep, this._step, this._type, this._eventName, this._popId, UsedDist));
+                this._rep, this._step, this._type, this._eventName, this._popId, rate));
         
             // then, the rates by trait index
             foreach (UInt64 key in this._rates.Keys)
