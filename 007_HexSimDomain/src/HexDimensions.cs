@@ -76,8 +76,7 @@ namespace HexSimDomain
                 if (_units == CoordinateType.pixels)
                 {
                     string msg = "Cannot convert pixels to hectares";
-                    HexSimException hsx = new HexSimException(msg);
-                    throw hsx;
+                    throw new HexSimException(msg);
                 }
                 else
                 {
