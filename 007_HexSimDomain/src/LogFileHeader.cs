@@ -238,7 +238,7 @@ namespace HexSimDomain
             //
             //	Read the file, interpreting as we go
             //
-            uint outer = 0, lc = 0;
+            uint traitIndex = 0, lc = 0;
 
             while (!(reader.EndOfStream))
             {
@@ -282,7 +282,7 @@ namespace HexSimDomain
                     // Trait indices are numbered from zero within each population block. Trait
                     // lines must therefore follow their own Population line, or indices carry on
                     // from the previous population.
-                    outer = 0;
+                    traitIndex = 0;
                 }
                 else if (line.StartsWith("# Trait"))
                 {
@@ -341,7 +341,7 @@ namespace HexSimDomain
                     string[] traits = line.Substring(colon2 + 2).Split(_commaSep);
                     _traitNames[population].Add(traits[0].Trim());
                     // A trait name repeated within one population makes Add throw.
-                    _traitIndices[population].Add(traits[0].Trim(), outer++);
+                    _traitIndices[population].Add(traits[0].Trim(), traitIndex++);
                     // The number of combinations is the product of value counts across traits. For
                     // example, traits with 3 and 4 values give 12. A trait listed with no values
                     // multiplies the count by zero.
