@@ -186,9 +186,7 @@ namespace Tests
 
                 // The control file the outside builder is named keeps its numbers in the invariant
                 // culture, also under a comma-decimal one.
-                System.Globalization.CultureInfo culture = System.Threading.Thread.CurrentThread.CurrentCulture;
-                System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
-                try
+                TestUtil.InCommaDecimalCulture(() =>
                 {
                     ControlFile ctrl = new ControlFile(Path.Combine(dir, "other.bmp"));
                     Assert.True(ctrl.Write(new UTMcoordinates(), new PixelCategories(), 12.5));
@@ -196,11 +194,7 @@ namespace Tests
                     RasterData raster = new RasterData();
                     ctrl.ReadRaster(raster, false);
                     Assert.Equal(12.5, raster.PixelSize);
-                }
-                finally
-                {
-                    System.Threading.Thread.CurrentThread.CurrentCulture = culture;
-                }
+                });
             }
         }
 

@@ -109,17 +109,11 @@ namespace Tests
             Assert.DoesNotContain("Validation error", errors);
 
             // Saved and loaded back in a comma-decimal culture, the survival rate is not split on its comma.
-            System.Globalization.CultureInfo culture = System.Threading.Thread.CurrentThread.CurrentCulture;
-            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
-            try
+            TestUtil.InCommaDecimalCulture(() =>
             {
                 Survival deSurvival = (Survival)new Scenario(SavedScenario(wsm).XmlFullName, wsm).Events.Find(typeof(Survival), survival.Name);
                 Assert.Equal(0.25f, deSurvival.StratifiedData.GetValue(0, deSurvival.StratifiedData.RowCombinations[1], 0));
-            }
-            finally
-            {
-                System.Threading.Thread.CurrentThread.CurrentCulture = culture;
-            }
+            });
         }
 
         [Fact]
@@ -231,9 +225,7 @@ namespace Tests
         [Fact]
         public void AlleleAndThresholdValuesSurviveACommaDecimalCulture()
         {
-            System.Globalization.CultureInfo culture = System.Threading.Thread.CurrentThread.CurrentCulture;
-            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
-            try
+            TestUtil.InCommaDecimalCulture(() =>
             {
                 WeightedAlleles alleles = new WeightedAlleles();
                 alleles.Add(new WeightedAllele(1, 0.5, 0.25));
@@ -283,11 +275,7 @@ namespace Tests
                 StreamNetwork network = new StreamNetwork(1, wsm);
                 Assert.True(network.Read(snw));
                 Assert.Equal(282.8f, network.GetNode(1).GetProperty("len"));
-            }
-            finally
-            {
-                System.Threading.Thread.CurrentThread.CurrentCulture = culture;
-            }
+            });
         }
 
         [Fact]
@@ -848,17 +836,11 @@ namespace Tests
             Assert.Equal(new[] { "4", "1.000000" }, TestUtil.Cells(lines[4]));
             Assert.Equal(new[] { "6", "1.000000" }, TestUtil.Cells(lines[6]));
 
-            System.Globalization.CultureInfo culture = System.Threading.Thread.CurrentThread.CurrentCulture;
-            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
-            try
+            TestUtil.InCommaDecimalCulture(() =>
             {
                 CsvFromLogFile.CreateTraitCsv(false, 0, log, Path.Combine(dir, "de"), 3, 4, false, 1, 1, 1, new List<string> { "Sex" }, true);
                 Assert.Equal(lines, File.ReadAllLines(Path.Combine(dir, "de_TALLY_elk_1_1_1_[0]_floatersgroups.csv")));
-            }
-            finally
-            {
-                System.Threading.Thread.CurrentThread.CurrentCulture = culture;
-            }
+            });
         }
 
         [Fact]

@@ -701,9 +701,7 @@ namespace Tests
                 Assert.Equal(0.5, curve.getY(4, 0));
 
                 // An exported curve reads back on a comma-decimal machine.
-                System.Globalization.CultureInfo culture = System.Threading.Thread.CurrentThread.CurrentCulture;
-                System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
-                try
+                TestUtil.InCommaDecimalCulture(() =>
                 {
                     string exported = Path.Combine(form.WSMgr.CurrentWorkspace.FullName, "exported.txt");
                     answerer.Next.Enqueue(FileName(exported));
@@ -712,11 +710,7 @@ namespace Tests
                     answerer.Next.Enqueue(FileName(exported));
                     Call(pfd, "_ctxImport_Click", pfd, EventArgs.Empty);
                     Assert.Equal(0.5, curve.getY(4, 0));
-                }
-                finally
-                {
-                    System.Threading.Thread.CurrentThread.CurrentCulture = culture;
-                }
+                });
             }
         }
     }

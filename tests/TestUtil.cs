@@ -95,6 +95,22 @@ namespace Tests
             return wsm;
         }
 
+        // Runs the action in a comma-decimal culture, as on a machine that writes 1,5, and puts the
+        // thread's culture back afterwards.
+        public static void InCommaDecimalCulture(Action action)
+        {
+            System.Globalization.CultureInfo culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+            try
+            {
+                action();
+            }
+            finally
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+            }
+        }
+
         public static string Run(string exe, string arguments, out int exitCode, int timeoutMs = 60000)
         {
             var psi = new ProcessStartInfo("mono", "\"" + Path.Combine(BinDir, exe) + "\" " + arguments)
