@@ -29,6 +29,11 @@ namespace Tests
             Assert.Equal(13, lines.Length);
             Assert.Equal(new[] { "5", "2.000000" }, Cells(lines[5]));
             Assert.Equal(new[] { "7", "1.000000" }, Cells(lines[7]));
+
+            // A census with its own fields given after it leaves the csv its own fields.
+            File.Delete(Path.Combine(dir, "deer_Births_TALLY_deer_1_2_groups.csv"));
+            TestUtil.Run("OutputTransformer.exe", "-output -csv:b:3:4:false:1-2:true,false -census:0 \"" + log + "\"", out _);
+            Assert.Equal(lines, File.ReadAllLines(Path.Combine(dir, "deer_Births_TALLY_deer_1_2_groups.csv")));
         }
 
         [Fact]

@@ -56,7 +56,7 @@ namespace OutputTransformer {
             bool tallies = false;
             bool hexmap = false;
             bool csv = false;
-            string argFor = null;
+            Dictionary<string, string> argFor = new Dictionary<string, string>();
             bool census = false;
             bool pviz = false;
             bool birthsCsv = false;
@@ -95,25 +95,24 @@ namespace OutputTransformer {
                 }
                 else if (s.StartsWith("-tallies")) {
                     tallies = true;
-                    // Options that take ":"-separated fields store their full text here. Only one
-                    // such string is kept, so when several are given the last one supplies the
-                    // fields for all of them.
-                    argFor = s;
+                    // Options that take ":"-separated fields store their full text here, each under
+                    // its own option's name, so each report reads only its own fields.
+                    argFor["tallies"] = s;
                 }
                 else if (s.StartsWith("-hexmap")) {
                     hexmap = true;
-                    argFor = s;
+                    argFor["hexmap"] = s;
                 }
                 else if (s.StartsWith("-csv")) {
                     csv = true;
-                    argFor = s;
+                    argFor["csv"] = s;
                 }
                 else if (s == "-pviz") {
                     pviz = true;
                 }
                 else if (s.StartsWith("-census")) {
                     census = true;
-                    argFor = s;
+                    argFor["census"] = s;
                 }
                 else if (s == "-births" || s == "-Births") {
                     birthsCsv = true;
@@ -153,59 +152,59 @@ namespace OutputTransformer {
                 }
                 else if (s.StartsWith("-dispersalsteps") || s.StartsWith("-dispersalSteps") || s.StartsWith("-DispersalSteps")) {
                     dispersalCsv = true;
-                    argFor = s;
+                    argFor["dispersalsteps"] = s;
                 }
                 else if (s.StartsWith("-dispersalpaths") || s.StartsWith("-dispersalPaths") || s.StartsWith("-DispersalPaths")) {
                     dispersalFrequencyCsv = true;
-                    argFor = s;
+                    argFor["dispersalpaths"] = s;
                 }
                 else if (s.StartsWith("-projectionMatrix") || s.StartsWith("-ProjectionMatrix")) {
                     transitionsCsv = true;
-                    argFor = s;
+                    argFor["projectionMatrix"] = s;
                 }
                 else if (s.StartsWith("-productivity") || s.StartsWith("-Productivity")) {
                     productivityCsv = true;
-                    argFor = s;
+                    argFor["productivity"] = s;
                 }
                 else if (s.StartsWith("-displacement") || s.StartsWith("-Displacement")) {
                     displacementCsv = true;
-                    argFor = s;
+                    argFor["displacement"] = s;
                 }
                 else if (s.StartsWith("-genepop") || s.StartsWith("-GenePop")) {
                     genepopReport = true;
-                    argFor = s;
+                    argFor["genepop"] = s;
                 }
                 else if (s.StartsWith("-geneland") || s.StartsWith("-GeneLand")) {
                     genelandReport = true;
-                    argFor = s;
+                    argFor["geneland"] = s;
                 }
                 else if (s.StartsWith("-arlequin") || s.StartsWith("-Arlequin")) {
                     arlequinReport = true;
-                    argFor = s;
+                    argFor["arlequin"] = s;
                 }
                 else if (s.StartsWith("-structure") || s.StartsWith("-Structure")) {
                     structureReport = true;
-                    argFor = s;
+                    argFor["structure"] = s;
                 }
                 else if (s.StartsWith("-indivs") || s.StartsWith("-Indivs")) {
                     indivsCsv = true;
-                    argFor = s;
+                    argFor["indivs"] = s;
                 } 
                 else if (s.StartsWith("-fullcensus") || s.StartsWith("-FullCensus")) {
                     fullcensusCsv = true;
-                    argFor = s;
+                    argFor["fullcensus"] = s;
                 }
                 else if (s.StartsWith("-traitsperreach") || s.StartsWith("-TraitsPerReach")) {
                     traitsPerReachCsv = true;
-                    argFor = s;
+                    argFor["traitsperreach"] = s;
                 }
                 else if (s.StartsWith("-fishperreach") || s.StartsWith("-FishPerReach")) {
                     fishPerReachCsv = true;
-                    argFor = s;
+                    argFor["fishperreach"] = s;
                 }
                 else if (s.StartsWith("-lifecycle") || s.StartsWith("-Lifecycle")) {
                     lifecycleCsv = true;
-                    argFor = s;
+                    argFor["lifecycle"] = s;
                 }
                 else if (s[0] != '-') { // logfile path
                     logfilePath = s;
@@ -278,7 +277,7 @@ namespace OutputTransformer {
             if (tallies) {
                 // Any ":"-separated fields after "-tallies" are ignored; both branches write the
                 // same full output.
-                string[] a = argFor.Split(':');
+                string[] a = argFor["tallies"].Split(':');
                 bool groups = true;
                 bool floaters = true;
                 if (a.GetLength(0) == 1) {
@@ -318,7 +317,7 @@ namespace OutputTransformer {
             }
             if (genepopReport) {
                 string fileName = String.Format("{0}{1}{2}", logfileDir, Path.DirectorySeparatorChar, Path.GetFileNameWithoutExtension(logfilePath));
-                string[] Args = argFor.Split(':');
+                string[] Args = argFor["genepop"].Split(':');
                 // Minimum and population are read only when there are at least three fields;
                 // "-genepop:5" alone leaves min at 0 and the population empty. Fields from index 3
                 // on are trait names.
@@ -332,7 +331,7 @@ namespace OutputTransformer {
             }
             if (arlequinReport) {
                 string fileName = String.Format("{0}{1}{2}", logfileDir, Path.DirectorySeparatorChar, Path.GetFileNameWithoutExtension(logfilePath));
-                string[] Args = argFor.Split(':');
+                string[] Args = argFor["arlequin"].Split(':');
                 uint min = Args.Length > 2 ? UInt32.Parse(Args[1]) : 0;
                 string population = Args.Length > 2 ? Args[2] : "";
                 List<string> traitKeys = new List<string>();
@@ -343,7 +342,7 @@ namespace OutputTransformer {
             }
             if (genelandReport) {
                 string fileName = String.Format("{0}{1}{2}", logfileDir, Path.DirectorySeparatorChar, Path.GetFileNameWithoutExtension(logfilePath));
-                string[] Args = argFor.Split(':');
+                string[] Args = argFor["geneland"].Split(':');
                 uint min = Args.Length > 2 ? UInt32.Parse(Args[1]) : 0;
                 uint max = Args.Length > 2 ? UInt32.Parse(Args[2]) : 0;
                 List<string> traitKeys = new List<string>();
@@ -354,7 +353,7 @@ namespace OutputTransformer {
             }
             if (structureReport) {
                 string fileName = String.Format("{0}{1}{2}", logfileDir, Path.DirectorySeparatorChar, Path.GetFileNameWithoutExtension(logfilePath));
-                string[] Args = argFor.Split(':');
+                string[] Args = argFor["structure"].Split(':');
                 // The second field is passed as a year here rather than a minimum, but the parsing
                 // rule is the same as for the other genetics reports.
                 uint year = Args.Length > 2 ? UInt32.Parse(Args[1]) : 0;
@@ -390,28 +389,28 @@ namespace OutputTransformer {
                 CsvFromLogFile.CreateReport(outputFlag, "interactions", logfilePath, fileName);
             }
             if (indivsCsv) {
-                string[] Args = argFor.Split(':');
+                string[] Args = argFor["indivs"].Split(':');
                 string fileName = String.Format("{0}{1}{2}", logfileDir, Path.DirectorySeparatorChar, Path.GetFileNameWithoutExtension(logfilePath));
                 // This option has no defaults: it needs both a second and a third field, so
                 // "-indivs:1:20" is the shortest accepted form.
                 CsvFromLogFile.CreateIndivReport(outputFlag, logfilePath, fileName, UInt32.Parse(Args[1]), UInt32.Parse(Args[2]));
             }
             if (dispersalCsv) {
-                string[] Args = argFor.Split(':');
+                string[] Args = argFor["dispersalsteps"].Split(':');
                 string fileName = String.Format("{0}{1}{2}", logfileDir, Path.DirectorySeparatorChar, Path.GetFileNameWithoutExtension(logfilePath));
                 uint min = Args.Length > 2 ? UInt32.Parse(Args[1]) : 0;
                 uint max = Args.Length > 2 ? UInt32.Parse(Args[2]) : 0;
                 CsvFromLogFile.CreateDispersalReport(outputFlag, logfilePath, fileName, min, max);
             }
             if(dispersalFrequencyCsv) {
-                string[] Args = argFor.Split(':');
+                string[] Args = argFor["dispersalpaths"].Split(':');
                 string fileName = String.Format("{0}{1}{2}", logfileDir, Path.DirectorySeparatorChar, Path.GetFileNameWithoutExtension(logfilePath));
                 uint min = Args.Length > 2 ? UInt32.Parse(Args[1]) : 0;
                 uint max = Args.Length > 2 ? UInt32.Parse(Args[2]) : 0;
                 CsvFromLogFile.CreateMoveFrequencyReport(outputFlag, logfilePath, fileName, min, max);
             }
             if (transitionsCsv) {
-                string[] Args = argFor.Split(':');
+                string[] Args = argFor["projectionMatrix"].Split(':');
                 string fileName = String.Format("{0}{1}{2}", logfileDir, Path.DirectorySeparatorChar, Path.GetFileNameWithoutExtension(logfilePath));
                 uint min = Args.Length > 2 ? UInt32.Parse(Args[1]) : 0;
                 uint max = Args.Length > 2 ? UInt32.Parse(Args[2]) : 0;
@@ -434,7 +433,7 @@ namespace OutputTransformer {
                 CsvFromLogFile.CreateTransitionsReport(outputFlag, logfilePath, fileName, min, max, population, traitKeys, transitions);
             }
             if (productivityCsv) {
-                string[] Args = argFor.Split(':');
+                string[] Args = argFor["productivity"].Split(':');
                 String fileName = string.Format("{0}{1}{2}", logfileDir, Path.DirectorySeparatorChar, Path.GetFileNameWithoutExtension(logfilePath));
                 uint min = Args.Length > 2 ? UInt32.Parse(Args[1]) : 0;
                 uint max = Args.Length > 2 ? UInt32.Parse(Args[2]) : 0;
@@ -448,7 +447,7 @@ namespace OutputTransformer {
                 CsvFromLogFile.CreateProductivityReport(outputFlag, logfilePath, fileName, min, max, population, traitsToInclude); 
             }
             if (displacementCsv) {
-                string[] Args = argFor.Split(':');
+                string[] Args = argFor["displacement"].Split(':');
                 string fileName = String.Format("{0}{1}{2}", logfileDir, Path.DirectorySeparatorChar, Path.GetFileNameWithoutExtension(logfilePath));
                 uint min = Args.Length > 2 ? UInt32.Parse(Args[1]) : 0;
                 uint max = Args.Length > 2 ? UInt32.Parse(Args[2]) : 0;
@@ -459,7 +458,7 @@ namespace OutputTransformer {
                 CsvFromLogFile.CreateStreamFullCensusReport(outputFlag, "fullcensus", logfilePath, fileName);
             }
             if (traitsPerReachCsv) {
-                string[] Args = argFor.Split(':');
+                string[] Args = argFor["traitsperreach"].Split(':');
                 string fileName = String.Format("{0}{1}{2}", logfileDir, Path.DirectorySeparatorChar, Path.GetFileNameWithoutExtension(logfilePath));
                 uint min = Args.Length > 2 ? UInt32.Parse(Args[1]) : 0;
                 uint max = Args.Length > 2 ? UInt32.Parse(Args[2]) : 0;
@@ -480,9 +479,8 @@ namespace OutputTransformer {
                 CsvFromLogFile.CreateStreamLifecycleReport(outputFlag, "lifecycle", logfilePath, fileName);
             }
             if (hexmap || csv) {
-                // Hexmap and csv share one argument string, so when both are given they use the
-                // same fields.
-                string[] Args = argFor.Split(':');
+                // When both hexmap and csv are given only the hexmap is written, from its own fields.
+                string[] Args = argFor[hexmap ? "hexmap" : "csv"].Split(':');
                 bool groups = true;
                 bool floaters = true;
                 
@@ -615,7 +613,7 @@ namespace OutputTransformer {
                 string fileName = String.Format("{0}{1}{2}.pviz", logfileDir, Path.DirectorySeparatorChar, Path.GetFileNameWithoutExtension(logfilePath));
             }
             if (census) {
-                String[] Args = argFor.Split(':');
+                String[] Args = argFor["census"].Split(':');
                 // With a population id field the census covers that population for the given trait keys;
                 // without it the whole log is summarised using the output flag.
                 if (Args.Length > 1) {
