@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using HexSimDomain;
 using Xunit;
@@ -101,6 +102,18 @@ namespace Tests
             // 10/2 + 15 + 12/2 from reach 0.
             Assert.Equal(new[] { "0", "12.5", "7.5", "9", "26", "23" }, Row(lines[0]));
             Assert.Equal("26", Row(lines[4])[0]);
+
+            // The graph method on a chain of reaches 10, 6 and 4 long, each draining into the one
+            // before: midpoint to midpoint downstream, (4 + 6) / 2 + (6 + 10) / 2.
+            Func<int[], string, SortedList<int, SortedList<int, double>>> graph = (rids, method) =>
+            {
+                object dm = Activator.CreateInstance(Type.GetType("NetworkDistances.DistanceMatrix, NetworkDistances"));
+                for (int r = 0; r < 3; r++)
+                    TestUtil.Call(dm, "AddReach", rids[r], r + 1, r, new[] { 10.0, 6, 4 }[r], 0.0);
+                TestUtil.Call(dm, method, new List<int>(rids));
+                return TestUtil.Field<SortedList<int, SortedList<int, double>>>(dm, "_distances");
+            };
+            Assert.Equal(13, graph(new[] { 0, 1, 2 }, "ComputeGraphDistanceMatrix")[2][0]);
         }
 
         [Fact]

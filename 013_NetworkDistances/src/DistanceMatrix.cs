@@ -372,15 +372,23 @@ namespace NetworkDistances
 
         public void ComputeGraphDistanceMatrix(List<int> reaches)
         {
+            // Pairs with no downstream path between them stay infinite.
+            foreach (int r in reaches)
+            {
+                _distances[r] = new SortedList<int, double>();
+                foreach (int c in reaches)
+                    _distances[r][c] = Double.PositiveInfinity;
+            }
             for (int i = 0; i < reaches.Count; i++)
                 _distances[i][i] = 0;
 
             foreach (int rid in reaches)
             {
                 ReachData rd = _reaches[rid];
-                List<int> rdToUs = _reachesFrom[_reaches[rid]._to];
+                // Nothing leaves the outlet's to-point and nothing ends at a headwater's from-point.
+                List<int> rdToUs = _reachesFrom.ContainsKey(_reaches[rid]._to) ? _reachesFrom[_reaches[rid]._to] : new List<int>();
 
-                List<int> rdFromUs = _reachesTo[_reaches[rid]._from];
+                List<int> rdFromUs = _reachesTo.ContainsKey(_reaches[rid]._from) ? _reachesTo[_reaches[rid]._from] : new List<int>();
 
                 foreach (int u in rdToUs)
                 {
