@@ -114,6 +114,9 @@ namespace Tests
                 return TestUtil.Field<SortedList<int, SortedList<int, double>>>(dm, "_distances");
             };
             Assert.Equal(13, graph(new[] { 0, 1, 2 }, "ComputeGraphDistanceMatrix")[2][0]);
+            // RIDs other than 0..n-1.
+            SortedList<int, SortedList<int, double>> d = graph(new[] { 10, 20, 30 }, "ComputeGraphDistanceMatrix");
+            Assert.Equal(new[] { 13.0, 8, 0 }, new[] { d[30][10], d[20][10], d[30][30] });
         }
 
         [Fact]

@@ -380,7 +380,7 @@ namespace NetworkDistances
                     _distances[r][c] = Double.PositiveInfinity;
             }
             for (int i = 0; i < reaches.Count; i++)
-                _distances[i][i] = 0;
+                _distances[reaches[i]][reaches[i]] = 0;
 
             foreach (int rid in reaches)
             {
@@ -402,9 +402,9 @@ namespace NetworkDistances
             }
             // All-pairs shortest-path relaxation with k as the intermediate reach. Cost grows with
             // the cube of the reach count.
-            for (int k = 0; k < reaches.Count; k++)
-                for (int i = 0; i < reaches.Count; i++)
-                    for (int j = 0; j < reaches.Count; j++)
+            foreach (int k in reaches)
+                foreach (int i in reaches)
+                    foreach (int j in reaches)
                         _distances[i][j] = Math.Min(_distances[i][j], 
                             _distances[i][k] + _distances[k][j]);
         }
