@@ -117,6 +117,8 @@ namespace Tests
             // RIDs other than 0..n-1.
             SortedList<int, SortedList<int, double>> d = graph(new[] { 10, 20, 30 }, "ComputeGraphDistanceMatrix");
             Assert.Equal(new[] { 13.0, 8, 0 }, new[] { d[30][10], d[20][10], d[30][30] });
+            d = graph(new[] { 10, 20, 30 }, "ComputeGraphDistanceMatrix2");
+            Assert.Equal(new[] { 13.0, 8, 0 }, new[] { d[30][10], d[20][10], d[30][30] });
         }
 
         [Fact]

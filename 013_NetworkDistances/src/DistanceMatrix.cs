@@ -334,12 +334,21 @@ namespace NetworkDistances
         public void ComputeGraphDistanceMatrix2(List<int> reaches)
         {
             Dictionary<int, Dictionary<int, double>> distances = new Dictionary<int, Dictionary<int, double>>();
+            // Pairs with no downstream path between them stay infinite.
+            foreach (int r in reaches)
+            {
+                distances[r] = new Dictionary<int, double>();
+                _distances[r] = new SortedList<int, double>();
+                foreach (int c in reaches)
+                    distances[r][c] = Double.PositiveInfinity;
+            }
             foreach(int r in reaches)
             {
                 ReachData rd = _reaches[r];
-                List<int> rdToUs = _reachesFrom[_reaches[r]._to];
+                // Nothing leaves the outlet's to-point and nothing ends at a headwater's from-point.
+                List<int> rdToUs = _reachesFrom.ContainsKey(_reaches[r]._to) ? _reachesFrom[_reaches[r]._to] : new List<int>();
 
-                List<int> rdFromUs = _reachesTo[_reaches[r]._from];
+                List<int> rdFromUs = _reachesTo.ContainsKey(_reaches[r]._from) ? _reachesTo[_reaches[r]._from] : new List<int>();
 
                 foreach (int u in rdToUs)
                 {
@@ -351,9 +360,9 @@ namespace NetworkDistances
                     distances[u][r] = (rd._length + _reaches[u]._length) / 2;
                 } 
             }
-            for (int k = 0; k < reaches.Count; k++)
-                for (int i = 0; i < reaches.Count; i++)
-                    for (int j = 0; j < reaches.Count; j++)
+            foreach (int k in reaches)
+                foreach (int i in reaches)
+                    foreach (int j in reaches)
                         distances[i][j] = Math.Min(distances[i][j],
                             distances[i][k] + distances[k][j]);
      
