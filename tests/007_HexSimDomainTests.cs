@@ -314,6 +314,20 @@ namespace Tests
         }
 
         [Fact]
+        public void GridChangeIsReportedAfterAFailedFirstWorkspaceClearedTheManager()
+        {
+            WorkspaceManager wsm = new WorkspaceManager();
+            int changes = 0;
+            wsm.GridGeometryChanged += (s, e) => changes++;
+            Assert.False(wsm.SetWorkspace(Path.Combine(TestUtil.NewDir("ws"), "missing")));
+            string dir = Path.Combine(TestUtil.NewDir("ws"), "ws");
+            Assert.True(wsm.CreateWorkspace(Path.Combine(dir, "ws.grid"), new GridGeometry(10, 10, true, 1.0)));
+            changes = 0;
+            Assert.True(wsm.SetWorkspace(dir));
+            Assert.Equal(1, changes);
+        }
+
+        [Fact]
         public void ShapefileScoresTableIsWrittenAndReadBackAsDbf()
         {
             string dir = TestUtil.NewDir("shp");

@@ -17,9 +17,8 @@ namespace HexSimDomain
     public sealed class WorkspaceManager
     {
         /// <summary>
-        /// The grid is created once in the constructor with its change handler attached; Clear
-        /// replaces it with a new instance that carries no handler, so GridGeometryChanged stops
-        /// firing after a Clear.
+        /// The grid is created in the constructor with its change handler attached; Clear
+        /// replaces it with a new instance and attaches the same handler to it.
         /// </summary>
         private GridGeometry _grid;
         private HexmapsManager _hexmapsMgr;
@@ -440,9 +439,10 @@ namespace HexSimDomain
             HMMgr.Clear();
             BMgr.Clear();
             SNMgr.Clear();
-            // The grid is replaced rather than reset, detaching the GridChanged subscription set
-            // up in the constructor.
+            // The grid is replaced rather than reset, so the GridChanged subscription set up in
+            // the constructor is attached to the new grid.
             _grid = new GridGeometry();
+            _grid.GridChanged += new GridGeometry.ChangedEventHandler(this.GridChanged );
         }
 
         /// <summary>
