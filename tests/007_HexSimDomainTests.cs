@@ -763,6 +763,11 @@ namespace Tests
 
             Assert.Equal(1u, clock.TimeStep);
             Assert.Equal(new[] { 9u }, count.Hexagons);
+
+            // A spatial data update is written under its own record type, not the series type.
+            MemoryStream ms = new MemoryStream();
+            new PvizSpatialDataUpdate(1).SaveData(new BinaryWriter(ms));
+            Assert.Equal((byte)PvizRecordType.SpatialDataUpdate, ms.ToArray()[0]);
         }
 
         [Fact]

@@ -541,7 +541,7 @@ namespace HexSimDomain
         /// </summary>
         public override PvizRecordType RecordType
         {
-            get { return PvizRecordType.SpatialDataSeries; }
+            get { return PvizRecordType.SpatialDataUpdate; }
         }
 
         private uint _seriesStep;
@@ -611,7 +611,7 @@ namespace HexSimDomain
             bool writeOk = false;
 
             // prefix: record type
-            bWtr.Write((byte)PvizRecordType.SpatialDataSeries);
+            bWtr.Write((byte)PvizRecordType.SpatialDataUpdate);
 
             bWtr.Write(_seriesStep);
 
