@@ -768,6 +768,9 @@ namespace Tests
             MemoryStream ms = new MemoryStream();
             new PvizSpatialDataUpdate(1).SaveData(new BinaryWriter(ms));
             Assert.Equal((byte)PvizRecordType.SpatialDataUpdate, ms.ToArray()[0]);
+            ms = new MemoryStream();
+            new PvizRange(1, 0, 0, new List<uint>()).SaveData(new BinaryWriter(ms));
+            Assert.Equal((byte)PvizRecordType.Range, ms.ToArray()[0]);
         }
 
         [Fact]

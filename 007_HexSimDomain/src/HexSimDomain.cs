@@ -352,7 +352,7 @@ namespace HexSimDomain
             bool writeOk = false;
 
             // prefix: record type
-            bWtr.Write((byte)PvizRecordType.Exploration);
+            bWtr.Write((byte)PvizRecordType.Range);
 
             // id
             bWtr.Write(_indivID);
