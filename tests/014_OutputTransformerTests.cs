@@ -60,6 +60,11 @@ namespace Tests
             string[] lines = File.ReadAllLines(Path.Combine(dir, "deer.0.Count deer.csv"));
             Assert.Equal(3, lines.Length);
             Assert.Equal(new[] { "1", "2", "12", "9", "3", "1.2", "6", "6" }, Cells(lines[2]));
+
+            // A second population without traits gets its file too.
+            File.WriteAllText(log, TestUtil.DeerLog.Replace("# Number", "# Population(heron, 1)\n# Number") + "EVR,1,2,1,Census,Count heron\nCEN,1,2,1,4,0\n");
+            TestUtil.Run("OutputTransformer.exe", "-output -census \"" + log + "\"", out _);
+            Assert.Equal(new[] { "1", "2", "4", "4", "0", "1" }, Cells(File.ReadAllLines(Path.Combine(dir, "deer.1.Count heron.csv"))[1]));
         }
 
         [Fact]

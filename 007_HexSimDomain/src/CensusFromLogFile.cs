@@ -204,8 +204,8 @@ namespace HexSimDomain
                     FileStream fs = new FileStream(csvName, FileMode.Create);
                     TextWriter tw = new StreamWriter(fs);
 
-                    // Write the header
-                    WriteHeader(tw, combos_[key]);
+                    // Write the header; a population without traits has no trait line and no combinations
+                    WriteHeader(tw, combos_.ContainsKey(key) ? combos_[key] : 0);
 
                     // Write the data
                     float lambda;
