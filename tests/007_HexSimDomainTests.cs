@@ -405,6 +405,12 @@ namespace Tests
             Assert.Equal("Forest", cat.Text);
             Assert.Equal(Color.FromArgb(0, 128, 0).ToArgb(), cat.Color.ToArgb());
 
+            // The derivation is read whatever the workspace grid's size.
+            WorkspaceManager wsm = TestUtil.NewWorkspace(new GridGeometry(5, 6, false, 10000.0));
+            map.TimeStepPath = wsm.HMMgr.GetOrCreateSeries("Habitat").LocateTimeStep(1, true).TimeStepPath;
+            Assert.True(new HexMapIO(grid).SaveHexMap(map, scores).Status);
+            Assert.Equal("Forest", wsm.HMMgr.GetTimeSeriesDerivation("Habitat", 1).GetCategory(3).Text);
+
             HexMapContext context = HexMapContext.GetContext(map.TimeStepPath);
             Assert.Equal(8u, context.Version);
             Assert.Equal(0.25, context.History.XOffset);

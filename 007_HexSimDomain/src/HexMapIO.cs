@@ -405,7 +405,7 @@ namespace HexSimDomain
 				}
 				else
 				{
-					hexmap.SkipSpatialValues( this._input, _grid.HexCount);
+					hexmap.SkipSpatialValues( this._input, new GridDimensions(hexmap.Rows, hexmap.Columns, hexmap.Narrow).HexCount);
 				}
 
 				if (readCat)
