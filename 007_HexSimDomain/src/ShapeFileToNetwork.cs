@@ -214,7 +214,15 @@ public class ShapeFileToNetwork
 			conn.Close();
 			// This runs only after every reach has been added, and before the file is written.
 			network.SetAccessibleReaches();
-			network.Write(_networkFile);
+			// As in Create2, without a grid WriteSNX stores the coordinates.
+			if (_grid != null)
+			{
+				network.Write(_networkFile);
+			}
+			else
+			{
+				network.WriteSNX(_networkFile);
+			}
 		}
 		catch (Exception exc)
 		{
