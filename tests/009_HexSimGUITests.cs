@@ -1757,6 +1757,17 @@ namespace Tests
 
                 Assert.Same(hexmapStep, tree.SelectedNode);
                 Assert.True(Field<ToolStripMenuItem>(tree, "_mnuReplaceRanges").Enabled);
+
+                // Shown alone, the barrier step's viewer watches its folder; a hexmap file made
+                // or written there, as the watcher hands it to the window's thread, has no hexmap to
+                // reload or rescale.
+                Call(tree, "DisplayNode", tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "Roads").Nodes[0]);
+                SpatialDataViewer viewer = Application.OpenForms.OfType<SpatialDataViewer>().Single();
+                string roads = Path.Combine(workspace, "Spatial Data", "Barriers", "Roads");
+                Call(viewer, "OnCreated", viewer, new FileSystemEventArgs(WatcherChangeTypes.Created, roads, "Roads.2.hxn"));
+                Call(viewer, "OnChanged", viewer, new FileSystemEventArgs(WatcherChangeTypes.Changed, roads, "Roads.2.hxn"));
+                Assert.True(viewer.IsDisplayData("Roads", 1, SeriesType.Barrier));
+                viewer.Close();
             }
         }
 

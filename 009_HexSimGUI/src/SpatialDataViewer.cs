@@ -2589,8 +2589,8 @@ namespace HexSimGUI
 			else
 			{
 				if ( this.IsDisposed ) { return; }
-				// The score range is recomputed because the file on disk may have changed.
-				_gg.SetHabitatMinAndMax();
+				// The score range of a shown hexmap is recomputed because the file on disk may have changed.
+				if ( this._hexmapSeries != null ) { _gg.SetHabitatMinAndMax(); }
 				Refresh();
 				RefreshStatusLine();
 			}
@@ -2608,9 +2608,9 @@ namespace HexSimGUI
 				}
 				catch ( System.IO.IOException ) { }
 			}
-			else
+			else if ( this._hexmapSeries != null )
 			{
-				// Creating a file in the watched directory reloads the current hexmap step.
+				// Creating a file in the watched directory reloads the current hexmap step, if any.
 				SetDataSource( this._hexmapSeries.Name, this._curHexMap.TimeStep, SeriesType.HexMap );
 			}
 		}
