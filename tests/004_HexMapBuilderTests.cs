@@ -221,6 +221,25 @@ namespace Tests
                 // The parameter file itself was never written, so its generation fails after the check.
                 WaitFor(() => answerer.Captions.Contains("HexMap Generation Error"));
                 Assert.DoesNotContain("Missing Step 1", answerer.Captions);
+
+                // A builder that is no program fails to start: nothing is left running, so Save is
+                // not refused.
+                string builder = Path.Combine(BinDir, "HexSimBuilder.exe");
+                string queued = Path.Combine(wsm.CurrentWorkspace.BitmapDataDir.FullName, "Gen_3.HexMapParams.xml");
+                File.Move(builder, builder + ".real");
+                try
+                {
+                    File.WriteAllText(builder, "#!/bin/sh\nexec sleep 60\n");
+                    Field<System.Collections.Generic.List<string>>(form, "_xmlParamsFullNamesList").Add(queued);
+                    Call(form, "_mnuGenerateAll_Click", form, EventArgs.Empty);
+                    Call(form, "_genCtrl_SaveButtonClicked", form, EventArgs.Empty);
+                    Assert.DoesNotContain("Process Running", answerer.Captions);
+                }
+                finally
+                {
+                    File.Delete(builder);
+                    File.Move(builder + ".real", builder);
+                }
             }
         }
 

@@ -503,8 +503,7 @@ namespace HexSimGUI
 
         _generateProc.ShowProgress();
 
-        // The flag is set before Start, so a failure inside Start leaves it true until the dialog
-        // closes.
+        // The flag is set before Start; a failure inside Start clears it in the catch below.
         _processRunning = true;
         _generateProc.Start();
         // Asynchronous reads may only begin after Start, and they require the redirects set above.
@@ -513,6 +512,12 @@ namespace HexSimGUI
       }
       catch (Exception ex)
       {
+        // A builder that failed to start raises no Exited, so its progress and flag are cleared here.
+        if (_processRunning)
+        {
+          _generateProc.CloseProgress();
+          _processRunning = false;
+        }
         MessageBox.Show(String.Format("Exception: {0}", ex.Message), "HexMapGenerationError", MessageBoxButtons.OK);
       }
     }
