@@ -223,7 +223,8 @@ namespace Tests
                 Assert.DoesNotContain("Missing Step 1", answerer.Captions);
 
                 // A builder that is no program fails to start: nothing is left running, so Save is
-                // not refused.
+                // not refused. One still running when the user declines to kill it on closing
+                // keeps the form open and its queued parameter files.
                 string builder = Path.Combine(BinDir, "HexSimBuilder.exe");
                 string queued = Path.Combine(wsm.CurrentWorkspace.BitmapDataDir.FullName, "Gen_3.HexMapParams.xml");
                 File.Move(builder, builder + ".real");
@@ -234,6 +235,17 @@ namespace Tests
                     Call(form, "_mnuGenerateAll_Click", form, EventArgs.Empty);
                     Call(form, "_genCtrl_SaveButtonClicked", form, EventArgs.Empty);
                     Assert.DoesNotContain("Process Running", answerer.Captions);
+
+                    System.Diagnostics.Process.Start("chmod", "+x \"" + builder + "\"").WaitForExit();
+                    File.WriteAllText(queued, "");
+                    Field<System.Collections.Generic.List<string>>(form, "_xmlParamsFullNamesList").Add(queued);
+                    Call(form, "_mnuGenerateAll_Click", form, EventArgs.Empty);
+                    form.Close();
+                    Assert.Contains("Process Running", answerer.Captions);
+                    Assert.True(form.Visible);
+                    Assert.True(File.Exists(queued));
+                    answerer.Confirm.Add("Process Running");
+                    form.Close();
                 }
                 finally
                 {

@@ -1551,9 +1551,9 @@ namespace HexSimGUI
 
       try
       {
-        // Every *.HexMapParams.xml in the bitmap folder is deleted, including files not in the
-        // queue. Unbuilt queue entries are lost with them.
-        if (_wMgr.CurrentWorkspace != null)
+        // Unless closing is cancelled below, every *.HexMapParams.xml in the bitmap folder is
+        // deleted, including files not in the queue. Unbuilt queue entries are lost with them.
+        if (!_processRunning && _wMgr.CurrentWorkspace != null)
         {
           DirectoryInfo dataDir = _wMgr.CurrentWorkspace.BitmapDataDir;
           FileInfo[] origHmParamFiles = dataDir.GetFiles("*.HexMapParams.xml");
