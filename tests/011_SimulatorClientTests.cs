@@ -12,7 +12,8 @@ namespace Tests
     {
         // Start with 2 replicates runs the engine (the stand-in in bin/) twice, one after the other,
         // and shows its progress records in the Text tab and the chart; "Close On Completion"
-        // closes the window after the second run.
+        // closes the window after the second run. Resume clicks while replicate 1 ends leave the
+        // engine list whole.
         [Fact]
         public void StartRunsTwoReplicatesAndShowsTheirProgress()
         {
@@ -37,6 +38,11 @@ namespace Tests
                         Call(form, "_tbxReplicates_Validated", replicates, EventArgs.Empty);
                         Field<CheckBox>(form, "_ckbCloseOnCompletion").Checked = true;
                         Field<Button>(form, "_btnStart").PerformClick();
+                        // Resume walks the engine list on this thread while replicate 1 ends and
+                        // its exit handler takes it off the list.
+                        var clock = System.Diagnostics.Stopwatch.StartNew();
+                        try { while (clock.ElapsedMilliseconds < 1500) Call(form, "_btnResume_Click", null, EventArgs.Empty); }
+                        catch (Exception ex) { error = ex; }
                     };
                     form.FormClosing += (s, e) =>
                     {

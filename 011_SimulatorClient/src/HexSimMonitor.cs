@@ -881,7 +881,8 @@ namespace SimulatorClient
         private void serverProc_Exited(object sender, EventArgs e)
         {
             var serverProc = (ServerProcess) sender;
-            _serverProcs.Remove(serverProc);
+            // Removed on the UI thread, which adds to and walks the list.
+            Invoke(new MethodInvoker(() => _serverProcs.Remove(serverProc)));
 
             // A port conflict seen on the engine's stderr ends this replicate without freeing its
             // ports or starting the next one.
@@ -908,8 +909,12 @@ namespace SimulatorClient
                 }
                 if (serverProc._simClient != null)
                 {
-                    _inUsePorts.Remove(serverProc._simClient.commandPort_);
-                    _inUsePorts.Remove(serverProc._simClient.monitorPort_);
+                    // On the UI thread too, where RunScenario adds the ports.
+                    Invoke(new MethodInvoker(() =>
+                    {
+                        _inUsePorts.Remove(serverProc._simClient.commandPort_);
+                        _inUsePorts.Remove(serverProc._simClient.monitorPort_);
+                    }));
                 }
 
                 // Several engines can exit at once. The lock makes the check and increment of
