@@ -66,6 +66,33 @@ namespace Tests
             Assert.Contains("Replicate: 2, Population: fish, time step: 3, group members: 50, floaters: 0", text);
             Assert.Equal(2, text.Split(new[] { "Simulation Complete" }, StringSplitOptions.None).Length - 1);
             Assert.Equal(2, chartedReplicates);
+
+            // With no engine in the server folder, Start writes it to the error box and the
+            // monitor is idle again, with no process left in its list.
+            File.Copy(scenario, scenario = Path.Combine(scenarios, "trout.xml"));
+            bool idle = false;
+            int listed = -1;
+            ui = new Thread(() =>
+            {
+                HexSimMonitor form = new HexSimMonitor(scenario, "", TestUtil.NewDir("noengine"));
+                form.Shown += (s, e) =>
+                {
+                    try { Field<Button>(form, "_btnStart").PerformClick(); }
+                    catch (Exception ex) { error = ex; }
+                    idle = Field<Button>(form, "_btnStart").Enabled;
+                    listed = ((System.Collections.ICollection)Field<object>(form, "_serverProcs")).Count;
+                    text = Field<RichTextBox>(form, "_rbxErrors").Text;
+                    form.Close();
+                };
+                Application.Run(form);
+            });
+            ui.SetApartmentState(ApartmentState.STA);
+            ui.Start();
+            Assert.True(ui.Join(60000), "the monitor did not close");
+            Assert.Null(error);
+            Assert.True(idle);
+            Assert.Equal(0, listed);
+            Assert.Contains("Couldn't start server.", text);
         }
     }
 }

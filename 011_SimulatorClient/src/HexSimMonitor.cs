@@ -808,13 +808,23 @@ namespace SimulatorClient
 
             TextBoxUpdate("Starting " + modeString + "-bit Simulation Engine\n");
 
-            bool result = serverProc.Start();
+            bool result;
+            try
+            {
+                result = serverProc.Start();
+            }
+            catch (System.ComponentModel.Win32Exception)
+            {
+                // No engine executable in the server folder.
+                result = false;
+            }
             // The handlers are attached after Start, and BeginErrorReadLine is called only after
             // them, so no stderr line is read before ErrorDataReceived has a handler.
             serverProc.ErrorDataReceived += serverProc_ErrorDataReceived;
             serverProc.Exited += serverProc_Exited;
             if (!result)
             {
+                _serverProcs.Remove(serverProc);
                 ErrorBoxUpdate("Couldn't start server.\n");
                 SetStartPauseAndRelatedEnabledState(true);
                 return false;
