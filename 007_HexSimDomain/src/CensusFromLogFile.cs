@@ -74,7 +74,7 @@ namespace HexSimDomain
                 // Process the file
                 CollectData(reader, outputRepStep);
                 // Create the CSV file
-                WriteFile(Path.GetDirectoryName(logFileFullName), Path.GetFileNameWithoutExtension(logFileFullName));
+                WriteFile(Path.GetDirectoryName(Path.GetFullPath(logFileFullName)), Path.GetFileNameWithoutExtension(logFileFullName));
                 // Close the file
                 reader.Close();
             }
@@ -120,7 +120,7 @@ namespace HexSimDomain
                 ConsolidateCounts(popId, traitIndices);
 
                 // Create the CSV file
-                WriteFile(popId, traits, Path.GetDirectoryName(logFileFullName), Path.GetFileNameWithoutExtension(logFileFullName));
+                WriteFile(popId, traits, Path.GetDirectoryName(Path.GetFullPath(logFileFullName)), Path.GetFileNameWithoutExtension(logFileFullName));
                 // Close the file
                 reader.Close();
             }
