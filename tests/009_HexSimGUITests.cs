@@ -1908,6 +1908,11 @@ namespace Tests
                 Assert.Equal(13, lines.Length);
                 Assert.Equal(new[] { "5", "2.000000" }, Cells(lines[5]));
                 Assert.Equal(new[] { "7", "1.000000" }, Cells(lines[7]));
+
+                // The births tally as a hexmap: its progress window closes when the run ends.
+                Call(ctrl, "GenerateTallyHexmapHandler", new ToolStripMenuItem("Births"), EventArgs.Empty);
+                WaitFor(() => File.Exists(Path.Combine(results, "deer_Births_TALLY_deer_0_4294967295_floatersgroups_.hxn")), 60000);
+                WaitFor(() => Field<System.Collections.IDictionary>(ctrl, "_progressDialogs").Count == 0, 60000);
                 Assert.Empty(answerer.Captions);
             }
         }

@@ -848,6 +848,7 @@ namespace HexSimGUI
                 outputTransformer = new System.Diagnostics.Process();
                 outputTransformer.EnableRaisingEvents = true;
                 outputTransformer.StartInfo.RedirectStandardError = true;
+                outputTransformer.StartInfo.RedirectStandardOutput = true;
                 outputTransformer.StartInfo.UseShellExecute = false;
                 outputTransformer.StartInfo.CreateNoWindow = true;
                 outputTransformer.OutputDataReceived += proc_OutputDataReceived;
@@ -879,7 +880,8 @@ namespace HexSimGUI
             }
             finally
             {
-                if (outputTransformer != null)
+                // A run that proc_Exited still awaits is left to it; only one that never got that far is released here.
+                if (outputTransformer != null && !_progressDialogs.ContainsKey(outputTransformer))
                 {
                     outputTransformer.Dispose();
                 }
