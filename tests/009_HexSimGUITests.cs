@@ -108,8 +108,20 @@ namespace Tests
                 // workspace's current scenario.
                 Call(ctrl, "OnEnter", EventArgs.Empty);
 
+                // While the file cannot be written, Save fails and keeps the snapshot of the
+                // unsaved work.
+                Call(ctrl, "SnapshotHandler", ctrl, EventArgs.Empty);
+                string snapshot = ctrl.TheScenario.TmpFullName;
+                using (new FileStream(ctrl.TheScenario.XmlFullName, FileMode.Open, FileAccess.Read, FileShare.None))
+                {
+                    Call(ctrl, "SaveHandler", ctrl, EventArgs.Empty);
+                    Assert.Contains("Save Scenario Failed", answerer.Captions);
+                    Assert.True(File.Exists(snapshot));
+                }
+
                 Call(ctrl, "SaveHandler", ctrl, EventArgs.Empty);
 
+                Assert.False(File.Exists(snapshot));
                 Scenario saved = new Scenario(ctrl.TheScenario.XmlFullName, form.WSMgr);
                 Assert.Equal(new[] { "Elk" }, saved.PopParams.GetPopParametersNames());
                 Assert.Equal(7u, saved.SimParams.Steps);

@@ -1151,10 +1151,13 @@ namespace HexSimGUI
                 wsValid = scenario.WSMgr.Scenarios[scenario.WSMgr.CurrentScenario].Save(fullName);
                 // The "~" file beside the .xml is the snapshot, and it is removed once the full
                 // file is saved. File.Delete does nothing if the file is absent.
-                File.Delete( string.Format("{0}~", fullName ) );
+                if (wsValid)
+                {
+                    File.Delete( string.Format("{0}~", fullName ) );
 
-                _scenario.SourceFromTemporary = false;
-                this.TheBaseForm.SetScenarioTabName(_scenario);
+                    _scenario.SourceFromTemporary = false;
+                    this.TheBaseForm.SetScenarioTabName(_scenario);
+                }
 
                 if( ! wsValid )
                     MessageBox.Show(wsValid.Text, "Save Scenario Failed", MessageBoxButtons.OK, MessageBoxIcon.Hand);
