@@ -1218,7 +1218,12 @@ namespace HexSimGUI
                 // tabs or the workspace lists.
                 if ( Path.GetFileNameWithoutExtension(fd.FileName).Equals( scenario.Name ) )
                 {
-                    scenario.Save(fd.FileName);
+                    r = scenario.Save(fd.FileName);
+                    if (!r)
+                    {
+                        MessageBox.Show(string.Format("Save scenario failed; scenario not saved.\n{0}", r.Text), "Cannot Save Scenario", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                        return false;
+                    }
                     File.Delete(string.Format("{0}~", fd.FileName));
                     scenario.SourceFromTemporary = false;
                     this.TheBaseForm.SetScenarioTabName(scenario);
