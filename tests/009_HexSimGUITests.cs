@@ -246,6 +246,10 @@ namespace Tests
                 Assert.Null(form.GetScenarioTabPage("Alpha"));
                 Assert.DoesNotContain("Alpha", form.WSMgr.OpenScenarios);
                 Assert.True(ctrl.IsDisposed);
+                // The scenario calls none of the closed tab's controls any more.
+                foreach (Delegate handlers in new[] { Field<Delegate>(ctrl.TheScenario.Events, "Changed"),
+                    Field<Delegate>(ctrl.TheScenario.PopParams, "Changed"), Field<Delegate>(ctrl.TheScenario.PopParams, "Renamed") })
+                    Assert.DoesNotContain(handlers?.GetInvocationList() ?? new Delegate[0], h => h.Target is Control);
             }
         }
 

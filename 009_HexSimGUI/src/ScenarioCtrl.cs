@@ -1444,7 +1444,10 @@ namespace HexSimGUI
             // constructor. Without this, the scenario would keep references to the disposed
             // control.
             _scenario.Changed -= new Scenario.ChangedEventHandler(SdmChanged);
+            _scenario.Events.Changed -= new EventsMgr.ChangedEventHandler(_simParCtrl.ChangeHandler);
             _scenario.Events.Changed -= new EventsMgr.ChangedEventHandler(_esCtrl.ChangedHandler);
+            _scenario.PopParams.Changed -= new PopParametersMgr.ChangedEventHandler(_esCtrl.ChangedHandler);
+            _scenario.PopParams.Renamed -= new PopParametersMgr.RenamedEventHandler(_esCtrl.ChangedHandler);
             _scenario.WSMgr.HMMgr.Changed -= new SpatialSeriesManager<HexMapSeries, HexMap>.ChangedEventHandler(SdmChanged);
             _scenario.WSMgr.BMgr.Changed -= new SpatialSeriesManager<BarrierSeries, EdgeBarriers>.ChangedEventHandler(SdmChanged);
         }
