@@ -1149,20 +1149,19 @@ namespace HexSimGUI
                 // This saves whichever scenario WSMgr.CurrentScenario names. OnEnter sets that to
                 // this control's scenario, so it is _scenario while this tab is active.
                 wsValid = scenario.WSMgr.Scenarios[scenario.WSMgr.CurrentScenario].Save(fullName);
-                // The "~" file beside the .xml is the snapshot, and it is removed once the full
-                // file is saved. File.Delete does nothing if the file is absent.
-                if (wsValid)
-                {
-                    File.Delete( string.Format("{0}~", fullName ) );
-
-                    _scenario.SourceFromTemporary = false;
-                    this.TheBaseForm.SetScenarioTabName(_scenario);
-                }
 
                 if( ! wsValid )
                     MessageBox.Show(wsValid.Text, "Save Scenario Failed", MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 else
+                {
+                    // The "~" file beside the .xml is the snapshot, and it is removed once the full
+                    // file is saved. File.Delete does nothing if the file is absent.
+                    File.Delete( string.Format("{0}~", fullName ) );
+
+                    _scenario.SourceFromTemporary = false;
+                    this.TheBaseForm.SetScenarioTabName(_scenario);
                     MessageBox.Show(string.Format("Scenario {0} Saved.", scenario.WSMgr.CurrentScenario), "", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                }
             }
             catch(Exception ex)
             {
