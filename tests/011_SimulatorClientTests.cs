@@ -93,6 +93,33 @@ namespace Tests
             Assert.True(idle);
             Assert.Equal(0, listed);
             Assert.Contains("Couldn't start server.", text);
+
+            // Results of that name exist: Cancel in the overwrite warning stops the whole start,
+            // so with 2 replicates at most 2 at a time the warning is shown once.
+            Directory.CreateDirectory(Path.Combine(scenarios, "..", "Results", "trout"));
+            GuiTestUtil.ModalAnswerer answerer = null;
+            ui = new Thread(() =>
+            {
+                answerer = new GuiTestUtil.ModalAnswerer();
+                HexSimMonitor form = new HexSimMonitor(scenario, "", TestUtil.BinDir);
+                form.Shown += (s, e) =>
+                {
+                    Field<TextBox>(form, "_tbxReplicates").Text = "2";
+                    Call(form, "_tbxReplicates_Validated", form, EventArgs.Empty);
+                    Field<TextBox>(form, "_tbxMaxProcesses").Text = "2";
+                    Call(form, "_tbxMaxProcesses_Validated", form, EventArgs.Empty);
+                    Field<Button>(form, "_btnStart").PerformClick();
+                    idle = Field<Button>(form, "_btnStart").Enabled;
+                    form.Close();
+                };
+                Application.Run(form);
+                answerer.Dispose();
+            });
+            ui.SetApartmentState(ApartmentState.STA);
+            ui.Start();
+            Assert.True(ui.Join(60000), "the monitor did not close");
+            Assert.Equal(new[] { "Specified Name Already In Use" }, answerer.Captions);
+            Assert.True(idle);
         }
     }
 }

@@ -685,8 +685,10 @@ namespace SimulatorClient
             // Starts at most _maxProcesses engines now. The rest are started one per exit in
             // serverProc_Exited. With 5 replicates and a maximum of 2, replicates 1 and 2 start
             // here and _replicate is left at 3.
+            // A cancelled or refused results-overwrite check sets _done, so no later replicate
+            // asks again.
             _replicate = 1;
-            while (_replicate <= _maxProcesses && _replicate <= _replicates )
+            while (_replicate <= _maxProcesses && _replicate <= _replicates && !_done)
             {
                 _runningProcesses++;
                 RunScenario();
@@ -763,6 +765,7 @@ namespace SimulatorClient
             {
                 if ( ValidateOutputFilename() == false)
                 {
+                    _done = true;
                     SetStartPauseAndRelatedEnabledState(true);
                     return false;
                 }
