@@ -1783,6 +1783,25 @@ namespace Tests
                 Call(viewer, "OnCreated", viewer, new FileSystemEventArgs(WatcherChangeTypes.Created, roads, "Roads.2.hxn"));
                 Call(viewer, "OnChanged", viewer, new FileSystemEventArgs(WatcherChangeTypes.Changed, roads, "Roads.2.hxn"));
                 Assert.True(viewer.IsDisplayData("Roads", 1, SeriesType.Barrier));
+
+                // Accept while the step's file cannot be written (a folder stands in its place)
+                // shows the failure and keeps barrier editing; Accept again, once it can, saves.
+                Call(viewer, "_mnuEditBarriers_Click", viewer, EventArgs.Empty);
+                Call(viewer, "_btnToggleBarrierSegments_Click", viewer, EventArgs.Empty);
+                string file = Path.Combine(roads, "Roads.1.hbf");
+                File.Delete(file);
+                Directory.CreateDirectory(file);
+                using (ModalAnswerer answerer = new ModalAnswerer())
+                {
+                    Call(viewer, "_btnAcceptBarrierEdits_Click", viewer, EventArgs.Empty);
+                    Assert.Equal(new[] { "Barrier Data Error" }, answerer.Captions);
+                }
+                Assert.Equal("ToggleBarrier", Field<object>(viewer, "_barEditMode").ToString());
+                Assert.True(Field<ToolStrip>(viewer, "_tlsEdit").Enabled);
+                Directory.Delete(file);
+                Call(viewer, "_btnAcceptBarrierEdits_Click", viewer, EventArgs.Empty);
+                Assert.True(File.Exists(file));
+                Assert.Equal("None", Field<object>(viewer, "_barEditMode").ToString());
                 viewer.Close();
             }
         }

@@ -1506,7 +1506,14 @@ namespace HexSimGUI
 		private void AcceptBarrierEdits()
 		{
 			if ( !this.IsEditingBarriers ) { return; }
-			this.WriteBarrierData( this._barriers );
+			// A failed write is shown and barrier editing goes on, so the edits can be accepted
+			// again or cancelled.
+			MethodResult result = this.WriteBarrierData( this._barriers );
+			if ( !result )
+			{
+				MessageBox.Show( result.Text, "Barrier Data Error", MessageBoxButtons.OK, MessageBoxIcon.Error );
+				return;
+			}
 			this.ExitBarrierEditState();
 		}
 
@@ -2541,6 +2548,7 @@ namespace HexSimGUI
 			this.AcceptBarrierEdits();
 			// The barrier Accept button also accepts any pending hex edits.
 			this.AcceptHexMapEdits();
+			if ( this.IsEditingBarriers ) { return; }
 			this._tlsEdit.Visible = false;
 			this._tlsEdit.Enabled = false;
 		}
